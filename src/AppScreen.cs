@@ -1,0 +1,9 @@
+public enum AppScreen
+{
+	OnBoarding,
+	Tutorial,
+	Home,
+	ForParents,
+	Activity,
+	Other
+}

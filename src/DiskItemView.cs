@@ -1,0 +1,7 @@
+using UnityEngine;
+using Belsadex.Bravetor.Analytics.Events;
+
+/// <summary>
+/// Empty type, kept so the view component still exists.
+/// </summary>
+public class DiskItemView : MonoBehaviour {}

@@ -1,0 +1,1 @@
+public enum EAnimals { cowy, lisa, billy, bobby, elliot };

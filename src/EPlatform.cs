@@ -1,0 +1,7 @@
+public enum EPlatform
+{
+	none,
+	googlePlay,
+	amazon,
+	apple
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace FFmpeg.AutoGen
+{
+    public struct size_t
+    {
+        public UInt32 value;
+    }
+}

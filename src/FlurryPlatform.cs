@@ -1,0 +1,19 @@
+public enum FlurryPlatform
+{
+    defaultPlatform,
+    fingerprintPlay,
+    mobango,
+    MTNGroup,
+    ideaCellular,
+    turkcell,
+    telecomItalia,
+    appitalism,
+    movile9,
+    _1movile,
+    socio,
+    playphone,
+    nook,
+    mondiaMedia,
+    playaway,
+    xiaomi
+}

@@ -1,0 +1,5 @@
+public interface IBaseCallback
+{
+    void FinishCallback();
+    void Run();
+}

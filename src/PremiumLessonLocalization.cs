@@ -1,0 +1,32 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class PremiumLessonLocalization : MonoBehaviour  
+{
+	public Text premiumButton;
+
+	private string paymentID;
+	private string localizationID;
+	
+	/// <summary>
+	/// An empty default product falls back to "default", giving the key
+	/// "product.default.premiumButton.ok".
+	/// </summary>
+	private void Awake ()
+	{
+		paymentID = SubscriptionData.GetDefaultProduct();
+		
+		if(string.IsNullOrEmpty(paymentID)){
+			paymentID = "default";
+		}
+		
+		localizationID = string.Format("product.{0}.", paymentID);
+		
+		Localize();
+	}
+	
+	private void Localize ()
+	{
+		premiumButton.text = Localization.GetText(localizationID + "premiumButton.ok");
+	}
+}

@@ -1,0 +1,23 @@
+public enum UIScreenName
+{
+    App_Open,
+    OnBoarding,
+    Home,
+    ForParents,
+    LoadingScreen,
+    Activity,
+    Other,
+}
+
+public enum UIPopupName
+{
+    None,
+    Notification,
+    ParentalControl,
+    Offline,
+    RateUs,
+    Referral,
+    Premium,
+    RateUsReward,
+    NewContent,
+}
