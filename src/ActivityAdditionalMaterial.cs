@@ -1,4 +1,4 @@
-using Belsadex.Bravetor.Analytics.Events;
+using static Belsadex.Bravetor.Analytics.Events;
 using UnityEngine;
 
 public class ActivityAdditionalMaterial : ActivityInterface

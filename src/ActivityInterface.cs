@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System;
 using UnityEngine;
-using Belsadex.Bravetor.Analytics.Events;
+using static Belsadex.Bravetor.Analytics.Events;
 
 /// <summary>
 /// Base for every activity type: parses shared config, keeps per-activity play state in PlayerPrefs

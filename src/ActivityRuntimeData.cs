@@ -1,7 +1,7 @@
 using UnityEngine;
 using System;
 using System.Collections;
-using Belsadex.Bravetor.Analytics.Events;
+using static Belsadex.Bravetor.Analytics.Events;
 using UnityEngine.SceneManagement;
 
 /// <summary>

@@ -1,4 +1,3 @@
-using Belsadex.Bravetor.Management;
 using Belsadex.Bravetor.Model;
 using UnityEngine;
 

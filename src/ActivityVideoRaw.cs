@@ -1,11 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Belsadex.Bravetor.Management;
-using Belsadex.Bravetor.UI;
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using Belsadex.Bravetor.Analytics.Events;
+using static Belsadex.Bravetor.Analytics.Events;
 using Belsadex.Bravetor;
 
 public class ActivityVideoRaw : ActivityInterface

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Belsadex.Bravetor.Management;
 using UnityEngine.SceneManagement;
 
 public class ActivityVideoYoutube : ActivityInterface

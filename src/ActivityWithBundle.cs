@@ -1,6 +1,5 @@
 using System.Collections.Generic;
-using Belsadex.Bravetor.Analytics.Events;
-using Belsadex.Bravetor.Management;
+using static Belsadex.Bravetor.Analytics.Events;
 using Belsadex.Bravetor.Model;
 using UnityEngine;
 using UnityEngine.Networking;

@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using com.adjust.sdk;
 using UnityEngine.UI;
-using Belsadex.Bravetor.EditorSpecific;
 
 /// <summary>
 /// Starts the Adjust SDK and stores the latest attribution values in PlayerPrefs.

@@ -1,5 +1,5 @@
 using System;
-using Belsadex.Bravetor.Analytics.Events;
+using static Belsadex.Bravetor.Analytics.Events;
 using UnityEngine;
 
 public class BasicModeMgr : ILogicMgr {

@@ -1,6 +1,5 @@
 using System.Linq;
-using Belsadex.Bravetor.Analytics.Events;
-using Belsadex.Bravetor.Analytics.Facades;
+using static Belsadex.Bravetor.Analytics.Events;
 
 /// <summary>
 /// Singleton reader for the remote config. Constructing it loads and parses the cached config from

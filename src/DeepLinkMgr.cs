@@ -1,4 +1,4 @@
-using Belsadex.Bravetor.Analytics.Events;
+using static Belsadex.Bravetor.Analytics.Events;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
 using UnityEngine;

@@ -1,5 +1,5 @@
 using UnityEngine;
-using Belsadex.Bravetor.Analytics.Events;
+using static Belsadex.Bravetor.Analytics.Events;
 using Belsadex.Bravetor.Core.Audio;
 
 public class DiskMgrActions : MonoBehaviour {

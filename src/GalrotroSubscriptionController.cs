@@ -1,6 +1,6 @@
 using UnityEngine;
 using System;
-using Belsadex.Bravetor.Analytics.Events;
+using static Belsadex.Bravetor.Analytics.Events;
 
 public class GalrotroSubscriptionController : MonoBehaviour 
 {

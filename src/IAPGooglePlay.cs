@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Prime31;
 using System;
-using Belsadex.Bravetor.Analytics.Events;
+using static Belsadex.Bravetor.Analytics.Events;
 
 //------------------------------------------------------------------------------
 // SCRIPT ON THE ANDROID FILE IMPLEMENTING THE BASE CLASS IAPBASE

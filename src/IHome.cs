@@ -1,10 +1,8 @@
 using System;
 using System.Collections.Generic;
 using DG.Tweening;
-using Belsadex.IAP;
 using Belsadex.Bravetor.Analytics;
 using Belsadex.Bravetor.Core.Audio;
-using Belsadex.Bravetor.CSharpTools;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -4,7 +4,6 @@ using Belsadex;
 using Belsadex.Bravetor;
 using Belsadex.Bravetor.Analytics;
 #if DEBUG
-using BuildBelsadex;
 #endif
 using UnityEngine;
 using UnityEngine.UI;

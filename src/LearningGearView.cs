@@ -1,5 +1,4 @@
 using UnityEngine;
-using Easings;
 
 public class LearningGearView : MonoBehaviour {
 	

@@ -3,7 +3,6 @@ using Belsadex.Bravetor.WordRecognition;
 using System.IO;
 using Ionic.Zip;
 using Belsadex.Bravetor.Core;
-using Belsadex.Bravetor.CloudContent;
 
 /// <summary>
 /// Serializable so it can be edited inside a LetterDataObject asset. Both paths point inside an

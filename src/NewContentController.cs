@@ -3,7 +3,7 @@ using DG.Tweening;
 using System.Collections;
 using System.Collections.Generic;
 using Belsadex.Bravetor.Core.Audio;
-using Belsadex.Bravetor.Analytics.Events;
+using static Belsadex.Bravetor.Analytics.Events;
 
 public class NewContentController : MonoBehaviour
 {

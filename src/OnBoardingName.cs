@@ -1,7 +1,6 @@
 using UnityEngine;
 using Belsadex.Bravetor.Core.UI;
-using Belsadex.Bravetor.Analytics.Events;
-using Belsadex.Bravetor.GlobalisationSystem;
+using static Belsadex.Bravetor.Analytics.Events;
 using Belsadex.Bravetor.OnBoarding;
 
 /// <summary>

@@ -8,11 +8,8 @@ using System.Security.Cryptography.X509Certificates;
 using System.Text.RegularExpressions;
 using System.Security.Cryptography;
 using System.Linq;
-using CrashlyticsForUnity;
 using DG.Tweening;
-using Belsadex.Bravetor.Analytics.Events;
-using Belsadex.Bravetor.Platform.SubscriptionInterface;
-using Belsadex.Bravetor.Referral;
+using static Belsadex.Bravetor.Analytics.Events;
 
 /// <summary>
 /// This holds the outcome of one request. The default constructor leaves ErrorCodes null, and the

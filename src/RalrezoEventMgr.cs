@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.IO;
 using Ionic.Zlib;
-using Belsadex.Bravetor.Analytics.Events;
+using static Belsadex.Bravetor.Analytics.Events;
 using UnityEngine;
 
 /// <summary>

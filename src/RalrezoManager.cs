@@ -7,7 +7,7 @@ using Belsadex.Bravetor.Model;
 using GAF.Core;
 using System;
 using GAFInternal.Assets;
-using Belsadex.Bravetor.Analytics.Events;
+using static Belsadex.Bravetor.Analytics.Events;
 
 /// <summary>
 /// Persistent singleton that owns the user, the request manager and session timing, and drives the

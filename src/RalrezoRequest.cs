@@ -5,8 +5,6 @@ using System.Threading;
 using System.Text;
 using System.IO;
 
-public delegate void onResultRequest (string str, onResultRequest callback);
-public delegate void onResultDelegate( string str, object action );
 
 /// <summary>
 /// Issues one HTTP call from its constructor and hands the result back through the callback queue,

@@ -2,9 +2,8 @@ using UnityEngine;
 using System.Collections.Generic;
 using System;
 using System.Text;
-using Belsadex.Bravetor.Analytics.Events;
+using static Belsadex.Bravetor.Analytics.Events;
 using Belsadex.Bravetor.Analytics;
-using Belsadex.Bravetor.InterfaceStrings;
 
 /// <summary>
 /// Manages referral promotions grouped by campaign, the invited-by user id taken from attribution

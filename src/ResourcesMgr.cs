@@ -3,8 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System;
 using Ionic.Zip;
-using Belsadex.Bravetor.Utils;
-using Belsadex.Bravetor.Platform;
 using Belsadex.Bravetor.Model;
 using Bundle = Belsadex.Bravetor.Model.Bundle;
 

@@ -1,6 +1,5 @@
 using UnityEngine;
 #if UNITY_IOS
-using AOT;
 #endif
 
 namespace Facebook.Unity

@@ -6,7 +6,6 @@ using System.Text;
 using Ionic.Zip;
 using UnityEngine;
 using UnityEngine.UI;
-using DebugSystem;
 using DG.Tweening;
 using UnityEngine.Events;
 using Belsadex.Bravetor.Analytics;

@@ -1,5 +1,5 @@
 using UnityEngine;
-using System.Collections.Generic;using MiniJSON;
+using System.Collections.Generic;
 
 namespace Belsadex.Bravetor.Lessons{		
 /// <summary>

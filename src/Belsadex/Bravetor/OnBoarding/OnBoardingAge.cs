@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections;
-using Belsadex.Bravetor.Analytics.Events;
+using static Belsadex.Bravetor.Analytics.Events;
 
 namespace Belsadex.Bravetor.OnBoarding
 {

@@ -1,5 +1,5 @@
 using UnityEngine;
-using Belsadex.Bravetor.Analytics.Events;
+using static Belsadex.Bravetor.Analytics.Events;
 
 namespace Belsadex.Bravetor.OnBoarding
 {

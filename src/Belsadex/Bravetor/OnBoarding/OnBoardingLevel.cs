@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
-using Belsadex.Bravetor.Analytics.Events;
-using Belsadex.Bravetor.GlobalisationSystem;
+using static Belsadex.Bravetor.Analytics.Events;
 using System.Collections.Generic;
 
 namespace Belsadex.Bravetor.OnBoarding

@@ -4,7 +4,7 @@ using System.Collections;
 using System.Collections.Generic;
 using Facebook.Unity;
 using DG.Tweening;
-using Belsadex.Bravetor.Analytics.Events;
+using static Belsadex.Bravetor.Analytics.Events;
 using Belsadex.Bravetor.Core.Audio;
 using Belsadex.Bravetor.Core.UI;
 using InputField = Belsadex.Bravetor.Core.UI.InputField;

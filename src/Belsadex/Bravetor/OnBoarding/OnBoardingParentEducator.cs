@@ -1,6 +1,5 @@
 using UnityEngine;
-using Belsadex.Bravetor.GlobalisationSystem;
-using Belsadex.Bravetor.Analytics.Events;
+using static Belsadex.Bravetor.Analytics.Events;
 
 namespace Belsadex.Bravetor.OnBoarding
 {

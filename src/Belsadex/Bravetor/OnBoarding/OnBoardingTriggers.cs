@@ -1,8 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Belsadex.Bravetor.Analytics.Events;
+using static Belsadex.Bravetor.Analytics.Events;
 using ParentalControlName = ParentalControl.Callback;
-using Belsadex.Bravetor.GlobalisationSystem;
 
 namespace Belsadex.Bravetor.OnBoarding
 {

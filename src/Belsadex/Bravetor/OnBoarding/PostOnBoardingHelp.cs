@@ -18,7 +18,7 @@ namespace Belsadex.Bravetor.OnBoarding
             PlayerPrefs.SetString("ShowPostOnboarding", "True");
             PlayerPrefs.DeleteKey("NotFirstAccountLogin");
 
-            Belsadex.Bravetor.Analytics.Events.Events.SetContextParam(Belsadex.Bravetor.Analytics.Events.Context.Launcher, Belsadex.Bravetor.Analytics.Events.Parameter.Source, Belsadex.Bravetor.Analytics.Events.Value.PostOnboarding);
+            Belsadex.Bravetor.Analytics.Events.SetContextParam(Belsadex.Bravetor.Analytics.Events.Context.Launcher, Belsadex.Bravetor.Analytics.Events.Parameter.Source, Belsadex.Bravetor.Analytics.Events.Value.PostOnboarding);
         }
 
         public override void NextScreen()

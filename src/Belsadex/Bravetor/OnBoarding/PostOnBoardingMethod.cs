@@ -20,7 +20,7 @@ namespace Belsadex.Bravetor.OnBoarding
             // Cleared so the back button cannot return into the finished signup steps.
             AppController.RemoveAllBacks();
 
-            Belsadex.Bravetor.Analytics.Events.Events.SetContextParam(Belsadex.Bravetor.Analytics.Events.Context.Launcher, Belsadex.Bravetor.Analytics.Events.Parameter.Source, Belsadex.Bravetor.Analytics.Events.Value.PostOnboarding);
+            Belsadex.Bravetor.Analytics.Events.SetContextParam(Belsadex.Bravetor.Analytics.Events.Context.Launcher, Belsadex.Bravetor.Analytics.Events.Parameter.Source, Belsadex.Bravetor.Analytics.Events.Value.PostOnboarding);
         }
 
         public override void NextScreen()

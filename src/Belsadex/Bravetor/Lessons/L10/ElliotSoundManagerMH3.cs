@@ -1,5 +1,4 @@
 using UnityEngine;
-using Belsadex.Bravetor.Lessons.MH;
 using DG.Tweening;
 using Belsadex.Bravetor.Lessons;
 

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using Belsadex.Bravetor.Lessons.MH;
 
 namespace Belsadex.Bravetor.Lessons.L10
 {

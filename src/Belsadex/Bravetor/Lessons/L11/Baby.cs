@@ -1,5 +1,4 @@
 using System.Collections;
-using Belsadex.Utilities;
 using UnityEngine;
 
 namespace Belsadex.Bravetor.Lessons.L11

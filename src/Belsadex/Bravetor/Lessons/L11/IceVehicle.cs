@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using Belsadex.Utilities;
 using UnityEngine;
 
 namespace Belsadex.Bravetor.Lessons.L11

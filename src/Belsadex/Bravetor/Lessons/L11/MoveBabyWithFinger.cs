@@ -1,4 +1,3 @@
-using Belsadex.Utilities;
 using UnityEngine;
 
 namespace Belsadex.Bravetor.Lessons.L11

@@ -1,0 +1,14 @@
+// Stand-in for the Prime31 Google IAB plug-in's Prime31.GoogleSkuInfo (plug-in not available here).
+// There is no store here, so none is ever reported.
+namespace Prime31
+{
+	public class GoogleSkuInfo
+	{
+		public string productId { get; private set; }
+		public string title { get; private set; }
+		public string description { get; private set; }
+		public string price { get; private set; }
+		public long priceAmountMicros { get; private set; }
+		public string priceCurrencyCode { get; private set; }
+	}
+}

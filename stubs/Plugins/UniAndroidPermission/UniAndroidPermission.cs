@@ -1,0 +1,44 @@
+// Stand-in for the UniAndroidPermission plug-in (Android runtime permissions; not available here).
+using System;
+using System.Collections.Generic;
+
+/// <summary>
+/// Asks Android for runtime permissions. There is no Android here, so no permission is granted
+/// and a request calls its deny callback, unless a test granted the permission with SetPermitted.
+/// </summary>
+public static class UniAndroidPermission
+{
+	static readonly HashSet<AndroidPermission> s_granted = new HashSet<AndroidPermission>();
+
+	public static bool IsPermitted(AndroidPermission permission)
+	{
+		lock (s_granted)
+			return s_granted.Contains(permission);
+	}
+
+	/// <summary>Calls onAllow when the permission is granted, else onDeny.</summary>
+	public static void RequestPremission(AndroidPermission permission, Action onAllow = null, Action onDeny = null)
+	{
+		if (IsPermitted(permission))
+		{
+			if (onAllow != null)
+				onAllow();
+		}
+		else if (onDeny != null)
+		{
+			onDeny();
+		}
+	}
+
+	/// <summary>Test hook: grants or revokes a permission (there is no device to ask).</summary>
+	public static void SetPermitted(AndroidPermission permission, bool granted)
+	{
+		lock (s_granted)
+		{
+			if (granted)
+				s_granted.Add(permission);
+			else
+				s_granted.Remove(permission);
+		}
+	}
+}

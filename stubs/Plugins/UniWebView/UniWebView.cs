@@ -1,0 +1,209 @@
+// Stand-in for UniWebView 2's UniWebView component (plug-in not available here). Nothing is drawn
+// and nothing is fetched: Load() records the url as currentUrl and raises
+// OnLoadComplete(this, true, null) on the next frame; Show/Hide only flip a flag and call their
+// finish action on the next frame; scripts given to EvaluatingJavaScript are kept.
+//
+// The SDK's UniWebViewTransitionEdge enum lives in the game's own assembly (src/UniWebview.cs), which
+// this assembly cannot see, so Show/Hide take the edge as a generic enum argument.
+//
+// Test-only hooks: SimulateMessage(url) raises OnReceivedMessage; SimulateNavigate(url) plays a page
+// navigation (a "uniwebview://" url becomes a message, as in the SDK); SimulateShouldClose() plays
+// the Android back button. TestIsShown and TestEvaluatedScripts read what the game did.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class UniWebView : MonoBehaviour
+{
+	public delegate void LoadCompleteDelegate(UniWebView webView, bool success, string errorMessage);
+	public delegate void ReceivedMessageDelegate(UniWebView webView, UniWebViewMessage message);
+	public delegate bool WebViewShouldCloseDelegate(UniWebView webView);
+
+	public event LoadCompleteDelegate OnLoadComplete;
+	public event ReceivedMessageDelegate OnReceivedMessage;
+	public event WebViewShouldCloseDelegate OnWebViewShouldClose;
+
+	private const string MessageScheme = "uniwebview://";
+
+	private readonly List<Action> pending = new List<Action>();
+	private readonly List<string> history = new List<string>();
+	private readonly List<string> evaluatedScripts = new List<string>();
+	private bool shown;
+
+	public UniWebViewEdgeInsets insets = new UniWebViewEdgeInsets(0, 0, 0, 0);
+	public string url;
+	public bool immersiveMode = true;
+	public bool zoomEnable;
+
+	private bool showSpinnerWhenLoading = true;
+	private string spinnerLabelText = "Loading...";
+
+	/// <summary>The url of the page now loaded ("" before the first load).</summary>
+	public string currentUrl
+	{
+		get { return history.Count > 0 ? history[history.Count - 1] : string.Empty; }
+	}
+
+	public void Load()
+	{
+		Load(url);
+	}
+
+	public void Load(string aUrl)
+	{
+		url = aUrl;
+		if (string.IsNullOrEmpty(aUrl))
+		{
+			pending.Add(() => RaiseLoadComplete(false, "No url to load"));
+			return;
+		}
+		history.Add(aUrl);
+		pending.Add(() => RaiseLoadComplete(true, null));
+	}
+
+	public void Show()
+	{
+		SetShown(true, null);
+	}
+
+	public void Show<TEdge>(bool fade, TEdge direction, float duration = 0.4f, Action finishAction = null) where TEdge : struct, Enum
+	{
+		SetShown(true, finishAction);
+	}
+
+	public void Hide()
+	{
+		SetShown(false, null);
+	}
+
+	public void Hide<TEdge>(bool fade, TEdge direction, float duration = 0.4f, Action finishAction = null) where TEdge : struct, Enum
+	{
+		SetShown(false, finishAction);
+	}
+
+	public void EvaluatingJavaScript(string javaScript)
+	{
+		evaluatedScripts.Add(javaScript);
+	}
+
+	public void SetShowSpinnerWhenLoading(bool show)
+	{
+		showSpinnerWhenLoading = show;
+	}
+
+	public void SetSpinnerLabelText(string text)
+	{
+		spinnerLabelText = text;
+	}
+
+	public bool CanGoBack()
+	{
+		return history.Count > 1;
+	}
+
+	public void GoBack()
+	{
+		if (!CanGoBack())
+		{
+			return;
+		}
+		history.RemoveAt(history.Count - 1);
+		pending.Add(() => RaiseLoadComplete(true, null));
+	}
+
+	#region Test-only hooks
+
+	/// <summary>Test-only: raises OnReceivedMessage at once, as if the page had opened the url.</summary>
+	public void SimulateMessage(string messageUrl)
+	{
+		ReceivedMessageDelegate handler = OnReceivedMessage;
+		if (handler != null)
+		{
+			handler(this, new UniWebViewMessage(messageUrl));
+		}
+	}
+
+	/// <summary>
+	/// Test-only: the page navigated to the url. A "uniwebview://" url is a message
+	/// (SimulateMessage); any other becomes currentUrl and OnLoadComplete(this, true, null) is raised
+	/// at once.
+	/// </summary>
+	public void SimulateNavigate(string pageUrl)
+	{
+		if (pageUrl != null && pageUrl.StartsWith(MessageScheme, StringComparison.OrdinalIgnoreCase))
+		{
+			SimulateMessage(pageUrl);
+			return;
+		}
+		history.Add(pageUrl ?? string.Empty);
+		RaiseLoadComplete(true, null);
+	}
+
+	/// <summary>
+	/// Test-only: the user pressed the close/back button. Asks OnWebViewShouldClose; when it answers
+	/// true (or nobody listens) the view is hidden and this component destroyed. Returns the answer.
+	/// </summary>
+	public bool SimulateShouldClose()
+	{
+		WebViewShouldCloseDelegate handler = OnWebViewShouldClose;
+		bool close = handler == null || handler(this);
+		if (close)
+		{
+			shown = false;
+			pending.Clear();
+			Destroy(this);
+		}
+		return close;
+	}
+
+	/// <summary>Test-only: whether the view is shown (after Show, before Hide).</summary>
+	public bool TestIsShown
+	{
+		get { return shown; }
+	}
+
+	/// <summary>Test-only: the scripts given to EvaluatingJavaScript, in order.</summary>
+	public IList<string> TestEvaluatedScripts
+	{
+		get { return evaluatedScripts.AsReadOnly(); }
+	}
+
+	#endregion
+
+	private void SetShown(bool show, Action finishAction)
+	{
+		shown = show;
+		if (finishAction != null)
+		{
+			pending.Add(finishAction);
+		}
+	}
+
+	private void RaiseLoadComplete(bool success, string errorMessage)
+	{
+		LoadCompleteDelegate handler = OnLoadComplete;
+		if (handler != null)
+		{
+			handler(this, success, errorMessage);
+		}
+	}
+
+	private void Update()
+	{
+		if (pending.Count == 0)
+		{
+			return;
+		}
+		Action[] due = pending.ToArray();
+		pending.Clear();
+		foreach (Action action in due)
+		{
+			action();
+		}
+	}
+
+	private void OnDestroy()
+	{
+		pending.Clear();
+	}
+}

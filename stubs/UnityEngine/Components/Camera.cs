@@ -1,0 +1,167 @@
+// Stand-in for Unity's UnityEngine.Camera (engine not available here).
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	/// <summary>
+	/// Holds a camera's settings and converts between screen, viewport and world points with
+	/// the camera's transform and Screen's size (orthographic: a box of height
+	/// 2 x orthographicSize; perspective: fieldOfView). Nothing is drawn.
+	/// <see cref="main"/> is the first enabled camera tagged "MainCamera".
+	/// </summary>
+	public class Camera : Behaviour
+	{
+		static readonly List<Camera> s_Enabled = new List<Camera>();
+
+		[SerializeField] bool m_Orthographic;
+		[SerializeField] float m_OrthographicSize = 5f;
+		[SerializeField] float m_FieldOfView = 60f;
+		[SerializeField] float m_NearClipPlane = 0.3f;
+		[SerializeField] float m_FarClipPlane = 1000f;
+		[SerializeField] float m_Depth;
+		[SerializeField] int m_CullingMask = -1;
+		[SerializeField] Color m_BackGroundColor = new Color(0.192156866f, 0.3019608f, 0.4745098f, 0f);
+		[SerializeField] CameraClearFlags m_ClearFlags = CameraClearFlags.Skybox;
+		[SerializeField] Rect m_NormalizedViewPortRect = new Rect(0f, 0f, 1f, 1f);
+		[SerializeField] RenderTexture m_TargetTexture;
+
+		public static Camera main
+		{
+			get
+			{
+				foreach (Camera c in s_Enabled.ToArray())
+				{
+					if (c != null && c.isActiveAndEnabled && c.CompareTag("MainCamera")) return c;
+				}
+				return null;
+			}
+		}
+
+		public static Camera current { get { return null; } }
+
+		void OnEnable()
+		{
+			if (!s_Enabled.Contains(this)) s_Enabled.Add(this);
+		}
+
+		void OnDisable()
+		{
+			s_Enabled.Remove(this);
+		}
+
+		void OnDestroy()
+		{
+			s_Enabled.Remove(this);
+		}
+
+		public bool orthographic { get { return m_Orthographic; } set { m_Orthographic = value; } }
+		public float orthographicSize { get { return m_OrthographicSize; } set { m_OrthographicSize = value; } }
+		public float fieldOfView { get { return m_FieldOfView; } set { m_FieldOfView = value; } }
+		public float nearClipPlane { get { return m_NearClipPlane; } set { m_NearClipPlane = value; } }
+		public float farClipPlane { get { return m_FarClipPlane; } set { m_FarClipPlane = value; } }
+		public float depth { get { return m_Depth; } set { m_Depth = value; } }
+		public int cullingMask { get { return m_CullingMask; } set { m_CullingMask = value; } }
+		public Color backgroundColor { get { return m_BackGroundColor; } set { m_BackGroundColor = value; } }
+		public CameraClearFlags clearFlags { get { return m_ClearFlags; } set { m_ClearFlags = value; } }
+		public Rect rect { get { return m_NormalizedViewPortRect; } set { m_NormalizedViewPortRect = value; } }
+		public RenderTexture targetTexture { get { return m_TargetTexture; } set { m_TargetTexture = value; } }
+
+		public Rect pixelRect
+		{
+			get
+			{
+				float w = TargetWidth, h = TargetHeight;
+				return new Rect(m_NormalizedViewPortRect.x * w, m_NormalizedViewPortRect.y * h, m_NormalizedViewPortRect.width * w, m_NormalizedViewPortRect.height * h);
+			}
+		}
+
+		float TargetWidth
+		{
+			get { return m_TargetTexture != null ? m_TargetTexture.width : Screen.width; }
+		}
+
+		float TargetHeight
+		{
+			get { return m_TargetTexture != null ? m_TargetTexture.height : Screen.height; }
+		}
+
+		public float aspect
+		{
+			get
+			{
+				Rect r = pixelRect;
+				return r.height > 0f ? r.width / r.height : 1f;
+			}
+		}
+
+		/// <summary>Half the view's height at a distance in front of the camera.</summary>
+		internal float HalfHeight(float distance)
+		{
+			if (m_Orthographic) return m_OrthographicSize;
+			return distance * (float)Math.Tan(m_FieldOfView * 0.5f * Mathf.Deg2Rad);
+		}
+
+		Vector3 CameraPosition { get { return transform != null ? transform.position : Vector3.zero; } }
+		Quaternion CameraRotation { get { return transform != null ? transform.rotation : Quaternion.identity; } }
+
+		/// <summary>Viewport (0..1, z = distance in front) to world.</summary>
+		public Vector3 ViewportToWorldPoint(Vector3 position)
+		{
+			float halfH = HalfHeight(position.z);
+			float halfW = halfH * aspect;
+			Vector3 local = new Vector3((position.x * 2f - 1f) * halfW, (position.y * 2f - 1f) * halfH, position.z);
+			return CameraPosition + CameraRotation * local;
+		}
+
+		public Vector3 WorldToViewportPoint(Vector3 position)
+		{
+			Vector3 local = Quaternion.Inverse(CameraRotation) * (position - CameraPosition);
+			float halfH = HalfHeight(local.z);
+			float halfW = halfH * aspect;
+			float vx = halfW != 0f ? (local.x / halfW + 1f) * 0.5f : 0.5f;
+			float vy = halfH != 0f ? (local.y / halfH + 1f) * 0.5f : 0.5f;
+			return new Vector3(vx, vy, local.z);
+		}
+
+		public Vector3 ScreenToViewportPoint(Vector3 position)
+		{
+			Rect r = pixelRect;
+			return new Vector3(r.width != 0f ? (position.x - r.x) / r.width : 0f, r.height != 0f ? (position.y - r.y) / r.height : 0f, position.z);
+		}
+
+		public Vector3 ViewportToScreenPoint(Vector3 position)
+		{
+			Rect r = pixelRect;
+			return new Vector3(r.x + position.x * r.width, r.y + position.y * r.height, position.z);
+		}
+
+		/// <summary>Screen pixels (z = distance in front of the camera) to world.</summary>
+		public Vector3 ScreenToWorldPoint(Vector3 position)
+		{
+			return ViewportToWorldPoint(ScreenToViewportPoint(position));
+		}
+
+		public Vector3 WorldToScreenPoint(Vector3 position)
+		{
+			return ViewportToScreenPoint(WorldToViewportPoint(position));
+		}
+
+		public Ray ViewportPointToRay(Vector3 position)
+		{
+			Vector3 forward = CameraRotation * Vector3.forward;
+			if (m_Orthographic)
+			{
+				Vector3 origin = ViewportToWorldPoint(new Vector3(position.x, position.y, m_NearClipPlane));
+				return new Ray(origin, forward);
+			}
+			Vector3 near = ViewportToWorldPoint(new Vector3(position.x, position.y, m_NearClipPlane));
+			return new Ray(near, near - CameraPosition);
+		}
+
+		public Ray ScreenPointToRay(Vector3 position)
+		{
+			return ViewportPointToRay(ScreenToViewportPoint(position));
+		}
+	}
+}

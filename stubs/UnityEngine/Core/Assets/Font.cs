@@ -1,0 +1,15 @@
+// Stand-in for Unity's UnityEngine.Font (engine not available here): a named font, no glyphs.
+namespace UnityEngine
+{
+	public sealed class Font : Object
+	{
+		public Font()
+		{
+		}
+
+		public Font(string name)
+		{
+			this.name = name;
+		}
+	}
+}

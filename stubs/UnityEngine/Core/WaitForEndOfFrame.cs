@@ -1,0 +1,8 @@
+// Stand-in for Unity's UnityEngine.WaitForEndOfFrame (engine not available here).
+// Resumes a coroutine at the end of the frame, after LateUpdate.
+namespace UnityEngine
+{
+	public sealed class WaitForEndOfFrame : YieldInstruction
+	{
+	}
+}

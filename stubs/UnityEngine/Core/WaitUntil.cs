@@ -1,0 +1,21 @@
+// Stand-in for Unity's UnityEngine.WaitUntil (engine not available here).
+// Waits until the predicate returns true.
+using System;
+
+namespace UnityEngine
+{
+	public sealed class WaitUntil : CustomYieldInstruction
+	{
+		readonly Func<bool> m_Predicate;
+
+		public WaitUntil(Func<bool> predicate)
+		{
+			m_Predicate = predicate;
+		}
+
+		public override bool keepWaiting
+		{
+			get { return !m_Predicate(); }
+		}
+	}
+}

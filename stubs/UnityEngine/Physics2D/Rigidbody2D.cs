@@ -1,0 +1,172 @@
+// Stand-in for Unity's UnityEngine.Rigidbody2D (engine not available here).
+using System;
+
+namespace UnityEngine
+{
+	/// <summary>
+	/// Holds a 2D body's settings and velocity; there is no simulation, so nothing moves by
+	/// itself. AddForce changes the velocity as one physics step would (Impulse: by force/mass;
+	/// Force: by force/mass times Time.fixedDeltaTime) on a dynamic body.
+	/// </summary>
+	public sealed class Rigidbody2D : Component
+	{
+		[SerializeField] RigidbodyType2D m_BodyType = RigidbodyType2D.Dynamic;
+		[SerializeField] bool m_Simulated = true;
+		[SerializeField] float m_Mass = 1f;
+		[SerializeField] float m_LinearDrag;
+		[SerializeField] float m_AngularDrag = 0.05f;
+		[SerializeField] float m_GravityScale = 1f;
+		[SerializeField] RigidbodyConstraints2D m_Constraints;
+		[SerializeField] RigidbodyInterpolation2D m_Interpolate;
+		[SerializeField] RigidbodySleepMode2D m_SleepingMode = RigidbodySleepMode2D.StartAwake;
+		[SerializeField] CollisionDetectionMode2D m_CollisionDetection;
+
+		[NonSerialized] Vector2 m_Velocity;
+		[NonSerialized] float m_AngularVelocity;
+		[NonSerialized] bool m_Sleeping;
+
+		public RigidbodyType2D bodyType { get { return m_BodyType; } set { m_BodyType = value; } }
+
+		public bool isKinematic
+		{
+			get { return m_BodyType == RigidbodyType2D.Kinematic; }
+			set { m_BodyType = value ? RigidbodyType2D.Kinematic : RigidbodyType2D.Dynamic; }
+		}
+
+		public bool simulated { get { return m_Simulated; } set { m_Simulated = value; } }
+
+		public float mass
+		{
+			get { return m_Mass; }
+			set { m_Mass = value > 0.0001f ? value : 0.0001f; }
+		}
+
+		public float drag { get { return m_LinearDrag; } set { m_LinearDrag = value; } }
+		public float angularDrag { get { return m_AngularDrag; } set { m_AngularDrag = value; } }
+		public float gravityScale { get { return m_GravityScale; } set { m_GravityScale = value; } }
+
+		public RigidbodyConstraints2D constraints
+		{
+			get { return m_Constraints; }
+			set { m_Constraints = value; }
+		}
+
+		public bool freezeRotation
+		{
+			get { return (m_Constraints & RigidbodyConstraints2D.FreezeRotation) != 0; }
+			set
+			{
+				if (value) m_Constraints |= RigidbodyConstraints2D.FreezeRotation;
+				else m_Constraints &= ~RigidbodyConstraints2D.FreezeRotation;
+			}
+		}
+
+		[Obsolete("The fixedAngle is no longer supported. Use constraints instead.")]
+		public bool fixedAngle
+		{
+			get { return freezeRotation; }
+			set { freezeRotation = value; }
+		}
+
+		public RigidbodyInterpolation2D interpolation { get { return m_Interpolate; } set { m_Interpolate = value; } }
+		public RigidbodySleepMode2D sleepMode { get { return m_SleepingMode; } set { m_SleepingMode = value; } }
+		public CollisionDetectionMode2D collisionDetectionMode { get { return m_CollisionDetection; } set { m_CollisionDetection = value; } }
+
+		public Vector2 velocity
+		{
+			get { return m_Velocity; }
+			set
+			{
+				m_Velocity = value;
+				m_Sleeping = false;
+			}
+		}
+
+		public float angularVelocity
+		{
+			get { return m_AngularVelocity; }
+			set { m_AngularVelocity = value; }
+		}
+
+		/// <summary>The body's position: its transform's x and y.</summary>
+		public Vector2 position
+		{
+			get { return transform.position; }
+			set
+			{
+				Vector3 p = transform.position;
+				transform.position = new Vector3(value.x, value.y, p.z);
+			}
+		}
+
+		/// <summary>The body's angle in degrees: its transform's z rotation.</summary>
+		public float rotation
+		{
+			get { return transform.eulerAngles.z; }
+			set
+			{
+				Vector3 e = transform.eulerAngles;
+				transform.eulerAngles = new Vector3(e.x, e.y, value);
+			}
+		}
+
+		public void MovePosition(Vector2 position)
+		{
+			this.position = position;
+		}
+
+		public void MoveRotation(float angle)
+		{
+			rotation = angle;
+		}
+
+		public void AddForce(Vector2 force)
+		{
+			AddForce(force, ForceMode2D.Force);
+		}
+
+		public void AddForce(Vector2 force, ForceMode2D mode)
+		{
+			if (m_BodyType != RigidbodyType2D.Dynamic) return;
+			Vector2 dv = force / m_Mass;
+			if (mode == ForceMode2D.Force) dv *= Time.fixedDeltaTime;
+			if ((m_Constraints & RigidbodyConstraints2D.FreezePositionX) != 0) dv.x = 0f;
+			if ((m_Constraints & RigidbodyConstraints2D.FreezePositionY) != 0) dv.y = 0f;
+			m_Velocity += dv;
+			m_Sleeping = false;
+		}
+
+		public void AddTorque(float torque)
+		{
+			AddTorque(torque, ForceMode2D.Force);
+		}
+
+		public void AddTorque(float torque, ForceMode2D mode)
+		{
+			if (m_BodyType != RigidbodyType2D.Dynamic || freezeRotation) return;
+			float dw = torque / m_Mass * Mathf.Rad2Deg;
+			if (mode == ForceMode2D.Force) dw *= Time.fixedDeltaTime;
+			m_AngularVelocity += dw;
+		}
+
+		public bool IsSleeping() { return m_Sleeping; }
+		public bool IsAwake() { return !m_Sleeping; }
+		public void Sleep() { m_Sleeping = true; }
+		public void WakeUp() { m_Sleeping = false; }
+
+		// Contact messages for the frame are sent from here (once per frame, after FixedUpdate).
+		void Update()
+		{
+			Physics2DContacts.StepOncePerFrame();
+		}
+
+		public bool OverlapPoint(Vector2 point)
+		{
+			foreach (Collider2D c in GetComponentsInChildren<Collider2D>())
+			{
+				if (c.attachedRigidbody == this && c.OverlapPoint(point)) return true;
+			}
+			return false;
+		}
+	}
+}
