@@ -128,7 +128,7 @@ public class ActivityItemController : IPooleableObject, ScrollNotifyVisible.Scro
 	{
 		bool activityPlayable = UIMgr.GetInstance().GetController<IHome>().IsActivityPlayable(activity);
 
-		bool activityGift = (this.activity.timeStatus == ActivityInterface.TimeStatus.gift && !activity.GiftGiven);
+		bool activityGift = (this.activity.timeStatus == ActivityInterface.TimeStatus.NEW && !activity.GiftGiven);
 		// This value is true when there is no connection, despite its name.
 		bool networkConnection = !NetworkMgr.GetInstance().HasInternetConnection();
 
@@ -166,7 +166,7 @@ public class ActivityItemController : IPooleableObject, ScrollNotifyVisible.Scro
 				this.view.RefreshUI();
 			}
 		}
-		else if (this.activity.downloadStatus == ActivityInterface.DownloadStatus.READY_FOR_USE)
+		else if (this.activity.downloadStatus == ActivityInterface.DownloadStatus.READY)
 		{
 			this.activity.EnterActivity(false);
 		}

@@ -228,7 +228,7 @@ public class ActivityItemView : MonoBehaviour
         StartCoroutine(DestroyWithDelay(favoritesParticles, 2f));
 
         //Audio
-        Sound sound = AudioEngine.Sound("Home/Gift", "Gift");
+        AudioSetup sound = AudioEngine.Sound("Home/Gift", "Gift");
         sound.Play(true);
     }
 
@@ -255,7 +255,7 @@ public class ActivityItemView : MonoBehaviour
         });
 
         //Audio
-        Sound sound = AudioEngine.Sound("Home/Gift", "Gift");
+        AudioSetup sound = AudioEngine.Sound("Home/Gift", "Gift");
         sound.Play(true);
         // Redrawn at once as well as after the fade; IsGift stays true until GiftGiven changes
         // elsewhere.
@@ -289,9 +289,9 @@ public class ActivityItemView : MonoBehaviour
 
     private bool IsGift()
     {
-        // A tile counts as a gift only for PLAY_AND_DOWNLOAD activities whose gift has not been
+        // A tile counts as a gift only for activities flagged NEW whose gift has not been
         // given yet.
-        return controller.activity.timeStatus == ActivityInterface.TimeStatus.PLAY_AND_DOWNLOAD
+        return controller.activity.timeStatus == ActivityInterface.TimeStatus.NEW
                && !controller.activity.GiftGiven;
     }
 }

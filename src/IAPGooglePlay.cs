@@ -179,8 +179,8 @@ public class IAPGooglePlay : IAPBase
                 bool checkEstateCode = Array.Exists(errorCodes, element => element == 601);
                 
                 // This error means that the user is subscribed erroneusly and the idea is to library receipt so the jobs retries it.
-                // The another option is that the error codes is empty, it means that the WebService has not been reachable for any reason
-                if(checkEstateCode || errorCodes.Length == 0){
+                // The another option is the code 998 (an answer without codes), it means that the WebService has not been reachable for any reason
+                if(checkEstateCode || Array.Exists(errorCodes, element => element == 998)){
                     // The contuinuous Job with the pending receipts will try until sucecessfull
                     iapManager.pendingReceipts.Add(receiptJSON.serialized);
                     iapManager.SaveFile();

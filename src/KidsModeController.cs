@@ -222,7 +222,7 @@ public class KidsModeController : IHome
                     bool isRateUsRewardControllerShown = false;
                     var isReferralShown = false;
 
-                    isRateUsRewardControllerShown = Belsadex.Bravetor.RateUsRewardController.TryCreate();
+                    isRateUsRewardControllerShown = RateUsRewardController.TryCreate();
 
                     if (!isRateUsRewardControllerShown)
                     {

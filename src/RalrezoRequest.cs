@@ -325,7 +325,8 @@ public class RalrezoRequest : IBaseCallback
 					responseStream = ex.Response.GetResponseStream ();
 				}
 				
-				if( timeout || ex.Status==WebExceptionStatus.ConnectFailure || ex.Status==WebExceptionStatus.ReceiveFailure )
+				// .NET reports a refused connection as UnknownError with no response.
+				if( timeout || ex.Status==WebExceptionStatus.ConnectFailure || ex.Status==WebExceptionStatus.ReceiveFailure || (ex.Status==WebExceptionStatus.UnknownError && respFromEx == null) )
 				{
 					RalrezoManager.RunOnMainThread(delegate {
 						NetworkMgr.GetInstance().SetInternetConnection( false );

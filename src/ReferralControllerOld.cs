@@ -159,7 +159,7 @@ public class ReferralControllerOld : MonoBehaviour
 
     public bool IsWhatsappEnabled()
     {
-        return AppInstalled.IsAppInstalled("whatsapp://", "com.whatsapp");
+        return ExtMethods.IsAppInstalled("com.whatsapp");
     }
 
     public void OnOtherShare()

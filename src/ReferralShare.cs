@@ -69,7 +69,7 @@ public class ReferralShare : MonoBehaviour
 
     public bool IsWhatsappEnabled()
 	{
-        return AppInstalled.IsAppInstalled("whatsapp://", "com.whatsapp");
+        return ExtMethods.IsAppInstalled("com.whatsapp");
     }
 
     public void ShareOnOther()

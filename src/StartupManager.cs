@@ -7,6 +7,7 @@ using Ionic.Zip;
 
 using Facebook.Unity;
 using Belsadex.Bravetor;
+using OnBoarding = Belsadex.Bravetor.OnBoarding;
 
 /// <summary>
 /// Drives app startup: store checks, config and translation loading, session restore, and the
@@ -619,7 +620,7 @@ public class StartupManager : MonoBehaviour
 
         if (m_showOnBoarding)
         {
-            UnityEngine.SceneManagement.SceneManager.LoadScene("Onboarding");
+            UnityEngine.SceneManagement.SceneManager.LoadScene("OnBoarding");
         }
         else
         {

@@ -93,7 +93,7 @@ public class SubscriptionInterfaceMgr : MonoBehaviour
 			GoToGalrotro();
 			return;
 		}
-		if (AppController.GetInstance().appScreen != AppController.Screens.AppStarting)
+		if (AppController.GetInstance().appScreen != AppScreen.OnBoarding)
 		{
 			AppController.AddBack(OnBackMain);
 		}

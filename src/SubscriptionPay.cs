@@ -4,8 +4,8 @@ using static Belsadex.Bravetor.Analytics.Events;
 public class SubscriptionPay : MonoBehaviour
 {
     /// <summary>
-    /// Raised with true only when the store reports PurchaseStatus.OK; any other status raises
-    /// false.
+    /// Raised with true when the store reports a purchase (OK, Success or IAB_PURCHASE_OK); any
+    /// other status raises false.
     /// </summary>
     static public event System.Action<bool> OnBuyEvent;
     
@@ -47,7 +47,7 @@ public class SubscriptionPay : MonoBehaviour
 
 	static private void OnBuy(RalrezoIAP.PurchaseStatus status, RalrezoIAP.ProductInfo product) {
 		WaitScreen.Hide ();
-        if (status == RalrezoIAP.PurchaseStatus.OK) {
+        if (status == RalrezoIAP.PurchaseStatus.OK || status == RalrezoIAP.PurchaseStatus.Success || status == RalrezoIAP.PurchaseStatus.IAB_PURCHASE_OK) {
 			// A completed purchase turns off the post-onboarding screen.
 			PlayerPrefs.SetString("ShowPostOnboarding","False");
             if (OnBuyEvent != null) OnBuyEvent.Invoke(true);

@@ -42,7 +42,7 @@ public class UIMgr : ILogicMgr {
         return AppMgr.GetInstance().GetUIMgr();
     }
 
-    public void AddController<T>(object controller) where T : Component {
+    public void AddController<T>(T controller) where T : Component {
         if (!controllers.ContainsKey(typeof(T))) {
             controllers.Add(typeof(T), controller);
         }

@@ -2,11 +2,16 @@
 // There is no Google Play store here: billing is "not supported", inventory queries fail and
 // purchases fail with BillingUnavailable, each answered on the next frame through GoogleIABManager.
 // Test-only: TestReportPurchase / TestReportPurchaseFailed raise the store's purchase answers at once;
-// only a test's own call makes the stand-in report a purchase.
+// only a test's own call makes the stand-in report a purchase. TestStockProduct / TestAddOwnedPurchase
+// give the store a catalogue and purchases it holds: once a test has given any, billing is supported
+// and queryInventory answers with them (purchases still fail: the user never pays here).
 namespace Prime31
 {
 	public static class GoogleIAB
 	{
+		private static readonly System.Collections.Generic.List<GoogleSkuInfo> stock = new System.Collections.Generic.List<GoogleSkuInfo>();
+		private static readonly System.Collections.Generic.List<GooglePurchase> owned = new System.Collections.Generic.List<GooglePurchase>();
+
 		public const string BillingNotAvailable = "billing not available";
 
 		private static string publicKey;
@@ -15,6 +20,11 @@ namespace Prime31
 		public static void init(string publicKey)
 		{
 			GoogleIAB.publicKey = publicKey;
+			if (HasTestStore())
+			{
+				GoogleIABManager.Post(GoogleIABManager.RaiseBillingSupported);
+				return;
+			}
 			GoogleIABManager.Post(() => GoogleIABManager.RaiseBillingNotSupported(BillingNotAvailable));
 		}
 
@@ -25,7 +35,31 @@ namespace Prime31
 
 		public static void queryInventory(string[] skus)
 		{
+			if (HasTestStore())
+			{
+				System.Collections.Generic.List<GoogleSkuInfo> found = stock.FindAll(s => System.Array.IndexOf(skus, s.productId) >= 0);
+				System.Collections.Generic.List<GooglePurchase> purchases = new System.Collections.Generic.List<GooglePurchase>(owned);
+				GoogleIABManager.Post(() => GoogleIABManager.RaiseQueryInventorySucceeded(purchases, found));
+				return;
+			}
 			GoogleIABManager.Post(() => GoogleIABManager.RaiseQueryInventoryFailed(BillingNotAvailable));
+		}
+
+		private static bool HasTestStore()
+		{
+			return stock.Count > 0 || owned.Count > 0;
+		}
+
+		/// <summary>Test-only: the store sells this product (see the file comment).</summary>
+		public static void TestStockProduct(string sku, string title, string description, string price, long priceAmountMicros, string currencyCode)
+		{
+			stock.Add(new GoogleSkuInfo(sku, title, description, price, priceAmountMicros, currencyCode));
+		}
+
+		/// <summary>Test-only: the store holds a purchase of this sku for the user (see the file comment).</summary>
+		public static void TestAddOwnedPurchase(string sku, string token, string orderId)
+		{
+			owned.Add(new GooglePurchase(sku, token, orderId));
 		}
 
 		public static void purchaseProduct(string sku)
@@ -51,6 +85,8 @@ namespace Prime31
 		public static void TestReset()
 		{
 			GoogleIABManager.Reset();
+			stock.Clear();
+			owned.Clear();
 			publicKey = null;
 			autoVerifySignatures = true;
 		}

@@ -57,6 +57,18 @@ namespace Prime31
 			if (handler != null) handler(error);
 		}
 
+		internal static void RaiseBillingSupported()
+		{
+			Action handler = billingSupportedEvent;
+			if (handler != null) handler();
+		}
+
+		internal static void RaiseQueryInventorySucceeded(List<GooglePurchase> purchases, List<GoogleSkuInfo> skus)
+		{
+			Action<List<GooglePurchase>, List<GoogleSkuInfo>> handler = queryInventorySucceededEvent;
+			if (handler != null) handler(purchases, skus);
+		}
+
 		internal static void RaiseQueryInventoryFailed(string error)
 		{
 			Action<string> handler = queryInventoryFailedEvent;

@@ -1,5 +1,5 @@
 // Stand-in for the Prime31 Google IAB plug-in's Prime31.GoogleSkuInfo (plug-in not available here).
-// There is no store here, so none is ever reported.
+// There is no store here: one is reported only for a product a test stocked (GoogleIAB.TestStockProduct).
 namespace Prime31
 {
 	public class GoogleSkuInfo
@@ -10,5 +10,15 @@ namespace Prime31
 		public string price { get; private set; }
 		public long priceAmountMicros { get; private set; }
 		public string priceCurrencyCode { get; private set; }
+
+		internal GoogleSkuInfo(string productId, string title, string description, string price, long priceAmountMicros, string priceCurrencyCode)
+		{
+			this.productId = productId;
+			this.title = title;
+			this.description = description;
+			this.price = price;
+			this.priceAmountMicros = priceAmountMicros;
+			this.priceCurrencyCode = priceCurrencyCode;
+		}
 	}
 }

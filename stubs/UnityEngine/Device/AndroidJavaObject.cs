@@ -5,7 +5,8 @@ namespace UnityEngine
 {
 	/// <summary>
 	/// A Java object on Android. There is no Java VM here: every call is accepted and answers
-	/// the default value of its type (null, 0, false).
+	/// the default value of its type (0, false, null), except that a call for a Java object answers
+	/// another blank object like this one, so chained calls (getInstance().isAvailable...) go on.
 	/// </summary>
 	public class AndroidJavaObject : IDisposable
 	{
@@ -30,7 +31,7 @@ namespace UnityEngine
 
 		public ReturnType Call<ReturnType>(string methodName, params object[] args)
 		{
-			return default(ReturnType);
+			return Answer<ReturnType>(methodName);
 		}
 
 		public void CallStatic(string methodName, params object[] args)
@@ -39,12 +40,12 @@ namespace UnityEngine
 
 		public ReturnType CallStatic<ReturnType>(string methodName, params object[] args)
 		{
-			return default(ReturnType);
+			return Answer<ReturnType>(methodName);
 		}
 
 		public FieldType Get<FieldType>(string fieldName)
 		{
-			return default(FieldType);
+			return Answer<FieldType>(fieldName);
 		}
 
 		public void Set<FieldType>(string fieldName, FieldType val)
@@ -53,11 +54,19 @@ namespace UnityEngine
 
 		public FieldType GetStatic<FieldType>(string fieldName)
 		{
-			return default(FieldType);
+			return Answer<FieldType>(fieldName);
 		}
 
 		public void SetStatic<FieldType>(string fieldName, FieldType val)
 		{
+		}
+
+		// A blank Java object (named after the member that gave it) for object results, else the type's default.
+		static T Answer<T>(string memberName)
+		{
+			if (typeof(T) == typeof(AndroidJavaObject))
+				return (T)(object)new AndroidJavaObject(memberName, false);
+			return default(T);
 		}
 
 		public IntPtr GetRawObject()

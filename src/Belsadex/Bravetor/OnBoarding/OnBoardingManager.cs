@@ -217,6 +217,8 @@ namespace Belsadex.Bravetor.OnBoarding
 			subScreens.Add( ScreenName.ProfileCreation, profileCreation );
 			subScreens.Add( ScreenName.ProfileCreated, profileCreated );
 			subScreens.Add( ScreenName.EmailPassword, emailPassword );
+			subScreens.Add( ScreenName.ForgotPassword, forgotPassword );
+			subScreens.Add( ScreenName.EducatorFormulary, educatorFormulary );
 			subScreens.Add( ScreenName.PostOnBoardingHelp, postOnBoardingHelp );
 			subScreens.Add( ScreenName.PostOnBoardingMethod, postOnBoardingMethod );
 			subScreens.Add( ScreenName.PostOnBoardingPaywall, postOnBoardingPaywall );

@@ -5,6 +5,7 @@ namespace UnityEngine
 	{
 		internal int m_width;
 		internal int m_height;
+		TextureWrapMode m_wrapMode = TextureWrapMode.Clamp;
 
 		public virtual int width
 		{
@@ -16,6 +17,13 @@ namespace UnityEngine
 		{
 			get { return m_height; }
 			set { m_height = value; }
+		}
+
+		// Clamp by default, as imported sprite textures are; GetPixel follows it.
+		public TextureWrapMode wrapMode
+		{
+			get { return m_wrapMode; }
+			set { m_wrapMode = value; }
 		}
 	}
 }

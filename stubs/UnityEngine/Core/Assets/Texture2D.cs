@@ -50,7 +50,12 @@ namespace UnityEngine
 
 		int Index(int x, int y)
 		{
-			// Unity clamps out-of-range coordinates for the default wrap mode.
+			// Out-of-range coordinates wrap around or are held at the edge, as the wrap mode says.
+			if (wrapMode == TextureWrapMode.Repeat)
+			{
+				x = ((x % m_width) + m_width) % m_width;
+				y = ((y % m_height) + m_height) % m_height;
+			}
 			if (x < 0) x = 0;
 			if (y < 0) y = 0;
 			if (x >= m_width) x = m_width - 1;
