@@ -31,6 +31,10 @@ namespace Bravetor.Player
 			SceneManager.sceneLoaded += delegate { sceneLoaded = true; };
 
 			EngineLoop.RunUntil(delegate { return sceneLoaded || EngineLoop.QuitRequested; }, seconds);
+			if (EngineLoop.QuitRequested)
+				Console.WriteLine("The app quit.");
+			else if (!sceneLoaded)
+				Console.WriteLine("Time limit reached (" + seconds.ToString(CultureInfo.InvariantCulture) + " s).");
 
 			Console.WriteLine("Active scene: " + SceneManager.GetActiveScene().name);
 			return 0;
