@@ -45,7 +45,6 @@ public abstract class Webview : MonoBehaviour
 			m_webView.OnReceivedMessage -= OnReceivedMessage;
 			m_webView.Hide();
 			Destroy(m_webView);
-			m_webView = null;
 
 			if (OnDestroy != null)
 			{
