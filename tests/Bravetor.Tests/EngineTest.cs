@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Reflection;
+using System.Threading;
 using UnityEngine;
 
 namespace Bravetor.Tests
@@ -16,6 +18,32 @@ namespace Bravetor.Tests
 			Environment.SetEnvironmentVariable("BRAVETOR_DATA", DataDir);
 			EngineLoop.EchoLog = false;
 			EngineLoop.Reset();
+			FreshProcess();
+		}
+
+		/// <summary>
+		/// What a new process starts without: the data folder AppController keeps (each test has its own)
+		/// and the config and translation readers, which load their cached files when first made.
+		/// </summary>
+		protected static void FreshProcess()
+		{
+			const BindingFlags statics = BindingFlags.NonPublic | BindingFlags.Static;
+			typeof(AppController).GetField("_persistentDataPath", statics).SetValue(null, null);
+			typeof(ConfigJSONReader).GetField("instance", statics).SetValue(null, null);
+			typeof(LocalizationJSONReader).GetField("_instance", statics).SetValue(null, null);
+		}
+
+		/// <summary>Runs frames until cond holds or the wall-clock time is up (the server answers on other threads).</summary>
+		protected static bool Until(Func<bool> cond, double seconds = 15)
+		{
+			DateTime end = DateTime.UtcNow.AddSeconds(seconds);
+			while (!cond())
+			{
+				if (DateTime.UtcNow > end || EngineLoop.QuitRequested) return false;
+				EngineLoop.Frame();
+				Thread.Sleep(1);
+			}
+			return true;
 		}
 
 		public virtual void Dispose()

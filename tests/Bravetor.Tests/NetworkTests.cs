@@ -23,8 +23,6 @@ namespace Bravetor.Tests
 		{
 			server = BackendFixture.Server;
 			server.ConfigOverride = null;
-			// AppController keeps the first persistent path of the process; each test has its own data folder.
-			typeof(AppController).GetField("_persistentDataPath", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 		}
 
 		public override void Dispose()
@@ -71,18 +69,6 @@ namespace Bravetor.Tests
 			return result.Value;
 		}
 
-		/// <summary>Runs frames until cond holds or the wall-clock time is up (the server answers on other threads).</summary>
-		private static bool Until(Func<bool> cond, double seconds = 15)
-		{
-			DateTime end = DateTime.UtcNow.AddSeconds(seconds);
-			while (!cond())
-			{
-				if (DateTime.UtcNow > end) return false;
-				EngineLoop.Frame();
-				Thread.Sleep(1);
-			}
-			return true;
-		}
 
 		/// <summary>One RalrezoAPI call, its callback reached through RalrezoManager's update.</summary>
 		private static Reply Call(Action<onResultRequest> request)

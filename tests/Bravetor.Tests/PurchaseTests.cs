@@ -128,18 +128,6 @@ namespace Bravetor.Tests
 			reader.Stop();
 		}
 
-		/// <summary>Runs frames until cond holds or the wall-clock time is up (the server answers on other threads).</summary>
-		private static bool Until(Func<bool> cond, double seconds = 10)
-		{
-			DateTime end = DateTime.UtcNow.AddSeconds(seconds);
-			while (!cond())
-			{
-				if (DateTime.UtcNow > end) return false;
-				EngineLoop.Frame();
-				Thread.Sleep(1);
-			}
-			return true;
-		}
 
 		private static SubscriptionInterfaceMgr OpenPaywall(RalrezoIAP iap, bool expectProducts = true)
 		{

@@ -40,18 +40,6 @@ namespace Bravetor.Tests
 			return SceneManager.GetActiveScene().name;
 		}
 
-		/// <summary>Runs frames until cond holds or the wall-clock time is up (the server answers on other threads).</summary>
-		private static bool Until(Func<bool> cond, double seconds = 20)
-		{
-			DateTime end = DateTime.UtcNow.AddSeconds(seconds);
-			while (!cond())
-			{
-				if (DateTime.UtcNow > end || EngineLoop.QuitRequested) return false;
-				EngineLoop.Frame();
-				Thread.Sleep(1);
-			}
-			return true;
-		}
 
 		/// <summary>
 		/// What a new process would start without: the data folder AppController keeps (each test has its own)
@@ -61,10 +49,7 @@ namespace Bravetor.Tests
 		{
 			// The last run's objects go first: their OnDestroy (the session's stop event) reads the config.
 			EngineLoop.Reset();
-			const BindingFlags statics = BindingFlags.NonPublic | BindingFlags.Static;
-			typeof(AppController).GetField("_persistentDataPath", statics).SetValue(null, null);
-			typeof(ConfigJSONReader).GetField("instance", statics).SetValue(null, null);
-			typeof(LocalizationJSONReader).GetField("_instance", statics).SetValue(null, null);
+			FreshProcess();
 			return FirstScene.Build();
 		}
 
@@ -97,8 +82,6 @@ namespace Bravetor.Tests
 		/// <summary>Back on the same port: RalrezoAPI's URLs are fixed once per process.</summary>
 		private void ServerUp()
 		{
-			FieldInfo port = typeof(Backend.Server).GetField("requestedPort", BindingFlags.NonPublic | BindingFlags.Instance);
-			if (port != null) port.SetValue(server, server.Port);
 			server.Start();
 		}
 
