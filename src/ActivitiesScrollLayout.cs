@@ -24,7 +24,6 @@ public class ActivitiesScrollLayout : MonoBehaviour
 
 	private ActivitiesLayout m_layout;
 	private float m_scrollValue;
-	private bool m_autoScrolling;
 
 	public void Init()
 	{
@@ -57,10 +56,8 @@ public class ActivitiesScrollLayout : MonoBehaviour
 
 		scroll.Stop();
 		DOTween.Kill(SCROLL_TRANSITION_ID);
-		m_autoScrolling = true;
 		DOTween.To(() => m_scrollValue, SetScrollValue, ClampScroll(topicLayout.Layout.Rect.y), SCROLL_TRANSITION_DURATION)
-			.SetId(SCROLL_TRANSITION_ID)
-			.OnComplete(() => m_autoScrolling = false);
+			.SetId(SCROLL_TRANSITION_ID);
 	}
 
 	/// <summary>
@@ -76,7 +73,6 @@ public class ActivitiesScrollLayout : MonoBehaviour
 
 		scroll.Stop();
 		DOTween.Kill(SCROLL_TRANSITION_ID);
-		m_autoScrolling = false;
 
 		Rect rect = activityLayout.Layout.Rect;
 		SetScrollValue(ClampScroll(rect.center.y - GetViewportHeight() / 2));
@@ -102,7 +98,6 @@ public class ActivitiesScrollLayout : MonoBehaviour
 		}
 
 		DOTween.Kill(SCROLL_TRANSITION_ID);
-		m_autoScrolling = false;
 
 		SetScrollValue(ClampScroll(m_scrollValue + movement));
 		SelectTopicInView();
@@ -111,7 +106,7 @@ public class ActivitiesScrollLayout : MonoBehaviour
 	private void SelectTopicInView()
 	{
 		EducatorsModeController controller = UIMgr.GetInstance().GetController<EducatorsModeController>();
-		if (controller == null || m_autoScrolling)
+		if (controller == null)
 		{
 			return;
 		}

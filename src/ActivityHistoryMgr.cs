@@ -43,9 +43,6 @@ public class ActivityHistoryMgr : ILogicMgr
 
 	public void Add(ActivityInterface activity)
 	{
-		if (activity == null)
-			return;
-
 		// The list is already updated when OnRemove reports the old place, so a replay never
 		// looks like an empty history to the listeners.
 		int index = m_items.FindIndex(obj => obj.ID == activity.ID);

@@ -8,13 +8,9 @@ public static class Common {
 
 	/// <summary>
 	/// Width divided by height of the screen, read at every call so it follows screen changes.
-	/// A screen without height gives 1.
 	/// </summary>
 	public static float ASPECT_RATIO {
 		get {
-			if (Screen.height <= 0) {
-				return 1f;
-			}
 			return (float)Screen.width / Screen.height;
 		}
 	}

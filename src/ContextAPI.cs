@@ -59,8 +59,7 @@ public static class ContextAPI {
 		}
 
 		try {
-			string id = ExtMethods.GetIDFA();
-			return id ?? string.Empty;
+			return ExtMethods.GetIDFA();
 		} catch (Exception e) {
 			DebugSystem.LogWarning("ContextAPI: advertising id not available (" + e.Message + ")");
 			return string.Empty;

@@ -2,8 +2,9 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// The kids-mode carousel of activities. It keeps the full list it was given, so activities that
-/// are hidden while offline (RemoveNotDownloadedActivities) can come back (RestoreAllActivities).
+/// The kids-mode carousel of activities. It keeps the full list it was given (with the items
+/// inserted or removed since), so activities that are hidden while offline
+/// (RemoveNotDownloadedActivities) can come back (RestoreAllActivities).
 /// Changing its items keeps the selected activity selected and raises no selection.
 /// </summary>
 public class KidsModeActivitiesScroll : IScrollCarousel<ActivityInterface>
@@ -40,13 +41,9 @@ public class KidsModeActivitiesScroll : IScrollCarousel<ActivityInterface>
 		SetItems(m_allActivities);
 	}
 
-	public override void AddItem(ActivityInterface item)
-	{
-		InsertItem(m_items.Count, item);
-	}
-
 	public override void InsertItem(int index, ActivityInterface item)
 	{
+		m_allActivities.Insert(Mathf.Clamp(index, 0, m_allActivities.Count), item);
 		List<ActivityInterface> items = new List<ActivityInterface>(m_items);
 		items.Insert(Mathf.Clamp(index, 0, items.Count), item);
 		SetItems(items);
@@ -54,6 +51,7 @@ public class KidsModeActivitiesScroll : IScrollCarousel<ActivityInterface>
 
 	public override void RemoveItem(ActivityInterface item)
 	{
+		m_allActivities.Remove(item);
 		List<ActivityInterface> items = new List<ActivityInterface>(m_items);
 		if (items.Remove(item))
 		{

@@ -36,17 +36,11 @@ public class LayoutBlock : ScriptableObject
 	}
 
 	/// <summary>
-	/// Every call gives a new block, a copy of the asset at path; without the asset, an empty block
-	/// of that type.
+	/// Every call gives a new block, a copy of the asset at path.
 	/// </summary>
 	public static T GetFromResources<T>(string path) where T : LayoutBlock
 	{
-		T asset = Resources.Load<T>(path);
-		if (asset == null)
-		{
-			return ScriptableObject.CreateInstance<T>();
-		}
-		return Object.Instantiate<T>(asset);
+		return Object.Instantiate<T>(Resources.Load<T>(path));
 	}
 
 	protected void Place(LayoutBlock child, Vector2 localPosition)

@@ -23,11 +23,6 @@ public class UILocalization : MonoBehaviour
 		}
 
 		Text text = GetComponent<Text>();
-		if (text == null)
-		{
-			return;
-		}
-
 		string translation = Localization.GetText(key);
 		if (!string.IsNullOrEmpty(translation))
 		{

@@ -10,8 +10,7 @@ public class VerticalScrollListener : ScrollListener
 	{
 		if (m_fScaleFactor == 0)
 		{
-			Canvas canvas = GetComponentInParent<Canvas>();
-			m_fScaleFactor = (canvas != null && canvas.scaleFactor > 0) ? canvas.scaleFactor : 1f;
+			m_fScaleFactor = GetComponentInParent<Canvas>().scaleFactor;
 		}
 
 		m_movement = data.delta.y / m_fScaleFactor;

@@ -32,7 +32,7 @@ public class VideoController : MonoBehaviour
 
 	public IEnumerator Play()
 	{
-		if (m_show && mediaPlayerCtrl != null)
+		if (m_show)
 		{
 			m_ended = false;
 			mediaPlayerCtrl.OnEnd += OnVideoEnd;

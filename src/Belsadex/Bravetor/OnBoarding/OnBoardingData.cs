@@ -10,7 +10,7 @@ namespace Belsadex.Bravetor.OnBoarding
 		/// <summary>
 		/// Same length the educator form asks for ("passwordTooShort").
 		/// </summary>
-		public const int PASSWORD_MIN_LENGTH = 4;
+		private const int PASSWORD_MIN_LENGTH = 4;
 
 		// Something before the @, and a domain with at least one dot; no spaces.
 		private static readonly Regex EMAIL_REGEX = new Regex( @"^[^@\s]+@[^@\s]+\.[^@\s]+$" );

@@ -10,10 +10,10 @@ namespace Belsadex.Bravetor.OnBoarding
 	public static class OnBoardingHelper
 	{
 		// Server codes the onboarding screens tell apart; any other code gets the general text.
-		public const int SERVER_EMPTY_EMAIL = 100;
-		public const int SERVER_EMAIL_TAKEN = 101;
-		public const int SERVER_EMAIL_NOT_VALID = 102;
-		public const int SERVER_INVALID_USER = 201;
+		private const int SERVER_EMPTY_EMAIL = 100;
+		private const int SERVER_EMAIL_TAKEN = 101;
+		private const int SERVER_EMAIL_NOT_VALID = 102;
+		private const int SERVER_INVALID_USER = 201;
 
 		private const string GENERAL_ERROR_KEY = "APIResponse.fail";
 
