@@ -15,11 +15,6 @@ namespace GAF.Core
 		bool m_playing;
 		float m_frameTime;
 
-		public bool isPlaying()
-		{
-			return m_playing;
-		}
-
 		public void play()
 		{
 			m_playing = true;

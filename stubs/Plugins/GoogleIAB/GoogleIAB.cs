@@ -1,7 +1,7 @@
 // Stand-in for the Prime31 Google IAB plug-in's Prime31.GoogleIAB (plug-in not available here).
 // There is no Google Play store here: billing is "not supported", inventory queries fail and
 // purchases fail with BillingUnavailable, each answered on the next frame through GoogleIABManager.
-// Test-only: TestReportPurchase / TestReportPurchaseFailed raise the store's purchase answers at once;
+// Test-only: TestReportPurchase raises the store's purchase answer at once;
 // only a test's own call makes the stand-in report a purchase. TestStockProduct / TestAddOwnedPurchase
 // give the store a catalogue and purchases it holds: once a test has given any, billing is supported
 // and queryInventory answers with them (purchases still fail: the user never pays here).
@@ -71,14 +71,6 @@ namespace Prime31
 		public static void TestReportPurchase(string sku, string token, string orderId)
 		{
 			GoogleIABManager.RaisePurchaseSucceeded(new GooglePurchase(sku, token, orderId));
-		}
-
-		/// <summary>
-		/// Test-only: raises purchaseFailedEvent at once, e.g. with (int)IABHelper.BillingResponse.UserCanceled.
-		/// </summary>
-		public static void TestReportPurchaseFailed(string error, int response)
-		{
-			GoogleIABManager.RaisePurchaseFailed(error, response);
 		}
 
 		/// <summary>Test-only: drops queued answers and event subscribers (between tests).</summary>

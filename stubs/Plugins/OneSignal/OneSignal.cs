@@ -1,6 +1,6 @@
 // Stand-in for the legacy OneSignal Unity SDK's OneSignal class (SDK not available here).
 // Init keeps the notification handler, SendTags keeps the tags; no ids are ever reported and no
-// notification arrives unless a test sends one (TestReceiveNotification).
+// notification arrives.
 using System.Collections.Generic;
 
 public static class OneSignal
@@ -33,29 +33,5 @@ public static class OneSignal
 		{
 			tags[pair.Key] = pair.Value;
 		}
-	}
-
-	/// <summary>Test-only: the tags sent so far (a copy).</summary>
-	public static Dictionary<string, string> TestGetTags()
-	{
-		return new Dictionary<string, string>(tags);
-	}
-
-	/// <summary>
-	/// Test-only: delivers a notification to the handler given to Init. Returns false when Init
-	/// was not called with a handler.
-	/// </summary>
-	public static bool TestReceiveNotification(string message, Dictionary<string, object> additionalData, bool isActive)
-	{
-		if (notificationHandler == null) return false;
-		notificationHandler(message, additionalData ?? new Dictionary<string, object>(), isActive);
-		return true;
-	}
-
-	/// <summary>Test-only: forgets the handler and the tags (between tests).</summary>
-	public static void TestReset()
-	{
-		notificationHandler = null;
-		tags.Clear();
 	}
 }

@@ -39,18 +39,6 @@ namespace HutongGames.PlayMaker
 			get { return variables ?? (variables = new FsmVariables()); }
 		}
 
-		/// <summary>Name of the state entered on start; the first state when empty.</summary>
-		public string StartState
-		{
-			get { return startState; }
-			set { startState = value; }
-		}
-
-		public FsmState[] States
-		{
-			get { return StateList.ToArray(); }
-		}
-
 		List<FsmState> StateList
 		{
 			get { return states ?? (states = new List<FsmState>()); }
@@ -63,20 +51,6 @@ namespace HutongGames.PlayMaker
 		public string ActiveStateName
 		{
 			get { return ActiveState == null ? "" : ActiveState.Name; }
-		}
-
-		public FsmState AddState(FsmState state)
-		{
-			if (state == null)
-				throw new ArgumentNullException("state");
-			StateList.Add(state);
-			state.Init(this);
-			return state;
-		}
-
-		public FsmState AddState(string stateName, params FsmStateAction[] actions)
-		{
-			return AddState(new FsmState(stateName, actions));
 		}
 
 		public FsmState GetState(string stateName)

@@ -20,12 +20,6 @@ namespace HutongGames.PlayMaker
 
 		public string Name { get; private set; }
 
-		/// <summary>Sent by a state when all its actions have finished.</summary>
-		public static FsmEvent Finished
-		{
-			get { return GetFsmEvent(FinishedName); }
-		}
-
 		public static FsmEvent FindEvent(string eventName)
 		{
 			if (eventName == null)

@@ -18,12 +18,6 @@ namespace HutongGames.PlayMaker
 		/// <summary>The state this action belongs to.</summary>
 		public FsmState State { get; internal set; }
 
-		/// <summary>The object the machine belongs to.</summary>
-		public GameObject Owner
-		{
-			get { return Fsm == null ? null : Fsm.GameObject; }
-		}
-
 		public bool Enabled
 		{
 			get { return m_enabled; }

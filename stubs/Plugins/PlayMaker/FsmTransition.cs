@@ -15,12 +15,6 @@ namespace HutongGames.PlayMaker
 		{
 		}
 
-		public FsmTransition(string eventName, string toState)
-		{
-			this.eventName = eventName;
-			this.toState = toState;
-		}
-
 		public string EventName
 		{
 			get { return eventName; }

@@ -41,11 +41,6 @@ public class PlayMakerFSM : MonoBehaviour
 		get { return Fsm.Variables; }
 	}
 
-	public string ActiveStateName
-	{
-		get { return Fsm.ActiveStateName; }
-	}
-
 	public void SendEvent(string eventName)
 	{
 		LastEvent = eventName;

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 /// <summary>
 /// Asks Android for runtime permissions. There is no Android here, so no permission is granted
-/// and a request calls its deny callback, unless a test granted the permission with SetPermitted.
+/// and a request calls its deny callback.
 /// </summary>
 public static class UniAndroidPermission
 {
@@ -27,18 +27,6 @@ public static class UniAndroidPermission
 		else if (onDeny != null)
 		{
 			onDeny();
-		}
-	}
-
-	/// <summary>Test hook: grants or revokes a permission (there is no device to ask).</summary>
-	public static void SetPermitted(AndroidPermission permission, bool granted)
-	{
-		lock (s_granted)
-		{
-			if (granted)
-				s_granted.Add(permission);
-			else
-				s_granted.Remove(permission);
 		}
 	}
 }

@@ -7,8 +7,7 @@
 // this assembly cannot see, so Show/Hide take the edge as a generic enum argument.
 //
 // Test-only hooks: SimulateMessage(url) raises OnReceivedMessage; SimulateNavigate(url) plays a page
-// navigation (a "uniwebview://" url becomes a message, as in the SDK); SimulateShouldClose() plays
-// the Android back button. TestIsShown and TestEvaluatedScripts read what the game did.
+// navigation (a "uniwebview://" url becomes a message, as in the SDK).
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -137,35 +136,6 @@ public class UniWebView : MonoBehaviour
 		}
 		history.Add(pageUrl ?? string.Empty);
 		RaiseLoadComplete(true, null);
-	}
-
-	/// <summary>
-	/// Test-only: the user pressed the close/back button. Asks OnWebViewShouldClose; when it answers
-	/// true (or nobody listens) the view is hidden and this component destroyed. Returns the answer.
-	/// </summary>
-	public bool SimulateShouldClose()
-	{
-		WebViewShouldCloseDelegate handler = OnWebViewShouldClose;
-		bool close = handler == null || handler(this);
-		if (close)
-		{
-			shown = false;
-			pending.Clear();
-			Destroy(this);
-		}
-		return close;
-	}
-
-	/// <summary>Test-only: whether the view is shown (after Show, before Hide).</summary>
-	public bool TestIsShown
-	{
-		get { return shown; }
-	}
-
-	/// <summary>Test-only: the scripts given to EvaluatingJavaScript, in order.</summary>
-	public IList<string> TestEvaluatedScripts
-	{
-		get { return evaluatedScripts.AsReadOnly(); }
 	}
 
 	#endregion

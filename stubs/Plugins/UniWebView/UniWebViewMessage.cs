@@ -39,21 +39,9 @@ public struct UniWebViewMessage
 		}
 	}
 
-	/// <summary>The whole URL the page opened.</summary>
-	public string rawMessage
-	{
-		get { return _rawMessage; }
-	}
-
 	/// <summary>The part between "://" and "?" (e.g. "close" for "uniwebview://close").</summary>
 	public string path
 	{
 		get { return _path; }
-	}
-
-	/// <summary>The query's key/value pairs.</summary>
-	public Dictionary<string, string> args
-	{
-		get { return _args; }
 	}
 }

@@ -25,10 +25,7 @@ namespace UnityEngine
 		}
 
 		public int fullPathHash { get { return m_FullPath; } }
-		public int nameHash { get { return m_FullPath; } }
 		public float length { get { return m_Length; } }
 		public float normalizedTime { get { return m_NormalizedTime; } }
-		public float speed { get { return m_Speed; } }
-		public bool loop { get { return m_Loop; } }
 	}
 }

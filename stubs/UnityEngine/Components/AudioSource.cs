@@ -25,7 +25,6 @@ namespace UnityEngine
 		[SerializeField] bool m_Loop;
 		[SerializeField] bool m_Mute;
 		[SerializeField] bool m_PlayOnAwake = true;
-		[SerializeField] int m_Priority = 128;
 		[SerializeField] float m_SpatialBlend;
 
 		[NonSerialized] PlayState m_State = PlayState.Stopped;
@@ -50,12 +49,6 @@ namespace UnityEngine
 			set { m_Volume = Mathf.Clamp01(value); }
 		}
 
-		public float pitch
-		{
-			get { return m_Pitch; }
-			set { m_Pitch = Mathf.Clamp(value, -3f, 3f); }
-		}
-
 		public bool loop
 		{
 			get { return m_Loop; }
@@ -72,12 +65,6 @@ namespace UnityEngine
 		{
 			get { return m_PlayOnAwake; }
 			set { m_PlayOnAwake = value; }
-		}
-
-		public int priority
-		{
-			get { return m_Priority; }
-			set { m_Priority = Mathf.Clamp(value, 0, 256); }
 		}
 
 		public float spatialBlend
@@ -167,11 +154,6 @@ namespace UnityEngine
 		{
 			// Delay given in samples at 44.1 kHz, as in Unity's old overload.
 			PlayAfter(delay / 44100.0);
-		}
-
-		public void PlayDelayed(float delay)
-		{
-			PlayAfter(Math.Max(0f, delay));
 		}
 
 		void PlayAfter(double delay)

@@ -19,8 +19,6 @@ namespace UnityEngine
 		[SerializeField] float m_FieldOfView = 60f;
 		[SerializeField] float m_NearClipPlane = 0.3f;
 		[SerializeField] float m_FarClipPlane = 1000f;
-		[SerializeField] float m_Depth;
-		[SerializeField] int m_CullingMask = -1;
 		[SerializeField] Color m_BackGroundColor = new Color(0.192156866f, 0.3019608f, 0.4745098f, 0f);
 		[SerializeField] CameraClearFlags m_ClearFlags = CameraClearFlags.Skybox;
 		[SerializeField] Rect m_NormalizedViewPortRect = new Rect(0f, 0f, 1f, 1f);
@@ -54,14 +52,9 @@ namespace UnityEngine
 		{
 			s_Enabled.Remove(this);
 		}
-
-		public bool orthographic { get { return m_Orthographic; } set { m_Orthographic = value; } }
 		public float orthographicSize { get { return m_OrthographicSize; } set { m_OrthographicSize = value; } }
-		public float fieldOfView { get { return m_FieldOfView; } set { m_FieldOfView = value; } }
 		public float nearClipPlane { get { return m_NearClipPlane; } set { m_NearClipPlane = value; } }
 		public float farClipPlane { get { return m_FarClipPlane; } set { m_FarClipPlane = value; } }
-		public float depth { get { return m_Depth; } set { m_Depth = value; } }
-		public int cullingMask { get { return m_CullingMask; } set { m_CullingMask = value; } }
 		public Color backgroundColor { get { return m_BackGroundColor; } set { m_BackGroundColor = value; } }
 		public CameraClearFlags clearFlags { get { return m_ClearFlags; } set { m_ClearFlags = value; } }
 		public Rect rect { get { return m_NormalizedViewPortRect; } set { m_NormalizedViewPortRect = value; } }
@@ -114,37 +107,16 @@ namespace UnityEngine
 			return CameraPosition + CameraRotation * local;
 		}
 
-		public Vector3 WorldToViewportPoint(Vector3 position)
-		{
-			Vector3 local = Quaternion.Inverse(CameraRotation) * (position - CameraPosition);
-			float halfH = HalfHeight(local.z);
-			float halfW = halfH * aspect;
-			float vx = halfW != 0f ? (local.x / halfW + 1f) * 0.5f : 0.5f;
-			float vy = halfH != 0f ? (local.y / halfH + 1f) * 0.5f : 0.5f;
-			return new Vector3(vx, vy, local.z);
-		}
-
 		public Vector3 ScreenToViewportPoint(Vector3 position)
 		{
 			Rect r = pixelRect;
 			return new Vector3(r.width != 0f ? (position.x - r.x) / r.width : 0f, r.height != 0f ? (position.y - r.y) / r.height : 0f, position.z);
 		}
 
-		public Vector3 ViewportToScreenPoint(Vector3 position)
-		{
-			Rect r = pixelRect;
-			return new Vector3(r.x + position.x * r.width, r.y + position.y * r.height, position.z);
-		}
-
 		/// <summary>Screen pixels (z = distance in front of the camera) to world.</summary>
 		public Vector3 ScreenToWorldPoint(Vector3 position)
 		{
 			return ViewportToWorldPoint(ScreenToViewportPoint(position));
-		}
-
-		public Vector3 WorldToScreenPoint(Vector3 position)
-		{
-			return ViewportToScreenPoint(WorldToViewportPoint(position));
 		}
 
 		public Ray ViewportPointToRay(Vector3 position)

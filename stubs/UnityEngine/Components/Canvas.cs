@@ -8,15 +8,12 @@ namespace UnityEngine
 		[SerializeField] Camera m_Camera;
 		[SerializeField] float m_PlaneDistance = 100f;
 		[SerializeField] int m_SortingOrder;
-		[SerializeField] string m_SortingLayerName = "Default";
 		[SerializeField] float m_ScaleFactor = 1f;
 		[SerializeField] float m_ReferencePixelsPerUnit = 100f;
 
 		public RenderMode renderMode { get { return m_RenderMode; } set { m_RenderMode = value; } }
 		public Camera worldCamera { get { return m_Camera; } set { m_Camera = value; } }
-		public float planeDistance { get { return m_PlaneDistance; } set { m_PlaneDistance = value; } }
 		public int sortingOrder { get { return m_SortingOrder; } set { m_SortingOrder = value; } }
-		public string sortingLayerName { get { return m_SortingLayerName; } set { m_SortingLayerName = value; } }
 		public float referencePixelsPerUnit { get { return m_ReferencePixelsPerUnit; } set { m_ReferencePixelsPerUnit = value; } }
 
 		/// <summary>Scale of the canvas relative to the screen (set by a CanvasScaler or by hand).</summary>
@@ -34,11 +31,6 @@ namespace UnityEngine
 				Transform p = transform != null ? transform.parent : null;
 				return p == null || p.GetComponentInParent<Canvas>() == null;
 			}
-		}
-
-		public static void ForceUpdateCanvases()
-		{
-			foreach (Canvas c in FindObjectsOfType<Canvas>()) c.DriveRootRect();
 		}
 
 		/// <summary>

@@ -17,10 +17,5 @@ namespace UnityEngine
 			}
 			m_Positions[index] = position;
 		}
-
-		public Vector3 GetPosition(int index)
-		{
-			return index >= 0 && index < m_Positions.Length ? m_Positions[index] : Vector3.zero;
-		}
 	}
 }

@@ -45,32 +45,6 @@ namespace UnityEngine
 			get { return new EmissionModule(this); }
 		}
 
-		void Settle()
-		{
-			if (m_Playing && !m_Paused && !m_Looping && Time.time - m_PlayStart >= m_Duration)
-				m_Playing = false;
-			double now = Time.time;
-			m_ParticleDeaths.RemoveAll(d => d <= now);
-		}
-
-		public bool isPlaying
-		{
-			get
-			{
-				Settle();
-				return m_Playing && !m_Paused;
-			}
-		}
-
-		public int particleCount
-		{
-			get
-			{
-				Settle();
-				return m_ParticleDeaths.Count;
-			}
-		}
-
 		/// <summary>Seconds since Play (or the time set by Simulate).</summary>
 		public float time
 		{
@@ -124,21 +98,6 @@ namespace UnityEngine
 			}
 		}
 
-		public void Pause()
-		{
-			Pause(true);
-		}
-
-		public void Pause(bool withChildren)
-		{
-			foreach (ParticleSystem ps in Systems(withChildren))
-			{
-				if (!ps.isPlaying) continue;
-				ps.m_SimulatedTime = (float)(Time.time - ps.m_PlayStart);
-				ps.m_Paused = true;
-			}
-		}
-
 		public void Clear()
 		{
 			Clear(true);
@@ -159,11 +118,6 @@ namespace UnityEngine
 		public void Simulate(float t)
 		{
 			Simulate(t, true, true);
-		}
-
-		public void Simulate(float t, bool withChildren)
-		{
-			Simulate(t, withChildren, true);
 		}
 
 		public void Simulate(float t, bool withChildren, bool restart)

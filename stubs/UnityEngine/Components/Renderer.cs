@@ -22,12 +22,6 @@ namespace UnityEngine
 			set { m_Enabled = value; }
 		}
 
-		/// <summary>Enabled on an active object (no camera culling here).</summary>
-		public bool isVisible
-		{
-			get { return m_Enabled && gameObject != null && gameObject.activeInHierarchy; }
-		}
-
 		public int sortingOrder
 		{
 			get { return m_SortingOrder; }

@@ -63,7 +63,6 @@ namespace UnityEngine
 		{
 			public GameObject root;
 			public readonly List<Pending> pending = new List<Pending>();
-			public readonly List<GameObject> built = new List<GameObject>();
 		}
 
 		public static string Kind(string json)
@@ -117,13 +116,6 @@ namespace UnityEngine
 				EngineCore.SendAssetMessage(so, "OnEnable");
 				return so;
 			}
-		}
-
-		// Sets an existing object's fields from a JSON object (used for data assets inside bundles too).
-		public static void Overwrite(object target, string json)
-		{
-			using (JsonDocument doc = JsonDocument.Parse(json, Options))
-				ApplyFields(target, doc.RootElement, null);
 		}
 
 		// ---------------- Prefab ----------------

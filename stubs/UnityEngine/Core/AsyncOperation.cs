@@ -13,11 +13,6 @@ namespace UnityEngine
 			get { return m_isDone; }
 		}
 
-		public float progress
-		{
-			get { return m_isDone ? 1f : m_progress; }
-		}
-
 		public bool allowSceneActivation
 		{
 			get { return m_allowSceneActivation; }

@@ -63,11 +63,6 @@ namespace UnityEngine
 			set { s_fixedDeltaTime = value > 0.0001f ? value : 0.0001f; }
 		}
 
-		public static float fixedTime
-		{
-			get { return (float)s_fixedTime; }
-		}
-
 		public static float timeScale
 		{
 			get { return s_timeScale; }

@@ -1,5 +1,5 @@
 // Part of the Unity engine stand-in (engine not available here): finds a type by full or simple name
-// among the loaded assemblies (and the assemblies next to the program), for prefabs and GetComponent(string).
+// among the loaded assemblies (and the assemblies next to the program), for prefabs and GameObject.CreatePrimitive.
 using System;
 using System.Collections.Generic;
 using System.IO;

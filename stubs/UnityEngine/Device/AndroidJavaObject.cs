@@ -22,9 +22,6 @@ namespace UnityEngine
 			m_ClassName = className;
 		}
 
-		/// <summary>The Java class name this object was made for.</summary>
-		public string className { get { return m_ClassName; } }
-
 		public void Call(string methodName, params object[] args)
 		{
 		}
@@ -57,10 +54,6 @@ namespace UnityEngine
 			return Answer<FieldType>(fieldName);
 		}
 
-		public void SetStatic<FieldType>(string fieldName, FieldType val)
-		{
-		}
-
 		// A blank Java object (named after the member that gave it) for object results, else the type's default.
 		static T Answer<T>(string memberName)
 		{
@@ -70,11 +63,6 @@ namespace UnityEngine
 		}
 
 		public IntPtr GetRawObject()
-		{
-			return IntPtr.Zero;
-		}
-
-		public IntPtr GetRawClass()
 		{
 			return IntPtr.Zero;
 		}

@@ -29,7 +29,6 @@ namespace UnityEngine
 		}
 
 		public static bool isSupported { get { return false; } }
-		public static bool hideInput { get; set; }
 
 		/// <summary>True while the most recently opened keyboard is showing.</summary>
 		public static bool visible { get { return s_Current != null && s_Current.active; } }
@@ -73,13 +72,6 @@ namespace UnityEngine
 		}
 
 		public Status status { get { return m_Status; } }
-		public bool done { get { return m_Status == Status.Done; } }
-
-		/// <summary>The user confirms the text (test helper).</summary>
-		public void Submit()
-		{
-			m_Status = Status.Done;
-		}
 
 		/// <summary>The user dismisses the keyboard (test helper).</summary>
 		public void Cancel()

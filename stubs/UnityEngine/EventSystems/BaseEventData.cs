@@ -12,18 +12,6 @@ namespace UnityEngine.EventSystems
 			m_EventSystem = eventSystem;
 		}
 
-		public EventSystem eventSystem { get { return m_EventSystem; } }
-
 		public bool used { get { return m_Used; } }
-
-		public void Use()
-		{
-			m_Used = true;
-		}
-
-		public void Reset()
-		{
-			m_Used = false;
-		}
 	}
 }

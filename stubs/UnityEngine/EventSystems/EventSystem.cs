@@ -6,7 +6,7 @@ namespace UnityEngine.EventSystems
 {
 	/// <summary>
 	/// The scene's UI event hub: the selected object and raycasts over the enabled raycasters
-	/// (GraphicRaycaster on canvases). It does not poll Input by itself; a test raises pointer
+	/// (BaseRaycaster components). It does not poll Input by itself; a test raises pointer
 	/// events with ExecuteEvents. IsPointerOverGameObject raycasts at Input's mouse (pointer -1)
 	/// or touch position.
 	/// </summary>
@@ -15,8 +15,6 @@ namespace UnityEngine.EventSystems
 		static readonly List<EventSystem> s_Systems = new List<EventSystem>();
 
 		[SerializeField] GameObject m_FirstSelected;
-		[SerializeField] bool m_sendNavigationEvents = true;
-		[SerializeField] int m_DragThreshold = 10;
 
 		[NonSerialized] GameObject m_CurrentSelected;
 		[NonSerialized] bool m_SelectionGuard;

@@ -13,16 +13,6 @@ namespace UnityEngine.EventSystems
 			Middle = 2
 		}
 
-		public enum FramePressState
-		{
-			Pressed,
-			Released,
-			PressedAndReleased,
-			NotChanged
-		}
-
-		public List<GameObject> hovered = new List<GameObject>();
-
 		public PointerEventData(EventSystem eventSystem)
 			: base(eventSystem)
 		{
@@ -41,9 +31,7 @@ namespace UnityEngine.EventSystems
 
 		public GameObject pointerEnter { get; set; }
 		public GameObject lastPress { get; private set; }
-		public GameObject rawPointerPress { get; set; }
 		public GameObject pointerDrag { get; set; }
-		public RaycastResult pointerCurrentRaycast { get; set; }
 		public RaycastResult pointerPressRaycast { get; set; }
 		public bool eligibleForClick { get; set; }
 		public int pointerId { get; set; }
@@ -73,16 +61,6 @@ namespace UnityEngine.EventSystems
 		public Camera pressEventCamera
 		{
 			get { return pointerPressRaycast.module != null ? pointerPressRaycast.module.eventCamera : null; }
-		}
-
-		public bool IsPointerMoving()
-		{
-			return delta.sqrMagnitude > 0f;
-		}
-
-		public bool IsScrolling()
-		{
-			return scrollDelta.sqrMagnitude > 0f;
 		}
 
 		public override string ToString()

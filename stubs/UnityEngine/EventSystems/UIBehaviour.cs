@@ -30,20 +30,7 @@ namespace UnityEngine.EventSystems
 			return isActiveAndEnabled;
 		}
 
-		public bool IsDestroyed()
-		{
-			return this == null;
-		}
-
 		protected virtual void OnRectTransformDimensionsChange()
-		{
-		}
-
-		protected virtual void OnTransformParentChanged()
-		{
-		}
-
-		protected virtual void OnCanvasGroupChanged()
 		{
 		}
 	}

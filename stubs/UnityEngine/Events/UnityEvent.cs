@@ -15,11 +15,6 @@ namespace UnityEngine.Events
 			m_Listeners.Add(call);
 		}
 
-		public void RemoveListener(UnityAction call)
-		{
-			m_Listeners.Remove(call);
-		}
-
 		public override void RemoveAllListeners()
 		{
 			m_Listeners.Clear();

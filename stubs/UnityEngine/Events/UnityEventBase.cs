@@ -37,26 +37,6 @@ namespace UnityEngine.Events
 			m_PersistentCalls.Add(new PersistentCall { target = target, methodName = methodName, hasArgument = true, argument = argument });
 		}
 
-		public int GetPersistentEventCount()
-		{
-			return m_PersistentCalls.Count;
-		}
-
-		public Object GetPersistentTarget(int index)
-		{
-			return m_PersistentCalls[index].target;
-		}
-
-		public string GetPersistentMethodName(int index)
-		{
-			return m_PersistentCalls[index].methodName;
-		}
-
-		public void RemovePersistentListeners()
-		{
-			m_PersistentCalls.Clear();
-		}
-
 		/// <summary>Removes the listeners added from code; persistent ones stay, as in Unity.</summary>
 		public abstract void RemoveAllListeners();
 

@@ -4,10 +4,7 @@ namespace UnityEngine
 	/// <summary>A 2D joint with an anchor on each body.</summary>
 	public class AnchoredJoint2D : Joint2D
 	{
-		[SerializeField] Vector2 m_Anchor;
 		[SerializeField] Vector2 m_ConnectedAnchor;
-
-		public Vector2 anchor { get { return m_Anchor; } set { m_Anchor = value; } }
 		public Vector2 connectedAnchor { get { return m_ConnectedAnchor; } set { m_ConnectedAnchor = value; } }
 	}
 }

@@ -9,12 +9,6 @@ namespace UnityEngine
 	{
 		[SerializeField] float m_Radius = 0.5f;
 
-		public float radius
-		{
-			get { return m_Radius; }
-			set { m_Radius = value; }
-		}
-
 		internal float WorldRadius
 		{
 			get

@@ -119,14 +119,6 @@ namespace UnityEngine
 			}
 		}
 
-		/// <summary>Whether the two colliders' bounds overlap (shapes are compared by their boxes).</summary>
-		public bool IsTouching(Collider2D collider)
-		{
-			if (collider == null || !isActiveAndEnabled || !collider.isActiveAndEnabled) return false;
-			Bounds a = bounds, b = collider.bounds;
-			return a.min.x <= b.max.x && a.max.x >= b.min.x && a.min.y <= b.max.y && a.max.y >= b.min.y;
-		}
-
 		/// <summary>Whether a world circle touches the shape: its centre inside, or an outline edge within the radius.</summary>
 		internal virtual bool OverlapsCircle(Vector2 center, float radius)
 		{

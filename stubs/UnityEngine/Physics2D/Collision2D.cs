@@ -10,7 +10,6 @@ namespace UnityEngine
 		Collider2D m_Collider;
 		Collider2D m_OtherCollider;
 		Vector2 m_RelativeVelocity;
-		ContactPoint2D[] m_Contacts = new ContactPoint2D[0];
 
 		public Collision2D()
 		{
@@ -22,23 +21,12 @@ namespace UnityEngine
 			m_Collider = collider;
 			m_OtherCollider = otherCollider;
 		}
-
-		public Collider2D collider { get { return m_Collider; } }
-		public Collider2D otherCollider { get { return m_OtherCollider; } }
-		public Rigidbody2D rigidbody { get { return m_Collider != null ? m_Collider.attachedRigidbody : null; } }
-		public Transform transform { get { return m_Collider != null ? m_Collider.transform : null; } }
 		public GameObject gameObject { get { return m_Collider != null ? m_Collider.gameObject : null; } }
 
 		public Vector2 relativeVelocity
 		{
 			get { return m_RelativeVelocity; }
 			set { m_RelativeVelocity = value; }
-		}
-
-		public ContactPoint2D[] contacts
-		{
-			get { return m_Contacts; }
-			set { m_Contacts = value ?? new ContactPoint2D[0]; }
 		}
 	}
 }

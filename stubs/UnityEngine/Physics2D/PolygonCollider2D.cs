@@ -56,27 +56,6 @@ namespace UnityEngine
 			}
 		}
 
-		public Vector2[] GetPath(int index)
-		{
-			EnsurePath();
-			return (Vector2[])m_Paths[index].points.Clone();
-		}
-
-		public void SetPath(int index, Vector2[] points)
-		{
-			EnsurePath();
-			while (m_Paths.Count <= index) m_Paths.Add(new Path());
-			m_Paths[index].points = points != null ? (Vector2[])points.Clone() : new Vector2[0];
-		}
-
-		public int GetTotalPointCount()
-		{
-			EnsurePath();
-			int n = 0;
-			foreach (Path p in m_Paths) n += p.points.Length;
-			return n;
-		}
-
 		internal override bool ContainsLocal(Vector2 p)
 		{
 			EnsurePath();

@@ -22,12 +22,9 @@ namespace UnityEngine
 		}
 
 		public Collider2D collider { get { return m_Collider; } }
-		public Rigidbody2D rigidbody { get { return m_Collider != null ? m_Collider.attachedRigidbody : null; } }
-		public Transform transform { get { return m_Collider != null ? m_Collider.transform : null; } }
 		public Vector2 point { get { return m_Point; } set { m_Point = value; } }
 		public Vector2 normal { get { return m_Normal; } set { m_Normal = value; } }
 		public float distance { get { return m_Distance; } set { m_Distance = value; } }
-		public float fraction { get { return m_Fraction; } set { m_Fraction = value; } }
 
 		public static implicit operator bool(RaycastHit2D hit)
 		{

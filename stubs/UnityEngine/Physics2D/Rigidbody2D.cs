@@ -99,27 +99,6 @@ namespace UnityEngine
 			}
 		}
 
-		/// <summary>The body's angle in degrees: its transform's z rotation.</summary>
-		public float rotation
-		{
-			get { return transform.eulerAngles.z; }
-			set
-			{
-				Vector3 e = transform.eulerAngles;
-				transform.eulerAngles = new Vector3(e.x, e.y, value);
-			}
-		}
-
-		public void MovePosition(Vector2 position)
-		{
-			this.position = position;
-		}
-
-		public void MoveRotation(float angle)
-		{
-			rotation = angle;
-		}
-
 		public void AddForce(Vector2 force)
 		{
 			AddForce(force, ForceMode2D.Force);
@@ -135,38 +114,12 @@ namespace UnityEngine
 			m_Velocity += dv;
 			m_Sleeping = false;
 		}
-
-		public void AddTorque(float torque)
-		{
-			AddTorque(torque, ForceMode2D.Force);
-		}
-
-		public void AddTorque(float torque, ForceMode2D mode)
-		{
-			if (m_BodyType != RigidbodyType2D.Dynamic || freezeRotation) return;
-			float dw = torque / m_Mass * Mathf.Rad2Deg;
-			if (mode == ForceMode2D.Force) dw *= Time.fixedDeltaTime;
-			m_AngularVelocity += dw;
-		}
-
-		public bool IsSleeping() { return m_Sleeping; }
-		public bool IsAwake() { return !m_Sleeping; }
 		public void Sleep() { m_Sleeping = true; }
-		public void WakeUp() { m_Sleeping = false; }
 
 		// Contact messages for the frame are sent from here (once per frame, after FixedUpdate).
 		void Update()
 		{
 			Physics2DContacts.StepOncePerFrame();
-		}
-
-		public bool OverlapPoint(Vector2 point)
-		{
-			foreach (Collider2D c in GetComponentsInChildren<Collider2D>())
-			{
-				if (c.attachedRigidbody == this && c.OverlapPoint(point)) return true;
-			}
-			return false;
 		}
 	}
 }

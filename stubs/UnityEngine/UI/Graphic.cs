@@ -14,7 +14,6 @@ namespace UnityEngine.UI
 
 		[SerializeField] protected Material m_Material;
 		[SerializeField] Color m_Color = Color.white;
-		[SerializeField] bool m_RaycastTarget = true;
 
 		static Material DefaultUIMaterial
 		{
@@ -38,12 +37,6 @@ namespace UnityEngine.UI
 				m_Color = value;
 				SetVerticesDirty();
 			}
-		}
-
-		public virtual bool raycastTarget
-		{
-			get { return m_RaycastTarget; }
-			set { m_RaycastTarget = value; }
 		}
 
 		public virtual Material material
@@ -72,19 +65,6 @@ namespace UnityEngine.UI
 				CanvasRenderer cr = GetComponent<CanvasRenderer>();
 				if (cr == null) cr = gameObject.AddComponent<CanvasRenderer>();
 				return cr;
-			}
-		}
-
-		/// <summary>Draw order inside the canvas: position in the canvas's depth-first hierarchy order.</summary>
-		public int depth
-		{
-			get
-			{
-				Canvas c = canvas;
-				if (c == null) return -1;
-				Graphic[] all = c.GetComponentsInChildren<Graphic>();
-				for (int i = 0; i < all.Length; i++) if (all[i] == this) return i;
-				return -1;
 			}
 		}
 

@@ -67,27 +67,9 @@ namespace UnityEngine.UI
 
 		[NonSerialized] protected TouchScreenKeyboard m_Keyboard;
 		[NonSerialized] bool m_HasFocus;
-
-		public Text textComponent { get { return m_TextComponent; } set { m_TextComponent = value; UpdateLabel(); } }
 		public Graphic placeholder { get { return m_Placeholder; } set { m_Placeholder = value; UpdateLabel(); } }
 		public ContentType contentType { get { return m_ContentType; } set { m_ContentType = value; UpdateLabel(); } }
 		public SubmitEvent onEndEdit { get { return m_OnEndEdit; } set { m_OnEndEdit = value; } }
-		public OnChangeEvent onValueChanged { get { return m_OnValueChanged; } set { m_OnValueChanged = value; } }
-
-		public int characterLimit
-		{
-			get { return m_CharacterLimit; }
-			set
-			{
-				m_CharacterLimit = Math.Max(0, value);
-				if (m_CharacterLimit > 0 && m_Text.Length > m_CharacterLimit) text = m_Text.Substring(0, m_CharacterLimit);
-			}
-		}
-
-		public bool isFocused { get { return m_HasFocus; } }
-
-		/// <summary>The keyboard opened by the last activation, if the platform has one.</summary>
-		public TouchScreenKeyboard touchScreenKeyboard { get { return m_Keyboard; } }
 
 		public virtual string text
 		{

@@ -4,7 +4,5 @@ namespace UnityEngine.UI
 	/// <summary>A Graphic that masks can clip.</summary>
 	public abstract class MaskableGraphic : Graphic
 	{
-		[SerializeField] bool m_Maskable = true;
-
 	}
 }

@@ -7,12 +7,6 @@ namespace UnityEngine.UI
 		[SerializeField] Texture m_Texture;
 		[SerializeField] Rect m_UVRect = new Rect(0f, 0f, 1f, 1f);
 
-		public Texture texture
-		{
-			get { return m_Texture; }
-			set { m_Texture = value; }
-		}
-
 		public override Texture mainTexture { get { return m_Texture; } }
 
 		/// <summary>Sizes the rect to the texture's pixel size times the UV rect.</summary>

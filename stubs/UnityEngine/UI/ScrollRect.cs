@@ -49,21 +49,13 @@ namespace UnityEngine.UI
 		[NonSerialized] Scrollbar m_HookedV;
 
 		public RectTransform content { get { return m_Content; } set { m_Content = value; } }
-		public bool horizontal { get { return m_Horizontal; } set { m_Horizontal = value; } }
-		public bool vertical { get { return m_Vertical; } set { m_Vertical = value; } }
 		public RectTransform viewport { get { return m_Viewport; } set { m_Viewport = value; } }
-		public ScrollRectEvent onValueChanged { get { return m_OnValueChanged; } set { m_OnValueChanged = value; } }
 
 		public Vector2 velocity { get { return m_Velocity; } set { m_Velocity = value; } }
 
 		protected RectTransform viewRect
 		{
 			get { return m_Viewport != null ? m_Viewport : transform as RectTransform; }
-		}
-
-		public void StopMovement()
-		{
-			m_Velocity = Vector2.zero;
 		}
 
 		// ---------------- Bounds ----------------

@@ -28,7 +28,6 @@ namespace UnityEngine.UI
 		[SerializeField] ScrollEvent m_OnValueChanged = new ScrollEvent();
 
 		public RectTransform handleRect { get { return m_HandleRect; } set { m_HandleRect = value; UpdateVisuals(); } }
-		public Direction direction { get { return m_Direction; } set { m_Direction = value; UpdateVisuals(); } }
 
 		public float value
 		{

@@ -36,9 +36,6 @@ namespace UnityEngine.UI
 		[NonSerialized] bool m_PointerInside;
 		[NonSerialized] bool m_PointerDown;
 		[NonSerialized] bool m_HasSelection;
-
-		public Transition transition { get { return m_Transition; } set { m_Transition = value; OnSetProperty(); } }
-		public ColorBlock colors { get { return m_Colors; } set { m_Colors = value; OnSetProperty(); } }
 		public SpriteState spriteState { get { return m_SpriteState; } set { m_SpriteState = value; OnSetProperty(); } }
 
 		public Image image

@@ -32,9 +32,6 @@ namespace UnityEngine.UI
 		[SerializeField] protected float m_Value;
 		[SerializeField] SliderEvent m_OnValueChanged = new SliderEvent();
 
-		public RectTransform handleRect { get { return m_HandleRect; } set { m_HandleRect = value; UpdateVisuals(); } }
-		public Direction direction { get { return m_Direction; } set { m_Direction = value; UpdateVisuals(); } }
-
 		public float minValue
 		{
 			get { return m_MinValue; }
@@ -72,8 +69,6 @@ namespace UnityEngine.UI
 			}
 			set { this.value = Mathf.Lerp(m_MinValue, m_MaxValue, value); }
 		}
-
-		public SliderEvent onValueChanged { get { return m_OnValueChanged; } set { m_OnValueChanged = value; } }
 
 		float ClampValue(float input)
 		{

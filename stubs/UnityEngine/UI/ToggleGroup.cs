@@ -36,21 +36,5 @@ namespace UnityEngine.UI
 		{
 			return m_Toggles.Exists(t => t != null && t.isOn);
 		}
-
-		public IEnumerable<Toggle> ActiveToggles()
-		{
-			return m_Toggles.FindAll(t => t != null && t.isOn);
-		}
-
-		public void SetAllTogglesOff()
-		{
-			bool old = m_AllowSwitchOff;
-			m_AllowSwitchOff = true;
-			foreach (Toggle t in m_Toggles.ToArray())
-			{
-				if (t != null) t.isOn = false;
-			}
-			m_AllowSwitchOff = old;
-		}
 	}
 }

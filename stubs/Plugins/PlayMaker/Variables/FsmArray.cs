@@ -13,10 +13,6 @@ namespace HutongGames.PlayMaker
 		{
 		}
 
-		public FsmArray(string name) : base(name)
-		{
-		}
-
 		public int Length
 		{
 			get { return values.Length; }

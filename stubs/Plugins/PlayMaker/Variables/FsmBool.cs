@@ -15,10 +15,6 @@ namespace HutongGames.PlayMaker
 		{
 		}
 
-		public FsmBool(string name) : base(name)
-		{
-		}
-
 		public bool Value
 		{
 			get { return value; }

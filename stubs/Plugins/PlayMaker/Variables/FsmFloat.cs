@@ -15,10 +15,6 @@ namespace HutongGames.PlayMaker
 		{
 		}
 
-		public FsmFloat(string name) : base(name)
-		{
-		}
-
 		public float Value
 		{
 			get { return value; }

@@ -14,10 +14,6 @@ namespace HutongGames.PlayMaker
 		{
 		}
 
-		public FsmGameObject(string name) : base(name)
-		{
-		}
-
 		public GameObject Value
 		{
 			get { return value; }

@@ -15,10 +15,6 @@ namespace HutongGames.PlayMaker
 		{
 		}
 
-		public FsmInt(string name) : base(name)
-		{
-		}
-
 		public int Value
 		{
 			get { return value; }

@@ -14,10 +14,6 @@ namespace HutongGames.PlayMaker
 		{
 		}
 
-		public FsmObject(string name) : base(name)
-		{
-		}
-
 		public UnityEngine.Object Value
 		{
 			get { return value; }

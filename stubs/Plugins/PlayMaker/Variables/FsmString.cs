@@ -15,10 +15,6 @@ namespace HutongGames.PlayMaker
 		{
 		}
 
-		public FsmString(string name) : base(name)
-		{
-		}
-
 		public string Value
 		{
 			get { return value; }

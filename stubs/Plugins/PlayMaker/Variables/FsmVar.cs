@@ -17,12 +17,6 @@ namespace HutongGames.PlayMaker
 		{
 		}
 
-		public FsmVar(NamedVariable variable)
-		{
-			NamedVar = variable;
-			Type = KindOf(variable);
-		}
-
 		public VariableType Type { get; set; }
 
 		/// <summary>The FSM variable UpdateValue writes to.</summary>
@@ -54,15 +48,6 @@ namespace HutongGames.PlayMaker
 		{
 			if (NamedVar != null)
 				NamedVar.RawValue = value;
-		}
-
-		static VariableType KindOf(NamedVariable v)
-		{
-			if (v is FsmFloat) return VariableType.Float;
-			if (v is FsmInt) return VariableType.Int;
-			if (v is FsmBool) return VariableType.Bool;
-			if (v is FsmString) return VariableType.String;
-			return VariableType.Unknown;
 		}
 	}
 }

@@ -19,12 +19,6 @@ namespace HutongGames.PlayMaker
 		{
 		}
 
-		protected NamedVariable(string name)
-		{
-			this.name = name;
-			useVariable = !string.IsNullOrEmpty(name);
-		}
-
 		public string Name
 		{
 			get { return name; }

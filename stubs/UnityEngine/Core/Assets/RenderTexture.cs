@@ -6,12 +6,6 @@ namespace UnityEngine
 	{
 		public static RenderTexture active { get; set; }
 
-		public RenderTexture(int width, int height, int depth)
-		{
-			m_width = width;
-			m_height = height;
-		}
-
 		internal Color PixelAt(int x, int y)
 		{
 			return new Color(0f, 0f, 0f, 0f);

@@ -39,11 +39,6 @@ namespace UnityEngine
 			get { return m_rect; }
 		}
 
-		public Vector2 pivot
-		{
-			get { return m_pivot; }
-		}
-
 		public float pixelsPerUnit
 		{
 			get { return m_pixelsPerUnit; }
