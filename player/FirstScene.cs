@@ -19,18 +19,7 @@ namespace Bravetor.Player
 		public static StartupManager Build()
 		{
 			EngineLoop.Reset(Name);
-
-			new GameObject("AutomatizerInit").AddComponent<AutomatizerInit>();
-			new GameObject("StandaloneInit").AddComponent<StandaloneInit>();
-			new GameObject("Localization").AddComponent<Localization>();
-
-			GameObject ralrezo = new GameObject("RalrezoManager");
-			ralrezo.SetActive(false);
-			ralrezo.AddComponent<RalrezoIAP>();
-			ralrezo.AddComponent<RalrezoManager>();
-			ralrezo.SetActive(true);
-
-			new GameObject("AppController").AddComponent<AppController>();
+			BuildManagers();
 
 			GameObject root = new GameObject("StartupManager");
 			root.SetActive(false);
@@ -55,6 +44,22 @@ namespace Bravetor.Player
 
 			root.SetActive(true);
 			return startup;
+		}
+
+		/// <summary>The scene's managers without StartupManager: the settings, Localization, RalrezoManager (with RalrezoIAP) and AppController.</summary>
+		public static void BuildManagers()
+		{
+			new GameObject("AutomatizerInit").AddComponent<AutomatizerInit>();
+			new GameObject("StandaloneInit").AddComponent<StandaloneInit>();
+			new GameObject("Localization").AddComponent<Localization>();
+
+			GameObject ralrezo = new GameObject("RalrezoManager");
+			ralrezo.SetActive(false);
+			ralrezo.AddComponent<RalrezoIAP>();
+			ralrezo.AddComponent<RalrezoManager>();
+			ralrezo.SetActive(true);
+
+			new GameObject("AppController").AddComponent<AppController>();
 		}
 
 		static VideoController BuildVideo(GameObject root)

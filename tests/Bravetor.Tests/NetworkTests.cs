@@ -5,6 +5,7 @@ using System.Reflection;
 using System.Text.Json.Nodes;
 using System.Threading;
 using UnityEngine;
+using Bravetor.Player;
 using Xunit;
 using AppEvents = Belsadex.Bravetor.Analytics.Events;
 
@@ -44,16 +45,8 @@ namespace Bravetor.Tests
 		/// <summary>The first scene's objects (as player/FirstScene builds them) and, with config, the config from the backend.</summary>
 		private static User StartApp(bool config = true)
 		{
-			new GameObject("AutomatizerInit").AddComponent<AutomatizerInit>();
-			new GameObject("StandaloneInit").AddComponent<StandaloneInit>();
+			FirstScene.BuildManagers();
 			BackendFixture.Point();
-			new GameObject("Localization").AddComponent<Localization>();
-			GameObject ralrezo = new GameObject("RalrezoManager");
-			ralrezo.SetActive(false);
-			ralrezo.AddComponent<RalrezoIAP>();
-			ralrezo.AddComponent<RalrezoManager>();
-			ralrezo.SetActive(true);
-			new GameObject("AppController").AddComponent<AppController>();
 			EngineLoop.Frame();
 			if (config) Assert.True(Load(ConfigJSONReader.getInstance()));
 			return RalrezoManager.User();
