@@ -51,7 +51,7 @@ namespace com.amazon.device.iap.cpt
 			response.RequestId = NextRequestId();
 			response.Status = StatusNotSupported;
 			response.AmazonUserData = new AmazonUserData();
-			AmazonIapV2Dispatcher.Post(() => Deliver(userDataListeners, response));
+			StoreAnswers.Post(() => Deliver(userDataListeners, response));
 		}
 
 		public void Purchase(SkuInput skuInput)
@@ -60,7 +60,7 @@ namespace com.amazon.device.iap.cpt
 			response.RequestId = NextRequestId();
 			response.Status = StatusNotSupported;
 			response.AmazonUserData = new AmazonUserData();
-			AmazonIapV2Dispatcher.Post(() => Deliver(purchaseListeners, response));
+			StoreAnswers.Post(() => Deliver(purchaseListeners, response));
 		}
 
 		public void GetPurchaseUpdates(ResetInput resetInput)
@@ -71,7 +71,7 @@ namespace com.amazon.device.iap.cpt
 			response.AmazonUserData = new AmazonUserData();
 			response.Receipts = new List<PurchaseReceipt>();
 			response.HasMore = false;
-			AmazonIapV2Dispatcher.Post(() => Deliver(purchaseUpdatesListeners, response));
+			StoreAnswers.Post(() => Deliver(purchaseUpdatesListeners, response));
 		}
 
 		public void GetProductData(SkusInput skusInput)
@@ -81,7 +81,7 @@ namespace com.amazon.device.iap.cpt
 			response.Status = StatusNotSupported;
 			response.ProductDataMap = new Dictionary<string, ProductData>();
 			response.UnavailableSkus = skusInput != null && skusInput.Skus != null ? new List<string>(skusInput.Skus) : new List<string>();
-			AmazonIapV2Dispatcher.Post(() => Deliver(productDataListeners, response));
+			StoreAnswers.Post(() => Deliver(productDataListeners, response));
 		}
 
 		public void NotifyFulfillment(NotifyFulfillmentInput notifyFulfillmentInput)
@@ -150,7 +150,7 @@ namespace com.amazon.device.iap.cpt
 		/// <summary>Test-only: a fresh store (no listeners, no queued answers) between tests.</summary>
 		public static void TestReset()
 		{
-			AmazonIapV2Dispatcher.Clear();
+			StoreAnswers.Clear();
 			instance = null;
 		}
 	}

@@ -22,10 +22,10 @@ namespace Prime31
 			GoogleIAB.publicKey = publicKey;
 			if (HasTestStore())
 			{
-				GoogleIABManager.Post(GoogleIABManager.RaiseBillingSupported);
+				StoreAnswers.Post(GoogleIABManager.RaiseBillingSupported);
 				return;
 			}
-			GoogleIABManager.Post(() => GoogleIABManager.RaiseBillingNotSupported(BillingNotAvailable));
+			StoreAnswers.Post(() => GoogleIABManager.RaiseBillingNotSupported(BillingNotAvailable));
 		}
 
 		public static void setAutoVerifySignatures(bool shouldVerify)
@@ -39,10 +39,10 @@ namespace Prime31
 			{
 				System.Collections.Generic.List<GoogleSkuInfo> found = stock.FindAll(s => System.Array.IndexOf(skus, s.productId) >= 0);
 				System.Collections.Generic.List<GooglePurchase> purchases = new System.Collections.Generic.List<GooglePurchase>(owned);
-				GoogleIABManager.Post(() => GoogleIABManager.RaiseQueryInventorySucceeded(purchases, found));
+				StoreAnswers.Post(() => GoogleIABManager.RaiseQueryInventorySucceeded(purchases, found));
 				return;
 			}
-			GoogleIABManager.Post(() => GoogleIABManager.RaiseQueryInventoryFailed(BillingNotAvailable));
+			StoreAnswers.Post(() => GoogleIABManager.RaiseQueryInventoryFailed(BillingNotAvailable));
 		}
 
 		private static bool HasTestStore()
@@ -64,7 +64,7 @@ namespace Prime31
 
 		public static void purchaseProduct(string sku)
 		{
-			GoogleIABManager.Post(() => GoogleIABManager.RaisePurchaseFailed(BillingNotAvailable, (int)IABHelper.BillingResponse.BillingUnavailable));
+			StoreAnswers.Post(() => GoogleIABManager.RaisePurchaseFailed(BillingNotAvailable, (int)IABHelper.BillingResponse.BillingUnavailable));
 		}
 
 		/// <summary>Test-only: raises purchaseSucceededEvent at once with a purchase of the given sku.</summary>

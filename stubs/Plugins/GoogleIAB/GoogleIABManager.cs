@@ -1,6 +1,6 @@
 // Stand-in for the Prime31 Google IAB plug-in's Prime31.GoogleIABManager (plug-in not available
-// here): the store's answers, raised as static events on the frame after the call, from a hidden
-// object named "GoogleIABManager" (as the plug-in's native side answers through such an object).
+// here): the store's answers, raised as static events on the frame after the call (queued through
+// StoreAnswers, as the plug-in's native side answers on a later frame).
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -16,40 +16,6 @@ namespace Prime31
 		public static event Action<string, string> purchaseCompleteAwaitingVerificationEvent;
 		public static event Action<GooglePurchase> purchaseSucceededEvent;
 		public static event Action<string, int> purchaseFailedEvent;
-
-		private static readonly object gate = new object();
-		private static readonly List<Action> pending = new List<Action>();
-		private static GoogleIABManager host;
-
-		/// <summary>Queues an answer for the next frame.</summary>
-		internal static void Post(Action answer)
-		{
-			lock (gate)
-			{
-				pending.Add(answer);
-			}
-			if (host == null)
-			{
-				GameObject go = new GameObject("GoogleIABManager");
-				DontDestroyOnLoad(go);
-				host = go.AddComponent<GoogleIABManager>();
-			}
-		}
-
-		private void Update()
-		{
-			List<Action> due;
-			lock (gate)
-			{
-				if (pending.Count == 0) return;
-				due = new List<Action>(pending);
-				pending.Clear();
-			}
-			foreach (Action answer in due)
-			{
-				answer();
-			}
-		}
 
 		internal static void RaiseBillingNotSupported(string error)
 		{
@@ -90,10 +56,7 @@ namespace Prime31
 		/// <summary>Drops queued answers and all event subscribers (between tests).</summary>
 		internal static void Reset()
 		{
-			lock (gate)
-			{
-				pending.Clear();
-			}
+			StoreAnswers.Clear();
 			billingSupportedEvent = null;
 			billingNotSupportedEvent = null;
 			queryInventorySucceededEvent = null;
