@@ -1,6 +1,7 @@
 // The start: plays the engine's part for the app's first scene (Unity's player and scene files are not available here).
 using UnityEngine;
 using UnityEngine.UI;
+using static Bravetor.Player.SceneKit;
 
 namespace Bravetor.Player
 {
@@ -19,6 +20,7 @@ namespace Bravetor.Player
 		public static StartupManager Build()
 		{
 			EngineLoop.Reset(Name);
+			Scenes.Install();
 			BuildManagers();
 
 			GameObject root = new GameObject("StartupManager");
@@ -122,18 +124,6 @@ namespace Bravetor.Player
 		{
 			Button button = go.AddComponent<Button>();
 			button.onClick.AddListener(delegate { controller.Action_RetryConnection(button); });
-		}
-
-		static void Click(GameObject go, UnityEngine.Events.UnityAction action)
-		{
-			go.AddComponent<Button>().onClick.AddListener(action);
-		}
-
-		static GameObject Child(GameObject parent, string name)
-		{
-			GameObject go = new GameObject(name);
-			go.transform.SetParent(parent.transform, false);
-			return go;
 		}
 	}
 }

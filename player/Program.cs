@@ -1,19 +1,21 @@
-// The start: plays the engine's part for the app's first scene (Unity's player is not available here).
+// The start: plays the engine's and the device's part for the app (Unity's player is not available here).
 using System;
 using System.Globalization;
+using System.Threading;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
 namespace Bravetor.Player
 {
 	/// <summary>
-	/// dotnet run --project player [seconds]: builds the first scene and runs the engine loop, printing the
-	/// log, until the app loads its next scene, quits, or the time limit (default 60 s) passes; then prints
+	/// dotnet run --project player [seconds]: builds the first scene, then each scene the app loads, and runs
+	/// the engine loop in wall time, printing the log and doing the commands typed on standard input (see
+	/// Commands), until the app quits, "quit" is typed, or the time limit (default 300 s) passes; then prints
 	/// the active scene.
 	/// </summary>
 	public static class Program
 	{
-		public const float DefaultSeconds = 60f;
+		public const float DefaultSeconds = 300f;
 
 		public static int Main(string[] args)
 		{
@@ -24,16 +26,27 @@ namespace Bravetor.Player
 				return 2;
 			}
 
+			Commands commands = new Commands(Console.Out);
+			Thread keyboard = new Thread(delegate ()
+			{
+				string line;
+				while ((line = Console.In.ReadLine()) != null)
+					commands.Enqueue(line);
+			});
+			keyboard.IsBackground = true;
+			keyboard.Start();
+
 			// Game time follows the wall clock, so the server's replies arrive when they would on a device.
 			EngineLoop.Paced = true;
 			FirstScene.Build();
-			bool sceneLoaded = false;
-			SceneManager.sceneLoaded += delegate { sceneLoaded = true; };
-
-			EngineLoop.RunUntil(delegate { return sceneLoaded || EngineLoop.QuitRequested; }, seconds);
+			bool done = EngineLoop.RunUntil(delegate
+			{
+				commands.Step();
+				return commands.QuitTyped || EngineLoop.QuitRequested;
+			}, seconds);
 			if (EngineLoop.QuitRequested)
 				Console.WriteLine("The app quit.");
-			else if (!sceneLoaded)
+			else if (!done)
 				Console.WriteLine("Time limit reached (" + seconds.ToString(CultureInfo.InvariantCulture) + " s).");
 
 			Console.WriteLine("Active scene: " + SceneManager.GetActiveScene().name);

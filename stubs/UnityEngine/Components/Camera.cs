@@ -119,6 +119,22 @@ namespace UnityEngine
 			return ViewportToWorldPoint(ScreenToViewportPoint(position));
 		}
 
+		/// <summary>World to viewport (0..1, z = distance in front of the camera).</summary>
+		public Vector3 WorldToViewportPoint(Vector3 position)
+		{
+			Vector3 local = Quaternion.Inverse(CameraRotation) * (position - CameraPosition);
+			float halfH = HalfHeight(local.z);
+			float halfW = halfH * aspect;
+			return new Vector3(halfW != 0f ? local.x / halfW * 0.5f + 0.5f : 0.5f, halfH != 0f ? local.y / halfH * 0.5f + 0.5f : 0.5f, local.z);
+		}
+
+		public Vector3 WorldToScreenPoint(Vector3 position)
+		{
+			Vector3 v = WorldToViewportPoint(position);
+			Rect r = pixelRect;
+			return new Vector3(r.x + v.x * r.width, r.y + v.y * r.height, v.z);
+		}
+
 		public Ray ViewportPointToRay(Vector3 position)
 		{
 			Vector3 forward = CameraRotation * Vector3.forward;

@@ -1,6 +1,6 @@
 // Part of the Unity engine stand-in (engine not available here): the engine loop that the player and
 // the tests drive in place of Unity's player. One Frame() is one fixed step of 1/30 s game time:
-//   pending scene loads -> Start -> FixedUpdate (+WaitForFixedUpdate) -> Start -> Update -> coroutines
+//   pending scene loads -> Start -> FixedUpdate (+WaitForFixedUpdate) -> Start -> OnMouse* -> Update -> coroutines
 //   -> Invoke timers -> LateUpdate -> WaitForEndOfFrame -> destroy queue.
 // Frames run as fast as the CPU allows; only while engine-known background work (WWW downloads) is in
 // flight, or when Paced is on, does a frame wait on the wall clock (at most one step).
@@ -96,6 +96,7 @@ namespace UnityEngine
 					EngineCore.FixedStageDone();
 				}
 				EngineCore.RunPendingStarts();
+				Touchscreen.SendMouseEvents();
 				EngineCore.CallOnLive("Update");
 				EngineCore.ResumeCoroutines();
 				EngineCore.RunInvokes();
@@ -146,6 +147,10 @@ namespace UnityEngine
 			}
 		}
 
+		// Builds the objects of a scene being loaded, by name, as its scene file would (set by the player;
+		// cleared by Reset). New objects go into that scene while it runs.
+		public static Action<string> SceneBuilder { get; set; }
+
 		// Build settings: scene names in build-index order. Without a list every scene name loads.
 		public static void SetBuildScenes(params string[] sceneNames)
 		{
@@ -171,6 +176,7 @@ namespace UnityEngine
 			PlayerPrefs.Reload();
 			Application.ResetState();
 			QuitRequested = false;
+			SceneBuilder = null;
 			lock (s_log)
 			{
 				s_log.Clear();

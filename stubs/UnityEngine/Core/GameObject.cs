@@ -37,7 +37,7 @@ namespace UnityEngine
 			m_transform = new Transform();
 			m_transform.m_gameObject = this;
 			m_components.Add(m_transform);
-			m_sceneHandle = SceneManager.ActiveHandle;
+			m_sceneHandle = SceneManager.CreationHandle;
 			m_isAsset = !register;
 			if (register)
 				EngineCore.RegisterGameObject(this);

@@ -1,6 +1,7 @@
 // Stand-in for Unity's UnityEngine.SceneManagement.SceneManager (engine not available here).
-// Scenes are empty here: loading one (at the start of the next frame) destroys what is not
-// DontDestroyOnLoad (Single mode), makes it active, raises sceneLoaded and calls OnLevelWasLoaded(buildIndex).
+// Scene files are not here: loading one (at the start of the next frame) destroys what is not
+// DontDestroyOnLoad (Single mode), makes it active, lets EngineLoop.SceneBuilder (the player) build its objects
+// into it, raises sceneLoaded and calls OnLevelWasLoaded(buildIndex).
 // Build indices: the names given to EngineLoop.SetBuildScenes, in order; without such a list any name loads
 // and gets the next free index.
 using System;
@@ -35,6 +36,7 @@ namespace UnityEngine.SceneManagement
 		static readonly List<PendingLoad> s_pending = new List<PendingLoad>();
 		static int s_nextHandle = 2;
 		static int s_activeHandle;
+		static int s_buildingHandle;
 
 		public static event UnityAction<Scene, LoadSceneMode> sceneLoaded;
 		public static event UnityAction<Scene> sceneUnloaded;
@@ -48,6 +50,23 @@ namespace UnityEngine.SceneManagement
 		internal static int ActiveHandle
 		{
 			get { return s_activeHandle; }
+		}
+
+		// The scene that new objects go to: the one being built, else the active one.
+		internal static int CreationHandle
+		{
+			get { return s_buildingHandle != 0 ? s_buildingHandle : s_activeHandle; }
+		}
+
+		static void Build(SceneData scene)
+		{
+			Action<string> builder = EngineLoop.SceneBuilder;
+			if (builder == null)
+				return;
+			s_buildingHandle = scene.handle;
+			try { builder(scene.name); }
+			catch (Exception e) { Debug.LogException(e); }
+			finally { s_buildingHandle = 0; }
 		}
 
 		internal static SceneData Data(int handle)
@@ -301,6 +320,7 @@ namespace UnityEngine.SceneManagement
 				foreach (SceneData d in unloaded)
 					RaiseUnloaded(new Scene(d.handle));
 				Raise(activeSceneChanged, oldActive, new Scene(scene.handle));
+				Build(scene);
 				if (p.op != null)
 					p.op.Complete();
 				RaiseLoaded(new Scene(scene.handle), p.mode);
@@ -309,6 +329,7 @@ namespace UnityEngine.SceneManagement
 			else
 			{
 				SceneData scene = NewScene(p.name, p.buildIndex);
+				Build(scene);
 				if (p.op != null)
 					p.op.Complete();
 				RaiseLoaded(new Scene(scene.handle), p.mode);

@@ -12,6 +12,15 @@ namespace UnityEngine.EventSystems
 		public delegate void EventFunction<T1>(T1 handler, BaseEventData eventData);
 		public static readonly EventFunction<ISelectHandler> selectHandler = (h, d) => h.OnSelect(d);
 		public static readonly EventFunction<IDeselectHandler> deselectHandler = (h, d) => h.OnDeselect(d);
+		public static readonly EventFunction<IPointerEnterHandler> pointerEnterHandler = (h, d) => h.OnPointerEnter((PointerEventData)d);
+		public static readonly EventFunction<IPointerExitHandler> pointerExitHandler = (h, d) => h.OnPointerExit((PointerEventData)d);
+		public static readonly EventFunction<IPointerDownHandler> pointerDownHandler = (h, d) => h.OnPointerDown((PointerEventData)d);
+		public static readonly EventFunction<IPointerUpHandler> pointerUpHandler = (h, d) => h.OnPointerUp((PointerEventData)d);
+		public static readonly EventFunction<IPointerClickHandler> pointerClickHandler = (h, d) => h.OnPointerClick((PointerEventData)d);
+		public static readonly EventFunction<IInitializePotentialDragHandler> initializePotentialDrag = (h, d) => h.OnInitializePotentialDrag((PointerEventData)d);
+		public static readonly EventFunction<IBeginDragHandler> beginDragHandler = (h, d) => h.OnBeginDrag((PointerEventData)d);
+		public static readonly EventFunction<IDragHandler> dragHandler = (h, d) => h.OnDrag((PointerEventData)d);
+		public static readonly EventFunction<IEndDragHandler> endDragHandler = (h, d) => h.OnEndDrag((PointerEventData)d);
 
 		static void Handlers<T>(GameObject go, List<T> results) where T : IEventSystemHandler
 		{
@@ -33,6 +42,26 @@ namespace UnityEngine.EventSystems
 			Handlers(target, handlers);
 			foreach (T h in handlers) functor(h, eventData);
 			return handlers.Count > 0;
+		}
+
+		/// <summary>The first object from root up the hierarchy that has an enabled T handler, or null.</summary>
+		public static GameObject GetEventHandler<T>(GameObject root) where T : IEventSystemHandler
+		{
+			List<T> handlers = new List<T>();
+			for (Transform t = root != null ? root.transform : null; t != null; t = t.parent)
+			{
+				Handlers(t.gameObject, handlers);
+				if (handlers.Count > 0) return t.gameObject;
+			}
+			return null;
+		}
+
+		/// <summary>Executes the event on the first object from root up the hierarchy that handles it; returns that object or null.</summary>
+		public static GameObject ExecuteHierarchy<T>(GameObject root, BaseEventData eventData, EventFunction<T> callbackFunction) where T : IEventSystemHandler
+		{
+			GameObject handler = GetEventHandler<T>(root);
+			if (handler != null) Execute(handler, eventData, callbackFunction);
+			return handler;
 		}
 	}
 }

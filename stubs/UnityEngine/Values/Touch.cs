@@ -7,9 +7,11 @@ namespace UnityEngine
 		int m_FingerId;
 		Vector2 m_Position;
 		Vector2 m_PositionDelta;
+		TouchPhase m_Phase;
 
 		public int fingerId { get { return m_FingerId; } set { m_FingerId = value; } }
 		public Vector2 position { get { return m_Position; } set { m_Position = value; } }
 		public Vector2 deltaPosition { get { return m_PositionDelta; } set { m_PositionDelta = value; } }
+		public TouchPhase phase { get { return m_Phase; } set { m_Phase = value; } }
 	}
 }

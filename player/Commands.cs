@@ -1,0 +1,256 @@
+// The start: the device's touch screen, keyboard and display as typed commands (no device here).
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+namespace Bravetor.Player
+{
+	/// <summary>
+	/// Typed commands, one a line, done in order between frames (Step runs before each frame):
+	///   tap NAME            a touch on the object (name or path)
+	///   drag NAME TO        press on NAME, move over a few frames to TO (an object, or "x y" screen point), release
+	///   type NAME TEXT      set the InputField's text and end the edit
+	///   key KEY             press and release a KeyCode (Escape is the Android back button)
+	///   wait SECONDS        let the game run
+	///   screen              print the active scene and the objects a user sees
+	///   quit                end the player
+	/// A command that names an object waits until an active object of that name or path exists.
+	/// </summary>
+	public sealed class Commands
+	{
+		const int DragFrames = 6;
+
+		readonly ConcurrentQueue<string> pending = new ConcurrentQueue<string>();
+		readonly TextWriter output;
+		IEnumerator<bool> current;
+
+		public Commands(TextWriter output)
+		{
+			this.output = output;
+		}
+
+		/// <summary>Set once "quit" is done.</summary>
+		public bool QuitTyped { get; private set; }
+
+		/// <summary>No command running or waiting.</summary>
+		public bool Idle
+		{
+			get { return current == null && pending.IsEmpty; }
+		}
+
+		public void Enqueue(string line)
+		{
+			pending.Enqueue(line);
+		}
+
+		/// <summary>Advances the running command by one frame's worth, starting the next ones as they end.</summary>
+		public void Step()
+		{
+			while (!QuitTyped)
+			{
+				if (current == null)
+				{
+					string line;
+					if (!pending.TryDequeue(out line))
+						return;
+					current = Parse(line.Trim());
+					if (current == null)
+						continue;
+				}
+				bool more;
+				try
+				{
+					more = current.MoveNext();
+				}
+				catch (Exception e)
+				{
+					output.WriteLine("  failed: " + e.Message);
+					more = false;
+				}
+				if (more)
+					return;
+				current = null;
+			}
+		}
+
+		IEnumerator<bool> Parse(string line)
+		{
+			if (line.Length == 0 || line.StartsWith("#"))
+				return null;
+			string[] words = line.Split(new[] { ' ', '\t' }, 2, StringSplitOptions.RemoveEmptyEntries);
+			string rest = words.Length > 1 ? words[1].Trim() : "";
+			output.WriteLine("> " + line);
+			switch (words[0].ToLowerInvariant())
+			{
+				case "tap": return Tap(rest);
+				case "drag": return Drag(rest);
+				case "type": return Type(rest);
+				case "key": return Key(rest);
+				case "wait": return Wait(rest);
+				case "screen": Print(); return null;
+				case "quit": QuitTyped = true; return null;
+			}
+			output.WriteLine("  unknown command; use tap, drag, type, key, wait, screen or quit");
+			return null;
+		}
+
+		/// <summary>Waits until an active object of that name or path exists; holder[0] gets it.</summary>
+		IEnumerator<bool> Await(string name, GameObject[] holder)
+		{
+			bool said = false;
+			float start = Time.unscaledTime;
+			while ((holder[0] = GameObject.Find(name)) == null)
+			{
+				if (!said && Time.unscaledTime - start > 5f)
+				{
+					output.WriteLine("  waiting for \"" + name + "\"...");
+					said = true;
+				}
+				yield return true;
+			}
+		}
+
+		// The UI object a touch on go lands on: go itself, unless it is a 2D collider in the world.
+		static GameObject UiTarget(GameObject go)
+		{
+			return go.GetComponent<Collider2D>() == null || go.GetComponentInParent<Canvas>() != null ? go : null;
+		}
+
+		IEnumerator<bool> Tap(string name)
+		{
+			GameObject[] target = new GameObject[1];
+			IEnumerator<bool> wait = Await(name, target);
+			while (wait.MoveNext()) yield return true;
+			GameObject ui = UiTarget(target[0]);
+			Touchscreen.Press(Touchscreen.ScreenPoint(target[0]), ui);
+			yield return true;
+			Touchscreen.Release(ui);
+			yield return true;
+		}
+
+		IEnumerator<bool> Drag(string args)
+		{
+			string[] parts = args.Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
+			if (parts.Length < 2)
+			{
+				output.WriteLine("  usage: drag NAME TO   (TO: an object, or x y)");
+				yield break;
+			}
+			GameObject[] from = new GameObject[1];
+			IEnumerator<bool> wait = Await(parts[0], from);
+			while (wait.MoveNext()) yield return true;
+
+			Vector2 end;
+			GameObject[] to = new GameObject[1];
+			float x, y;
+			if (parts.Length == 3 && float.TryParse(parts[1], NumberStyles.Float, CultureInfo.InvariantCulture, out x)
+				&& float.TryParse(parts[2], NumberStyles.Float, CultureInfo.InvariantCulture, out y))
+			{
+				end = new Vector2(x, y);
+			}
+			else
+			{
+				wait = Await(parts[1], to);
+				while (wait.MoveNext()) yield return true;
+				end = Touchscreen.ScreenPoint(to[0]);
+			}
+
+			Vector2 start = Touchscreen.ScreenPoint(from[0]);
+			Touchscreen.Press(start, UiTarget(from[0]));
+			yield return true;
+			for (int i = 1; i <= DragFrames; i++)
+			{
+				Touchscreen.Move(Vector2.Lerp(start, end, (float)i / DragFrames));
+				yield return true;
+			}
+			Touchscreen.Release(to[0] != null ? UiTarget(to[0]) : null);
+			yield return true;
+		}
+
+		IEnumerator<bool> Type(string args)
+		{
+			string[] parts = args.Split(new[] { ' ', '\t' }, 2, StringSplitOptions.RemoveEmptyEntries);
+			GameObject[] target = new GameObject[1];
+			IEnumerator<bool> wait = Await(parts.Length > 0 ? parts[0] : "", target);
+			while (wait.MoveNext()) yield return true;
+			InputField field = target[0].GetComponent<InputField>();
+			if (field == null)
+			{
+				output.WriteLine("  " + target[0].name + " has no InputField");
+				yield break;
+			}
+			field.ActivateInputField();
+			field.text = parts.Length > 1 ? parts[1] : "";
+			field.DeactivateInputField();
+			yield return true;
+		}
+
+		IEnumerator<bool> Key(string name)
+		{
+			KeyCode key;
+			if (!Enum.TryParse(name, true, out key))
+			{
+				output.WriteLine("  unknown key \"" + name + "\"");
+				yield break;
+			}
+			Input.PressKey(key);
+			yield return true;
+			Input.ReleaseKey(key);
+			yield return true;
+		}
+
+		IEnumerator<bool> Wait(string seconds)
+		{
+			float s;
+			if (!float.TryParse(seconds, NumberStyles.Float, CultureInfo.InvariantCulture, out s))
+			{
+				output.WriteLine("  usage: wait SECONDS");
+				yield break;
+			}
+			float end = Time.unscaledTime + s;
+			while (Time.unscaledTime < end - 1e-4f)
+				yield return true;
+		}
+
+		/// <summary>Prints the active scene and, as a tree, the active objects holding a Text, Button, InputField or Collider2D, with their texts.</summary>
+		public void Print()
+		{
+			output.WriteLine("Scene: " + SceneManager.GetActiveScene().name);
+			List<string> lines = new List<string>();
+			foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>())
+				if (t.parent == null)
+					Collect(t, 1, lines);
+			foreach (string line in lines)
+				output.WriteLine(line);
+		}
+
+		static void Collect(Transform t, int depth, List<string> lines)
+		{
+			if (!t.gameObject.activeInHierarchy)
+				return;
+			int at = lines.Count;
+			string what = Describe(t.gameObject);
+			foreach (Transform child in t)
+				Collect(child, depth + 1, lines);
+			if (what != null || lines.Count > at)
+				lines.Insert(at, new string(' ', depth * 2) + t.name + (what ?? ""));
+		}
+
+		static string Describe(GameObject go)
+		{
+			List<string> parts = new List<string>();
+			InputField field = go.GetComponent<InputField>();
+			if (field != null) parts.Add("[InputField \"" + field.text + "\"]");
+			if (go.GetComponent<Button>() != null) parts.Add("[Button]");
+			if (go.GetComponent<Collider2D>() != null) parts.Add("[Collider2D]");
+			Text text = go.GetComponent<Text>();
+			if (text != null && field == null) parts.Add("\"" + text.text + "\"");
+			return parts.Count > 0 ? " " + string.Join(" ", parts) : null;
+		}
+	}
+}
