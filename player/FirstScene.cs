@@ -48,7 +48,7 @@ namespace Bravetor.Player
 			return startup;
 		}
 
-		/// <summary>The scene's managers without StartupManager: the settings, Localization, RalrezoManager (with RalrezoIAP) and AppController.</summary>
+		/// <summary>The scene's managers without StartupManager: the settings, Localization, RalrezoManager (with RalrezoIAP), AppController and the AudioEngine.</summary>
 		public static void BuildManagers()
 		{
 			new GameObject("AutomatizerInit").AddComponent<AutomatizerInit>();
@@ -62,6 +62,12 @@ namespace Bravetor.Player
 			ralrezo.SetActive(true);
 
 			new GameObject("AppController").AddComponent<AppController>();
+
+			// The app's sounds come from Resources; only a lesson points the engine at its bundles.
+			GameObject audio = new GameObject("AudioEngine");
+			audio.SetActive(false);
+			audio.AddComponent<Belsadex.Bravetor.Core.Audio.AudioEngine>().defaultFromBundle = false;
+			audio.SetActive(true);
 		}
 
 		static VideoController BuildVideo(GameObject root)

@@ -13,6 +13,8 @@ namespace Bravetor.Player
 	{
 		static readonly Dictionary<string, Action> Builders = new Dictionary<string, Action>
 		{
+			{ ForParentsScene.Name, ForParentsScene.Build },
+			{ ReferralScene.Name, ReferralScene.Build },
 		};
 
 		static readonly HashSet<string> Unknown = new HashSet<string>();

@@ -205,7 +205,7 @@ public class ForParentsController : MonoBehaviour {
 		
 		RateUsController.OnDestroy += OnCloseSubscreen;
 		LearningGearController.OnDestroy += OnCloseSubscreen;
-		ReferralControllerOld.OnDestroy += OnCloseSubscreen;
+		ReferralController.OnDestroy += OnCloseSubscreen;
 		MultiprofileWebview.OnDestroy += OnCloseSubscreen;
 		ReportsManager.OnDestroy += OnCloseSubscreen;
 		TeaserMgr.OnDestroy += OnCloseSubscreen;
@@ -218,7 +218,7 @@ public class ForParentsController : MonoBehaviour {
 		
 		RateUsController.OnDestroy -= OnCloseSubscreen;
 		LearningGearController.OnDestroy -= OnCloseSubscreen;
-		ReferralControllerOld.OnDestroy -= OnCloseSubscreen;
+		ReferralController.OnDestroy -= OnCloseSubscreen;
 		MultiprofileWebview.OnDestroy -= OnCloseSubscreen;
 		ReportsManager.OnDestroy -= OnCloseSubscreen;
 		TeaserMgr.OnDestroy -= OnCloseSubscreen;
@@ -438,7 +438,7 @@ public class ForParentsController : MonoBehaviour {
 	}
 
 	void CloseInviteFriend() {
-		ReferralControllerOld.Destroy();
+		UIMgr.GetInstance().GetController<ReferralController>().OnBackClick();
 	}
 
 	void CloseDiskManagement() {

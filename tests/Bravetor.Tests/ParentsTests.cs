@@ -1,0 +1,156 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using Bravetor.Player;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+namespace Bravetor.Tests
+{
+	/// <summary>
+	/// Issue 10, job 1: the parents area. The app is started as the player starts it, a user signs up and
+	/// the app is relaunched to its home scene; then ForParentsController.Open loads "ForParents" (the
+	/// player's builder) and the user taps through its sub-screens with typed commands.
+	/// </summary>
+	[Collection("engine")]
+	public class ParentsTests : EngineTest
+	{
+		private readonly Backend.Server server;
+		private readonly StringWriter typed = new StringWriter();
+		private readonly Commands commands;
+
+		public ParentsTests()
+		{
+			server = BackendFixture.Server;
+			commands = new Commands(typed);
+			ParentalControl.TestMode = false;
+			// UIMgr keeps its controllers in a static table; a new process starts with none.
+			((Dictionary<Type, object>)typeof(UIMgr).GetField("controllers", BindingFlags.NonPublic | BindingFlags.Static)
+				.GetValue(null)).Clear();
+		}
+
+		// ---------------------------------------------------------------- helpers
+
+		/// <summary>Launches, signs up (subscribed or not), relaunches home and opens the parents area.</summary>
+		private ForParentsController OpenParents(bool subscribed)
+		{
+			EngineLoop.Reset();
+			FreshProcess();
+			FirstScene.Build();
+			Assert.True(Until(() => SceneManager.GetActiveScene().name == "OnBoarding"), "onboarding");
+			string email = Guid.NewGuid().ToString("N") + "@example.com";
+			bool? ok = null;
+			RalrezoAPI.getInstance().CreateAndLoginUser(email, string.Empty, "Parent", RalrezoManager.User().anonymousID,
+				(success, txt, codes) => ok = success);
+			Assert.True(Until(() => ok.HasValue) && ok.Value, "sign-up");
+			if (subscribed)
+				Assert.True(server.SetCustomer(email, true));
+
+			EngineLoop.Reset();
+			FreshProcess();
+			FirstScene.Build();
+			Assert.True(Until(() => SceneManager.GetActiveScene().name == "Kids Mode"), "home");
+			ForParentsController.Open();
+			Assert.True(Until(() => GameObject.Find("ForParents") != null));
+			EngineLoop.Frame();
+			return GameObject.Find("ForParents").GetComponent<ForParentsController>();
+		}
+
+		private void Type(params string[] lines)
+		{
+			foreach (string line in lines)
+				commands.Enqueue(line);
+			Assert.True(Until(() => { commands.Step(); return commands.Idle; }), typed + string.Join("\n", EngineLoop.LogEntries));
+		}
+
+		// ---------------------------------------------------------------- 1. the parents area
+
+		[Fact]
+		public void ParentsAreaOpensAndClosesItsSubScreens()
+		{
+			ForParentsController parents = OpenParents(false);
+			Assert.Equal(AppScreen.ForParents, AppController.GetInstance().appScreen);
+			Assert.Equal("v" + ContextAPI.versionCode, parents.components.versionLabel.text);
+			Assert.True(parents.components.premium.activeSelf);
+			Assert.False(parents.components.printables.activeSelf);
+			Assert.False(parents.components.galrotroManagement.activeSelf);
+
+			Type("tap ForParents/Learning Gears");
+			Assert.Equal(ForParentsController.SubScreen.LearningGears, parents.subscreen);
+			Assert.Equal("1", GameObject.Find("UI - Learning Gear(Clone)/Level").GetComponent<UnityEngine.UI.Text>().text);
+			Type("tap UI - Learning Gear(Clone)/Back");
+			Assert.Equal(ForParentsController.SubScreen.None, parents.subscreen);
+			Assert.Null(GameObject.Find("UI - Learning Gear(Clone)"));
+
+			Type("tap ForParents/Rate Us", "tap UI - Rate Us(Clone)/Main/Good Button", "tap UI - Rate Us(Clone)/Good/No Button");
+			Assert.Equal(ForParentsController.SubScreen.None, parents.subscreen);
+			Assert.Equal("False", PlayerPrefs.GetString("showRateUs"));
+
+			Type("tap ForParents/Our Method");
+			Assert.Equal(server.BaseUrl + "/method", Application.lastOpenedURL);
+			parents.SendMessage("OnApplicationFocus", true);
+			Assert.Equal(ForParentsController.SubScreen.None, parents.subscreen);
+
+			Type("tap ForParents/Help");
+			Assert.Equal(ForParentsController.SubScreen.HelpSupport, parents.subscreen);
+			Assert.Equal(server.BaseUrl + "/help/en", UnityEngine.Object.FindObjectOfType<UniWebView>().url);
+			Type("tap ZendeskWebView(Clone)/Button Panel/Close Button");
+			Assert.Null(GameObject.Find("ZendeskWebView(Clone)"));
+
+			Type("tap ForParents/Student Profile");
+			Assert.Equal(ForParentsController.SubScreen.Teaser, parents.subscreen);
+			Type("tap UI - Teaser MultiProfile(Clone)/Close Button");
+			Assert.Equal(ForParentsController.SubScreen.None, parents.subscreen);
+
+			// Premium opens the paywall; the store here has no products, so the paywall closes itself.
+			int closed = 0;
+			Action onClose = () => closed++;
+			SubscriptionInterfaceMgr.OnClose += onClose;
+			Type("tap ForParents/Premium");
+			SubscriptionInterfaceMgr.OnClose -= onClose;
+			Assert.Equal(1, closed);
+			Assert.False(SubscriptionInterfaceMgr.getInstance().Canvas.enabled);
+			Assert.Equal(ForParentsController.SubScreen.None, parents.subscreen);
+		}
+
+		/// <summary>The screen "Invite a friend" opens (the Referral scene) is the one CloseSubscreen closes.</summary>
+		[Fact]
+		public void InviteAFriendOpensAndClosesTheReferralScreen()
+		{
+			ForParentsController parents = OpenParents(false);
+			Type("tap ForParents/Invite");
+			Assert.True(Until(() => GameObject.Find("Referral") != null));
+			Assert.Equal(ForParentsController.SubScreen.InviteFriend, parents.subscreen);
+			parents.CloseSubscreen();
+			EngineLoop.Frame();
+			Assert.Null(GameObject.Find("Referral"));
+			Assert.Equal(ForParentsController.SubScreen.None, parents.subscreen);
+
+			Type("tap ForParents/Invite", "tap Referral/Back");
+			Assert.Null(GameObject.Find("Referral"));
+			Assert.Equal(ForParentsController.SubScreen.None, parents.subscreen);
+		}
+
+		/// <summary>A subscriber has no premium or invite button and sees the reports page with the server's data.</summary>
+		[Fact]
+		public void SubscriberSeesReportsWithServerData()
+		{
+			ForParentsController parents = OpenParents(true);
+			Assert.False(parents.components.premium.activeSelf);
+			Assert.False(parents.components.invite.activeSelf);
+
+			Type("tap ForParents/Progress Reports");
+			UniWebView web = null;
+			List<string> scripts = null;
+			Assert.True(Until(() => (web = UnityEngine.Object.FindObjectOfType<UniWebView>()) != null
+				&& (scripts = (List<string>)typeof(UniWebView).GetField("evaluatedScripts", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(web)).Count > 0));
+			Assert.Equal(ForParentsController.SubScreen.ProgressReports, parents.subscreen);
+			Assert.StartsWith("replacer({", scripts[0]);
+			Assert.EndsWith("," + RalrezoManager.User().getCurrentChild().id + ")", scripts[0]);
+			web.SimulateMessage("uniwebview://close");
+			Assert.True(Until(() => parents.subscreen == ForParentsController.SubScreen.None));
+		}
+	}
+}
