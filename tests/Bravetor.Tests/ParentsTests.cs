@@ -33,8 +33,8 @@ namespace Bravetor.Tests
 
 		// ---------------------------------------------------------------- helpers
 
-		/// <summary>Launches, signs up (subscribed or not), relaunches home and opens the parents area.</summary>
-		private ForParentsController OpenParents(bool subscribed)
+		/// <summary>Launches, signs up (subscribed on platform, or not), relaunches home and opens the parents area.</summary>
+		private ForParentsController OpenParents(string platform = null)
 		{
 			EngineLoop.Reset();
 			FreshProcess();
@@ -45,8 +45,8 @@ namespace Bravetor.Tests
 			RalrezoAPI.getInstance().CreateAndLoginUser(email, string.Empty, "Parent", RalrezoManager.User().anonymousID,
 				(success, txt, codes) => ok = success);
 			Assert.True(Until(() => ok.HasValue) && ok.Value, "sign-up");
-			if (subscribed)
-				Assert.True(server.SetCustomer(email, true));
+			if (platform != null)
+				Assert.True(server.SetCustomer(email, true, platform));
 
 			EngineLoop.Reset();
 			FreshProcess();
@@ -70,7 +70,7 @@ namespace Bravetor.Tests
 		[Fact]
 		public void ParentsAreaOpensAndClosesItsSubScreens()
 		{
-			ForParentsController parents = OpenParents(false);
+			ForParentsController parents = OpenParents();
 			Assert.Equal(AppScreen.ForParents, AppController.GetInstance().appScreen);
 			Assert.Equal("v" + ContextAPI.versionCode, parents.components.versionLabel.text);
 			Assert.True(parents.components.premium.activeSelf);
@@ -119,7 +119,7 @@ namespace Bravetor.Tests
 		[Fact]
 		public void InviteAFriendOpensAndClosesTheReferralScreen()
 		{
-			ForParentsController parents = OpenParents(false);
+			ForParentsController parents = OpenParents();
 			Type("tap ForParents/Invite");
 			Assert.True(Until(() => GameObject.Find("Referral") != null));
 			Assert.Equal(ForParentsController.SubScreen.InviteFriend, parents.subscreen);
@@ -137,7 +137,7 @@ namespace Bravetor.Tests
 		[Fact]
 		public void SubscriberSeesReportsWithServerData()
 		{
-			ForParentsController parents = OpenParents(true);
+			ForParentsController parents = OpenParents("google");
 			Assert.False(parents.components.premium.activeSelf);
 			Assert.False(parents.components.invite.activeSelf);
 
@@ -151,6 +151,27 @@ namespace Bravetor.Tests
 			Assert.EndsWith("," + RalrezoManager.User().getCurrentChild().id + ")", scripts[0]);
 			web.SimulateMessage("uniwebview://close");
 			Assert.True(Until(() => parents.subscreen == ForParentsController.SubScreen.None));
+		}
+
+		/// <summary>A Galrotro subscriber cancels: confirm screen, the ticket on the server, the result text.</summary>
+		[Fact]
+		public void GalrotroSubscriberCancelsThroughConfirmAndTicket()
+		{
+			ForParentsController parents = OpenParents("galrotro");
+			Assert.True(parents.components.galrotroManagement.activeSelf);
+			int tickets = server.Tickets.Count;
+
+			Type("tap ForParents/Galrotro Management/Cancel Subscription", "tap UI - Confirm Screen(Clone)/No Button");
+			Assert.Null(GameObject.Find("UI - Confirm Screen(Clone)"));
+			Assert.Equal(tickets, server.Tickets.Count);
+
+			Type("tap ForParents/Galrotro Management/Cancel Subscription", "tap UI - Confirm Screen(Clone)/Yes Button");
+			Assert.True(Until(() => GameObject.Find("UI - Text Screen(Clone)") != null));
+			Assert.Equal(tickets + 1, server.Tickets.Count);
+			Assert.Equal(Localization.GetText("APIResponse.success"),
+				GameObject.Find("UI - Text Screen(Clone)/Description").GetComponent<UnityEngine.UI.Text>().text);
+			Type("tap UI - Text Screen(Clone)/Ok Button");
+			Assert.Null(GameObject.Find("UI - Text Screen(Clone)"));
 		}
 	}
 }
