@@ -173,5 +173,42 @@ namespace Bravetor.Tests
 			Type("tap UI - Text Screen(Clone)/Ok Button");
 			Assert.Null(GameObject.Find("UI - Text Screen(Clone)"));
 		}
+
+		// ---------------------------------------------------------------- push notifications and deep links
+
+		/// <summary>A push from a referral, handed in as OneSignal would, opens "Invite a friend" in the parents area.</summary>
+		[Fact]
+		public void ReferralPushOpensInviteAFriend()
+		{
+			ForParentsController parents = OpenParents();
+			OneSignal.TestReceive("Your friend joined", new Dictionary<string, object> { { "fromReferral", "true" }, { "pushID", "p-1" } }, true);
+			Assert.Equal("Push Notification", PushNotificationsMgr.GetInstance().sourcePushNotification);
+			Assert.Equal("p-1", OneSignalManager.pushID);
+			Assert.True(Until(() => GameObject.Find("Referral") != null));
+			Assert.Equal(ForParentsController.SubScreen.InviteFriend, parents.subscreen);
+		}
+
+		/// <summary>
+		/// A show_forparents link, handed to DeepLinkMgr as the device's query string when the app regains
+		/// focus, opens its screen once; an unknown screen is dropped.
+		/// </summary>
+		[Fact]
+		public void DeepLinkOpensAParentsScreenOnce()
+		{
+			ForParentsController parents = OpenParents();
+			MethodInfo parse = typeof(DeepLinkMgr).GetMethod("Parse", BindingFlags.NonPublic | BindingFlags.Instance);
+			GameObject app = GameObject.Find("AppMgr");
+
+			parse.Invoke(DeepLinkMgr.GetInstance(), new object[] { "action=show_forparents&screen_name=nowhere" });
+			app.SendMessage("OnApplicationFocus", true);
+			Assert.False(DeepLinkMgr.GetInstance().HasDeeplink());
+			Assert.Equal(ForParentsController.SubScreen.None, parents.subscreen);
+
+			parse.Invoke(DeepLinkMgr.GetInstance(), new object[] { "action=show_forparents&screen_name=learning_gears&deeplink_id=7" });
+			app.SendMessage("OnApplicationFocus", true);
+			Assert.Equal(ForParentsController.SubScreen.LearningGears, parents.subscreen);
+			Assert.NotNull(GameObject.Find("UI - Learning Gear(Clone)"));
+			Assert.False(DeepLinkMgr.GetInstance().HasDeeplink());
+		}
 	}
 }

@@ -1,6 +1,6 @@
 // Stand-in for the legacy OneSignal Unity SDK's OneSignal class (SDK not available here).
 // Init keeps the notification handler, SendTags keeps the tags; no ids are ever reported and no
-// notification arrives.
+// notification arrives unless a test hands one in (TestReceive), as the device would.
 using System.Collections.Generic;
 
 public static class OneSignal
@@ -24,6 +24,12 @@ public static class OneSignal
 
 	public static void RegisterForPushNotifications()
 	{
+	}
+
+	/// <summary>Test-only: a notification arrives, handed to the handler Init was given.</summary>
+	public static void TestReceive(string message, Dictionary<string, object> additionalData, bool isActive)
+	{
+		if (notificationHandler != null) notificationHandler(message, additionalData, isActive);
 	}
 
 	public static void SendTags(Dictionary<string, string> tagsToSend)
