@@ -22,6 +22,7 @@ namespace Bravetor.Player
 			EngineLoop.Reset(Name);
 			Scenes.Install();
 			BuildManagers();
+			DebugPanel.Build();
 
 			GameObject root = new GameObject("StartupManager");
 			root.SetActive(false);
