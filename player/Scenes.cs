@@ -15,6 +15,7 @@ namespace Bravetor.Player
 		{
 			{ ForParentsScene.Name, ForParentsScene.Build },
 			{ ReferralScene.Name, ReferralScene.Build },
+			{ RateUsRewardScene.Name, RateUsRewardScene.Build },
 		};
 
 		static readonly HashSet<string> Unknown = new HashSet<string>();

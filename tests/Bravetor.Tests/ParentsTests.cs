@@ -26,6 +26,7 @@ namespace Bravetor.Tests
 			server = BackendFixture.Server;
 			commands = new Commands(typed);
 			ParentalControl.TestMode = false;
+			Prime31.GoogleIAB.TestReset();
 			// UIMgr keeps its controllers in a static table; a new process starts with none.
 			((Dictionary<Type, object>)typeof(UIMgr).GetField("controllers", BindingFlags.NonPublic | BindingFlags.Static)
 				.GetValue(null)).Clear();
@@ -209,6 +210,62 @@ namespace Bravetor.Tests
 			Assert.Equal(ForParentsController.SubScreen.LearningGears, parents.subscreen);
 			Assert.NotNull(GameObject.Find("UI - Learning Gear(Clone)"));
 			Assert.False(DeepLinkMgr.GetInstance().HasDeeplink());
+		}
+
+		// ---------------------------------------------------------------- popups and referral
+
+		/// <summary>
+		/// A teaser's premium button offers, in turn, the rate-us reward (every third time, config
+		/// rateUsReward.timesToShow), else the paywall. Five stars and OK open the store, the reward is
+		/// redeemed on the server and the popup never shows again.
+		/// </summary>
+		[Fact]
+		public void TeaserOffersTheRateUsRewardEveryThirdTime()
+		{
+			ForParentsController parents = OpenParents();
+			// The store has the products, so the paywall opens (else it takes the app offline).
+			foreach (JSON product in ConfigJSONReader.Payment)
+				Prime31.GoogleIAB.TestStockProduct(product.ToString("IAPkeyGoogleSubscription"), "Plan", "Plan", "4.99", 4990000, "EUR");
+			int rewards = server.RateRewards.Count;
+			for (int i = 0; i < 2; i++)
+			{
+				Type("tap ForParents/Student Profile", "tap UI - Teaser MultiProfile(Clone)/Premium Button", "tap Subscription(Clone)/Main/Back");
+				Assert.Null(GameObject.Find("RateUsReward"));
+			}
+			Type("tap ForParents/Student Profile", "tap UI - Teaser MultiProfile(Clone)/Premium Button",
+				"tap FirstPage/Star5", "type FirstPage/Review Lovely", "tap FirstPage/Send", "tap StorePage/OK");
+			Assert.Equal("market://details?id=com.learnplay.example", Application.lastOpenedURL);
+			Assert.True(Until(() => WaitScreen.gameObject == null && RalrezoManager.User().Rewards.Count == 1));
+			Assert.Equal(rewards + 1, server.RateRewards.Count);
+			Assert.Equal(1, PlayerPrefs.GetInt("RATE_US_REWARD_RATED"));
+			Assert.Null(GameObject.Find("RateUsReward"));
+			Assert.False(RateUsRewardController.TryCreate());
+		}
+
+		/// <summary>
+		/// The inviter's id comes from the attribution's base64 click label (creative "invitation") and is
+		/// kept against later attributions; the referral screen shares links from config with the user's id.
+		/// </summary>
+		[Fact]
+		public void InvitedByFromAttributionAndShareLinks()
+		{
+			ForParentsController parents = OpenParents();
+			com.adjust.sdk.Adjust.TestReportAttribution(new com.adjust.sdk.AdjustAttribution { creative = "invitation",
+				clickLabel = Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes("{\"type\":\"invitation\",\"user_id\":\"u-42\"}")) });
+			com.adjust.sdk.Adjust.TestReportAttribution(new com.adjust.sdk.AdjustAttribution { creative = "invitation",
+				clickLabel = Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes("{\"type\":\"invitation\",\"user_id\":\"u-43\"}")) });
+			// The SDK calls back off the main thread; AdjustMgr hands the work to the next frame.
+			Assert.True(Until(() => ReferralMgr.GetInstance().GetInvitedByUserId() != string.Empty));
+			EngineLoop.Frame();
+			Assert.Equal("u-42", ReferralMgr.GetInstance().GetInvitedByUserId());
+			Assert.True(ReferralMgr.GetInstance().IsUserFromInvitation());
+
+			Type("tap ForParents/Invite");
+			Assert.Null(GameObject.Find("Referral/No Reward/Email"));
+			Assert.Equal(1f, GameObject.Find("Referral/No Reward").GetComponent<CanvasGroup>().alpha);
+			Type("tap Referral/No Reward/WhatsApp");
+			Assert.StartsWith("whatsapp://send?text=", Application.lastOpenedURL);
+			Assert.Contains(Uri.EscapeDataString("/invite?user=" + RalrezoManager.User().id), Application.lastOpenedURL);
 		}
 	}
 }
