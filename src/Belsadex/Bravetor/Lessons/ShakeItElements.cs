@@ -1,7 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Belsadex.Bravetor.Vocab;
-using Belsadex.Bravetor.ShakeIt;
 
 using Belsadex.Bravetor.Model;
 

@@ -1,9 +1,7 @@
 using UnityEngine;
 
-using Belsadex.Bravetor.ShakeIt;
 
 using Belsadex.Bravetor.Model;
-using Belsadex.Bravetor.Vocab;
 using Belsadex.Bravetor.Core;
 
 namespace Belsadex.Bravetor.Lessons 

@@ -33,7 +33,7 @@ namespace Belsadex.Bravetor.Lessons.L2
 		public void introVoice(SimpleFunction callback) {
 			UtilSound.GameSound gs;
 			AudioClip ac = getIntroVoiceClip();
-			gs = new UtilSound.GameSound(new AudioClip[] {ac}, SoundPriority.SUPERIOR, 1f);
+			gs = new UtilSound.GameSound(new AudioClip[] {ac}, SoundPriority.eVeryHighPriority, 1f);
 			UtilSound.instance.playSound(gs);
 			// The callback runs gs.length seconds after playback starts, so the next step waits
 			// for the voice to finish.

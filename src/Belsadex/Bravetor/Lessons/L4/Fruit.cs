@@ -6,7 +6,7 @@ namespace Belsadex.Bravetor.Lessons.L4
 {
     public class Fruit : MonoBehaviour
     {
-        public ESI3Fruits type = ESI3Fruits.apple;
+        public ESI3Fruits type = ESI3Fruits.manzana;
 
         // Constants
         private const float TIME_SHAKE = 7f;

@@ -1,0 +1,10 @@
+namespace Belsadex.Bravetor.Lessons
+{
+	/// <summary>
+	/// The group of elements a shake-it lesson shows.
+	/// </summary>
+	public enum ElementsGroup
+	{
+		fruits, animals
+	}
+}

@@ -1,0 +1,7 @@
+namespace Belsadex.Bravetor.Lessons.MH
+{
+	public enum BathroomObjects
+	{
+		Toothbrush, Sponge, Shower, WaterGlass, Dryer
+	}
+}

@@ -1,0 +1,7 @@
+namespace Belsadex.Bravetor.Lessons.MH
+{
+	public enum KitchenFood
+	{
+		Broccoli, Carrot, Chicken, Fish, Meat, Mushroom, Pepper, Potato, Shrimp, Tomato
+	}
+}

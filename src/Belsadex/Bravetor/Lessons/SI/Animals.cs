@@ -1,0 +1,7 @@
+namespace Belsadex.Bravetor.Lessons.SI
+{
+	public enum Animals
+	{
+		Seal, PolarHare, PolarBear, Penguin, PolarFox
+	}
+}

@@ -1,0 +1,7 @@
+namespace Belsadex.Bravetor.Lessons.SI
+{
+	public enum EToys
+	{
+		ball, bike, doll, teddy, train
+	}
+}

@@ -1,0 +1,14 @@
+using UnityEngine;
+
+/// <summary>
+/// Destroys its object time seconds after it starts.
+/// </summary>
+public class DestroyAfterTime : MonoBehaviour
+{
+	public float time;
+
+	void Start()
+	{
+		Destroy(gameObject, time);
+	}
+}
