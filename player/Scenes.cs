@@ -16,6 +16,7 @@ namespace Bravetor.Player
 			{ ForParentsScene.Name, ForParentsScene.Build },
 			{ ReferralScene.Name, ReferralScene.Build },
 			{ RateUsRewardScene.Name, RateUsRewardScene.Build },
+			{ DiskManagementScene.Name, DiskManagementScene.Build },
 		};
 
 		static readonly HashSet<string> Unknown = new HashSet<string>();

@@ -5,6 +5,7 @@ using System.Reflection;
 using Bravetor.Player;
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using UnityEngine.UI;
 using Xunit;
 
 namespace Bravetor.Tests
@@ -34,8 +35,8 @@ namespace Bravetor.Tests
 
 		// ---------------------------------------------------------------- helpers
 
-		/// <summary>Launches, signs up (subscribed on platform, or not), relaunches home and opens the parents area.</summary>
-		private ForParentsController OpenParents(string platform = null)
+		/// <summary>Launches, signs up (subscribed on platform, or not) and relaunches home.</summary>
+		private void Home(string platform = null)
 		{
 			EngineLoop.Reset();
 			FreshProcess();
@@ -53,6 +54,12 @@ namespace Bravetor.Tests
 			FreshProcess();
 			FirstScene.Build();
 			Assert.True(Until(() => SceneManager.GetActiveScene().name == "Kids Mode"), "home");
+		}
+
+		/// <summary>Home() and the parents area opened as ForParentsController.Open opens it.</summary>
+		private ForParentsController OpenParents(string platform = null)
+		{
+			Home(platform);
 			ForParentsController.Open();
 			Assert.True(Until(() => GameObject.Find("ForParents") != null));
 			EngineLoop.Frame();
@@ -80,7 +87,7 @@ namespace Bravetor.Tests
 
 			Type("tap ForParents/Learning Gears");
 			Assert.Equal(ForParentsController.SubScreen.LearningGears, parents.subscreen);
-			Assert.Equal("1", GameObject.Find("UI - Learning Gear(Clone)/Level").GetComponent<UnityEngine.UI.Text>().text);
+			Assert.Equal("1", GameObject.Find("UI - Learning Gear(Clone)/Level").GetComponent<Text>().text);
 			Type("tap UI - Learning Gear(Clone)/Back");
 			Assert.Equal(ForParentsController.SubScreen.None, parents.subscreen);
 			Assert.Null(GameObject.Find("UI - Learning Gear(Clone)"));
@@ -170,7 +177,7 @@ namespace Bravetor.Tests
 			Assert.True(Until(() => GameObject.Find("UI - Text Screen(Clone)") != null));
 			Assert.Equal(tickets + 1, server.Tickets.Count);
 			Assert.Equal(Localization.GetText("APIResponse.success"),
-				GameObject.Find("UI - Text Screen(Clone)/Description").GetComponent<UnityEngine.UI.Text>().text);
+				GameObject.Find("UI - Text Screen(Clone)/Description").GetComponent<Text>().text);
 			Type("tap UI - Text Screen(Clone)/Ok Button");
 			Assert.Null(GameObject.Find("UI - Text Screen(Clone)"));
 		}
@@ -266,6 +273,33 @@ namespace Bravetor.Tests
 			Type("tap Referral/No Reward/WhatsApp");
 			Assert.StartsWith("whatsapp://send?text=", Application.lastOpenedURL);
 			Assert.Contains(Uri.EscapeDataString("/invite?user=" + RalrezoManager.User().id), Application.lastOpenedURL);
+		}
+
+		// ---------------------------------------------------------------- disk manager
+
+		/// <summary>A downloaded activity is listed under its category; deleting it asks first, then removes its files and its row.</summary>
+		[Fact]
+		public void DiskManagerListsAndDeletesADownload()
+		{
+			Home();
+			ActivityInterface game = AppController.GetInstance()._topics[0].GetAllActivities()[0];
+			game.Download();
+			Assert.True(Until(() => game.downloadStatus == ActivityInterface.DownloadStatus.READY));
+
+			DiskMgrController.Open("laucher");
+			Assert.True(Until(() => GameObject.Find("Games/List/" + game.Name) != null));
+			Assert.False(GameObject.Find("DiskManagement/No Items") != null);
+			Assert.NotEqual("", GameObject.Find(game.Name + "/File Size/Text").GetComponent<Text>().text);
+
+			Type("tap " + game.Name + "/Delete", "tap Dialog/No");
+			Assert.True(game.IsDownloaded());
+			Type("tap " + game.Name + "/Delete", "tap Dialog/Yes", "wait 1");
+			Assert.False(game.IsDownloaded());
+			Assert.Null(GameObject.Find(game.Name));
+			Assert.NotNull(GameObject.Find("DiskManagement/No Items"));
+
+			Type("tap DiskManagement/Back");
+			Assert.Null(GameObject.Find("DiskManagement"));
 		}
 	}
 }
