@@ -19,7 +19,8 @@ namespace Bravetor.Player
 	///   wait SECONDS        let the game run
 	///   screen              print the active scene and the objects a user sees
 	///   quit                end the player
-	/// A command that names an object waits until an active object of that name or path exists.
+	/// A command that names an object waits until an active object of that name or path exists and is fully
+	/// shown (no CanvasGroup above it fading or blocking raycasts).
 	/// </summary>
 	public sealed class Commands
 	{
@@ -99,12 +100,15 @@ namespace Bravetor.Player
 			return null;
 		}
 
-		/// <summary>Waits until an active object of that name or path exists; holder[0] gets it.</summary>
+		/// <summary>
+		/// Waits until an active object of that name or path exists and no CanvasGroup above it blocks
+		/// raycasts or is not fully shown (as while a screen fades in); holder[0] gets it.
+		/// </summary>
 		IEnumerator<bool> Await(string name, GameObject[] holder)
 		{
 			bool said = false;
 			float start = Time.unscaledTime;
-			while ((holder[0] = GameObject.Find(name)) == null)
+			while ((holder[0] = GameObject.Find(name)) == null || Blocked(holder[0].transform))
 			{
 				if (!said && Time.unscaledTime - start > 5f)
 				{
@@ -113,6 +117,15 @@ namespace Bravetor.Player
 				}
 				yield return true;
 			}
+		}
+
+		static bool Blocked(Transform t)
+		{
+			for (; t != null; t = t.parent)
+				foreach (CanvasGroup g in t.GetComponents<CanvasGroup>())
+					if (g.isActiveAndEnabled && (!g.blocksRaycasts || g.alpha < 1f))
+						return true;
+			return false;
 		}
 
 		// The UI object a touch on go lands on: go itself, unless it is a 2D collider in the world.

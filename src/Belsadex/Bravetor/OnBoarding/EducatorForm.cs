@@ -266,36 +266,30 @@ namespace Belsadex.Bravetor.OnBoarding
 			educatorData.fields.Add ("age", age);
 			educatorData.fields.Add ("comments", components.comments.text);
 
-			// Account creation continues only when EmailExist returns false.
-			if (EmailExist (components.email.text)) {
-				return;
-			}
+			// Account creation continues only when the server answers that the email is not taken.
+			EmailExist (components.email.text, () => {
 
 
 			RalrezoAPI.getInstance().CreateAndLoginEducator(components.email.text, components.password.text, string.Empty, string.Empty, educatorData, new onResultRequest(OnComplete));
+			});
 		}
 
 		/// <summary>
-		/// Shows the "emailInDB" message when the server call reports success.
+		/// Shows the "emailInDB" message when the server call reports success; otherwise runs notTaken.
 		/// </summary>
-		bool EmailExist (string email)
+		void EmailExist (string email, System.Action notTaken)
 		{
-			bool exist = false;
-			
 			RalrezoAPI.getInstance ().EmailExist (email, (success, txt, errors) => {
 				if (success) {
-					exist = true;
 					components.emailErrorText.gameObject.SetActive(true);
 					components.emailErrorText.text = Localization.GetText("onBoarding.educatorFormulary.errors.emailInDB");
 					components.generalErrorText.gameObject.SetActive(true);
 				} else {
-					exist = false;
 					components.emailErrorText.gameObject.SetActive(false);
 					components.generalErrorText.gameObject.SetActive(false);
+					notTaken ();
 				}
 			});
-
-			return exist;
 		}
 		
 		/// <summary>
