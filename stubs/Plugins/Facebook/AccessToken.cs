@@ -1,16 +1,16 @@
 // Stand-in for the Facebook Unity SDK's Facebook.Unity.AccessToken (SDK not available here).
-// Sign-in is not available here, so there is never a current token.
+// Sign-in is not available here, so there is no current token unless a test's own FB.TestLogIn gave one.
 using System.Collections.Generic;
 
 namespace Facebook.Unity
 {
 	public class AccessToken
 	{
-		/// <summary>The token of the logged-in user; always null here (no one can log in).</summary>
-		public static AccessToken CurrentAccessToken { get; private set; }
+		/// <summary>The token of the last completed login; null until a test's own FB.TestLogIn (no one can log in).</summary>
+		public static AccessToken CurrentAccessToken { get; internal set; }
 
-		public string TokenString { get; private set; }
+		public string TokenString { get; internal set; }
 
-		public IEnumerable<string> Permissions { get; private set; }
+		public IEnumerable<string> Permissions { get; internal set; }
 	}
 }

@@ -1,6 +1,7 @@
 // Stand-in for the Facebook Unity SDK's Facebook.Unity.FB (SDK not available here).
-// Init succeeds and calls its callback at once; sign-in and sharing are not available, so login and
-// share calls answer a result with Cancelled == false and an Error text, and no one is ever logged in.
+// Init succeeds and calls its callback at once; sign-in and sharing are not available, so a login is
+// answered as cancelled (only a test's own TestLogIn call makes the next one give a token), a share call
+// answers a result with Cancelled == false and an Error text, and no one is ever logged in.
 //
 // The SDK's FacebookDelegate<T> and HideUnityDelegate live in the game's own assembly
 // (src/Facebook/Unity), which this assembly cannot see; callbacks are therefore taken as
@@ -15,7 +16,6 @@ namespace Facebook.Unity
 {
 	public static class FB
 	{
-		public const string LoginNotAvailable = "Facebook login is not available";
 		public const string ShareNotAvailable = "Facebook sharing is not available";
 
 		public static bool IsInitialized { get; private set; }
@@ -45,10 +45,21 @@ namespace Facebook.Unity
 
 		public static void LogInWithReadPermissions(IEnumerable<string> permissions = null, Action<ILoginResult> callback = null)
 		{
+			AccessToken token = s_testToken;
+			s_testToken = null;
+			AccessToken.CurrentAccessToken = token;
 			if (callback != null)
 			{
-				callback(new FacebookResult(LoginNotAvailable));
+				callback(token != null ? new FacebookResult(null) : FacebookResult.Cancel());
 			}
+		}
+
+		static AccessToken s_testToken;
+
+		/// <summary>A test's own call: the next login completes with this token and these granted permissions.</summary>
+		public static void TestLogIn(string tokenString, params string[] permissions)
+		{
+			s_testToken = new AccessToken { TokenString = tokenString, Permissions = permissions };
 		}
 
 		public static void ShareLink(Uri contentURL = null, string contentTitle = "", string contentDescription = "", Uri photoURL = null, Action<IShareResult> callback = null)
