@@ -230,7 +230,7 @@ namespace Bravetor.Player
 				yield return true;
 		}
 
-		/// <summary>Prints the active scene and, as a tree, the active objects holding a Text, Button, InputField or Collider2D, with their texts.</summary>
+		/// <summary>Prints the active scene and, as a tree, the active objects (on a shown canvas) holding a Text, Button, InputField or Collider2D, with their texts.</summary>
 		public void Print()
 		{
 			output.WriteLine("Scene: " + SceneManager.GetActiveScene().name);
@@ -244,7 +244,8 @@ namespace Bravetor.Player
 
 		static void Collect(Transform t, int depth, List<string> lines)
 		{
-			if (!t.gameObject.activeInHierarchy)
+			Canvas canvas = t.GetComponent<Canvas>();
+			if (!t.gameObject.activeInHierarchy || (canvas != null && !canvas.enabled))
 				return;
 			int at = lines.Count;
 			string what = Describe(t.gameObject);
