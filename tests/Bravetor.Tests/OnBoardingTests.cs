@@ -88,13 +88,23 @@ namespace Bravetor.Tests
 		// ---------------------------------------------------------------- 1. the first screen and the flows
 
 		[Fact]
-		public void StartShowsReferralIfInvitedThenIntroAndConfigTrimsAndOrdersTheKidFlow()
+		public void StartShowsReferralIfInvitedThenIntroAndConfigAndExperimentTrimAndOrderTheKidFlow()
 		{
-			server.ConfigOverride = c => c["features"]["onBoarding"]["Flows"]["Kid"] = new JsonObject
+			// The config drops Gender and puts Age first; an experiment every cohort is in then drops Level.
+			server.ConfigOverride = c =>
 			{
-				["Gender"] = new JsonObject { ["enabled"] = false },
-				["Age"] = new JsonObject { ["enabled"] = true },
-				["Level"] = new JsonObject { ["enabled"] = true }
+				c["features"]["onBoarding"]["Flows"]["Kid"] = new JsonObject
+				{
+					["Gender"] = new JsonObject { ["enabled"] = false },
+					["Age"] = new JsonObject { ["enabled"] = true },
+					["Level"] = new JsonObject { ["enabled"] = true }
+				};
+				c["experiments"] = new JsonObject { ["ShortKid"] = new JsonObject
+				{
+					["enabled"] = true, ["eid"] = "9", ["platform"] = new JsonArray(),
+					["cohorts"] = new JsonArray(Enumerable.Range('A', 26).Select(l => (JsonNode)((char)l).ToString()).ToArray()),
+					["Flows"] = new JsonObject { ["Kid"] = new JsonObject { ["Level"] = new JsonObject { ["enabled"] = false } } }
+				} };
 			};
 			PlayerPrefs.SetString("INVITED_BY_USERID", "7");
 			OnBoardingManager m = Launch();
@@ -104,9 +114,9 @@ namespace Bravetor.Tests
 			Do("tap ReferralContinue");
 			Assert.Equal(ScreenName.Intro, m.actualSubScreen.name);
 			Do("tap SignUpButton", "tap ParentButton");
-			Assert.Equal(new[] { ScreenName.Age, ScreenName.Level, ScreenName.Name, ScreenName.ProfileCreation, ScreenName.ProfileCreated },
+			Assert.Equal(new[] { ScreenName.Age, ScreenName.Name, ScreenName.ProfileCreation, ScreenName.ProfileCreated },
 				m.flowController.flows.Single(f => f.flow == Flow.Kid).subScreens.Select(x => x.name));
-			Do("tap Age5", "tap Medium");
+			Do("tap Age5");
 			Assert.True(Until(() => m.actualSubScreen.name == ScreenName.Name));
 
 			// A forced flow (StartupManager's) starts the next launch; the redeemed invitation is not shown again.
