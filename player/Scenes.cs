@@ -17,6 +17,7 @@ namespace Bravetor.Player
 			{ ReferralScene.Name, ReferralScene.Build },
 			{ RateUsRewardScene.Name, RateUsRewardScene.Build },
 			{ DiskManagementScene.Name, DiskManagementScene.Build },
+			{ OnBoardingScene.Name, OnBoardingScene.Build },
 		};
 
 		static readonly HashSet<string> Unknown = new HashSet<string>();

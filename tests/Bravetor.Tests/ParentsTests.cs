@@ -291,7 +291,7 @@ namespace Bravetor.Tests
 			Assert.False(GameObject.Find("DiskManagement/No Items") != null);
 			Assert.NotEqual("", GameObject.Find(game.Name + "/File Size/Text").GetComponent<Text>().text);
 
-			Type("tap " + game.Name + "/Delete", "tap Dialog/No");
+			Type("tap " + game.Name + "/Delete", "tap Dialog/No", "wait 0.5");
 			Assert.True(game.IsDownloaded());
 			Type("tap " + game.Name + "/Delete", "tap Dialog/Yes", "wait 1");
 			Assert.False(game.IsDownloaded());
