@@ -109,8 +109,13 @@ namespace Bravetor.Tests
 
 			Type("tap ForParents/Student Profile");
 			Assert.Equal(ForParentsController.SubScreen.Teaser, parents.subscreen);
-			Type("tap UI - Teaser MultiProfile(Clone)/Close Button");
+			Type("tap UI - Teaser MultiProfile(Clone)/Close Button", "tap ForParents/Offline Mode");
+			Assert.Equal(ForParentsController.SubScreen.Teaser, parents.subscreen);
+			Type("tap UI - Teaser Offline(Clone)/Close Button");
 			Assert.Equal(ForParentsController.SubScreen.None, parents.subscreen);
+
+			Type("tap ForParents/Live");
+			Assert.Equal(server.BaseUrl + "/live?email=" + RalrezoManager.User().email, Application.lastOpenedURL);
 
 			// Premium opens the paywall; the store here has no products, so the paywall closes itself.
 			int closed = 0;
@@ -159,6 +164,17 @@ namespace Bravetor.Tests
 			Assert.EndsWith("," + RalrezoManager.User().getCurrentChild().id + ")", scripts[0]);
 			web.SimulateMessage("uniwebview://close");
 			Assert.True(Until(() => parents.subscreen == ForParentsController.SubScreen.None));
+
+			Type("tap ForParents/Student Profile");
+			Assert.Equal(ForParentsController.SubScreen.StudentProfile, parents.subscreen);
+			web = MultiprofileWebview.GetInstance().GetComponent<UniWebView>();
+			Assert.Equal(server.BaseUrl + "/profiles", web.url);
+			web.SimulateMessage("uniwebview://close");
+			Assert.True(Until(() => parents.subscreen == ForParentsController.SubScreen.None));
+
+			// A subscriber has offline mode already: the button opens nothing.
+			Type("tap ForParents/Offline Mode");
+			Assert.Null(GameObject.Find("UI - Teaser Offline(Clone)"));
 		}
 
 		/// <summary>A Galrotro subscriber cancels: confirm screen, the ticket on the server, the result text.</summary>
