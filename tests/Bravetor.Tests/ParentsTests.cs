@@ -317,5 +317,27 @@ namespace Bravetor.Tests
 			Type("tap DiskManagement/Back");
 			Assert.Null(GameObject.Find("DiskManagement"));
 		}
+
+		/// <summary>
+		/// A download still running is listed; its delete button asks to cancel it (not to delete). Declined,
+		/// the download goes on. (The server here answers at once, so a confirmed cancel would race the end.)
+		/// </summary>
+		[Fact]
+		public void DiskManagerAsksToCancelARunningDownload()
+		{
+			Home();
+			ActivityInterface game = AppController.GetInstance()._topics[0].GetAllActivities()[0];
+			game.Download();
+			DiskMgrController.Open("laucher");
+			EngineLoop.Frame();
+			Assert.True(game.IsDownloading(), "still downloading when the list is made");
+			Assert.NotNull(GameObject.Find("Games/List/" + game.Name));
+
+			Type("tap " + game.Name + "/Delete");
+			Assert.NotNull(GameObject.Find("Dialog/Cancel Item"));
+			Assert.Null(GameObject.Find("Dialog/Delete Item"));
+			Type("tap Dialog/No");
+			Assert.True(Until(() => game.IsDownloaded()));
+		}
 	}
 }
