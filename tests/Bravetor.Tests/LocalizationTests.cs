@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Linq;
+using System.Text.Json.Nodes;
 using Bravetor.Player;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -30,6 +32,7 @@ namespace Bravetor.Tests
 		public override void Dispose()
 		{
 			Environment.SetEnvironmentVariable("BRAVETOR_RESOURCES", null);
+			BackendFixture.Server.ConfigOverride = null;
 			DebugMode.instance = null;
 			base.Dispose();
 		}
@@ -121,11 +124,21 @@ namespace Bravetor.Tests
 			Assert.Equal("en", PlayerPrefs.GetString("LOCALIZATION_ISO"));
 		}
 
-		/// <summary>A product text missing for its product falls back to product.default; a missing key gives nothing.</summary>
+		/// <summary>
+		/// An experiment's texts (for the app's language) come first; a product text missing for its product
+		/// falls back to product.default; a missing key gives nothing.
+		/// </summary>
 		[Fact]
-		public void TextsByKeyWithProductFallback()
+		public void TextsByKeyWithExperimentAndProductFallback()
 		{
+			BackendFixture.Server.ConfigOverride = c => c["experiments"] = new JsonObject { ["Texts"] = new JsonObject
+			{
+				["enabled"] = true, ["eid"] = "5", ["platform"] = new JsonArray(),
+				["cohorts"] = new JsonArray(Enumerable.Range('A', 26).Select(l => (JsonNode)((char)l).ToString()).ToArray()),
+				["texts"] = new JsonObject { ["en"] = new JsonObject { ["product.default.title"] = "Try premium" } }
+			} };
 			Launch();
+			Assert.Equal("Try premium", Localization.GetText("product.default.title"));
 			Assert.Equal("Go premium", Localization.GetText("product.monthly.paywall.title"));
 			Assert.Equal("Not now", Localization.GetText("product.weekly.freeButton"));
 			Assert.True(Localization.HasText("product.weekly.freeButton"));
