@@ -11,9 +11,10 @@ using Xunit;
 namespace Bravetor.Tests
 {
 	/// <summary>
-	/// Issue 10, job 1: the parents area. The app is started as the player starts it, a user signs up and
-	/// the app is relaunched to its home scene; then ForParentsController.Open loads "ForParents" (the
-	/// player's builder) and the user taps through its sub-screens with typed commands.
+	/// Issue 10, jobs 1-5: the parents area, the disk manager, the popups it opens, referral, push and deep
+	/// links. The app is started as the player starts it, a user signs up and the app is relaunched to its
+	/// home scene; then ForParentsController.Open (or DiskMgrController.Open) loads its scene through the
+	/// player's builder and the user taps through it with typed commands.
 	/// </summary>
 	[Collection("engine")]
 	public class ParentsTests : EngineTest
