@@ -69,7 +69,7 @@ namespace Bravetor.Player
 				}
 				catch (Exception e)
 				{
-					output.WriteLine("  failed: " + e.Message);
+					output.WriteLine("  failed: " + e);
 					more = false;
 				}
 				if (more)
@@ -217,7 +217,10 @@ namespace Bravetor.Player
 				yield return true;
 		}
 
-		/// <summary>Prints the active scene and, as a tree, the active objects holding a Text, Button, InputField or Collider2D, with their texts.</summary>
+		/// <summary>
+		/// Prints the active scene and, as a tree, the active objects holding a Text, Button, InputField,
+		/// Collider2D or a picture, with their texts and pictures' names; a canvas turned off or a CanvasGroup faded out hides its objects.
+		/// </summary>
 		public void Print()
 		{
 			output.WriteLine("Scene: " + SceneManager.GetActiveScene().name);
@@ -231,7 +234,9 @@ namespace Bravetor.Player
 
 		static void Collect(Transform t, int depth, List<string> lines)
 		{
-			if (!t.gameObject.activeInHierarchy)
+			CanvasGroup group = t.GetComponent<CanvasGroup>();
+			Canvas canvas = t.GetComponent<Canvas>();
+			if (!t.gameObject.activeInHierarchy || (group != null && group.alpha == 0f) || (canvas != null && !canvas.enabled))
 				return;
 			int at = lines.Count;
 			string what = Describe(t.gameObject);
@@ -247,6 +252,8 @@ namespace Bravetor.Player
 			InputField field = go.GetComponent<InputField>();
 			if (field != null) parts.Add("[InputField \"" + field.text + "\"]");
 			if (go.GetComponent<Button>() != null) parts.Add("[Button]");
+			Image image = go.GetComponent<Image>();
+			if (image != null && image.sprite != null) parts.Add("[Image " + image.sprite.name + "]");
 			if (go.GetComponent<Collider2D>() != null) parts.Add("[Collider2D]");
 			Text text = go.GetComponent<Text>();
 			if (text != null && field == null) parts.Add("\"" + text.text + "\"");

@@ -13,6 +13,9 @@ namespace Bravetor.Player
 	{
 		static readonly Dictionary<string, Action> Builders = new Dictionary<string, Action>
 		{
+			{ KidsModeScene.Name, KidsModeScene.Build },
+			{ EducatorsModeScene.Name, EducatorsModeScene.Build },
+			{ HomeExperimentScene.Name, HomeExperimentScene.Build },
 		};
 
 		static readonly HashSet<string> Unknown = new HashSet<string>();

@@ -21,14 +21,13 @@ public class WaitScreen : MonoBehaviour
     }
 	
 	public static void Hide() {
+		AppController.SetInputBlocked (false);
 		if (!(gameObject == null)) {
 			System.DateTime timeEnd = System.DateTime.Now;
 			float timeExecuted = (float) (timeEnd - _timeStart).TotalSeconds;	
 			// The delay is clamped to between 0 and _timeMinimunWait. Example: hidden after 0.3s,
 			// it lingers 0.3s; after 5s, it lingers 1s.
 			float timeToWait = Mathf.Max(0,Mathf.Min (_timeMinimunWait, timeExecuted));
-			// Input is never unblocked here, since AppController.SetInputBlocked(false) is not
-			// called.
 			Destroy(gameObject, timeToWait);
 		}
     }

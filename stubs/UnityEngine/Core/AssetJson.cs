@@ -26,7 +26,8 @@
 //     (or {"resource": "path"}); art gives a blank placeholder;
 //   UnityEvent fields (e.g. Button.onClick): an array of persistent calls
 //     [{"target": "Path/To/Object", "component": "TypeName", "method": "OnPress", "arg": 3}]
-//     (no "component": the call goes to the GameObject itself; "arg" is optional).
+//     (no "component": the call goes to the GameObject itself; "arg" is optional; an object argument is
+//     {"target": "Path", "component": "TypeName"}, an object or component in the same prefab).
 // Fields are set while the tree is inactive, before any Awake; prefab assets themselves never run.
 //
 // DATA ASSET FORMAT (ScriptableObject): {"$type": "AutomatizerData", "field": value, ...}; "$type" may be left
@@ -315,10 +316,21 @@ namespace UnityEngine
 				}
 				JsonElement arg;
 				if (call.TryGetProperty("arg", out arg))
-					ev.AddPersistentListener(target, method, Plain(arg));
+					ev.AddPersistentListener(target, method, arg.ValueKind == JsonValueKind.Object ? Reference(ctx, arg) : Plain(arg));
 				else
 					ev.AddPersistentListener(target, method);
 			}
+		}
+
+		// An object argument, {"target": "Path", "component": "TypeName"}: that object in the same prefab, or its component.
+		static object Reference(PrefabContext ctx, JsonElement arg)
+		{
+			GameObject go = ctx != null ? ResolvePath(ctx, Str(arg, "target") ?? "") : null;
+			string comp = Str(arg, "component");
+			if (go == null || comp == null)
+				return go;
+			Type ct = TypeFinder.Find(comp);
+			return ct == null ? null : go.GetComponent(ct);
 		}
 
 		static object Plain(JsonElement e)

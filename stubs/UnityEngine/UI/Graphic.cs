@@ -5,8 +5,10 @@ namespace UnityEngine.UI
 {
 	/// <summary>
 	/// Base of the drawable UI elements: colour, material and whether raycasts hit it.
-	/// Nothing is drawn; cross-fades set the CanvasRenderer's colour at once.
+	/// Nothing is drawn; cross-fades set the CanvasRenderer's colour at once. A UI element lays out in a
+	/// RectTransform, so adding one turns the object's Transform into a RectTransform.
 	/// </summary>
+	[RequireComponent(typeof(RectTransform))]
 	[RequireComponent(typeof(CanvasRenderer))]
 	public abstract class Graphic : UIBehaviour
 	{
