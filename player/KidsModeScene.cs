@@ -56,8 +56,9 @@ namespace Bravetor.Player
 
 		/// <summary>
 		/// What every home scene holds: the camera, tagged as the main one (IHome.Show points its canvas at
-		/// Camera.main), and the audio engine with its sounds read from Resources, not from a lesson's bundle
-		/// (the one first loaded stays; a later copy destroys itself).
+		/// Camera.main), the audio engine with its sounds read from Resources, not from a lesson's bundle,
+		/// and UtilSound with its two sources (AppController.ExitGame stops it); of the last two, the one
+		/// first loaded stays and a later copy destroys itself.
 		/// </summary>
 		public static void Basics()
 		{
@@ -69,6 +70,13 @@ namespace Bravetor.Player
 			audio.SetActive(false);
 			audio.AddComponent<Belsadex.Bravetor.Core.Audio.AudioEngine>().defaultFromBundle = false;
 			audio.SetActive(true);
+
+			GameObject sound = new GameObject("UtilSound");
+			sound.SetActive(false);
+			sound.AddComponent<AudioSource>();
+			Child(sound, "Second Source").AddComponent<AudioSource>();
+			sound.AddComponent<UtilSound>();
+			sound.SetActive(true);
 		}
 
 		/// <summary>The playlist Exit/Next bar, a root object: IHome.ON_PLAYLIST_EXIT / ON_PLAYLIST_NEXT.</summary>

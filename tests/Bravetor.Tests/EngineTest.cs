@@ -22,8 +22,10 @@ namespace Bravetor.Tests
 		}
 
 		/// <summary>
-		/// What a new process starts without: the data folder AppController keeps (each test has its own)
-		/// and the config and translation readers, which load their cached files when first made.
+		/// What a new process starts without: the data folder AppController keeps (each test has its own),
+		/// the config and translation readers and the activities' status, loaded when first used, the screens
+		/// UIMgr has registered, kids mode's first-entry flag, and the listeners the home screens leave on
+		/// static events (an activity's exit, network, deep links, downloads, subscription, parents area).
 		/// </summary>
 		protected static void FreshProcess()
 		{
@@ -31,6 +33,14 @@ namespace Bravetor.Tests
 			typeof(AppController).GetField("_persistentDataPath", statics).SetValue(null, null);
 			typeof(ConfigJSONReader).GetField("instance", statics).SetValue(null, null);
 			typeof(LocalizationJSONReader).GetField("_instance", statics).SetValue(null, null);
+			typeof(ActivityInterface).GetField("JSONLoaded", statics).SetValue(null, false);
+			((System.Collections.IDictionary)typeof(UIMgr).GetField("controllers", statics).GetValue(null)).Clear();
+			typeof(KidsModeController).GetField("m_firstInit", statics).SetValue(null, true);
+			foreach (Type type in new[] { typeof(AppController), typeof(NetworkMgr), typeof(DeepLinkMgr), typeof(DownloaderMgr),
+				typeof(SubscriptionInterfaceMgr), typeof(ForParentsController), typeof(DiskMgrController) })
+				foreach (FieldInfo field in type.GetFields(statics | BindingFlags.Public))
+					if (typeof(Delegate).IsAssignableFrom(field.FieldType))
+						field.SetValue(null, null);
 		}
 
 		/// <summary>Runs frames until cond holds or the wall-clock time is up (the server answers on other threads).</summary>
