@@ -69,7 +69,7 @@ namespace Bravetor.Player
 				}
 				catch (Exception e)
 				{
-					output.WriteLine("  failed: " + e);
+					output.WriteLine("  failed: " + e.Message);
 					more = false;
 				}
 				if (more)
