@@ -13,6 +13,7 @@ namespace Bravetor.Player
 	{
 		static readonly Dictionary<string, Action> Builders = new Dictionary<string, Action>
 		{
+			{ OnBoardingScene.Name, OnBoardingScene.Build },
 			{ KidsModeScene.Name, KidsModeScene.Build },
 			{ EducatorsModeScene.Name, EducatorsModeScene.Build },
 			{ HomeExperimentScene.Name, HomeExperimentScene.Build },
