@@ -87,11 +87,12 @@ namespace Bravetor.Tests
 			Do("tap " + option.name);
 		}
 
-		private void ToEducators()
+		/// <summary>Kids mode's parents button and the gate: the educators home (in its scene).</summary>
+		private void ToEducators(string scene = "EducatorsMode")
 		{
 			Do("tap Parents Button");
 			AnswerGate(true);
-			Assert.True(Until(() => Scene() == "EducatorsMode" && Educators() != null));
+			Assert.True(Until(() => Scene() == scene && Educators() != null));
 		}
 
 		/// <summary>Google Play sells the config's plans (read at the next start; the paywall needs them).</summary>
@@ -165,15 +166,8 @@ namespace Bravetor.Tests
 		{
 			ReturningUser();
 			RalrezoManager.User().cohort = "R";
-			ToEducatorsExpecting("HomeExperiment");
+			ToEducators("HomeExperiment");
 			Assert.NotNull(GameObject.Find("HomeExperiment/Topics Scroll/Viewport/Content/Topic - letters"));
-		}
-
-		private void ToEducatorsExpecting(string scene)
-		{
-			Do("tap Parents Button");
-			AnswerGate(true);
-			Assert.True(Until(() => Scene() == scene && Educators() != null));
 		}
 
 		// ---------------------------------------------------------------- 2. kids mode
