@@ -18,6 +18,9 @@ namespace Bravetor.Player
 			{ RateUsRewardScene.Name, RateUsRewardScene.Build },
 			{ DiskManagementScene.Name, DiskManagementScene.Build },
 			{ OnBoardingScene.Name, OnBoardingScene.Build },
+			{ KidsModeScene.Name, KidsModeScene.Build },
+			{ EducatorsModeScene.Name, EducatorsModeScene.Build },
+			{ HomeExperimentScene.Name, HomeExperimentScene.Build },
 		};
 
 		static readonly HashSet<string> Unknown = new HashSet<string>();
