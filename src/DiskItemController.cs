@@ -101,6 +101,7 @@ public class DiskItemController : MonoBehaviour, ScrollNotifyVisible.ScrollChild
 
    public void CancelDownload () {
 		activity.GetBatch ().Cancel ();
+		activity.downloadStatus = ActivityInterface.DownloadStatus.TO_DOWNLOAD;
 		Kill (true);
    }
 

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using Bravetor.Player;
 using UnityEngine;
@@ -13,8 +14,8 @@ namespace Bravetor.Tests
 	/// <summary>
 	/// Issue 10, jobs 1-5: the parents area, the disk manager, the popups it opens, referral, push and deep
 	/// links. The app is started as the player starts it, a user signs up and the app is relaunched to its
-	/// home scene; then ForParentsController.Open (or DiskMgrController.Open) loads its scene through the
-	/// player's builder and the user taps through it with typed commands.
+	/// kids mode, passes the gate to the educators home, and opens the parents area (or the disk manager)
+	/// with its button; the player's builders make the scenes and the user taps through them with typed commands.
 	/// </summary>
 	[Collection("engine")]
 	public class ParentsTests : EngineTest
@@ -36,7 +37,10 @@ namespace Bravetor.Tests
 
 		// ---------------------------------------------------------------- helpers
 
-		/// <summary>Launches, signs up (subscribed on platform, or not) and relaunches home.</summary>
+		/// <summary>
+		/// Launches, signs up (subscribed on platform, or not), relaunches to kids mode and goes to the
+		/// educators home through the parents button and the gate (tapping the fruit it names).
+		/// </summary>
 		private void Home(string platform = null)
 		{
 			EngineLoop.Reset();
@@ -55,13 +59,22 @@ namespace Bravetor.Tests
 			FreshProcess();
 			FirstScene.Build();
 			Assert.True(Until(() => SceneManager.GetActiveScene().name == "Kids Mode"), "home");
+			Type("tap Parents Button");
+			ParentalControl gate = null;
+			Assert.True(Until(() => (gate = UnityEngine.Object.FindObjectOfType<ParentalControl>()) != null
+				&& !string.IsNullOrEmpty(gate.description.text)));
+			ParentalControl.OptionImage asked = gate.optionImages.Single(o =>
+				gate.description.text.Contains(Localization.GetText("parentalControl.imageOption.option." + o.name.ToLower())));
+			Type("tap " + gate.buttonOptions.First(b => b.GetComponent<Image>().sprite == asked.image_normal).name);
+			Assert.True(Until(() => SceneManager.GetActiveScene().name == "EducatorsMode"
+				&& UIMgr.GetInstance().GetController<EducatorsModeController>() != null), "educators home");
 		}
 
-		/// <summary>Home() and the parents area opened as ForParentsController.Open opens it.</summary>
+		/// <summary>Home() and the parents area opened with its button.</summary>
 		private ForParentsController OpenParents(string platform = null)
 		{
 			Home(platform);
-			ForParentsController.Open();
+			Type("tap For Parents Button");
 			Assert.True(Until(() => GameObject.Find("ForParents") != null));
 			EngineLoop.Frame();
 			return GameObject.Find("ForParents").GetComponent<ForParentsController>();
@@ -303,7 +316,7 @@ namespace Bravetor.Tests
 			game.Download();
 			Assert.True(Until(() => game.downloadStatus == ActivityInterface.DownloadStatus.READY));
 
-			DiskMgrController.Open("laucher");
+			Type("tap Disk Manager Button");
 			Assert.True(Until(() => GameObject.Find("Games/List/" + game.Name) != null));
 			Assert.False(GameObject.Find("DiskManagement/No Items") != null);
 			Assert.NotEqual("", GameObject.Find(game.Name + "/File Size/Text").GetComponent<Text>().text);
@@ -320,25 +333,27 @@ namespace Bravetor.Tests
 		}
 
 		/// <summary>
-		/// A download still running is listed; its delete button asks to cancel it (not to delete). Declined,
-		/// the download goes on. (The server here answers at once, so a confirmed cancel would race the end.)
+		/// A download still running (the video the server does not have) is listed; its delete button asks to
+		/// cancel it, and Yes cancels it: the row goes and the activity is back to "to download", so its
+		/// educators tile stops showing progress.
 		/// </summary>
 		[Fact]
-		public void DiskManagerAsksToCancelARunningDownload()
+		public void DiskManagerCancelsARunningDownload()
 		{
 			Home();
-			ActivityInterface game = AppController.GetInstance()._topics[0].GetAllActivities()[0];
-			game.Download();
-			DiskMgrController.Open("laucher");
-			EngineLoop.Frame();
-			Assert.True(game.IsDownloading(), "still downloading when the list is made");
-			Assert.NotNull(GameObject.Find("Games/List/" + game.Name));
+			Type("tap Topic - videos", "tap Activity Alphabet song - video-1/Download", "tap Disk Manager Button");
+			ActivityInterface video = AppController.GetInstance()._topics[1].GetAllActivities()[0];
+			Assert.True(video.IsDownloading());
+			Assert.NotNull(GameObject.Find("Videos/List/Alphabet song"));
 
-			Type("tap " + game.Name + "/Delete");
+			Type("tap Alphabet song/Delete");
 			Assert.NotNull(GameObject.Find("Dialog/Cancel Item"));
 			Assert.Null(GameObject.Find("Dialog/Delete Item"));
-			Type("tap Dialog/No");
-			Assert.True(Until(() => game.IsDownloaded()));
+			Type("tap Dialog/Yes", "wait 1");
+			Assert.Null(GameObject.Find("Alphabet song"));
+			Assert.False(video.IsDownloading());
+			Assert.Equal(ActivityInterface.DownloadStatus.TO_DOWNLOAD, video.downloadStatus);
+			Type("tap DiskManagement/Back", "wait 1");
 		}
 	}
 }
