@@ -227,26 +227,35 @@ namespace Bravetor.Tests
 		}
 
 		/// <summary>
-		/// A show_forparents link, handed to DeepLinkMgr as the device's query string when the app regains
-		/// focus, opens its screen once; an unknown screen is dropped.
+		/// Deep links, handed to DeepLinkMgr as the device's query string when the app regains focus:
+		/// select_topic changes the educators home's topic; show_forparents opens the parents area and its
+		/// screen; each fires once.
 		/// </summary>
 		[Fact]
-		public void DeepLinkOpensAParentsScreenOnce()
+		public void DeepLinksReachTheEducatorsHomeAndTheParentsArea()
 		{
-			ForParentsController parents = OpenParents();
+			Home();
 			MethodInfo parse = typeof(DeepLinkMgr).GetMethod("Parse", BindingFlags.NonPublic | BindingFlags.Instance);
 			GameObject app = GameObject.Find("AppMgr");
+			EducatorsModeController educators = UIMgr.GetInstance().GetController<EducatorsModeController>();
 
+			parse.Invoke(DeepLinkMgr.GetInstance(), new object[] { "action=select_topic&topic_id=videos" });
+			app.SendMessage("OnApplicationFocus", true);
+			Assert.Equal("videos", educators.GetCurrentTopicItem().topic.ID);
+			Assert.False(DeepLinkMgr.GetInstance().HasDeeplink());
+
+			parse.Invoke(DeepLinkMgr.GetInstance(), new object[] { "action=show_forparents&screen_name=learning_gears&deeplink_id=7" });
+			app.SendMessage("OnApplicationFocus", true);
+			Assert.True(Until(() => GameObject.Find("UI - Learning Gear(Clone)") != null));
+			ForParentsController parents = GameObject.Find("ForParents").GetComponent<ForParentsController>();
+			Assert.Equal(ForParentsController.SubScreen.LearningGears, parents.subscreen);
+			Assert.False(DeepLinkMgr.GetInstance().HasDeeplink());
+
+			Type("tap UI - Learning Gear(Clone)/Back");
 			parse.Invoke(DeepLinkMgr.GetInstance(), new object[] { "action=show_forparents&screen_name=nowhere" });
 			app.SendMessage("OnApplicationFocus", true);
 			Assert.False(DeepLinkMgr.GetInstance().HasDeeplink());
 			Assert.Equal(ForParentsController.SubScreen.None, parents.subscreen);
-
-			parse.Invoke(DeepLinkMgr.GetInstance(), new object[] { "action=show_forparents&screen_name=learning_gears&deeplink_id=7" });
-			app.SendMessage("OnApplicationFocus", true);
-			Assert.Equal(ForParentsController.SubScreen.LearningGears, parents.subscreen);
-			Assert.NotNull(GameObject.Find("UI - Learning Gear(Clone)"));
-			Assert.False(DeepLinkMgr.GetInstance().HasDeeplink());
 		}
 
 		// ---------------------------------------------------------------- popups and referral
