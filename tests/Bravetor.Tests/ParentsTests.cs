@@ -214,16 +214,30 @@ namespace Bravetor.Tests
 
 		// ---------------------------------------------------------------- push notifications and deep links
 
-		/// <summary>A push from a referral, handed in as OneSignal would, opens "Invite a friend" in the parents area.</summary>
+		/// <summary>
+		/// A push from a referral, handed in as OneSignal would, opens the referral screen from the educators
+		/// home, and "Invite a friend" in the parents area (one screen each time).
+		/// </summary>
 		[Fact]
-		public void ReferralPushOpensInviteAFriend()
+		public void ReferralPushOpensTheReferralScreenFromHomeOrParents()
 		{
-			ForParentsController parents = OpenParents();
-			OneSignal.TestReceive("Your friend joined", new Dictionary<string, object> { { "fromReferral", "true" }, { "pushID", "p-1" } }, true);
+			Home();
+			Dictionary<string, object> push = new Dictionary<string, object> { { "fromReferral", "true" }, { "pushID", "p-1" } };
+			OneSignal.TestReceive("Your friend joined", push, true);
 			Assert.Equal("Push Notification", PushNotificationsMgr.GetInstance().sourcePushNotification);
 			Assert.Equal("p-1", OneSignalManager.pushID);
 			Assert.True(Until(() => GameObject.Find("Referral") != null));
+			EngineLoop.Frame();
+			Assert.Single(UnityEngine.Object.FindObjectsOfType<ReferralController>());
+			Type("tap Referral/Back", "tap For Parents Button");
+
+			Assert.True(Until(() => GameObject.Find("ForParents") != null));
+			ForParentsController parents = GameObject.Find("ForParents").GetComponent<ForParentsController>();
+			OneSignal.TestReceive("Your friend joined", push, true);
+			Assert.True(Until(() => GameObject.Find("Referral") != null));
+			EngineLoop.Frame();
 			Assert.Equal(ForParentsController.SubScreen.InviteFriend, parents.subscreen);
+			Assert.Single(UnityEngine.Object.FindObjectsOfType<ReferralController>());
 		}
 
 		/// <summary>
