@@ -48,7 +48,7 @@ namespace Bravetor.Player
 			return startup;
 		}
 
-		/// <summary>The scene's managers without StartupManager: the settings, Localization, RalrezoManager (with RalrezoIAP) and AppController.</summary>
+		/// <summary>The scene's managers without StartupManager: the settings, Localization, RalrezoManager (with RalrezoIAP), AppController and UtilSound (kept across scenes).</summary>
 		public static void BuildManagers()
 		{
 			new GameObject("AutomatizerInit").AddComponent<AutomatizerInit>();
@@ -62,6 +62,7 @@ namespace Bravetor.Player
 			ralrezo.SetActive(true);
 
 			new GameObject("AppController").AddComponent<AppController>();
+			new GameObject("UtilSound").AddComponent<UtilSound>();
 		}
 
 		static VideoController BuildVideo(GameObject root)

@@ -13,6 +13,10 @@ namespace Bravetor.Player
 	{
 		static readonly Dictionary<string, Action> Builders = new Dictionary<string, Action>
 		{
+			{ LoadingScreenScene.Name, LoadingScreenScene.Build },
+			{ VideoRawScene.Name, VideoRawScene.Build },
+			{ VideoYoutubeScene.Name, VideoYoutubeScene.Build },
+			{ PlayMakerLessonScene.Name, PlayMakerLessonScene.Build },
 		};
 
 		static readonly HashSet<string> Unknown = new HashSet<string>();

@@ -103,6 +103,7 @@ public class AppController : MonoBehaviour
         UtilSound.instance.StopAll();
         AudioEngine.StopAll();
         AudioEngine.instance.defaultFromBundle = false;
+        ResourcesMgr.instance.UnloadBundles();
         // Puts 2D gravity back to Earth's default in case an activity changed it.
         Physics2D.gravity = new Vector2(0.0f, -9.81f);
         if (OnExitActivity != null)

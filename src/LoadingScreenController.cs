@@ -54,6 +54,7 @@ public class LoadingScreenController : MonoBehaviour {
 		SetAudio ();
 		SetLevel ();
 		SetWords ();
+		LoadVoices ();
 		SetActivityGraphics ();
 	}
 
@@ -259,6 +260,10 @@ public class LoadingScreenController : MonoBehaviour {
 	{
 		if (success)
 		{
+			// The lesson's voices and sounds are played through AudioEngine from its bundles.
+			AudioEngine.instance.bundleVoices = ResourcesMgr.instance.GetBundle(Belsadex.Bravetor.Model.Bundle.Type.voices);
+			AudioEngine.instance.bundleSounds = ResourcesMgr.instance.GetBundle(Belsadex.Bravetor.Model.Bundle.Type.sounds);
+			AudioEngine.instance.defaultFromBundle = true;
 			lessonLoadCompleted = true;
 			StartCoroutine(PlayLoadedScene());
 		}
