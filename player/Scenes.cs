@@ -17,6 +17,9 @@ namespace Bravetor.Player
 			{ VideoRawScene.Name, VideoRawScene.Build },
 			{ VideoYoutubeScene.Name, VideoYoutubeScene.Build },
 			{ PlayMakerLessonScene.Name, PlayMakerLessonScene.Build },
+			{ KidsModeScene.Name, KidsModeScene.Build },
+			{ EducatorsModeScene.Name, EducatorsModeScene.Build },
+			{ HomeExperimentScene.Name, HomeExperimentScene.Build },
 		};
 
 		static readonly HashSet<string> Unknown = new HashSet<string>();
