@@ -174,7 +174,7 @@ public class GameManager : MonoBehaviour
 	/// </summary>
 	private IEnumerator Prompts(int step, float delay)
 	{
-		yield return new WaitForSeconds(delay);
+		if (delay > 0f) yield return new WaitForSeconds(delay);
 		while (true)
 		{
 			LessonAction action = steps[step];

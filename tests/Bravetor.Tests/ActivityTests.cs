@@ -139,5 +139,71 @@ namespace Bravetor.Tests
 			Assert.False(DownloaderMgr.GetInstance().IsFileDownloaded(game.Bundles[0].GetURL()));
 			Assert.True(DownloaderMgr.GetInstance().IsFileDownloaded(game.Bundles[1].GetURL()));
 		}
+
+		/// <summary>Typed player commands (tap, key...), run until done.</summary>
+		private static void Type(params string[] commands)
+		{
+			Commands c = new Commands(TextWriter.Null);
+			foreach (string command in commands) c.Enqueue(command);
+			Assert.True(Until(() => { c.Step(); return c.Idle; }), string.Join("; ", commands));
+		}
+
+		private JsonObject[] ServerEvents(string name)
+		{
+			string id = RalrezoManager.User().id;
+			lock (server.Events)
+			{
+				return server.Events.Where(e => (string)e["user_id"] == id && (string)e["name"] == name).ToArray();
+			}
+		}
+
+		// ---------------------------------------------------------------- 3. the lesson host
+
+		[Fact]
+		public void TheLessonHostRunsAPlayMakerLessonAndReportsItOnExit()
+		{
+			Home();
+			ActivityInterface activity = Activity("game-pm");
+			activity.EnterActivity();
+			Assert.True(Until(() => Scene() == "PlayMakerLesson", 30), Scene() + "\n" + Log());
+			GameObject lesson = GameObject.Find("Lesson");
+			PlayMakerFSM fsm = lesson.GetComponent<PlayMakerFSM>();
+			GameObject manager = GameObject.Find("GameManager");
+
+			// What the lesson's FSM sends: the controller registers, the lesson and its first objective start.
+			lesson.SendMessage("Register", 2);
+			Assert.True(LessonLevelController.GetInstance().Components.canvas.enabled);
+			manager.SendMessage("StartLesson");
+			manager.SendMessage("StartObjective", "cat");
+			Assert.Equal("G1", fsm.LastEvent);
+			// No answer: the next ask follows the step's delay plus the wait.
+			EngineLoop.RunFor(2f + 8f + 0.5f);
+			Assert.Equal("G2", fsm.LastEvent);
+			manager.SendMessage("Incorrect");
+			Assert.Equal("FA1", fsm.LastEvent);
+			manager.SendMessage("Incorrect");
+			manager.SendMessage("Incorrect");
+			Assert.Equal("CU1", fsm.LastEvent);
+			manager.SendMessage("Correct");
+			Assert.Equal("CO1", fsm.LastEvent);
+			manager.SendMessage("FinishObjective");
+			Assert.False(GameManager.instance.IsObjectiveInProgress());
+			manager.SendMessage("StartObjective", "dog");
+			manager.SendMessage("Correct");
+			manager.SendMessage("FinishObjective");
+			manager.SendMessage("FinishLesson");
+			Assert.True(GameManager.instance.IsLevelCompleted());
+
+			// The back key leaves through the controller's ExitGame, back to the home.
+			Type("key Escape");
+			Assert.True(Until(() => Scene() == "Kids Mode"), Scene());
+			Assert.Equal(1, activity.TimesPlayed);
+			Assert.True(Until(() => ServerEvents("activity_exit").Length > 0), "exit event");
+			JsonNode data = JsonNode.Parse((string)ServerEvents("activity_exit")[0]["data"])["data"];
+			Assert.Equal("game-pm", (string)data["activity"]);
+			Assert.True((bool)data["completed"]);
+			Assert.Equal("2", (string)data["total_goals"]);
+			Assert.Equal(3, (int)data["objectives"]["cat"]["incorrect"]);
+		}
 	}
 }
