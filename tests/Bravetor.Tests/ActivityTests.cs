@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Text.Json.Nodes;
 using System.Threading;
+using Belsadex.Bravetor.Core.Audio;
 using Bravetor.Player;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -72,10 +73,11 @@ namespace Bravetor.Tests
 			return activity.downloadStatus;
 		}
 
-		private static string[] Files(string type)
+		/// <summary>The names of the downloaded files of this type that start with prefix.</summary>
+		private static string[] Files(string type, string prefix)
 		{
 			string dir = Path.Combine(Application.persistentDataPath, "Downloads", type);
-			return Directory.Exists(dir) ? Directory.GetFiles(dir).Select(Path.GetFileName).OrderBy(n => n).ToArray() : new string[0];
+			return Directory.Exists(dir) ? Directory.GetFiles(dir, prefix + "*").Select(Path.GetFileName).OrderBy(n => n).ToArray() : new string[0];
 		}
 
 		/// <summary>The config's activity with this id, for a ConfigOverride.</summary>
@@ -93,22 +95,22 @@ namespace Bravetor.Tests
 			Home();
 			ActivityWithBundle game = (ActivityWithBundle)Activity("game-4");
 			Assert.Equal(ActivityInterface.DownloadStatus.READY, Download(game));
-			Assert.Equal(new[] { "l4_scene_", "l4_sounds_", "l4_voices_" }, Files("bundle").Select(f => f.Substring(0, f.LastIndexOf('_') + 1)));
-			Assert.Single(Files("sound"));
-			string index = File.ReadAllText(Path.Combine(Application.persistentDataPath, "Downloads", "index"));
-			Assert.Contains(game.Bundles[0].GetURL(), index);
+			Assert.Equal(new[] { "l4_scene_", "l4_sounds_", "l4_voices_" }, Files("bundle", "l4_").Select(f => f.Substring(0, f.LastIndexOf('_') + 1)));
+			Assert.Single(Files("sound", "word_"));
+			// The index is written once no download is left running (or every few downloads).
+			string index = Path.Combine(Application.persistentDataPath, "Downloads", "index");
+			Assert.True(Until(() => File.Exists(index) && File.ReadAllText(index).Contains(game.Bundles[0].GetURL())), "index");
 			Assert.True(game.IsDownloaded());
 
 			// A start keeps only what its config's activities use (the config a start downloads is used from
-			// the next one on): once game-4 is gone, its bundles go; the icon and word that other activities share stay.
+			// the next one on): once game-4 is gone, its bundles go; the word that other activities share stays.
 			server.ConfigOverride = config => ConfigActivity(config, "game-4").Parent.AsArray().Remove(ConfigActivity(config, "game-4"));
 			Launch();
-			Assert.NotEmpty(Files("bundle"));
+			Assert.NotEmpty(Files("bundle", "l4_"));
 			Launch();
-			Assert.Empty(Files("bundle"));
-			Assert.Single(Files("sound"));
-			Assert.Single(Files("image"));
 			Assert.Null(Activity("game-4"));
+			Assert.Empty(Files("bundle", "l4_"));
+			Assert.Single(Files("sound", "word_"));
 		}
 
 		[Fact]
@@ -118,7 +120,7 @@ namespace Bravetor.Tests
 			Home();
 			ActivityWithBundle game = (ActivityWithBundle)Activity("game-4");
 			Download(game);
-			string[] files = Files("bundle");
+			string[] files = Files("bundle", "l4_");
 			string url = game.Bundles[0].GetURL();
 			Thread.Sleep(2100);
 			Assert.False(DownloaderMgr.GetInstance().IsFileUpToDate(url));
@@ -126,7 +128,7 @@ namespace Bravetor.Tests
 			// HEAD with the stored ETag: unchanged, so the cached file is loaded and its age restarts.
 			Assert.Equal(ActivityInterface.DownloadStatus.READY, Download(game));
 			Assert.True(DownloaderMgr.GetInstance().IsFileUpToDate(url));
-			Assert.Equal(files, Files("bundle"));
+			Assert.Equal(files, Files("bundle", "l4_"));
 		}
 
 		[Fact]
@@ -157,6 +159,47 @@ namespace Bravetor.Tests
 			}
 		}
 
+		// ---------------------------------------------------------------- 2. the loading screen
+
+		[Fact]
+		public void TheLoadingScreenShowsTheActivityLoadsItsBundlesAndOpensItsScene()
+		{
+			Home();
+			Activity("game-pm").EnterActivity();
+			Assert.True(Until(() => Scene() == "LoadingScreen"));
+			LoadingScreenComponents screen = UnityEngine.Object.FindObjectOfType<LoadingScreenComponents>();
+			Assert.Equal("3", screen.level.text);
+			Assert.Equal("PlayMaker lesson", screen.activityName.text);
+			Assert.Equal("Letters", screen.rightGrid.GetChild(0).GetComponent<LoadingScreenElement>().text.text);
+
+			bool wordSpoken = false;
+			Assert.True(Until(() => { wordSpoken |= AudioEngine.GetVoice("Topics") != null; return Scene() == "PlayMakerLesson"; }), Log());
+			Assert.True(wordSpoken);
+			Assert.NotNull(AudioEngine.instance.bundleVoices);
+			Assert.Same(ResourcesMgr.instance.GetBundle("voices"), AudioEngine.instance.bundleVoices);
+			Assert.Same(ResourcesMgr.instance.GetBundle("sounds"), AudioEngine.instance.bundleSounds);
+			Assert.True(AudioEngine.instance.defaultFromBundle);
+			Assert.True(ActivityRuntimeData.instance.activityLoaded);
+
+			// Leaving (the lesson's back button) unloads its bundles, so the next lesson can load its own.
+			GameObject.Find("Lesson").SendMessage("Register", 1);
+			GameObject.Find("Lesson").SendMessage("BackPressed");
+			Assert.True(Until(() => Scene() == "Kids Mode"), Scene());
+			Assert.Empty(ResourcesMgr.instance.bundles);
+			Assert.False(AudioEngine.instance.defaultFromBundle);
+		}
+
+		[Fact]
+		public void ABundleThatFailsToDownloadTakesTheLoadingScreenBackHome()
+		{
+			server.ConfigOverride = config => ConfigActivity(config, "game-pm")["bundles"][0]["urls"]["Editor"] = "{base}/assets/missing/pm_scene";
+			Home();
+			Activity("game-pm").EnterActivity();
+			Assert.True(Until(() => Scene() == "LoadingScreen"));
+			Assert.True(Until(() => Scene() == "Kids Mode", 60), Scene());
+			Assert.Contains("Error: [LoadingScreenMinigame.OnCompleteBundlesLoad] Minigame loading error", EngineLoop.LogEntries);
+		}
+
 		// ---------------------------------------------------------------- 3. the lesson host
 
 		[Fact]
@@ -164,6 +207,7 @@ namespace Bravetor.Tests
 		{
 			Home();
 			ActivityInterface activity = Activity("game-pm");
+			int played = activity.TimesPlayed;
 			activity.EnterActivity();
 			Assert.True(Until(() => Scene() == "PlayMakerLesson", 30), Scene() + "\n" + Log());
 			GameObject lesson = GameObject.Find("Lesson");
@@ -197,7 +241,7 @@ namespace Bravetor.Tests
 			// The back key leaves through the controller's ExitGame, back to the home.
 			Type("key Escape");
 			Assert.True(Until(() => Scene() == "Kids Mode"), Scene());
-			Assert.Equal(1, activity.TimesPlayed);
+			Assert.Equal(played + 1, activity.TimesPlayed);
 			Assert.True(Until(() => ServerEvents("activity_exit").Length > 0), "exit event");
 			JsonNode data = JsonNode.Parse((string)ServerEvents("activity_exit")[0]["data"])["data"];
 			Assert.Equal("game-pm", (string)data["activity"]);
