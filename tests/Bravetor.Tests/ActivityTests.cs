@@ -87,6 +87,12 @@ namespace Bravetor.Tests
 				.Cast<JsonObject>().First(a => (string)a["id"] == id);
 		}
 
+		/// <summary>The data of the activity exit events the server got for this user (the home's tutorial sends its own).</summary>
+		private JsonNode[] Exits(Func<JsonNode, bool> which)
+		{
+			return ServerEvents("activity_exit").Select(e => JsonNode.Parse((string)e["data"])["data"]).Where(which).ToArray();
+		}
+
 		// ---------------------------------------------------------------- 1. downloads
 
 		[Fact]
@@ -242,12 +248,65 @@ namespace Bravetor.Tests
 			Type("key Escape");
 			Assert.True(Until(() => Scene() == "Kids Mode"), Scene());
 			Assert.Equal(played + 1, activity.TimesPlayed);
-			Assert.True(Until(() => ServerEvents("activity_exit").Length > 0), "exit event");
-			JsonNode data = JsonNode.Parse((string)ServerEvents("activity_exit")[0]["data"])["data"];
+			Assert.True(Until(() => Exits(e => (string)e["activity"] == "game-pm").Length == 1), "exit event");
+			JsonNode data = Exits(e => (string)e["activity"] == "game-pm")[0];
 			Assert.Equal("game-pm", (string)data["activity"]);
 			Assert.True((bool)data["completed"]);
 			Assert.Equal("2", (string)data["total_goals"]);
 			Assert.Equal(3, (int)data["objectives"]["cat"]["incorrect"]);
+		}
+
+		// ---------------------------------------------------------------- 4. videos, playlist, material
+
+		[Fact]
+		public void APlaylistPlaysItsVideosInTheVideoSceneOneAfterTheOther()
+		{
+			Home();
+			Activity("playlist-1").EnterActivity();
+			Assert.True(Until(() => Scene() == "VideoRaw"), Scene());
+			Assert.Equal("video-2", AppController.GetInstance().CurrentActivity.ID);
+			MediaPlayerCtrl player = UnityEngine.Object.FindObjectOfType<VideoSceneController>().mediaPlayerCtrl;
+			Assert.True(Until(() => player.GetCurrentState() == MediaPlayerCtrl.MEDIAPLAYER_STATE.PLAYING));
+			Assert.EndsWith("/assets/video-2.mp4", player.m_strFileName);
+
+			// Played to its end, it counts as completed and the playlist goes on to the next video, then home.
+			Assert.True(Until(() => AppController.GetInstance().CurrentActivity.ID == "video-1"), Log());
+			Assert.True(Until(() => Scene() == "Kids Mode"), Scene());
+			Func<JsonNode, bool> inPlaylist = e => (bool)e["playlistelement"];
+			Assert.True(Until(() => Exits(inPlaylist).Length == 2));
+			Assert.Equal(new[] { "video-2", "video-1" }, Exits(inPlaylist).Select(e => (string)e["activity"]));
+			Assert.All(Exits(inPlaylist), e => Assert.True((bool)e["completed"]));
+		}
+
+		[Fact]
+		public void AVideoLeftBeforeItsEndIsNotCompleted()
+		{
+			Home();
+			Activity("playlist-1").EnterActivity();
+			Assert.True(Until(() => Scene() == "VideoRaw"));
+			MediaPlayerCtrl player = UnityEngine.Object.FindObjectOfType<VideoSceneController>().mediaPlayerCtrl;
+			Assert.True(Until(() => player.GetCurrentState() == MediaPlayerCtrl.MEDIAPLAYER_STATE.PLAYING));
+			// The controls show on a tap on the picture.
+			Type("tap Video Scene/Video/Video Image", "tap Video Scene/Controls/Back");
+			Assert.True(Until(() => Scene() == "Kids Mode"), Scene());
+			Assert.True(Until(() => Exits(e => (string)e["activity"] == "video-2").Length == 1));
+			Assert.False((bool)Exits(e => (string)e["activity"] == "video-2")[0]["completed"]);
+		}
+
+		[Fact]
+		public void AYoutubeVideoPlaysInTheWebViewUntilItsPageGoesBack()
+		{
+			Home();
+			Activity("youtube-1").EnterActivity();
+			Assert.True(Until(() => Scene() == "VideoYoutube"), Scene());
+			UniWebView web = null;
+			Assert.True(Until(() => (web = UnityEngine.Object.FindObjectOfType<UniWebView>()) != null));
+			Assert.Equal("file:///android_asset/YoutubePlayer/player.html?id=colours1", web.url);
+
+			web.SimulateMessage("uniwebview://GoBack");
+			Assert.True(Until(() => Scene() == "Kids Mode"), Scene());
+			Assert.True(Until(() => Exits(e => (string)e["activity"] == "youtube-1").Length == 1));
+			Assert.True((bool)Exits(e => (string)e["activity"] == "youtube-1")[0]["completed"]);
 		}
 	}
 }
