@@ -185,16 +185,18 @@ public class DownloadableObject {
         }
         else
         {
-            m_totalSize = Convert.ToInt64(m_client.ResponseHeaders["Content-Length"]);
+            // Read from the sender: Dispose may already have dropped m_client on the main thread.
+            WebClient client = (WebClient)sender;
+            m_totalSize = Convert.ToInt64(client.ResponseHeaders["Content-Length"]);
             // The quotes around the ETag are stripped so it can be compared with a plain lowercase
             // hex MD5 string later.
-            m_etag = m_client.ResponseHeaders["ETAG"].ToString().Replace("\"", string.Empty);
+            m_etag = client.ResponseHeaders["ETAG"].ToString().Replace("\"", string.Empty);
             // Get Client Headers
             m_clientHeaders = new Dictionary<string, string>();
 
-            for(int i = 0; i < m_client.ResponseHeaders.Count; i++)
+            for(int i = 0; i < client.ResponseHeaders.Count; i++)
             {
-                m_clientHeaders[m_client.ResponseHeaders.GetKey(i)] = m_client.ResponseHeaders.Get(i);
+                m_clientHeaders[client.ResponseHeaders.GetKey(i)] = client.ResponseHeaders.Get(i);
             } 
 
             // This handler runs on the WebClient's worker thread; the hash check and WWW creation

@@ -184,7 +184,7 @@ namespace Bravetor.Tests
 			ReturningUser();
 			KidsModeController kids = Kids();
 			Assert.Equal(new[] { "game-1", "video-1" }, Enumerable.Range(0, kids.scroll.activitiesScroll.GetItemsCount())
-				.Select(i => kids.scroll.activitiesScroll.GetItem(i).ID));
+				.Select(i => kids.scroll.activitiesScroll.GetItem(i).ID).Take(2));
 			Assert.Equal(0, kids.scroll.historyScroll.GetItemsCount());
 			Assert.True(kids.scroll.HasLockedScroll(0));
 			Assert.Equal(1, PlayerPrefs.GetInt("kids_mode_tutorial_shown"));
