@@ -17,6 +17,7 @@ namespace Bravetor.Player
 			{ VideoRawScene.Name, VideoRawScene.Build },
 			{ VideoYoutubeScene.Name, VideoYoutubeScene.Build },
 			{ PlayMakerLessonScene.Name, PlayMakerLessonScene.Build },
+			{ OnBoardingScene.Name, OnBoardingScene.Build },
 			{ KidsModeScene.Name, KidsModeScene.Build },
 			{ EducatorsModeScene.Name, EducatorsModeScene.Build },
 			{ HomeExperimentScene.Name, HomeExperimentScene.Build },
