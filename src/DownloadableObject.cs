@@ -174,7 +174,7 @@ public class DownloadableObject {
         {
             m_webErrors = e.Error.Message;
         }
-        else if (e.Cancelled)
+        else if (e.Cancelled || m_canceled)
         {
             m_webErrors = "Download canceled";
             m_canceled = true;
@@ -284,6 +284,8 @@ public class DownloadableObject {
         // its completion handler then deletes the partial file.
         if(!Canceled)
         {
+            // Set first: a download finishing while it is cancelled takes the cancelled path.
+            m_canceled = true;
             DownloaderMgr.GetInstance().RemoveURL(m_url);
 
             if (m_client != null)
@@ -295,7 +297,6 @@ public class DownloadableObject {
             {
                 Dispose();
             }
-            m_canceled = true;
         }
     }
 

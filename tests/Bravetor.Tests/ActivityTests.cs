@@ -308,5 +308,25 @@ namespace Bravetor.Tests
 			Assert.True(Until(() => Exits(e => (string)e["activity"] == "youtube-1").Length == 1));
 			Assert.True((bool)Exits(e => (string)e["activity"] == "youtube-1")[0]["completed"]);
 		}
+
+		[Fact]
+		public void AdditionalMaterialOpensItsPageOnlyBehindTheParentalGate()
+		{
+			// Printables are listed only when the config does not hide them.
+			server.ConfigOverride = config => config["features"]["printables"]["hideActivities"] = false;
+			Home();
+			foreach (bool right in new[] { false, true })
+			{
+				Activity("printable-1").EnterActivity();
+				ParentalControl gate = null;
+				Assert.True(Until(() => (gate = UnityEngine.Object.FindObjectOfType<ParentalControl>()) != null
+					&& !string.IsNullOrEmpty(gate.description.text)));
+				ParentalControl.OptionImage asked = gate.optionImages.Single(o =>
+					gate.description.text.Contains(Localization.GetText("parentalControl.imageOption.option." + o.name.ToLower())));
+				gate.OnClick(gate.buttonOptions.First(b => (b.GetComponent<UnityEngine.UI.Image>().sprite == asked.image_normal) == right));
+				Assert.True(Until(() => UnityEngine.Object.FindObjectOfType<ParentalControl>() == null));
+				Assert.Equal(right, EngineLoop.LogEntries.Any(l => l.EndsWith("/assets/sheet.pdf")));
+			}
+		}
 	}
 }
