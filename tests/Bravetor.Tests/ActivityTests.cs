@@ -122,13 +122,13 @@ namespace Bravetor.Tests
 		[Fact]
 		public void AStaleCachedFileIsCheckedByItsETagAndKept()
 		{
-			server.ConfigOverride = config => config["downloaderMgrConfig"]["maxTimeInCache"] = "1";
+			server.ConfigOverride = config => config["downloaderMgrConfig"]["maxTimeInCache"] = "3";
 			Home();
 			ActivityWithBundle game = (ActivityWithBundle)Activity("game-4");
 			Download(game);
 			string[] files = Files("bundle", "l4_");
 			string url = game.Bundles[0].GetURL();
-			Thread.Sleep(2100);
+			Thread.Sleep(3100);
 			Assert.False(DownloaderMgr.GetInstance().IsFileUpToDate(url));
 
 			// HEAD with the stored ETag: unchanged, so the cached file is loaded and its age restarts.
