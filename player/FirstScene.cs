@@ -49,7 +49,7 @@ namespace Bravetor.Player
 			return startup;
 		}
 
-		/// <summary>The scene's managers without StartupManager: the settings, Localization, RalrezoManager (with RalrezoIAP), AppController and the AudioEngine.</summary>
+		/// <summary>The scene's managers without StartupManager: the settings, Localization, RalrezoManager (with RalrezoIAP), AppController, the AudioEngine and UtilSound (kept across scenes).</summary>
 		public static void BuildManagers()
 		{
 			new GameObject("AutomatizerInit").AddComponent<AutomatizerInit>();
@@ -69,6 +69,14 @@ namespace Bravetor.Player
 			audio.SetActive(false);
 			audio.AddComponent<Belsadex.Bravetor.Core.Audio.AudioEngine>().defaultFromBundle = false;
 			audio.SetActive(true);
+
+			// UtilSound with its two sources (AppController.ExitGame stops it).
+			GameObject sound = new GameObject("UtilSound");
+			sound.SetActive(false);
+			sound.AddComponent<AudioSource>();
+			Child(sound, "Second Source").AddComponent<AudioSource>();
+			sound.AddComponent<UtilSound>();
+			sound.SetActive(true);
 		}
 
 		static VideoController BuildVideo(GameObject root)

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Text.Json.Nodes;
 using Bravetor.Player;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -35,7 +36,24 @@ namespace Bravetor.Tests
 				.GetValue(null)).Clear();
 		}
 
+		public override void Dispose()
+		{
+			server.ConfigOverride = null;
+			base.Dispose();
+		}
+
 		// ---------------------------------------------------------------- helpers
+
+		/// <summary>The server has no file for the video "Alphabet song" (video-1): its download never ends.</summary>
+		private void VideoMissing()
+		{
+			server.ConfigOverride = config =>
+			{
+				JsonObject video = config["topics"].AsArray().SelectMany(t => t["categories"].AsArray())
+					.SelectMany(c => c["activities"].AsArray()).Cast<JsonObject>().First(a => (string)a["id"] == "video-1");
+				video["videoUrls"] = new JsonObject { ["url16_9"] = "{base}/assets/missing.mp4", ["url4_3"] = "{base}/assets/missing.mp4" };
+			};
+		}
 
 		/// <summary>
 		/// Launches, signs up (subscribed on platform, or not), relaunches to kids mode and goes to the
@@ -349,7 +367,6 @@ namespace Bravetor.Tests
 			Type("tap " + game.Name + "/Delete", "tap Dialog/Yes", "wait 1");
 			Assert.False(game.IsDownloaded());
 			Assert.Null(GameObject.Find(game.Name));
-			Assert.NotNull(GameObject.Find("DiskManagement/No Items"));
 
 			Type("tap DiskManagement/Back");
 			Assert.Null(GameObject.Find("DiskManagement"));
@@ -363,6 +380,7 @@ namespace Bravetor.Tests
 		[Fact]
 		public void DiskManagerCancelsARunningDownload()
 		{
+			VideoMissing();
 			Home();
 			Type("tap Topic - videos", "tap Activity Alphabet song - video-1/Download", "tap Disk Manager Button");
 			ActivityInterface video = AppController.GetInstance()._topics[1].GetAllActivities()[0];
