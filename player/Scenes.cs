@@ -13,6 +13,8 @@ namespace Bravetor.Player
 	{
 		static readonly Dictionary<string, Action> Builders = new Dictionary<string, Action>
 		{
+			{ L2Scene.Name, L2Scene.Build },
+			{ L4Scene.Name, L4Scene.Build },
 		};
 
 		static readonly HashSet<string> Unknown = new HashSet<string>();

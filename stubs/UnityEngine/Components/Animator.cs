@@ -22,6 +22,16 @@ namespace UnityEngine
 			public float length = 1f;
 			public bool loop;
 			public int layer;
+			/// <summary>The clip's animation events: each calls its function on this object once the state has played that long.</summary>
+			public List<EventDefinition> events = new List<EventDefinition>();
+		}
+
+		/// <summary>An animation event of a state's clip (seconds into the state, method name).</summary>
+		[Serializable]
+		public class EventDefinition
+		{
+			public float time;
+			public string function;
 		}
 
 		/// <summary>A declared transition: on a trigger, when a bool/int condition holds, or at the end of the state.</summary>
@@ -44,6 +54,7 @@ namespace UnityEngine
 			public string state;
 			public int hash;
 			public float seconds;
+			public float fired = -1f;
 		}
 
 		sealed class BehaviourBinding
@@ -367,6 +378,7 @@ namespace UnityEngine
 		void Update()
 		{
 			Sample();
+			FireEvents();
 			EvaluateTransitions();
 			foreach (KeyValuePair<int, LayerRun> kv in new List<KeyValuePair<int, LayerRun>>(m_Layers))
 			{
@@ -385,6 +397,23 @@ namespace UnityEngine
 			m_LastSample = now;
 			if (dt <= 0 || !isActiveAndEnabled) return;
 			foreach (LayerRun run in m_Layers.Values) run.seconds += (float)(dt * m_Speed);
+		}
+
+		// Animation events the states passed since the last frame, as Unity sends them (a missing receiver is an error).
+		void FireEvents()
+		{
+			foreach (KeyValuePair<int, LayerRun> kv in new List<KeyValuePair<int, LayerRun>>(m_Layers))
+			{
+				LayerRun run = kv.Value;
+				StateDefinition def = Definition(kv.Key, run.state);
+				float from = run.fired;
+				run.fired = run.seconds;
+				if (def == null || def.events == null) continue;
+				foreach (EventDefinition e in def.events)
+				{
+					if (e.time > from && e.time <= run.seconds) SendMessage(e.function);
+				}
+			}
 		}
 
 		void Remember(string stateName)

@@ -1,0 +1,62 @@
+// The start: what the lesson scene builders share (scene files are not available here).
+using System.Collections.Generic;
+using System.Reflection;
+using Belsadex.Bravetor.Lessons;
+using UnityEngine;
+using UnityEngine.UI;
+using static Bravetor.Player.SceneKit;
+
+namespace Bravetor.Player
+{
+	public static class LessonScene
+	{
+		/// <summary>The layer of the elements' touch colliders, which the lessons' finger movers cast against.</summary>
+		public const int ElementsLayer = 8;
+
+		/// <summary>The orthographic main camera the lessons read touches and screen sizes through.</summary>
+		public static Camera Camera()
+		{
+			GameObject go = new GameObject("Main Camera");
+			go.tag = "MainCamera";
+			go.transform.position = new Vector3(0f, 0f, -10f);
+			Camera cam = go.AddComponent<Camera>();
+			Set(cam, "m_Orthographic", true);
+			cam.orthographicSize = 5f;
+			return cam;
+		}
+
+		/// <summary>
+		/// A draggable element: a body (kinematic until thrown) with its sprite, and a touch collider on a
+		/// child in ElementsLayer, as the finger movers take the parent of the collider they hit.
+		/// </summary>
+		public static GameObject Element(GameObject parent, string name, Vector3 position)
+		{
+			GameObject go = Child(parent, name);
+			go.transform.position = position;
+			go.AddComponent<SpriteRenderer>();
+			go.AddComponent<Rigidbody2D>().isKinematic = true;
+			GameObject touch = Child(go, "Touch");
+			touch.layer = ElementsLayer;
+			touch.AddComponent<CircleCollider2D>().isTrigger = true;
+			return go;
+		}
+
+		/// <summary>The reward marker: a canvas with one image per objective, named as the code compares them.</summary>
+		public static MarkerManager Marker(GameObject parent, string[] names)
+		{
+			GameObject go = Child(parent, "Marker");
+			go.AddComponent<Canvas>();
+			MarkerManager marker = go.AddComponent<MarkerManager>();
+			marker.elements = new List<Graphic>();
+			foreach (string name in names)
+				marker.elements.Add(Child(go, name).AddComponent<Image>());
+			return marker;
+		}
+
+		/// <summary>A [SerializeField] private field, as the scene file sets it.</summary>
+		public static void Set(object target, string field, object value)
+		{
+			target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
+		}
+	}
+}
