@@ -13,6 +13,7 @@ namespace Bravetor.Player
 	{
 		static readonly Dictionary<string, Action> Builders = new Dictionary<string, Action>
 		{
+			{ L1Scene.Name, L1Scene.Build },
 			{ L2Scene.Name, L2Scene.Build },
 			{ L4Scene.Name, L4Scene.Build },
 		};
