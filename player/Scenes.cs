@@ -13,6 +13,10 @@ namespace Bravetor.Player
 	{
 		static readonly Dictionary<string, Action> Builders = new Dictionary<string, Action>
 		{
+			{ LoadingScreenScene.Name, LoadingScreenScene.Build },
+			{ VideoRawScene.Name, VideoRawScene.Build },
+			{ VideoYoutubeScene.Name, VideoYoutubeScene.Build },
+			{ PlayMakerLessonScene.Name, PlayMakerLessonScene.Build },
 			{ L1Scene.Name, L1Scene.Build },
 			{ L2Scene.Name, L2Scene.Build },
 			{ L4Scene.Name, L4Scene.Build },
