@@ -93,7 +93,7 @@ namespace Bravetor.Tests
 			Home();
 			ActivityWithBundle game = (ActivityWithBundle)Activity("game-4");
 			Assert.Equal(ActivityInterface.DownloadStatus.READY, Download(game));
-			Assert.Equal(new[] { "l4_scene_", "l4_sounds_", "l4_voices_" }, Files("bundle").Select(f => f.Substring(0, f.LastIndexOf('_') + 1)));
+			Assert.Equal(new[] { "l4_other_", "l4_scene_", "l4_sounds_", "l4_voices_" }, Files("bundle").Select(f => f.Substring(0, f.LastIndexOf('_') + 1)));
 			Assert.Single(Files("sound"));
 			string index = File.ReadAllText(Path.Combine(Application.persistentDataPath, "Downloads", "index"));
 			Assert.Contains(game.Bundles[0].GetURL(), index);
