@@ -13,6 +13,7 @@ namespace Bravetor.Player
 	{
 		static readonly Dictionary<string, Action> Builders = new Dictionary<string, Action>
 		{
+			{ OnBoardingScene.Name, OnBoardingScene.Build },
 			{ LoadingScreenScene.Name, LoadingScreenScene.Build },
 			{ VideoRawScene.Name, VideoRawScene.Build },
 			{ VideoYoutubeScene.Name, VideoYoutubeScene.Build },
