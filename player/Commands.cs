@@ -230,7 +230,10 @@ namespace Bravetor.Player
 				yield return true;
 		}
 
-		/// <summary>Prints the active scene and, as a tree, the active objects (on a shown canvas) holding a Text, Button, InputField or Collider2D, with their texts.</summary>
+		/// <summary>
+		/// Prints the active scene and, as a tree, the active objects (on a shown canvas, not in a CanvasGroup
+		/// faded out) holding a Text, Button, InputField, Collider2D or a picture, with their texts and pictures' names.
+		/// </summary>
 		public void Print()
 		{
 			output.WriteLine("Scene: " + SceneManager.GetActiveScene().name);
@@ -244,8 +247,9 @@ namespace Bravetor.Player
 
 		static void Collect(Transform t, int depth, List<string> lines)
 		{
+			CanvasGroup group = t.GetComponent<CanvasGroup>();
 			Canvas canvas = t.GetComponent<Canvas>();
-			if (!t.gameObject.activeInHierarchy || (canvas != null && !canvas.enabled))
+			if (!t.gameObject.activeInHierarchy || (group != null && group.alpha == 0f) || (canvas != null && !canvas.enabled))
 				return;
 			int at = lines.Count;
 			string what = Describe(t.gameObject);
@@ -261,6 +265,8 @@ namespace Bravetor.Player
 			InputField field = go.GetComponent<InputField>();
 			if (field != null) parts.Add("[InputField \"" + field.text + "\"]");
 			if (go.GetComponent<Button>() != null) parts.Add("[Button]");
+			Image image = go.GetComponent<Image>();
+			if (image != null && image.sprite != null) parts.Add("[Image " + image.sprite.name + "]");
 			if (go.GetComponent<Collider2D>() != null) parts.Add("[Collider2D]");
 			Text text = go.GetComponent<Text>();
 			if (text != null && field == null) parts.Add("\"" + text.text + "\"");

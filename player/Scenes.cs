@@ -14,6 +14,9 @@ namespace Bravetor.Player
 		static readonly Dictionary<string, Action> Builders = new Dictionary<string, Action>
 		{
 			{ OnBoardingScene.Name, OnBoardingScene.Build },
+			{ KidsModeScene.Name, KidsModeScene.Build },
+			{ EducatorsModeScene.Name, EducatorsModeScene.Build },
+			{ HomeExperimentScene.Name, HomeExperimentScene.Build },
 			{ LoadingScreenScene.Name, LoadingScreenScene.Build },
 			{ VideoRawScene.Name, VideoRawScene.Build },
 			{ VideoYoutubeScene.Name, VideoYoutubeScene.Build },
