@@ -270,6 +270,8 @@ namespace Bravetor.Player
 			if (go.GetComponent<Collider2D>() != null) parts.Add("[Collider2D]");
 			Text text = go.GetComponent<Text>();
 			if (text != null && field == null) parts.Add("\"" + text.text + "\"");
+			TextMesh mesh = go.GetComponent<TextMesh>();
+			if (mesh != null) parts.Add("\"" + mesh.text + "\"");
 			return parts.Count > 0 ? " " + string.Join(" ", parts) : null;
 		}
 	}
