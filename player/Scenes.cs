@@ -13,14 +13,14 @@ namespace Bravetor.Player
 	{
 		static readonly Dictionary<string, Action> Builders = new Dictionary<string, Action>
 		{
-			{ OnBoardingScene.Name, OnBoardingScene.Build },
-			{ KidsModeScene.Name, KidsModeScene.Build },
-			{ EducatorsModeScene.Name, EducatorsModeScene.Build },
-			{ HomeExperimentScene.Name, HomeExperimentScene.Build },
 			{ LoadingScreenScene.Name, LoadingScreenScene.Build },
 			{ VideoRawScene.Name, VideoRawScene.Build },
 			{ VideoYoutubeScene.Name, VideoYoutubeScene.Build },
 			{ PlayMakerLessonScene.Name, PlayMakerLessonScene.Build },
+			{ OnBoardingScene.Name, OnBoardingScene.Build },
+			{ KidsModeScene.Name, KidsModeScene.Build },
+			{ EducatorsModeScene.Name, EducatorsModeScene.Build },
+			{ HomeExperimentScene.Name, HomeExperimentScene.Build },
 			{ L1Scene.Name, L1Scene.Build },
 			{ L2Scene.Name, L2Scene.Build },
 			{ L4Scene.Name, L4Scene.Build },
