@@ -1,0 +1,141 @@
+using System;
+using System.Collections;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using Belsadex.Bravetor.Lessons.L1;
+using Belsadex.Bravetor.Lessons.L2;
+using Belsadex.Bravetor.Lessons.L4;
+using Bravetor.Player;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+namespace Bravetor.Tests
+{
+	/// <summary>
+	/// Issue 12: lessons L1 to L4, each entered from the home scene as a tap does (download, loading
+	/// screen, the lesson scene the player builds), played with typed commands to FinishLesson and back
+	/// home, with one wrong answer on the way.
+	/// </summary>
+	[Collection("engine")]
+	public class LessonsL1toL4Tests : EngineTest
+	{
+		private readonly Backend.Server server = BackendFixture.Server;
+		private readonly Commands commands = new Commands(TextWriter.Null);
+
+		private static string Scene() { return SceneManager.GetActiveScene().name; }
+		private static string Log() { return string.Join("\n", EngineLoop.LogEntries); }
+
+		/// <summary>A signed-up user relaunched into the home scene enters the activity; returns when its scene runs.</summary>
+		private static void Enter(string activity, string scene)
+		{
+			FirstScene.Build();
+			Assert.True(Until(() => Scene() != FirstScene.Name), Log());
+			bool? ok = null;
+			RalrezoAPI.getInstance().CreateAndLoginUser(Guid.NewGuid().ToString("N") + "@example.com", string.Empty, "Parent",
+				RalrezoManager.User().anonymousID, (success, txt, codes) => ok = success);
+			Assert.True(Until(() => ok.HasValue) && ok.Value, "sign-up");
+			EngineLoop.Reset();
+			FreshProcess();
+			FirstScene.Build();
+			Assert.True(Until(() => Scene() == "Kids Mode"), Scene() + "\n" + Log());
+			AppController.GetInstance().GetActivity(activity).EnterActivity();
+			Assert.True(Until(() => Scene() == scene, 30), Scene() + "\n" + Log());
+		}
+
+		private void Type(params string[] lines)
+		{
+			foreach (string line in lines)
+				commands.Enqueue(line);
+			Assert.True(Until(() => { commands.Step(); return commands.Idle; }, 60), Log());
+		}
+
+		private static string PathOf(Transform t)
+		{
+			return t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name;
+		}
+
+		/// <summary>Wrong answers the game manager counted in the current lesson.</summary>
+		private static int Incorrect()
+		{
+			return GameManager.instance.GetObjectivesInfo().Values.Cast<Hashtable>().Sum(o => (int)o["incorrect"]);
+		}
+
+		/// <summary>The lesson ended (FinishLesson), and the app went back home with it completed.</summary>
+		private static void Finished()
+		{
+			Assert.True(Until(() => GameManager.instance != null && GameManager.instance.IsLevelCompleted(), 30), Log());
+			Assert.True(Until(() => Scene() == "Kids Mode", 30), Scene() + "\n" + Log());
+		}
+
+		[Fact]
+		public void L1BreakThePinataAndFeedEachAnimalTheShapeItAsksFor()
+		{
+			Enter("game-1", "L1");
+			// A throw of the rope end far from its anchor breaks the piñata and lets the treats out.
+			Type("drag Game/Rope/RopeEnd Game/Billy", "wait 1");
+			EatFoodState game = GameObject.Find("Game").GetComponent<EatFoodState>();
+			Assert.True(Until(() => game.foodList != null && game.foodList.Count == 8), Log());
+			FieldInfo target = typeof(EatFoodState).GetField("targetAnimalType", BindingFlags.NonPublic | BindingFlags.Instance);
+			bool wrongGiven = false;
+			while (game.foodList.Count > 0)
+			{
+				Assert.True(Until(() => game.allowEat && GameManager.instance.IsObjectiveInProgress(), 30), Log());
+				string food = PathOf(game.foodList.First(f => f.type == game.targetFood).transform);
+				string animal = target.GetValue(game).ToString();
+				if (!wrongGiven)
+				{
+					string other = new[] { "Cowy", "Lisa", "Billy" }.First(a => a != animal);
+					Type("drag " + food + " Game/" + other + "/Mouth", "wait 1");
+					Assert.Equal(1, Incorrect());
+					wrongGiven = true;
+				}
+				Type("drag " + food + " Game/" + animal + "/Mouth", "wait 1");
+			}
+			Finished();
+		}
+
+		[Fact]
+		public void L2GiveTheAnimalTheInstrumentItAsksFor()
+		{
+			Enter("game-2", "L2");
+			SI1Controller si1 = SI1Controller.instance;
+			for (int round = 0; round < 5; round++)
+			{
+				Assert.True(Until(() => si1.elementMover.enabled && GameManager.instance.IsObjectiveInProgress(), 30), "round " + round + "\n" + Log());
+				if (round == 0)
+				{
+					string other = Enum.GetNames(typeof(Belsadex.Bravetor.Lessons.SI.ESI1Instrument)).First(n => n != si1.instrument.ToString());
+					Type("drag " + other + " Animal", "wait 1");
+					Assert.Equal(1, Incorrect());
+				}
+				Type("drag " + si1.instrument + " Animal", "wait 1");
+			}
+			Finished();
+		}
+
+		[Fact]
+		public void L4ShakeTheTreeAndFeedTheAskedNumberOfFruits()
+		{
+			Enter("game-4", "L4");
+			SI3Controller si3 = SI3Controller.instance;
+			for (int round = 0; round < 5; round++)
+			{
+				// Fruits can be dropped from the tree once their appear animation has played.
+				Assert.True(Until(() => si3.elementMover.enabled && si3.currentRound == round && si3.fruits.treeFruits.Count == 12
+					&& si3.fruits.treeFruits.All(f => f.canDrop), 60), "round " + round + "\n" + Log());
+				if (round == 0)
+				{
+					Fruit other = si3.fruits.treeFruits.First(f => f.type != si3.currentFruitType);
+					Type("drag " + PathOf(other.transform) + " Mouth", "wait 1");
+					Assert.Equal(1, Incorrect());
+				}
+				foreach (Fruit fruit in si3.fruits.treeFruits.Where(f => f.type == si3.currentFruitType).Take(si3.numFruits).ToList())
+					Type("drag " + PathOf(fruit.transform) + " Mouth", "wait 1.5");
+				Assert.Equal(0, si3.numFruits);
+			}
+			Finished();
+		}
+	}
+}
