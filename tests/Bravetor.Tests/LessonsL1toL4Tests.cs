@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -73,9 +74,13 @@ namespace Bravetor.Tests
 		public void L1BreakThePinataAndFeedEachAnimalTheShapeItAsksFor()
 		{
 			Enter("game-1", "L1");
-			// A throw of the rope end far from its anchor breaks the piñata and lets the treats out.
-			Type("drag Game/Rope/RopeEnd Game/Billy", "wait 1");
 			EatFoodState game = GameObject.Find("Game").GetComponent<EatFoodState>();
+			// A pull within 4.3 of the rope's first point throws nothing; a throw from far away breaks the
+			// piñata and lets the treats out.
+			Vector3 near = Camera.main.WorldToScreenPoint(new Vector3(1f, 2f, 0f));
+			Type(string.Format(CultureInfo.InvariantCulture, "drag Game/Rope/RopeEnd {0} {1}", near.x, near.y), "wait 1");
+			Assert.Null(game.foodList);
+			Type("drag Game/Rope/RopeEnd Game/Billy", "wait 1");
 			Assert.True(Until(() => game.foodList != null && game.foodList.Count == 8), Log());
 			FieldInfo target = typeof(EatFoodState).GetField("targetAnimalType", BindingFlags.NonPublic | BindingFlags.Instance);
 			bool wrongGiven = false;
@@ -127,11 +132,14 @@ namespace Bravetor.Tests
 					&& si3.fruits.treeFruits.All(f => f.canDrop), 60), "round " + round + "\n" + Log());
 				if (round == 0)
 				{
+					// Three quick taps on the tree top shake one fruit down.
+					Type("tap Game/Tree/Branches", "tap Game/Tree/Branches", "tap Game/Tree/Branches");
+					Assert.Single(si3.fruits.groundFruits);
 					Fruit other = si3.fruits.treeFruits.First(f => f.type != si3.currentFruitType);
 					Type("drag " + PathOf(other.transform) + " Mouth", "wait 1");
 					Assert.Equal(1, Incorrect());
 				}
-				foreach (Fruit fruit in si3.fruits.treeFruits.Where(f => f.type == si3.currentFruitType).Take(si3.numFruits).ToList())
+				foreach (Fruit fruit in si3.fruits.groundFruits.Concat(si3.fruits.treeFruits).Where(f => f.type == si3.currentFruitType).Take(si3.numFruits).ToList())
 					Type("drag " + PathOf(fruit.transform) + " Mouth", "wait 1.5");
 				Assert.Equal(0, si3.numFruits);
 			}
