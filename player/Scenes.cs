@@ -25,6 +25,9 @@ namespace Bravetor.Player
 			{ KidsModeScene.Name, KidsModeScene.Build },
 			{ EducatorsModeScene.Name, EducatorsModeScene.Build },
 			{ HomeExperimentScene.Name, HomeExperimentScene.Build },
+			{ L1Scene.Name, L1Scene.Build },
+			{ L2Scene.Name, L2Scene.Build },
+			{ L4Scene.Name, L4Scene.Build },
 		};
 
 		static readonly HashSet<string> Unknown = new HashSet<string>();

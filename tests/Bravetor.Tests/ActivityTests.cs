@@ -101,7 +101,7 @@ namespace Bravetor.Tests
 			Home();
 			ActivityWithBundle game = (ActivityWithBundle)Activity("game-4");
 			Assert.Equal(ActivityInterface.DownloadStatus.READY, Download(game));
-			Assert.Equal(new[] { "l4_scene_", "l4_sounds_", "l4_voices_" }, Files("bundle", "l4_").Select(f => f.Substring(0, f.LastIndexOf('_') + 1)));
+			Assert.Equal(new[] { "l4_other_", "l4_scene_", "l4_sounds_", "l4_voices_" }, Files("bundle", "l4_").Select(f => f.Substring(0, f.LastIndexOf('_') + 1)));
 			Assert.Single(Files("sound", "word_"));
 			// The index is written once no download is left running (or every few downloads).
 			string index = Path.Combine(Application.persistentDataPath, "Downloads", "index");
