@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Threading;
 using Belsadex.Bravetor.OnBoarding;
@@ -173,6 +174,8 @@ namespace Bravetor.Tests
 			Assert.True(server.SetCustomer(email, true));
 			Launch("Kids Mode");
 			Assert.True(RalrezoManager.User().Subscribed);
+			// Kids mode fetches activity files; the server goes down once none is half-way.
+			Assert.True(Until(() => AppController.GetInstance()._topics.All(t => t.GetAllActivities().All(a => !a.IsDownloading()))));
 
 			ServerDown();
 			StartupManager startup = Launch("Kids Mode");
