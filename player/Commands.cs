@@ -13,7 +13,7 @@ namespace Bravetor.Player
 	/// <summary>
 	/// Typed commands, one a line, done in order between frames (Step runs before each frame):
 	///   tap NAME            a touch on the object (name or path)
-	///   drag NAME TO        press on NAME, move over a few frames to TO (an object, or "x y" screen point), release
+	///   drag NAME TO        press on NAME, move over a few frames to TO (an object, or "x y" screen point), rest there a moment, release
 	///   type NAME TEXT      set the InputField's text and end the edit
 	///   key KEY             press and release a KeyCode (Escape is the Android back button)
 	///   wait SECONDS        let the game run
@@ -24,6 +24,8 @@ namespace Bravetor.Player
 	public sealed class Commands
 	{
 		const int DragFrames = 6;
+		// How long the finger rests at the end of a drag before it lifts, so a dragged body can follow it.
+		const float DragRestSeconds = 1.5f;
 
 		readonly ConcurrentQueue<string> pending = new ConcurrentQueue<string>();
 		readonly TextWriter output;
@@ -168,6 +170,9 @@ namespace Bravetor.Player
 				Touchscreen.Move(Vector2.Lerp(start, end, (float)i / DragFrames));
 				yield return true;
 			}
+			float rest = Time.unscaledTime + DragRestSeconds;
+			while (Time.unscaledTime < rest - 1e-4f)
+				yield return true;
 			Touchscreen.Release(to[0] != null ? UiTarget(to[0]) : null);
 			yield return true;
 		}

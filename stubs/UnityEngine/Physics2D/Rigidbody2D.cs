@@ -116,6 +116,16 @@ namespace UnityEngine
 		}
 		public void Sleep() { m_Sleeping = true; }
 
+		// Each physics step a dynamic body moves by its velocity, slowed by its drag as in Unity
+		// (v *= 1 / (1 + dt * drag)); no gravity and no collision response here.
+		void FixedUpdate()
+		{
+			if (m_BodyType != RigidbodyType2D.Dynamic || !m_Simulated) return;
+			float dt = Time.fixedDeltaTime;
+			m_Velocity *= 1f / (1f + dt * m_LinearDrag);
+			position += m_Velocity * dt;
+		}
+
 		// Contact messages for the frame are sent from here (once per frame, after FixedUpdate).
 		void Update()
 		{

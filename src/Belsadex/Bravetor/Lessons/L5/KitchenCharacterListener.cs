@@ -144,7 +144,7 @@ namespace Belsadex.Bravetor.Lessons.L5
                     animator.SetBool("Finish", true);
                 }
             }
-            if (kitchenManager.cookType == CookType.Cooked && tagObject == "KitchenFoodCooked")
+            if (kitchenManager.cookType == CookType.Grilled && tagObject == "KitchenFoodCooked")
             {
                 animator.SetTrigger("Eat");
             }
@@ -154,7 +154,7 @@ namespace Belsadex.Bravetor.Lessons.L5
                 animator.SetTrigger("Eat");
             }
 
-            if (kitchenManager.cookType == CookType.Cooked && tagObject == "KitchenFoodFried")
+            if (kitchenManager.cookType == CookType.Grilled && tagObject == "KitchenFoodFried")
             {
                 animator.SetTrigger("Disgusting");
             }

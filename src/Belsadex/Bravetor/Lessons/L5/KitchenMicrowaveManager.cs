@@ -49,7 +49,8 @@ namespace Belsadex.Bravetor.Lessons.L5
 			zoomIn,
 			zoomOut,
 			noneIn,
-			noneOut
+			noneOut,
+			fromPanToMicrowave
 		}
 
 		/// <summary>
