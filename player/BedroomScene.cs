@@ -10,8 +10,8 @@ using static Bravetor.Player.SceneKit;
 namespace Bravetor.Player
 {
 	/// <summary>
-	/// The bedroom: two toys ("Big", "Small") to drag onto the "Top Shelf" (the right one; the
-	/// "Bottom Shelf" is the wrong one), the radio (playing at the start) and the lamp to tap, and the
+	/// The bedroom: two toys ("Big", "Small") to drag onto the "TopShelf" (the right one; the
+	/// "BottomShelf" is the wrong one), the radio (playing at the start) and the lamp to tap, and the
 	/// two animals in bed ("Lisa", "Billy"), each with a "Blanket" to pull up (a drag upwards). The
 	/// managers sit on "Manager", with MH2Controller; "GameManager" is the lesson host.
 	/// </summary>
@@ -22,10 +22,12 @@ namespace Bravetor.Player
 		public static void Build()
 		{
 			GameObject camera = new GameObject("Main Camera");
+			camera.SetActive(false);
 			camera.tag = "MainCamera";
-			camera.AddComponent<Camera>();
+			camera.AddComponent<Camera>().orthographic = true;
 			camera.transform.position = new Vector3(0f, 0f, -10f);
 			camera.AddComponent<BedroomRepositionScreen>().mainCamera = camera;
+			camera.SetActive(true);
 
 			new GameObject("GameManager").AddComponent<GameManager>();
 
@@ -42,7 +44,7 @@ namespace Bravetor.Player
 			controller.toys = new List<GameObject> { Toy("Big", -8f), Toy("Small", -5f) };
 			controller.bedroomShelfManager = manager.AddComponent<BedroomShelfManager>();
 			controller.bedroomShelfManager.bedroomManager = controller;
-			controller.bedroomShelfManager.shelfOutline = new[] { Shelf(controller, "Top Shelf", 3f, true), Shelf(controller, "Bottom Shelf", -3f, false) };
+			controller.bedroomShelfManager.shelfOutline = new[] { Shelf(controller, "TopShelf", 3f, true), Shelf(controller, "BottomShelf", -3f, false) };
 
 			GameObject radio = Body("Radio", "BedroomRadio", new Vector2(-9f, 4f), new Vector2(2f, 2f));
 			controller.bedroomRadioManager = manager.AddComponent<BedroomRadioManager>();
