@@ -18,6 +18,7 @@ namespace Bravetor.Player
 			{ VideoYoutubeScene.Name, VideoYoutubeScene.Build },
 			{ PlayMakerLessonScene.Name, PlayMakerLessonScene.Build },
 			{ BedroomScene.Name, BedroomScene.Build },
+			{ KitchenScene.Name, KitchenScene.Build },
 			{ KidsModeScene.Name, KidsModeScene.Build },
 			{ EducatorsModeScene.Name, EducatorsModeScene.Build },
 			{ HomeExperimentScene.Name, HomeExperimentScene.Build },

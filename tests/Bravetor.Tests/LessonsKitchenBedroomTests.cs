@@ -1,6 +1,9 @@
 using System;
 using System.Collections;
 using System.IO;
+using Belsadex.Bravetor.Lessons;
+using Belsadex.Bravetor.Lessons.L5;
+using Belsadex.Bravetor.Lessons.MH;
 using Bravetor.Player;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -78,6 +81,51 @@ namespace Bravetor.Tests
 			Assert.Equal(1, Count(GameManager.instance.GetObjectivesInfo(), "Big", "incorrect"));
 			Assert.Equal(0, Count(GameManager.instance.GetObjectivesInfo(), "Big", "correct"));
 			Assert.True(GameManager.instance.IsObjectiveInProgress());
+		}
+			/// <summary>
+		/// Each round: open the fridge, take the wanted food, cook it as the animal wants (the microwave:
+		/// in, wait for the close-up, start, wait for the door; or the pan: in, finish the frying) and
+		/// drag it to the animal's mouth.
+		/// </summary>
+		[Fact]
+		public void KitchenFourFoodsCookedAndFedToFinish()
+		{
+			Enter("game-5", KitchenScene.Name);
+			ActivityRuntimeData data = ActivityRuntimeData.instance;
+			MH1Controller kitchen = GameObject.Find("Manager").GetComponent<MH1Controller>();
+			// The next foods' cook types come from this seed: both the microwave and the pan are used.
+			UnityEngine.Random.InitState(2);
+			bool microwave = false, pan = false;
+			for (int round = 0; round < 4; round++)
+			{
+				Assert.True(Until(() => GameManager.instance.IsObjectiveInProgress()), Log());
+				string food = kitchen.wantedFood.ToString();
+				Type("tap FridgeDoor", "wait 1", "tap Kitchen/Fridge/" + food, "wait 2");
+				if (kitchen.cookType == CookType.Grilled)
+					Type("drag Food/" + food + " Microwave", "wait 16", "tap MicrowaveButton", "wait 29");
+				else
+					Type("drag Food/" + food + " Pan", "wait 1", "tap PanButton", "wait 2");
+				microwave |= kitchen.cookType == CookType.Grilled;
+				pan |= kitchen.cookType == CookType.Fried;
+				Type("drag Food/" + food + " Mouth", "wait 4");
+			}
+			Assert.True(Until(() => Scene() == "Kids Mode", 30), Scene() + "\n" + Log());
+			Assert.True(data.completed);
+			Assert.Equal(4, data.objectives.Count);
+			Assert.True(microwave && pan);
+		}
+
+		[Fact]
+		public void KitchenAnotherFoodIsIncorrect()
+		{
+			Enter("game-5", KitchenScene.Name);
+			MH1Controller kitchen = GameObject.Find("Manager").GetComponent<MH1Controller>();
+			Assert.True(Until(() => GameManager.instance.IsObjectiveInProgress()), Log());
+			string other = (kitchen.wantedFood == KitchenFood.Fish ? KitchenFood.Meat : KitchenFood.Fish).ToString();
+			Type("tap FridgeDoor", "wait 1", "tap Kitchen/Fridge/" + other, "wait 2", "drag Food/" + other + " Mouth");
+			string word = LessonObjectiveWords.words_L5[kitchen.wantedFood];
+			Assert.Equal(1, Count(GameManager.instance.GetObjectivesInfo(), word, "incorrect"));
+			Assert.Equal(4, kitchen.kitchenCharacterManager.markerLeft);
 		}
 	}
 }
