@@ -22,6 +22,7 @@ namespace Bravetor.Player
 			{ KidsModeScene.Name, KidsModeScene.Build },
 			{ EducatorsModeScene.Name, EducatorsModeScene.Build },
 			{ HomeExperimentScene.Name, HomeExperimentScene.Build },
+			{ OnBoardingScene.Name, OnBoardingScene.Build },
 		};
 
 		static readonly HashSet<string> Unknown = new HashSet<string>();
