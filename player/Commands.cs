@@ -272,6 +272,8 @@ namespace Bravetor.Player
 			if (go.GetComponent<Button>() != null) parts.Add("[Button]");
 			Image image = go.GetComponent<Image>();
 			if (image != null && image.sprite != null) parts.Add("[Image " + image.sprite.name + "]");
+			SpriteRenderer sprite = go.GetComponent<SpriteRenderer>();
+			if (sprite != null && sprite.enabled && sprite.sprite != null) parts.Add("[Sprite " + sprite.sprite.name + "]");
 			if (go.GetComponent<Collider2D>() != null) parts.Add("[Collider2D]");
 			Text text = go.GetComponent<Text>();
 			if (text != null && field == null) parts.Add("\"" + text.text + "\"");

@@ -160,6 +160,24 @@ namespace Belsadex.Bravetor.Lessons.L5
 			BackPressed();
 		}
 
+		/// <summary>
+		/// Asks for the wanted food by its name.
+		/// </summary>
+		public override float G1()
+		{
+			return UtilSound.PlayVoiceLength("Topics/" + LessonObjectiveWords.words_L5[wantedFood], 100);
+		}
+
+		/// <summary>
+		/// Shows the wanted food in the balloon.
+		/// </summary>
+		public override float B1()
+		{
+			kitchenMicrowaveManager.balloon.SetSprite(GetFoodSprite(wantedFood), "OceanBalloon");
+			kitchenMicrowaveManager.balloon.enabled = true;
+			return 0f;
+		}
+
 		public override float CO1(int timesRight)
 		{
 			StartCoroutine(kitchenCharacterManager.giveReward());
