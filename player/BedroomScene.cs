@@ -118,7 +118,8 @@ namespace Bravetor.Player
 		static GameObject Shelf(MH2Controller controller, string name, float y, bool right)
 		{
 			GameObject shelf = new GameObject(name);
-			shelf.transform.position = new Vector3(8f, y, 0f);
+			// Behind the toys, so a touch on a toy lying on a shelf finds the toy.
+			shelf.transform.position = new Vector3(8f, y, 1f);
 			BoxCollider2D trigger = shelf.AddComponent<BoxCollider2D>();
 			trigger.size = new Vector2(4f, 2f);
 			trigger.isTrigger = true;

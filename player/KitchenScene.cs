@@ -71,7 +71,8 @@ namespace Bravetor.Player
 			}
 			animal.AddComponent<LisaSoundManagerMH1>();
 			GameObject mouth = Child(animal, "Mouth");
-			mouth.transform.localPosition = new Vector3(0f, 0.5f, 0f);
+			// Behind the food, so a touch on a food lying in the mouth finds the food.
+			mouth.transform.localPosition = new Vector3(0f, 0.5f, 1f);
 			Trigger(mouth, new Vector2(2f, 2f));
 			mouth.AddComponent<KitchenCharacterListener>();
 

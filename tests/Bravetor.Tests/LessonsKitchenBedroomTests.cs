@@ -74,13 +74,16 @@ namespace Bravetor.Tests
 		}
 
 		[Fact]
-		public void BedroomToyOnTheWrongShelfIsIncorrect()
+		public void BedroomToyOnTheWrongShelfIsIncorrectThenMovedRight()
 		{
 			Enter("game-8", BedroomScene.Name);
 			Type("drag Big BottomShelf");
 			Assert.Equal(1, Count(GameManager.instance.GetObjectivesInfo(), "Big", "incorrect"));
 			Assert.Equal(0, Count(GameManager.instance.GetObjectivesInfo(), "Big", "correct"));
 			Assert.True(GameManager.instance.IsObjectiveInProgress());
+			// Taken from the wrong shelf to the right one.
+			Type("drag Big TopShelf");
+			Assert.Equal(1, Count(GameManager.instance.GetObjectivesInfo(), "Big", "correct"));
 		}
 			/// <summary>
 		/// Each round: open the fridge, take the wanted food, cook it as the animal wants (the microwave:
