@@ -72,7 +72,7 @@ namespace Bravetor.Player
 				}
 				catch (Exception e)
 				{
-					output.WriteLine("  failed: " + e);
+					output.WriteLine("  failed: " + e.Message);
 					more = false;
 				}
 				if (more)
@@ -236,8 +236,8 @@ namespace Bravetor.Player
 		}
 
 		/// <summary>
-		/// Prints the active scene and, as a tree, the active objects holding a Text, Button, InputField,
-		/// Collider2D or a picture, with their texts and pictures' names; a canvas turned off or a CanvasGroup faded out hides its objects.
+		/// Prints the active scene and, as a tree, the active objects (on a shown canvas, not in a CanvasGroup
+		/// faded out) holding a Text, Button, InputField, Collider2D or a picture, with their texts and pictures' names.
 		/// </summary>
 		public void Print()
 		{

@@ -22,6 +22,7 @@ namespace Bravetor.Player
 			EngineLoop.Reset(Name);
 			Scenes.Install();
 			BuildManagers();
+			DebugPanel.Build();
 
 			GameObject root = new GameObject("StartupManager");
 			root.SetActive(false);
@@ -48,7 +49,7 @@ namespace Bravetor.Player
 			return startup;
 		}
 
-		/// <summary>The scene's managers without StartupManager: the settings, Localization, RalrezoManager (with RalrezoIAP), AppController and UtilSound (kept across scenes).</summary>
+		/// <summary>The scene's managers without StartupManager: the settings, Localization, RalrezoManager (with RalrezoIAP), AppController, the AudioEngine and UtilSound (kept across scenes).</summary>
 		public static void BuildManagers()
 		{
 			new GameObject("AutomatizerInit").AddComponent<AutomatizerInit>();
@@ -62,7 +63,20 @@ namespace Bravetor.Player
 			ralrezo.SetActive(true);
 
 			new GameObject("AppController").AddComponent<AppController>();
-			new GameObject("UtilSound").AddComponent<UtilSound>();
+
+			// The app's sounds come from Resources; only a lesson points the engine at its bundles.
+			GameObject audio = new GameObject("AudioEngine");
+			audio.SetActive(false);
+			audio.AddComponent<Belsadex.Bravetor.Core.Audio.AudioEngine>().defaultFromBundle = false;
+			audio.SetActive(true);
+
+			// UtilSound with its two sources (AppController.ExitGame stops it).
+			GameObject sound = new GameObject("UtilSound");
+			sound.SetActive(false);
+			sound.AddComponent<AudioSource>();
+			Child(sound, "Second Source").AddComponent<AudioSource>();
+			sound.AddComponent<UtilSound>();
+			sound.SetActive(true);
 		}
 
 		static VideoController BuildVideo(GameObject root)

@@ -56,19 +56,13 @@ namespace Bravetor.Player
 
 		/// <summary>
 		/// What every home scene holds: the camera, tagged as the main one (IHome.Show points its canvas at
-		/// Camera.main), and the audio engine with its sounds read from Resources, not from a lesson's bundle
-		/// (the one first loaded stays; a later copy destroys itself).
+		/// Camera.main). The audio engine and UtilSound come from the first scene.
 		/// </summary>
 		public static void Basics()
 		{
 			GameObject camera = new GameObject("Main Camera");
 			camera.tag = "MainCamera";
 			camera.AddComponent<Camera>();
-
-			GameObject audio = new GameObject("AudioEngine");
-			audio.SetActive(false);
-			audio.AddComponent<Belsadex.Bravetor.Core.Audio.AudioEngine>().defaultFromBundle = false;
-			audio.SetActive(true);
 		}
 
 		/// <summary>The playlist Exit/Next bar, a root object: IHome.ON_PLAYLIST_EXIT / ON_PLAYLIST_NEXT.</summary>

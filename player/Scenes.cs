@@ -13,6 +13,10 @@ namespace Bravetor.Player
 	{
 		static readonly Dictionary<string, Action> Builders = new Dictionary<string, Action>
 		{
+			{ ForParentsScene.Name, ForParentsScene.Build },
+			{ ReferralScene.Name, ReferralScene.Build },
+			{ RateUsRewardScene.Name, RateUsRewardScene.Build },
+			{ DiskManagementScene.Name, DiskManagementScene.Build },
 			{ LoadingScreenScene.Name, LoadingScreenScene.Build },
 			{ VideoRawScene.Name, VideoRawScene.Build },
 			{ VideoYoutubeScene.Name, VideoYoutubeScene.Build },
