@@ -13,7 +13,7 @@ namespace Bravetor.Player
 	/// <summary>
 	/// Typed commands, one a line, done in order between frames (Step runs before each frame):
 	///   tap NAME            a touch on the object (name or path)
-	///   drag NAME TO        press on NAME, move over a few frames to TO (an object, or "x y" screen point), release
+	///   drag NAME TO        press on NAME, move over a few frames to TO (an object, or "x y" screen point), rest there a moment, release
 	///   type NAME TEXT      set the InputField's text and end the edit
 	///   key KEY             press and release a KeyCode (Escape is the Android back button)
 	///   wait SECONDS        let the game run
@@ -25,6 +25,8 @@ namespace Bravetor.Player
 	public sealed class Commands
 	{
 		const int DragFrames = 6;
+		// How long the finger rests at the end of a drag before it lifts, so a dragged body can follow it.
+		const float DragRestSeconds = 1.5f;
 
 		readonly ConcurrentQueue<string> pending = new ConcurrentQueue<string>();
 		readonly TextWriter output;
@@ -181,6 +183,9 @@ namespace Bravetor.Player
 				Touchscreen.Move(Vector2.Lerp(start, end, (float)i / DragFrames));
 				yield return true;
 			}
+			float rest = Time.unscaledTime + DragRestSeconds;
+			while (Time.unscaledTime < rest - 1e-4f)
+				yield return true;
 			Touchscreen.Release(to[0] != null ? UiTarget(to[0]) : null);
 			yield return true;
 		}
@@ -267,6 +272,8 @@ namespace Bravetor.Player
 			if (go.GetComponent<Button>() != null) parts.Add("[Button]");
 			Image image = go.GetComponent<Image>();
 			if (image != null && image.sprite != null) parts.Add("[Image " + image.sprite.name + "]");
+			SpriteRenderer sprite = go.GetComponent<SpriteRenderer>();
+			if (sprite != null && sprite.enabled && sprite.sprite != null) parts.Add("[Sprite " + sprite.sprite.name + "]");
 			if (go.GetComponent<Collider2D>() != null) parts.Add("[Collider2D]");
 			Text text = go.GetComponent<Text>();
 			if (text != null && field == null) parts.Add("\"" + text.text + "\"");

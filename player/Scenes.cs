@@ -21,13 +21,15 @@ namespace Bravetor.Player
 			{ VideoRawScene.Name, VideoRawScene.Build },
 			{ VideoYoutubeScene.Name, VideoYoutubeScene.Build },
 			{ PlayMakerLessonScene.Name, PlayMakerLessonScene.Build },
-			{ OnBoardingScene.Name, OnBoardingScene.Build },
+			{ BedroomScene.Name, BedroomScene.Build },
+			{ KitchenScene.Name, KitchenScene.Build },
 			{ KidsModeScene.Name, KidsModeScene.Build },
 			{ EducatorsModeScene.Name, EducatorsModeScene.Build },
 			{ HomeExperimentScene.Name, HomeExperimentScene.Build },
 			{ L1Scene.Name, L1Scene.Build },
 			{ L2Scene.Name, L2Scene.Build },
 			{ L4Scene.Name, L4Scene.Build },
+			{ OnBoardingScene.Name, OnBoardingScene.Build },
 		};
 
 		static readonly HashSet<string> Unknown = new HashSet<string>();
