@@ -7,7 +7,7 @@ namespace Belsadex.Bravetor.Lessons
     public class LessonCharacters : MonoBehaviour
     {
 
-        public static Character GetRandomCharacter(Character[] characters)
+        public static Character GetRandomCharacter(params Character[] characters)
         {
             // The int Range excludes its upper bound, so every index can come up. An empty array
             // makes characters[0] throw.

@@ -124,11 +124,11 @@ namespace Belsadex.Bravetor.Lessons.L10
                 // its old value.
                 if (nameOfCloth.ToLower() == enumValue.ToString().ToLower())
                 {
-                    newSprite = ResourcesMgr.instance.LoadFromBundle<Sprite>("Assets/Graphics/Laundry/Clothes/Dirty/" + enumValue + ".png");
+                    newSprite = ResourcesMgr.instance.LoadFromBundle<Sprite>("Assets/Graphics/Laundry/Clothes/Dirty/" + enumValue + ".png", Model.Bundle.Type.other);
                     laundryManager.laundryInteractionManager.objectEnum = enumValue;
                 }
             }
-            GameObject cloth = Instantiate(ResourcesMgr.instance.LoadFromBundle<GameObject>("Assets/Graphics/Laundry/" + nameOfCloth + ".prefab"));
+            GameObject cloth = Instantiate(ResourcesMgr.instance.LoadFromBundle<GameObject>("Assets/Graphics/Laundry/" + nameOfCloth + ".prefab", Model.Bundle.Type.other));
             cloth.name = nameOfCloth;
             // z of -0.01 puts the copy just in front of the basket garments.
             cloth.transform.position = new Vector3(instantiatePosition.x, instantiatePosition.y, -0.01f);

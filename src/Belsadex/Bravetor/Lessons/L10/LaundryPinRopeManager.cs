@@ -1,7 +1,5 @@
 using DG.Tweening;
-using Belsadex.Curriculum;
 using Belsadex.Bravetor.Lessons.MH;
-using BelsaDexSharedClasses;
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -3,10 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Belsadex.Bravetor.Lessons.MH;
 using UnityEngine.UI;
-using Model;
-using scenes.Game.script.controller;
 using DG.Tweening;
-using scenes.Game.script.components;
 
 namespace Belsadex.Bravetor.Lessons.L10
 {

@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using Belsadex.Bravetor.Lessons.MH;
-using Belsadex.Utilities;
 using UnityEngine;
 
 namespace Belsadex.Bravetor.Lessons.L10

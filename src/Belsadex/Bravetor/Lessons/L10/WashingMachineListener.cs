@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using Belsadex.Bravetor.Lessons.MH;
-using Belsadex.Utilities;
 using UnityEngine;
 
 namespace Belsadex.Bravetor.Lessons.L10

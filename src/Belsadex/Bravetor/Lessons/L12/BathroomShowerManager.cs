@@ -140,7 +140,7 @@ namespace Belsadex.Bravetor.Lessons.L12
         /// </summary>
         public void EnableParticleEmission()
         {
-            AudioEngine.Sound("Game/09B", "water", ".wav").Loop().Play();
+            AudioEngine.Sound("Game/09B", "water", ".wav").Loop(true).Play();
             ParticleSystem.EmissionModule em = waterDrops.emission;
             em.enabled = true;
             timeShowering = 0;
