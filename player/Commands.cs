@@ -13,7 +13,7 @@ namespace Bravetor.Player
 	/// <summary>
 	/// Typed commands, one a line, done in order between frames (Step runs before each frame):
 	///   tap NAME            a touch on the object (name or path)
-	///   drag NAME TO        press on NAME, move over a few frames to TO (an object, or "x y" screen point), release
+	///   drag NAME TO [S]    press on NAME, move over a few frames (or S seconds) to TO (an object, or "x y" screen point), release
 	///   type NAME TEXT      set the InputField's text and end the edit
 	///   key KEY             press and release a KeyCode (Escape is the Android back button)
 	///   wait SECONDS        let the game run
@@ -138,7 +138,7 @@ namespace Bravetor.Player
 			string[] parts = args.Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
 			if (parts.Length < 2)
 			{
-				output.WriteLine("  usage: drag NAME TO   (TO: an object, or x y)");
+				output.WriteLine("  usage: drag NAME TO [SECONDS]   (TO: an object, or x y)");
 				yield break;
 			}
 			GameObject[] from = new GameObject[1];
@@ -147,9 +147,13 @@ namespace Bravetor.Player
 
 			Vector2 end;
 			GameObject[] to = new GameObject[1];
-			float x, y;
-			if (parts.Length == 3 && float.TryParse(parts[1], NumberStyles.Float, CultureInfo.InvariantCulture, out x)
-				&& float.TryParse(parts[2], NumberStyles.Float, CultureInfo.InvariantCulture, out y))
+			float x = 0f, y = 0f, seconds = 0f;
+			bool point = parts.Length >= 3 && float.TryParse(parts[1], NumberStyles.Float, CultureInfo.InvariantCulture, out x)
+				&& float.TryParse(parts[2], NumberStyles.Float, CultureInfo.InvariantCulture, out y);
+			if (parts.Length == (point ? 4 : 3))
+				float.TryParse(parts[parts.Length - 1], NumberStyles.Float, CultureInfo.InvariantCulture, out seconds);
+			int frames = Math.Max(DragFrames, (int)(seconds / Time.unscaledDeltaTime));
+			if (point)
 			{
 				end = new Vector2(x, y);
 			}
@@ -163,9 +167,9 @@ namespace Bravetor.Player
 			Vector2 start = Touchscreen.ScreenPoint(from[0]);
 			Touchscreen.Press(start, UiTarget(from[0]));
 			yield return true;
-			for (int i = 1; i <= DragFrames; i++)
+			for (int i = 1; i <= frames; i++)
 			{
-				Touchscreen.Move(Vector2.Lerp(start, end, (float)i / DragFrames));
+				Touchscreen.Move(Vector2.Lerp(start, end, (float)i / frames));
 				yield return true;
 			}
 			Touchscreen.Release(to[0] != null ? UiTarget(to[0]) : null);

@@ -1,6 +1,7 @@
 // Part of the Unity engine stand-in (engine and device not available here): the touch screen. One finger
 // that the player or a test puts down, moves and lifts, doing what Unity does on a touch:
-// - Input's mouse button 0 and touch 0 follow the finger (Began, Moved, Stationary, Ended);
+// - Input's mouse button 0 and touch 0 follow the finger (Began, Moved, Stationary, Ended), and the
+//   "Mouse X"/"Mouse Y" axes give its move in the frame (the pixels times Unity's 0.1 sensitivity);
 // - the UI object touched gets the pointer events of Unity's input module (enter, down, potential drag,
 //   begin drag, drag, end drag, up, click), each on the first object up the hierarchy that handles it;
 //   with no UI layout here, the caller names the UI object under the finger;
@@ -135,6 +136,8 @@ namespace UnityEngine
 			t.deltaPosition = delta;
 			t.phase = phase;
 			Input.SetTouches(t);
+			Input.SetAxis("Mouse X", delta.x * 0.1f);
+			Input.SetAxis("Mouse Y", delta.y * 0.1f);
 		}
 
 		// Run by the engine loop before Update: ages the touch one frame after it changed, and sends the

@@ -4,9 +4,10 @@ using System;
 namespace UnityEngine
 {
 	/// <summary>
-	/// Holds a 2D body's settings and velocity; there is no simulation, so nothing moves by
-	/// itself. AddForce changes the velocity as one physics step would (Impulse: by force/mass;
-	/// Force: by force/mass times Time.fixedDeltaTime) on a dynamic body.
+	/// Holds a 2D body's settings and velocity. AddForce changes the velocity as one physics step
+	/// would (Impulse: by force/mass; Force: by force/mass times Time.fixedDeltaTime) on a dynamic
+	/// body, and each physics step a dynamic body falls with gravity, slows with its drag and moves
+	/// by its velocity. Bodies do not push each other: contacts are only reported.
 	/// </summary>
 	public sealed class Rigidbody2D : Component
 	{
@@ -115,6 +116,19 @@ namespace UnityEngine
 			m_Sleeping = false;
 		}
 		public void Sleep() { m_Sleeping = true; }
+
+		// One physics step: gravity, linear drag (as Box2D applies it), then the move.
+		void FixedUpdate()
+		{
+			if (m_BodyType != RigidbodyType2D.Dynamic || !m_Simulated) return;
+			float dt = Time.fixedDeltaTime;
+			Vector2 v = m_Velocity + Physics2D.gravity * m_GravityScale * dt;
+			v *= 1f / (1f + dt * m_LinearDrag);
+			if ((m_Constraints & RigidbodyConstraints2D.FreezePositionX) != 0) v.x = 0f;
+			if ((m_Constraints & RigidbodyConstraints2D.FreezePositionY) != 0) v.y = 0f;
+			m_Velocity = v;
+			position += v * dt;
+		}
 
 		// Contact messages for the frame are sent from here (once per frame, after FixedUpdate).
 		void Update()
