@@ -4,10 +4,9 @@ using System;
 namespace UnityEngine
 {
 	/// <summary>
-	/// Holds a 2D body's settings and velocity. AddForce changes the velocity as one physics step
-	/// would (Impulse: by force/mass; Force: by force/mass times Time.fixedDeltaTime) on a dynamic
-	/// body, and each physics step a dynamic body falls with gravity, slows with its drag and moves
-	/// by its velocity. Bodies do not push each other: contacts are only reported.
+	/// Holds a 2D body's settings and velocity; there is no simulation, so nothing moves by
+	/// itself. AddForce changes the velocity as one physics step would (Impulse: by force/mass;
+	/// Force: by force/mass times Time.fixedDeltaTime) on a dynamic body.
 	/// </summary>
 	public sealed class Rigidbody2D : Component
 	{
@@ -117,17 +116,14 @@ namespace UnityEngine
 		}
 		public void Sleep() { m_Sleeping = true; }
 
-		// One physics step: gravity, linear drag (as Box2D applies it), then the move.
+		// Each physics step a dynamic body moves by its velocity, slowed by its drag as in Unity
+		// (v *= 1 / (1 + dt * drag)); no gravity and no collision response here.
 		void FixedUpdate()
 		{
 			if (m_BodyType != RigidbodyType2D.Dynamic || !m_Simulated) return;
 			float dt = Time.fixedDeltaTime;
-			Vector2 v = m_Velocity + Physics2D.gravity * m_GravityScale * dt;
-			v *= 1f / (1f + dt * m_LinearDrag);
-			if ((m_Constraints & RigidbodyConstraints2D.FreezePositionX) != 0) v.x = 0f;
-			if ((m_Constraints & RigidbodyConstraints2D.FreezePositionY) != 0) v.y = 0f;
-			m_Velocity = v;
-			position += v * dt;
+			m_Velocity *= 1f / (1f + dt * m_LinearDrag);
+			position += m_Velocity * dt;
 		}
 
 		// Contact messages for the frame are sent from here (once per frame, after FixedUpdate).
