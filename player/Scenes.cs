@@ -21,6 +21,7 @@ namespace Bravetor.Player
 			{ KidsModeScene.Name, KidsModeScene.Build },
 			{ EducatorsModeScene.Name, EducatorsModeScene.Build },
 			{ HomeExperimentScene.Name, HomeExperimentScene.Build },
+			{ L12Scene.Name, L12Scene.Build },
 		};
 
 		static readonly HashSet<string> Unknown = new HashSet<string>();

@@ -79,6 +79,14 @@ namespace Belsadex.Bravetor.Lessons
 		}
 
 		/// <summary>
+		/// Where element index is in the world, for objects that fly into the marker.
+		/// </summary>
+		public Vector3 GetElementPos(int index)
+		{
+			return elements[index].transform.position;
+		}
+
+		/// <summary>
 		/// The element indexes 0..Count-1 in a random order.
 		/// </summary>
 		public int[] GetElementIndexes()
