@@ -22,6 +22,7 @@ namespace Bravetor.Player
 			{ EducatorsModeScene.Name, EducatorsModeScene.Build },
 			{ HomeExperimentScene.Name, HomeExperimentScene.Build },
 			{ L12Scene.Name, L12Scene.Build },
+			{ L10Scene.Name, L10Scene.Build },
 			{ OnBoardingScene.Name, OnBoardingScene.Build },
 		};
 

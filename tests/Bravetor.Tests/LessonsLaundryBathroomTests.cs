@@ -78,5 +78,50 @@ namespace Bravetor.Tests
 			Assert.Equal(1, Count(GameManager.instance.GetObjectivesInfo(), "Toothbrush", "incorrect"));
 			Assert.Equal(0, Count(GameManager.instance.GetObjectivesInfo(), "Toothbrush", "correct"));
 		}
+
+		/// <summary>Loads the five clothes the basket shows and the soap, starts the wash and hangs the five washed clothes.</summary>
+		private static Belsadex.Bravetor.Lessons.L10.MH3Controller WashAndHang()
+		{
+			Enter("game-10", L10Scene.Name);
+			Belsadex.Bravetor.Lessons.L10.MH3Controller laundry = UnityEngine.Object.FindObjectOfType<Belsadex.Bravetor.Lessons.L10.MH3Controller>();
+			Type("wait 4");
+			foreach (GameObject cloth in laundry.laundryBasketManager.starterClothes)
+				Type("drag Basket/" + cloth.name + " WashingMachine/Opening");
+			Type("drag Soap WashingMachine/Opening", "tap WashingMachine/OnButton", "wait 9");
+			for (int i = 1; i <= 5; i++)
+				Type("drag WashingMachine Rope/Pin" + i);
+			Assert.Equal(0, laundry.laundryPinRopeManager.leftClothesPin);
+			return laundry;
+		}
+
+		[Fact]
+		public void LaundryWashHangAndIronToFinish()
+		{
+			Belsadex.Bravetor.Lessons.L10.MH3Controller laundry = WashAndHang();
+			GameManager game = GameManager.instance;
+			for (int i = 0; i < 5; i++)
+			{
+				Assert.True(Until(() => laundry.laundryPinRopeManager.canChooseCloth, 30), Log());
+				string wanted = laundry.laundryPinRopeManager.wantedCloth.ToString();
+				Type("tap Rope/" + wanted, "wait 1", "drag Iron /" + wanted, "wait 3");
+			}
+			Assert.True(Until(() => Scene() == "Kids Mode", 30), Scene() + "\n" + Log());
+			Assert.True(game.IsLevelCompleted());
+			Assert.Equal(5, game.GetObjectivesInfo().Count);
+			foreach (Hashtable objective in game.GetObjectivesInfo().Values)
+				Assert.Equal(1, (int)objective["correct"]);
+		}
+
+		[Fact]
+		public void LaundryWrongClothToIronIsIncorrect()
+		{
+			Belsadex.Bravetor.Lessons.L10.MH3Controller laundry = WashAndHang();
+			Assert.True(Until(() => laundry.laundryPinRopeManager.canChooseCloth, 30), Log());
+			string wanted = laundry.laundryPinRopeManager.wantedCloth.ToString();
+			Type("tap Rope/" + laundry.laundryBasketManager.starterClothes.Find(c => c.name != wanted).name);
+			string word = Belsadex.Bravetor.Lessons.LessonObjectiveWords.words_L10[laundry.laundryPinRopeManager.wantedCloth];
+			Assert.Equal(1, Count(GameManager.instance.GetObjectivesInfo(), word, "incorrect"));
+			Assert.Equal(0, Count(GameManager.instance.GetObjectivesInfo(), word, "correct"));
+		}
 	}
 }

@@ -7,7 +7,8 @@ namespace UnityEngine
 	/// <summary>
 	/// Holds a camera's settings and converts between screen, viewport and world points with
 	/// the camera's transform and Screen's size (orthographic: a box of height
-	/// 2 x orthographicSize; perspective: fieldOfView). Nothing is drawn.
+	/// 2 x orthographicSize; perspective: fieldOfView). Nothing is drawn on the screen; a camera
+	/// with a target texture paints the sprites it sees into it each frame (see RenderToTextures).
 	/// <see cref="main"/> is the first enabled camera tagged "MainCamera".
 	/// </summary>
 	public class Camera : Behaviour
@@ -23,6 +24,7 @@ namespace UnityEngine
 		[SerializeField] CameraClearFlags m_ClearFlags = CameraClearFlags.Skybox;
 		[SerializeField] Rect m_NormalizedViewPortRect = new Rect(0f, 0f, 1f, 1f);
 		[SerializeField] RenderTexture m_TargetTexture;
+		[SerializeField] int m_CullingMask = -1;
 
 		public static Camera main
 		{
@@ -60,6 +62,31 @@ namespace UnityEngine
 		public CameraClearFlags clearFlags { get { return m_ClearFlags; } set { m_ClearFlags = value; } }
 		public Rect rect { get { return m_NormalizedViewPortRect; } set { m_NormalizedViewPortRect = value; } }
 		public RenderTexture targetTexture { get { return m_TargetTexture; } set { m_TargetTexture = value; } }
+		public int cullingMask { get { return m_CullingMask; } set { m_CullingMask = value; } }
+
+		/// <summary>
+		/// Run by the engine loop once a frame, before the end of frame: each enabled camera with a target
+		/// texture clears it to its background colour (solid colour or skybox clear; depth-only keeps what
+		/// is there), then paints each shown sprite on a layer it sees over the sprite's bounds, in the
+		/// sprite's colour.
+		/// </summary>
+		internal static void RenderToTextures()
+		{
+			foreach (Camera c in s_Enabled.ToArray())
+			{
+				RenderTexture rt = c != null && c.isActiveAndEnabled ? c.m_TargetTexture : null;
+				if (rt == null) continue;
+				if (c.m_ClearFlags == CameraClearFlags.SolidColor || c.m_ClearFlags == CameraClearFlags.Skybox)
+					rt.Fill(c.m_BackGroundColor);
+				foreach (SpriteRenderer sr in FindObjectsOfType<SpriteRenderer>())
+				{
+					if (!sr.enabled || sr.sprite == null || (c.m_CullingMask & (1 << sr.gameObject.layer)) == 0) continue;
+					Bounds b = sr.bounds;
+					Vector3 lo = c.WorldToViewportPoint(b.min), hi = c.WorldToViewportPoint(b.max);
+					rt.Paint(lo.x * rt.width, lo.y * rt.height, hi.x * rt.width, hi.y * rt.height, sr.color);
+				}
+			}
+		}
 
 		public Rect pixelRect
 		{

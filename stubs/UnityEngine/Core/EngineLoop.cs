@@ -101,6 +101,7 @@ namespace UnityEngine
 				EngineCore.ResumeCoroutines();
 				EngineCore.RunInvokes();
 				EngineCore.CallOnLive("LateUpdate");
+				Camera.RenderToTextures();
 				EngineCore.EndOfFrameStage();
 				EngineCore.ProcessDestroyQueue();
 				EngineCore.CompactLists();

@@ -100,7 +100,7 @@ namespace UnityEngine
 		{
 		}
 
-		// Copies a block of the active RenderTexture (blank, since nothing is drawn) into this texture.
+		// Copies a block of the active RenderTexture into this texture.
 		public void ReadPixels(Rect source, int destX, int destY)
 		{
 			RenderTexture rt = RenderTexture.active;
