@@ -23,6 +23,7 @@ namespace Bravetor.Player
 			{ HomeExperimentScene.Name, HomeExperimentScene.Build },
 			{ L12Scene.Name, L12Scene.Build },
 			{ L10Scene.Name, L10Scene.Build },
+			{ L22Scene.Name, L22Scene.Build },
 			{ OnBoardingScene.Name, OnBoardingScene.Build },
 		};
 

@@ -123,5 +123,49 @@ namespace Bravetor.Tests
 			Assert.Equal(1, Count(GameManager.instance.GetObjectivesInfo(), word, "incorrect"));
 			Assert.Equal(0, Count(GameManager.instance.GetObjectivesInfo(), word, "correct"));
 		}
+
+		/// <summary>The same washing and hanging in the rewritten laundry, where each washable is one object throughout.</summary>
+		private static Belsadex.Bravetor.Lessons.L22.LaundryController WashAndHang2()
+		{
+			Enter("game-22", L22Scene.Name);
+			Belsadex.Bravetor.Lessons.L22.LaundryController laundry = UnityEngine.Object.FindObjectOfType<Belsadex.Bravetor.Lessons.L22.LaundryController>();
+			Type("wait 4");
+			foreach (GameObject washable in laundry.BasketManager.Washables)
+				Type("drag Basket/" + washable.name + " WashingMachine/Opening");
+			Type("drag Soap WashingMachine/Opening", "tap WashingMachine/OnButton", "wait 9");
+			for (int i = 1; i <= 5; i++)
+				Type("drag WashingMachine Rope/Pin" + i);
+			Assert.Equal(0, laundry.PinRopeManager.LeftWashablesPin);
+			return laundry;
+		}
+
+		[Fact]
+		public void Laundry2WashHangAndCleanToFinish()
+		{
+			Belsadex.Bravetor.Lessons.L22.LaundryController laundry = WashAndHang2();
+			GameManager game = GameManager.instance;
+			for (int i = 0; i < 5; i++)
+			{
+				Assert.True(Until(() => laundry.PinRopeManager.CanChooseWashable, 30), Log());
+				string wanted = laundry.PinRopeManager.WantedWashable.name;
+				Type("tap Rope/" + wanted, "wait 1", "drag Iron Rope/" + wanted, "wait 3");
+			}
+			Assert.True(Until(() => Scene() == "Kids Mode", 30), Scene() + "\n" + Log());
+			Assert.True(game.IsLevelCompleted());
+			Assert.Equal(5, game.GetObjectivesInfo().Count);
+			foreach (Hashtable objective in game.GetObjectivesInfo().Values)
+				Assert.Equal(1, (int)objective["correct"]);
+		}
+
+		[Fact]
+		public void Laundry2WrongWashableToCleanIsIncorrect()
+		{
+			Belsadex.Bravetor.Lessons.L22.LaundryController laundry = WashAndHang2();
+			Assert.True(Until(() => laundry.PinRopeManager.CanChooseWashable, 30), Log());
+			string wanted = laundry.PinRopeManager.WantedWashable.Objective;
+			Type("tap Rope/" + laundry.BasketManager.Washables.Find(w => w.GetComponent<Belsadex.Bravetor.Lessons.L22.WashableModel>().Objective != wanted).name);
+			Assert.Equal(1, Count(GameManager.instance.GetObjectivesInfo(), wanted, "incorrect"));
+			Assert.Equal(0, Count(GameManager.instance.GetObjectivesInfo(), wanted, "correct"));
+		}
 	}
 }
