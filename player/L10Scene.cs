@@ -10,8 +10,8 @@ using static Bravetor.Player.SceneKit;
 namespace Bravetor.Player
 {
 	/// <summary>
-	/// The laundry: MH3Controller on "Manager" with its managers, the "WashingMachine" (tap it to take a
-	/// washed cloth out) with its "Opening" (the drop-in trigger) and "OnButton", the "Soap", the
+	/// The laundry: MH3Controller on "Manager" with its managers, the "/WashingMachine" (tap it to take a
+	/// washed cloth out; the balloon has a picture of the same name) with its "Opening" (the drop-in trigger) and "OnButton", the "Soap", the
 	/// "Basket" holding one hidden cloth of each kind (the lesson shows five), the "Rope" with five pins,
 	/// and the ironing board seen by two cameras drawing into render textures: one paints where the iron's
 	/// brush has been, the other the cloth being ironed, as the iron manager counts them. Managers that

@@ -89,7 +89,7 @@ namespace Bravetor.Tests
 				Type("drag Basket/" + cloth.name + " WashingMachine/Opening");
 			Type("drag Soap WashingMachine/Opening", "tap WashingMachine/OnButton", "wait 9");
 			for (int i = 1; i <= 5; i++)
-				Type("drag WashingMachine Rope/Pin" + i);
+				Type("drag /WashingMachine Rope/Pin" + i);
 			Assert.Equal(0, laundry.laundryPinRopeManager.leftClothesPin);
 			return laundry;
 		}
@@ -134,7 +134,7 @@ namespace Bravetor.Tests
 				Type("drag Basket/" + washable.name + " WashingMachine/Opening");
 			Type("drag Soap WashingMachine/Opening", "tap WashingMachine/OnButton", "wait 9");
 			for (int i = 1; i <= 5; i++)
-				Type("drag WashingMachine Rope/Pin" + i);
+				Type("drag /WashingMachine Rope/Pin" + i);
 			Assert.Equal(0, laundry.PinRopeManager.LeftWashablesPin);
 			return laundry;
 		}
