@@ -17,11 +17,11 @@ namespace Bravetor.Player
 			{ ReferralScene.Name, ReferralScene.Build },
 			{ RateUsRewardScene.Name, RateUsRewardScene.Build },
 			{ DiskManagementScene.Name, DiskManagementScene.Build },
+			{ BedroomScene.Name, BedroomScene.Build },
 			{ LoadingScreenScene.Name, LoadingScreenScene.Build },
 			{ VideoRawScene.Name, VideoRawScene.Build },
 			{ VideoYoutubeScene.Name, VideoYoutubeScene.Build },
 			{ PlayMakerLessonScene.Name, PlayMakerLessonScene.Build },
-			{ BedroomScene.Name, BedroomScene.Build },
 			{ KitchenScene.Name, KitchenScene.Build },
 			{ KidsModeScene.Name, KidsModeScene.Build },
 			{ EducatorsModeScene.Name, EducatorsModeScene.Build },
@@ -29,6 +29,9 @@ namespace Bravetor.Player
 			{ L1Scene.Name, L1Scene.Build },
 			{ L2Scene.Name, L2Scene.Build },
 			{ L4Scene.Name, L4Scene.Build },
+			{ L12Scene.Name, L12Scene.Build },
+			{ L10Scene.Name, L10Scene.Build },
+			{ L22Scene.Name, L22Scene.Build },
 			{ OnBoardingScene.Name, OnBoardingScene.Build },
 		};
 
