@@ -8,6 +8,7 @@ using Bravetor.Player;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
+using L21 = Belsadex.Bravetor.Lessons.L21;
 
 namespace Bravetor.Tests
 {
@@ -129,6 +130,50 @@ namespace Bravetor.Tests
 			string word = LessonObjectiveWords.words_L5[kitchen.wantedFood];
 			Assert.Equal(1, Count(GameManager.instance.GetObjectivesInfo(), word, "incorrect"));
 			Assert.Equal(4, kitchen.kitchenCharacterManager.markerLeft);
+		}
+
+		/// <summary>
+		/// The kitchen as rewritten: each round the wanted food from the opened fridge, cooked as the
+		/// animal wants (the microwave: in, start, stop; or the pan: in, stop the frying), to the mouth.
+		/// </summary>
+		[Fact]
+		public void Kitchen21FoodsCookedAndFedToFinish()
+		{
+			Enter("game-21", L21Scene.Name);
+			ActivityRuntimeData data = ActivityRuntimeData.instance;
+			L21.KitchenController kitchen = GameObject.Find("Manager").GetComponent<L21.KitchenController>();
+			// The next foods' cook types come from this seed: both the microwave and the pan are used.
+			UnityEngine.Random.InitState(5);
+			bool microwave = false, pan = false;
+			for (int round = 0; round < 4; round++)
+			{
+				Assert.True(Until(() => GameManager.instance.IsObjectiveInProgress()), Log());
+				string food = kitchen.WantedFood.Objective;
+				Type("tap FridgeDoor", "wait 1", "tap Kitchen/Fridge/" + food, "wait 2");
+				if (kitchen.CookedType == CookType.Grilled)
+					Type("drag Food/" + food + " Microwave", "tap MicrowaveButton", "wait 1", "tap MicrowaveButton", "wait 2");
+				else
+					Type("drag Food/" + food + " Pan", "wait 1", "tap PanButton", "wait 1");
+				microwave |= kitchen.CookedType == CookType.Grilled;
+				pan |= kitchen.CookedType == CookType.Fried;
+				Type("drag Food/" + food + " Mouth", "wait 4");
+			}
+			Assert.True(Until(() => Scene() == "Kids Mode", 30), Scene() + "\n" + Log());
+			Assert.True(data.completed);
+			Assert.Equal(4, data.objectives.Count);
+			Assert.True(microwave && pan);
+		}
+
+		[Fact]
+		public void Kitchen21AnotherFoodIsIncorrect()
+		{
+			Enter("game-21", L21Scene.Name);
+			L21.KitchenController kitchen = GameObject.Find("Manager").GetComponent<L21.KitchenController>();
+			Assert.True(Until(() => GameManager.instance.IsObjectiveInProgress()), Log());
+			string other = kitchen.WantedFood.Objective == "Fish" ? "Steak" : "Fish";
+			Type("wait 1", "tap Kitchen/Fridge/" + other, "wait 2", "drag Food/" + other + " Mouth");
+			Assert.Equal(1, Count(GameManager.instance.GetObjectivesInfo(), kitchen.WantedFood.Objective, "incorrect"));
+			Assert.Equal(4, kitchen.RemainingObjectives);
 		}
 	}
 }
