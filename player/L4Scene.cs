@@ -51,6 +51,8 @@ namespace Bravetor.Player
 			GameObject branches = Child(tree, "Branches");
 			branches.transform.position = new Vector3(2f, 3f, 0f);
 			top.parts = new[] { branches.AddComponent<Rigidbody2D>() };
+			// The scene holds the tree top on its trunk (joints are not simulated here): it keeps its place as TreeTop pushes it.
+			top.parts[0].constraints = RigidbodyConstraints2D.FreezePosition;
 			Transform[] slots = new Transform[12];
 			for (int i = 0; i < slots.Length; i++)
 			{

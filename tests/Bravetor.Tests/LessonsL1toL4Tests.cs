@@ -132,9 +132,9 @@ namespace Bravetor.Tests
 					&& si3.fruits.treeFruits.All(f => f.canDrop), 60), "round " + round + "\n" + Log());
 				if (round == 0)
 				{
-					// Three quick taps on the tree top shake fruit down.
+					// Three quick taps on the tree top shake one fruit down.
 					Type("tap Game/Tree/Branches", "tap Game/Tree/Branches", "tap Game/Tree/Branches");
-					Assert.NotEmpty(si3.fruits.groundFruits);
+					Assert.Single(si3.fruits.groundFruits);
 					Fruit other = si3.fruits.treeFruits.First(f => f.type != si3.currentFruitType);
 					Type("drag " + PathOf(other.transform) + " Mouth", "wait 1");
 					Assert.Equal(1, Incorrect());
