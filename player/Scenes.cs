@@ -13,6 +13,7 @@ namespace Bravetor.Player
 	{
 		static readonly Dictionary<string, Action> Builders = new Dictionary<string, Action>
 		{
+			{ L6Scene.Name, L6Scene.Build },
 		};
 
 		static readonly HashSet<string> Unknown = new HashSet<string>();
