@@ -14,6 +14,9 @@ namespace Bravetor.Player
 		static readonly Dictionary<string, Action> Builders = new Dictionary<string, Action>
 		{
 			{ L6Scene.Name, L6Scene.Build },
+			{ L7Scene.Name, L7Scene.Build },
+			{ L9Scene.Name, L9Scene.Build },
+			{ L13Scene.Name, L13Scene.Build },
 		};
 
 		static readonly HashSet<string> Unknown = new HashSet<string>();
