@@ -13,6 +13,10 @@ namespace Bravetor.Player
 	{
 		static readonly Dictionary<string, Action> Builders = new Dictionary<string, Action>
 		{
+			{ LoadingScreenScene.Name, LoadingScreenScene.Build },
+			{ VideoRawScene.Name, VideoRawScene.Build },
+			{ VideoYoutubeScene.Name, VideoYoutubeScene.Build },
+			{ PlayMakerLessonScene.Name, PlayMakerLessonScene.Build },
 			{ L6Scene.Name, L6Scene.Build },
 			{ L7Scene.Name, L7Scene.Build },
 			{ L9Scene.Name, L9Scene.Build },
