@@ -23,6 +23,10 @@ namespace Bravetor.Player
 			{ HomeExperimentScene.Name, HomeExperimentScene.Build },
 			{ L12Scene.Name, L12Scene.Build },
 			{ OnBoardingScene.Name, OnBoardingScene.Build },
+			{ L6Scene.Name, L6Scene.Build },
+			{ L7Scene.Name, L7Scene.Build },
+			{ L9Scene.Name, L9Scene.Build },
+			{ L13Scene.Name, L13Scene.Build },
 		};
 
 		static readonly HashSet<string> Unknown = new HashSet<string>();
