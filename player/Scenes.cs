@@ -22,6 +22,7 @@ namespace Bravetor.Player
 			{ EducatorsModeScene.Name, EducatorsModeScene.Build },
 			{ HomeExperimentScene.Name, HomeExperimentScene.Build },
 			{ L12Scene.Name, L12Scene.Build },
+			{ L11Scene.Name, L11Scene.Build },
 			{ OnBoardingScene.Name, OnBoardingScene.Build },
 			{ L6Scene.Name, L6Scene.Build },
 			{ L7Scene.Name, L7Scene.Build },

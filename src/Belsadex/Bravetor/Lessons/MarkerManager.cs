@@ -16,6 +16,8 @@ namespace Belsadex.Bravetor.Lessons
 
 		public List<Graphic> elements;
 
+		private int[] _order;
+
 		private Canvas _canvas;
 
 		private void Awake()
@@ -103,7 +105,18 @@ namespace Belsadex.Bravetor.Lessons
 				indexes[i] = indexes[j];
 				indexes[j] = tmp;
 			}
+			_order = indexes;
 			return indexes;
+		}
+
+		/// <summary>
+		/// A random element index other than the one at position in the order GetElementIndexes gave.
+		/// </summary>
+		public int GetOtherRandomIndex(int position)
+		{
+			int current = _order[position];
+			int other = Random.Range(0, elements.Count - 1);
+			return other >= current ? other + 1 : other;
 		}
 	}
 }

@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using DG.Tweening;
-using Belsadex.Bravetor.Core.Analysis;
 using Belsadex.Bravetor.Core.Audio;
 using Belsadex.Bravetor.Lessons.SI;
 using Belsadex.Bravetor.Scripts.Scenes.GameScene.CustomLessonsUI.SI;

@@ -1,0 +1,99 @@
+using System;
+using System.Collections;
+using System.IO;
+using System.Linq;
+using Belsadex.Bravetor.Lessons.L11;
+using Bravetor.Player;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+namespace Bravetor.Tests
+{
+	/// <summary>
+	/// Issue 16: the polar babies (L11), classroom (L19) and MF lessons, entered from the home scene as a
+	/// tap does, through the loading screen, into the scene the player builds, played with typed commands.
+	/// </summary>
+	[Collection("engine")]
+	public class LessonsPolarClassroomTests : EngineTest
+	{
+		private readonly Backend.Server server = BackendFixture.Server;
+
+		private static string Scene()
+		{
+			return SceneManager.GetActiveScene().name;
+		}
+
+		private static string Log()
+		{
+			return string.Join("\n", EngineLoop.LogEntries);
+		}
+
+		/// <summary>A signed-up user relaunched into the home scene enters the activity and reaches its scene.</summary>
+		private static void Enter(string activity, string scene)
+		{
+			FirstScene.Build();
+			Assert.True(Until(() => Scene() != FirstScene.Name), Log());
+			bool? ok = null;
+			RalrezoAPI.getInstance().CreateAndLoginUser(Guid.NewGuid().ToString("N") + "@example.com", string.Empty, "Parent",
+				RalrezoManager.User().anonymousID, (success, txt, codes) => ok = success);
+			Assert.True(Until(() => ok.HasValue) && ok.Value, "sign-up");
+			EngineLoop.Reset();
+			FreshProcess();
+			FirstScene.Build();
+			Assert.True(Until(() => Scene() == "Kids Mode"), Log());
+			AppController.GetInstance().GetActivity(activity).EnterActivity();
+			Assert.True(Until(() => Scene() == scene && GameManager.instance != null, 30), Scene() + "\n" + Log());
+		}
+
+		private static void Type(params string[] lines)
+		{
+			Commands commands = new Commands(TextWriter.Null);
+			foreach (string line in lines)
+				commands.Enqueue(line);
+			Assert.True(Until(() => { commands.Step(); return commands.Idle; }, 120), Log());
+		}
+
+		private static int Count(string what)
+		{
+			return GameManager.instance.GetObjectivesInfo().Values.Cast<Hashtable>().Sum(o => (int)o[what]);
+		}
+
+		/// <summary>Waits until the dropped baby can be moved (the vehicle has left it and the voices are done).</summary>
+		private static Baby Dropped(Baby last = null)
+		{
+			Assert.True(Until(() => SI4Controller.instance.baby != null && SI4Controller.instance.baby != last && SI4Controller.instance.baby.transform.parent == null
+				&& !SI4Controller.instance.baby.GetComponent<Rigidbody2D>().isKinematic, 40), Log());
+			Type("wait 3");
+			return SI4Controller.instance.baby;
+		}
+
+		[Fact]
+		public void PolarBabiesFiveRoundsToFinish()
+		{
+			Enter("game-11", L11Scene.Name);
+			GameManager game = GameManager.instance;
+			Baby baby = null;
+			for (int round = 1; round <= 5; round++)
+			{
+				baby = Dropped(baby);
+				Type("drag " + baby.name + " " + SI4Controller.instance.typeOfAnimal + " 2");
+				Until(() => Count("correct") + Count("incorrect") >= round, 20);
+				Assert.True(Until(() => Count("correct") == round, 20), Log());
+			}
+			Assert.True(Until(() => Scene() == "Kids Mode", 30), Scene() + "\n" + Log());
+			Assert.True(game.IsLevelCompleted());
+		}
+
+		[Fact]
+		public void PolarBabySentToTheOtherParentIsIncorrect()
+		{
+			Enter("game-11", L11Scene.Name);
+			Dropped();
+			string other = UnityEngine.Object.FindObjectsOfType<IceMother>().First(m => m.name != SI4Controller.instance.typeOfAnimal.ToString()).name;
+			Type("tap " + other);
+			Assert.True(Until(() => Count("incorrect") == 1, 20), Log());
+			Assert.Equal(0, Count("correct"));
+		}
+	}
+}
