@@ -35,6 +35,7 @@ namespace Bravetor.Player
 			controller.CU1Action = Step(fsm, 1f);
 			controller.CO1Action = Step(fsm, 1f);
 			controller.FA1Action = Step(fsm, 1f);
+			PlayMakerLessonStates.Build(fsm);
 			lesson.SetActive(true);
 		}
 

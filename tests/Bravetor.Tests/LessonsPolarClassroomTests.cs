@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.IO;
 using System.Linq;
+using Belsadex.Bravetor.Core.Audio;
 using Belsadex.Bravetor.Lessons.L11;
 using Bravetor.Player;
 using UnityEngine;
@@ -94,6 +95,34 @@ namespace Bravetor.Tests
 			Type("tap " + other);
 			Assert.True(Until(() => Count("incorrect") == 1, 20), Log());
 			Assert.Equal(0, Count("correct"));
+		}
+	
+		[Fact]
+		public void PlayMakerLessonStatesRunItsActions()
+		{
+			Enter("game-pm", PlayMakerLessonScene.Name);
+			GameObject lesson = GameObject.Find("Lesson");
+			PlayMakerFSM fsm = lesson.GetComponent<PlayMakerFSM>();
+			Assert.True(Until(() => fsm.Fsm.ActiveStateName == "Play"), Log());
+			Assert.Equal("G1/1", ((AudioData)fsm.FsmVariables.GetFsmArray("G1 Sequence").Get(0)).path);
+			Assert.NotNull(AudioEngine.GetVoice("Intro"));
+			Assert.True(AudioEngine.GetSound("Music").settings.source.loop);
+			Assert.Equal("Drag", GameObject.Find("Toys/Car").tag);
+			Assert.True(GameObject.Find("Basket").GetComponent<BoxCollider2D>().isTrigger);
+			Assert.True(GameObject.Find("Left Limit").transform.position.x < Camera.main.ScreenToWorldPoint(Vector3.zero).x);
+			Vector3 ball = GameObject.Find("Toys/Ball").transform.position;
+			Type("drag Toys/Ball Basket 1");
+			Assert.True(GameObject.Find("Toys/Ball").transform.position.y > ball.y + 1f);
+
+			// What the FSM's own Send Message and Call Method actions would do: register, hand over the sequences, ask.
+			lesson.SendMessage("Register", 1);
+			lesson.GetComponent<PlayMakerLessonController>().SetActionSequence(LessonAction.G1);
+			GameManager.instance.SendMessage("StartLesson");
+			GameManager.instance.SendMessage("StartObjective", "ball");
+			Assert.True(Until(() => AudioEngine.GetVoice("G1") != null), Log());
+			GameManager.instance.SendMessage("Correct");
+			Assert.True(Until(() => fsm.Fsm.ActiveStateName == "End"), Log());
+			Assert.Null(AudioEngine.GetSound("Music"));
 		}
 	}
 }

@@ -46,6 +46,19 @@ namespace HutongGames.PlayMaker
 
 		public bool Started { get; private set; }
 
+		/// <summary>The states, as a scene file holds them; the first is entered unless StartState names another.</summary>
+		public FsmState[] States
+		{
+			get { return StateList.ToArray(); }
+			set { states = new List<FsmState>(value); }
+		}
+
+		public string StartState
+		{
+			get { return startState; }
+			set { startState = value; }
+		}
+
 		public FsmState ActiveState { get; private set; }
 
 		public string ActiveStateName

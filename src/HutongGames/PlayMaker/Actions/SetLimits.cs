@@ -20,6 +20,7 @@ namespace HutongGames.PlayMaker.Actions
 		public override void OnEnter()
 		{
 			SetupLimits();
+			Finish();
 		}
 		
 		void SetupLimits()

@@ -1,0 +1,171 @@
+// The start: the states of the PlayMaker lesson's setup FSM, as its scene file would hold them (scene files are not available here).
+using Belsadex.Bravetor.Core.Audio;
+using HutongGames.PlayMaker;
+using HutongGames.PlayMaker.Actions;
+using HutongGames.PlayMaker.Actions.Belsadex.Audio;
+using HutongGames.PlayMaker.Actions.Belsadex.Config;
+using HutongGames.PlayMaker.Actions.Belsadex.Physics2d;
+using UnityEngine;
+using static Bravetor.Player.SceneKit;
+
+namespace Bravetor.Player
+{
+	/// <summary>
+	/// The play area of the PlayMaker lesson and the states of its setup FSM. "Setup" fills the "G1 Sequence",
+	/// "CO1 Sequence" and "FA1 Sequence" arrays the controller reads, reads a config field, places the four
+	/// walls at the screen's edges, tags the toys "Drag" and makes the basket a trigger, picks the correct
+	/// and the incorrect toy, plays the intro voice and the music; then "Play" lets the child drag a toy
+	/// ("Toys/Ball", "Toys/Car") while the incorrect one evades the correct; a correct answer (CO1) goes
+	/// to "End", which stops the music.
+	/// </summary>
+	public static class PlayMakerLessonStates
+	{
+		public static void Build(PlayMakerFSM fsm)
+		{
+			GameObject camera = new GameObject("Main Camera");
+			camera.tag = "MainCamera";
+			camera.transform.position = new Vector3(0f, 0f, -10f);
+			Camera cam = camera.AddComponent<Camera>();
+			cam.orthographic = true;
+			cam.orthographicSize = 5f;
+
+			GameObject toys = new GameObject("Toys");
+			Toy(toys, "Ball", new Vector3(-3f, -2f, 0f));
+			Toy(toys, "Car", new Vector3(3f, -2f, 0f));
+			GameObject basket = new GameObject("Basket");
+			basket.transform.position = new Vector3(0f, 2f, 0f);
+			basket.AddComponent<BoxCollider2D>().size = new Vector2(3f, 2f);
+
+			SetLimits limits = Added<SetLimits>();
+			limits.leftLimit = Wall("Left Limit", new Vector2(1f, 12f));
+			limits.rightLimit = Wall("Right Limit", new Vector2(1f, 12f));
+			limits.topLimit = Wall("Top Limit", new Vector2(20f, 1f));
+			limits.bottomLimit = Wall("Bottom Limit", new Vector2(20f, 1f));
+
+			FsmGameObject correct = new FsmGameObject();
+			correct.Name = "Correct";
+			FsmGameObject incorrect = new FsmGameObject();
+			incorrect.Name = "Incorrect";
+			FsmInt timesToShow = new FsmInt();
+			timesToShow.Name = "Times To Show";
+
+			GetConfigField config = Added<GetConfigField>();
+			config.fieldToGet = "referral.timesToShow";
+			config.storeResult = new FsmVar();
+			config.storeResult.Type = VariableType.Int;
+			config.storeResult.NamedVar = timesToShow;
+
+			SetTagRecursive tag = Added<SetTagRecursive>();
+			tag.gameObject = Target(toys);
+			tag.tag = "Drag";
+			tag.recursive = true;
+
+			SetTrigger2D trigger = Added<SetTrigger2D>();
+			trigger.gameObject = Target(basket);
+			trigger.isTrigger = true;
+			trigger.colliderType = Collider2DType.BoxCollider2D;
+
+			GetCorrectIncorrect pick = Added<GetCorrectIncorrect>();
+			pick.parent = new FsmGameObject();
+			pick.parent.Value = toys;
+			pick.correct = correct;
+			pick.incorrect = incorrect;
+
+			PlayVoice intro = Added<PlayVoice>();
+			intro.path = "Other/1";
+			intro.id = "Intro";
+			intro.format = AudioFormat.wav;
+			intro.assetBundle = true;
+
+			PlaySound music = Added<PlaySound>();
+			music.path = "Game/Music";
+			music.id = "Music";
+			music.format = AudioFormat.aif;
+			music.loop = true;
+
+			DragObjects2D drag = Added<DragObjects2D>();
+			drag.tags = new FsmArray();
+			drag.tags.stringValues = new[] { "Drag" };
+
+			EvadeObject evade = Added<EvadeObject>();
+			evade.objectToEvade = correct;
+			evade.evadeObject = incorrect;
+			evade.distanceX = 2f;
+			evade.distanceLimit = 2f;
+
+			Stop stop = Added<Stop>();
+			stop.id = "Music";
+
+			fsm.Fsm.States = new[]
+			{
+				State("Setup", new FsmStateAction[] { Sequence(fsm, "G1", "G1/1"), Sequence(fsm, "CO1", "CO1/1"), Sequence(fsm, "FA1", "FA1/1"),
+					config, limits, tag, trigger, pick, intro, music }, Go(FsmEvent.FinishedName, "Play")),
+				State("Play", new FsmStateAction[] { drag, evade }, Go("CO1", "End")),
+				State("End", new FsmStateAction[] { stop }),
+			};
+		}
+
+		// A new action with the defaults the editor gives it when it is added to a state.
+		static T Added<T>() where T : FsmStateAction, new()
+		{
+			T action = new T();
+			action.Reset();
+			return action;
+		}
+
+		static FsmState State(string name, FsmStateAction[] actions, params FsmTransition[] transitions)
+		{
+			FsmState state = new FsmState();
+			state.Name = name;
+			state.Actions = actions;
+			state.Transitions = transitions;
+			return state;
+		}
+
+		static FsmTransition Go(string eventName, string toState)
+		{
+			FsmTransition transition = new FsmTransition();
+			transition.EventName = eventName;
+			transition.ToState = toState;
+			return transition;
+		}
+
+		// One voice appended to the step's "<step> Sequence" array.
+		static CreateAudioData Sequence(PlayMakerFSM fsm, string step, string path)
+		{
+			CreateAudioData data = Added<CreateAudioData>();
+			data.path = path;
+			data.id = step;
+			data.format = AudioFormat.wav;
+			data.type = AudioCategory.voice;
+			data.storeArray = fsm.FsmVariables.GetFsmArray(step + " Sequence");
+			return data;
+		}
+
+		static FsmOwnerDefault Target(GameObject go)
+		{
+			FsmOwnerDefault target = new FsmOwnerDefault();
+			target.OwnerOption = OwnerDefaultOption.SpecifyGameObject;
+			target.GameObject = new FsmGameObject();
+			target.GameObject.Value = go;
+			return target;
+		}
+
+		static void Toy(GameObject parent, string name, Vector3 position)
+		{
+			GameObject toy = Child(parent, name);
+			toy.transform.position = position;
+			toy.AddComponent<SpriteRenderer>();
+			toy.AddComponent<BoxCollider2D>().size = new Vector2(1.5f, 1.5f);
+			Rigidbody2D body = toy.AddComponent<Rigidbody2D>();
+			body.gravityScale = 0f;
+		}
+
+		static GameObject Wall(string name, Vector2 size)
+		{
+			GameObject wall = new GameObject(name);
+			wall.AddComponent<BoxCollider2D>().size = size;
+			return wall;
+		}
+	}
+}
