@@ -387,7 +387,7 @@ namespace Belsadex.Bravetor.Lessons.L11
                     referenceString += "Plane";
                     break;
             }
-            AudioEngine.Sound(referenceString, "Vehicle").SetVolume(0.25f).Loop(true).Play();
+            AudioEngine.Sound(referenceString, "Vehicle").SetVolume(25f).Loop(true).Play();
 
             StartCoroutine(StopVehicleSound());
         }
