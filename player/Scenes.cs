@@ -14,6 +14,10 @@ namespace Bravetor.Player
 		static readonly Dictionary<string, Action> Builders = new Dictionary<string, Action>
 		{
 			{ BedroomScene.Name, BedroomScene.Build },
+			{ ForParentsScene.Name, ForParentsScene.Build },
+			{ ReferralScene.Name, ReferralScene.Build },
+			{ RateUsRewardScene.Name, RateUsRewardScene.Build },
+			{ DiskManagementScene.Name, DiskManagementScene.Build },
 			{ LoadingScreenScene.Name, LoadingScreenScene.Build },
 			{ VideoRawScene.Name, VideoRawScene.Build },
 			{ VideoYoutubeScene.Name, VideoYoutubeScene.Build },
@@ -28,6 +32,9 @@ namespace Bravetor.Player
 			{ L7Scene.Name, L7Scene.Build },
 			{ L9Scene.Name, L9Scene.Build },
 			{ L13Scene.Name, L13Scene.Build },
+			{ L1Scene.Name, L1Scene.Build },
+			{ L2Scene.Name, L2Scene.Build },
+			{ L4Scene.Name, L4Scene.Build },
 		};
 
 		static readonly HashSet<string> Unknown = new HashSet<string>();

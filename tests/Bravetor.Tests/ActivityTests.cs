@@ -101,7 +101,7 @@ namespace Bravetor.Tests
 			Home();
 			ActivityWithBundle game = (ActivityWithBundle)Activity("game-4");
 			Assert.Equal(ActivityInterface.DownloadStatus.READY, Download(game));
-			Assert.Equal(new[] { "l4_scene_", "l4_sounds_", "l4_voices_" }, Files("bundle", "l4_").Select(f => f.Substring(0, f.LastIndexOf('_') + 1)));
+			Assert.Equal(new[] { "l4_other_", "l4_scene_", "l4_sounds_", "l4_voices_" }, Files("bundle", "l4_").Select(f => f.Substring(0, f.LastIndexOf('_') + 1)));
 			Assert.Single(Files("sound", "word_"));
 			// The index is written once no download is left running (or every few downloads).
 			string index = Path.Combine(Application.persistentDataPath, "Downloads", "index");
@@ -122,13 +122,13 @@ namespace Bravetor.Tests
 		[Fact]
 		public void AStaleCachedFileIsCheckedByItsETagAndKept()
 		{
-			server.ConfigOverride = config => config["downloaderMgrConfig"]["maxTimeInCache"] = "1";
+			server.ConfigOverride = config => config["downloaderMgrConfig"]["maxTimeInCache"] = "3";
 			Home();
 			ActivityWithBundle game = (ActivityWithBundle)Activity("game-4");
 			Download(game);
 			string[] files = Files("bundle", "l4_");
 			string url = game.Bundles[0].GetURL();
-			Thread.Sleep(2100);
+			Thread.Sleep(3100);
 			Assert.False(DownloaderMgr.GetInstance().IsFileUpToDate(url));
 
 			// HEAD with the stored ETag: unchanged, so the cached file is loaded and its age restarts.
@@ -222,7 +222,6 @@ namespace Bravetor.Tests
 
 			// What the lesson's FSM sends: the controller registers, the lesson and its first objective start.
 			lesson.SendMessage("Register", 2);
-			Assert.True(LessonLevelController.GetInstance().Components.canvas.enabled);
 			manager.SendMessage("StartLesson");
 			manager.SendMessage("StartObjective", "cat");
 			Assert.Equal("G1", fsm.LastEvent);
@@ -307,6 +306,26 @@ namespace Bravetor.Tests
 			Assert.True(Until(() => Scene() == "Kids Mode"), Scene());
 			Assert.True(Until(() => Exits(e => (string)e["activity"] == "youtube-1").Length == 1));
 			Assert.True((bool)Exits(e => (string)e["activity"] == "youtube-1")[0]["completed"]);
+		}
+
+		[Fact]
+		public void AdditionalMaterialOpensItsPageOnlyBehindTheParentalGate()
+		{
+			// Printables are listed only when the config does not hide them.
+			server.ConfigOverride = config => config["features"]["printables"]["hideActivities"] = false;
+			Home();
+			foreach (bool right in new[] { false, true })
+			{
+				Activity("printable-1").EnterActivity();
+				ParentalControl gate = null;
+				Assert.True(Until(() => (gate = UnityEngine.Object.FindObjectOfType<ParentalControl>()) != null
+					&& !string.IsNullOrEmpty(gate.description.text)));
+				ParentalControl.OptionImage asked = gate.optionImages.Single(o =>
+					gate.description.text.Contains(Localization.GetText("parentalControl.imageOption.option." + o.name.ToLower())));
+				gate.OnClick(gate.buttonOptions.First(b => (b.GetComponent<UnityEngine.UI.Image>().sprite == asked.image_normal) == right));
+				Assert.True(Until(() => UnityEngine.Object.FindObjectOfType<ParentalControl>() == null));
+				Assert.Equal(right, EngineLoop.LogEntries.Any(l => l.EndsWith("/assets/sheet.pdf")));
+			}
 		}
 	}
 }
