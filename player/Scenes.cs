@@ -13,7 +13,6 @@ namespace Bravetor.Player
 	{
 		static readonly Dictionary<string, Action> Builders = new Dictionary<string, Action>
 		{
-			{ BedroomScene.Name, BedroomScene.Build },
 			{ ForParentsScene.Name, ForParentsScene.Build },
 			{ ReferralScene.Name, ReferralScene.Build },
 			{ RateUsRewardScene.Name, RateUsRewardScene.Build },
@@ -22,19 +21,21 @@ namespace Bravetor.Player
 			{ VideoRawScene.Name, VideoRawScene.Build },
 			{ VideoYoutubeScene.Name, VideoYoutubeScene.Build },
 			{ PlayMakerLessonScene.Name, PlayMakerLessonScene.Build },
+			{ BedroomScene.Name, BedroomScene.Build },
+			{ KitchenScene.Name, KitchenScene.Build },
 			{ KidsModeScene.Name, KidsModeScene.Build },
 			{ EducatorsModeScene.Name, EducatorsModeScene.Build },
 			{ HomeExperimentScene.Name, HomeExperimentScene.Build },
+			{ L1Scene.Name, L1Scene.Build },
+			{ L2Scene.Name, L2Scene.Build },
+			{ L4Scene.Name, L4Scene.Build },
+			{ OnBoardingScene.Name, OnBoardingScene.Build },
 			{ L12Scene.Name, L12Scene.Build },
 			{ L11Scene.Name, L11Scene.Build },
-			{ OnBoardingScene.Name, OnBoardingScene.Build },
 			{ L6Scene.Name, L6Scene.Build },
 			{ L7Scene.Name, L7Scene.Build },
 			{ L9Scene.Name, L9Scene.Build },
 			{ L13Scene.Name, L13Scene.Build },
-			{ L1Scene.Name, L1Scene.Build },
-			{ L2Scene.Name, L2Scene.Build },
-			{ L4Scene.Name, L4Scene.Build },
 		};
 
 		static readonly HashSet<string> Unknown = new HashSet<string>();
