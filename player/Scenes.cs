@@ -33,6 +33,11 @@ namespace Bravetor.Player
 			{ L10Scene.Name, L10Scene.Build },
 			{ L22Scene.Name, L22Scene.Build },
 			{ OnBoardingScene.Name, OnBoardingScene.Build },
+			{ L11Scene.Name, L11Scene.Build },
+			{ L6Scene.Name, L6Scene.Build },
+			{ L7Scene.Name, L7Scene.Build },
+			{ L9Scene.Name, L9Scene.Build },
+			{ L13Scene.Name, L13Scene.Build },
 		};
 
 		static readonly HashSet<string> Unknown = new HashSet<string>();

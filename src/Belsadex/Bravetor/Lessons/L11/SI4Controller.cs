@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using DG.Tweening;
-using Belsadex.Bravetor.Core.Analysis;
 using Belsadex.Bravetor.Core.Audio;
 using Belsadex.Bravetor.Lessons.SI;
 using Belsadex.Bravetor.Scripts.Scenes.GameScene.CustomLessonsUI.SI;
@@ -388,7 +387,7 @@ namespace Belsadex.Bravetor.Lessons.L11
                     referenceString += "Plane";
                     break;
             }
-            AudioEngine.Sound(referenceString, "Vehicle").SetVolume(0.25f).Loop(true).Play();
+            AudioEngine.Sound(referenceString, "Vehicle").SetVolume(25f).Loop(true).Play();
 
             StartCoroutine(StopVehicleSound());
         }
