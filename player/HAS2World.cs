@@ -10,7 +10,8 @@ namespace Bravetor.Player
 	/// <summary>
 	/// Lays out a hide-and-seek world as its scene file would: "GameManager"; the main camera (far back,
 	/// in front of the animals' colliders at z -99) with Jai and Jai's own camera; the controller
-	/// "HAS2" (HAS2Controller with its world number, HAS2Voices, ControlsHAS2, ScrollCamera); eight
+	/// "HAS2" (HAS2Controller with its world number, HAS2Voices, ControlsHAS2, ScrollCamera, CameraScale, and
+	/// ZoomOutCamera for the opening zoom); eight
 	/// hiding places "Place1".."Place8" under "World"; and each animal (AnimalHAS2, its reactions and
 	/// frame sounds, an Animator with IDLE and its reaction states, a mesh, a GAF animator, a place
 	/// table) with a tappable child "Collider". Objects are built inactive and woken by Activate,
@@ -46,6 +47,7 @@ namespace Bravetor.Player
 			root.AddComponent<HAS2Voices>();
 			root.AddComponent<ControlsHAS2>();
 			root.AddComponent<ScrollCamera>().limitesScroll = new Rect(-Width / 2, -6f, Width, 12f);
+			root.AddComponent<ZoomOutCamera>().cameraScale = root.AddComponent<CameraScale>();
 
 			GameObject world = Child(root, "World");
 			Transform[] places = new Transform[Places];

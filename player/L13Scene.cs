@@ -9,7 +9,8 @@ namespace Bravetor.Player
 	/// <summary>
 	/// World 0, the forest and the lake: Billy, Bobby, Cowy, Elliot and Lisa hide; the scenery is the
 	/// canoe, the cuckoo pine, the sun, the wind in the swaying trees, the frog, the water lily hiding a
-	/// second frog, the snail, the reeds, the rope swing and the water reflections.
+	/// second frog, the snail, the reeds, the owls (and the pterodactyl that scares them), the worms that
+	/// climb the tree and turn into butterflies, the rope swing and the water reflections.
 	/// </summary>
 	public static class L13Scene
 	{
@@ -53,6 +54,48 @@ namespace Bravetor.Player
 
 			HAS2World.Scenery<Reeds>(scenery, "Reeds", 10f, -4f).scrollCamera = root.GetComponent<ScrollCamera>();
 			HAS2World.Scenery<ReedLake>(scenery, "ReedLake", 13f, -4.5f);
+
+			OwlsController owls = HAS2World.Scenery<OwlsController>(scenery, "Owls", -2f, 3f, "clickEvent");
+			owls.owls = new GameObject[4];
+			for (int i = 0; i < owls.owls.Length; i++)
+			{
+				owls.owls[i] = Child(owls.gameObject, "Owl" + (i + 1));
+				Animator owlAnimator = owls.owls[i].AddComponent<Animator>();
+				owlAnimator.DefineState("Hidden", 1f, null, true);
+				foreach (string trigger in new[] { "show", "normal", "surprise" })
+				{
+					owlAnimator.DefineState(trigger, 2f);
+					owlAnimator.AddTransition(null, trigger, trigger);
+					owlAnimator.AddExitTransition(trigger, "Hidden");
+				}
+				owls.owls[i].AddComponent<Owl>();
+				owls.owls[i].SetActive(false);
+			}
+			owls.pterodactyl = Child(owls.gameObject, "Pterodactyl");
+			owls.pterodactyl.SetActive(false);
+			owls.pterodactyl.AddComponent<Animator>();
+			owls.pterodactyl.AddComponent<Pterodactyl>();
+
+			WormsController worms = Child(scenery, "Worms").AddComponent<WormsController>();
+			Transform[] path = new Transform[6];
+			for (int i = 0; i < path.Length; i++)
+			{
+				path[i] = Child(worms.gameObject, "Worm Path " + i).transform;
+				path[i].localPosition = new Vector3(8f + (i < 2 ? -3f + 3f * i : 0.5f * (i - 2)), -4f + (i < 2 ? 0f : 2f * (i - 1)), 0f);
+			}
+			GameObject prefabs = Child(scenery, "Worm Prefabs");
+			prefabs.SetActive(false);
+			worms.wormsPrefab = new GameObject[3];
+			for (int i = 0; i < worms.wormsPrefab.Length; i++)
+			{
+				worms.wormsPrefab[i] = Child(prefabs, "Worm" + (i + 1));
+				GameObject body = Child(worms.wormsPrefab[i], "Body");
+				body.AddComponent<Animator>();
+				body.AddComponent<CircleCollider2D>();
+				body.AddComponent<Belsadex.Utilities.Button>().message = "clickWorm";
+				body.AddComponent<WormSounds>();
+				body.AddComponent<Worm>().positions = path;
+			}
 
 			Rope rope = Child(scenery, "Rope").AddComponent<Rope>();
 			rope.segments = new[] { Child(rope.gameObject, "Segment").AddComponent<Rigidbody2D>() };
