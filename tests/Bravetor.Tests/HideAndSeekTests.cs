@@ -1,0 +1,134 @@
+using System;
+using System.Collections;
+using System.IO;
+using System.Linq;
+using System.Text.Json.Nodes;
+using Belsadex.Bravetor.Core.Audio;
+using Belsadex.Bravetor.Lessons;
+using Bravetor.Player;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+namespace Bravetor.Tests
+{
+	/// <summary>
+	/// Issue 14: the hide-and-seek worlds. Each run signs up, enters the world's activity from the home
+	/// scene, and plays its scene as the player builds it with typed taps: one piece of scenery, one
+	/// wrong animal, then the asked animal five times to the end of the lesson and back home.
+	/// </summary>
+	[Collection("engine")]
+	public class HideAndSeekTests : EngineTest
+	{
+		private readonly Backend.Server server = BackendFixture.Server;
+		private readonly Commands commands = new Commands(TextWriter.Null);
+
+		private static string Scene()
+		{
+			return SceneManager.GetActiveScene().name;
+		}
+
+		private static string Log()
+		{
+			return string.Join("\n", EngineLoop.LogEntries);
+		}
+
+		/// <summary>A signed-up user relaunched into the home scene.</summary>
+		private static void Home()
+		{
+			FirstScene.Build();
+			Assert.True(Until(() => Scene() != FirstScene.Name), Log());
+			bool? ok = null;
+			RalrezoAPI.getInstance().CreateAndLoginUser(Guid.NewGuid().ToString("N") + "@example.com", string.Empty, "Parent",
+				RalrezoManager.User().anonymousID, (success, txt, codes) => ok = success);
+			Assert.True(Until(() => ok.HasValue) && ok.Value, "sign-up");
+			EngineLoop.Reset();
+			FreshProcess();
+			FirstScene.Build();
+			Assert.True(Until(() => Scene() == "Kids Mode"), Log());
+		}
+
+		/// <summary>Types the command, then lets the finger rest a moment as a child's would between taps.</summary>
+		private void Run(string command)
+		{
+			commands.Enqueue(command);
+			commands.Enqueue("wait 0.5");
+			Assert.True(Until(() => { commands.Step(); return commands.Idle; }, 60), command);
+		}
+
+		private static int Answers(string key)
+		{
+			return GameManager.instance.GetObjectivesInfo().Values.Cast<Hashtable>().Sum(o => (int)o[key]);
+		}
+
+		private static bool Playing(string clip)
+		{
+			return AudioEngine.instance.voicesPlaying.Concat(AudioEngine.instance.soundsPlaying).Any(a => a.settings.clipName == clip);
+		}
+
+		private JsonObject[] ServerEvents(string name)
+		{
+			string id = RalrezoManager.User().id;
+			lock (server.Events)
+			{
+				return server.Events.Where(e => (string)e["user_id"] == id && (string)e["name"] == name).ToArray();
+			}
+		}
+
+		private static bool Finding()
+		{
+			return HAS2Controller.instance != null && HAS2Controller.instance.state == HAS2Controller.EState.finding;
+		}
+
+		/// <summary>The world from the home scene: its scenery answers a tap with clip, a wrong animal is Incorrect, five finds end it.</summary>
+		private void Play(string activity, string scene, string scenery, string clip)
+		{
+			Home();
+			AppController.GetInstance().GetActivity(activity).EnterActivity();
+			Assert.True(Until(Finding, 60), Scene() + Log());
+			Assert.Equal(scene, Scene());
+
+			Run("tap " + scenery);
+			Assert.True(Playing(clip), clip);
+
+			AnimalHAS2 wrong = HAS2Controller.instance.animals.First(a => a != HAS2Controller.instance.getCurrentAnimal);
+			Run("tap " + wrong.name + "/Collider");
+			Assert.Equal(1, Answers("incorrect"));
+
+			for (int i = 0; i < 5; i++)
+			{
+				Assert.True(Until(Finding, 30), "round " + i);
+				Run("tap " + HAS2Controller.instance.getCurrentAnimal.name + "/Collider");
+				Assert.Equal(i + 1, Answers("correct"));
+			}
+			Assert.True(Until(() => Scene() == "Kids Mode", 30), Scene() + Log());
+			Assert.True(Until(() => ServerEvents("activity_exit").Length > 0), "exit event");
+			JsonNode data = JsonNode.Parse((string)ServerEvents("activity_exit")[0]["data"])["data"];
+			Assert.True((bool)data["completed"]);
+		}
+
+		[Fact]
+		public void Desert()
+		{
+			Play("game-6", L6Scene.Name, "Beetle", "Game/beetle");
+		}
+
+		[Fact]
+		public void Ocean()
+		{
+			Play("game-7", L7Scene.Name, "Whale", "Other/Click/131");
+		}
+
+		[Fact]
+		public void Snow()
+		{
+			Play("game-9", L9Scene.Name, "Goat", "Other/Click/87");
+		}
+
+		[Fact]
+		public void ForestAndLake()
+		{
+			Play("game-13", L13Scene.Name, "ForestSun", "Other/Click/61");
+		}
+	}
+}
