@@ -1,6 +1,5 @@
 // The start: plays the engine's part for the onboarding scene (Unity's scene files are not available here).
 using System.Collections.Generic;
-using Belsadex.Bravetor.Core.Audio;
 using Belsadex.Bravetor.OnBoarding;
 using GAF.Core;
 using UnityEngine;
@@ -159,8 +158,6 @@ namespace Bravetor.Player
 
 			m.pages = pages.ToArray();
 
-			// The scene's audio engine plays the onboarding music and sounds from Resources, not from a bundle.
-			new GameObject("AudioEngine").AddComponent<AudioEngine>().defaultFromBundle = false;
 			root.SetActive(true);
 		}
 

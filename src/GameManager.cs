@@ -49,17 +49,13 @@ public class GameManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Called by GameController.Register; shows the learning gear with the child's level for the
-	/// activity's topic.
+	/// Called by GameController.Register. The in-lesson learning gear (LessonLevelController) is not shown:
+	/// its prefab path is the parents' LearningGearController screen's.
 	/// </summary>
 	public void Register(GameController gameController, int total)
 	{
 		controller = gameController;
 		totalObjectives = total;
-
-		LessonLevelController.Create();
-		LessonLevelController.GetInstance().Init(RalrezoManager.GetInstance().user.getCurrentChild().GetLevelForTopic(AppController.GetInstance().CurrentActivity._categoryManager._topicManager.Name));
-		LessonLevelController.GetInstance().Components.canvas.enabled = true;
 	}
 
 	public void StartLesson()

@@ -16,6 +16,8 @@ namespace Belsadex.Bravetor.Lessons
 
 		public List<Graphic> elements;
 
+		private int[] _order;
+
 		private Canvas _canvas;
 
 		private void Awake()
@@ -79,6 +81,14 @@ namespace Belsadex.Bravetor.Lessons
 		}
 
 		/// <summary>
+		/// Where element index is in the world, for objects that fly into the marker.
+		/// </summary>
+		public Vector3 GetElementPos(int index)
+		{
+			return elements[index].transform.position;
+		}
+
+		/// <summary>
 		/// The element indexes 0..Count-1 in a random order.
 		/// </summary>
 		public int[] GetElementIndexes()
@@ -95,7 +105,18 @@ namespace Belsadex.Bravetor.Lessons
 				indexes[i] = indexes[j];
 				indexes[j] = tmp;
 			}
+			_order = indexes;
 			return indexes;
+		}
+
+		/// <summary>
+		/// A random element index other than the one at position in the order GetElementIndexes gave.
+		/// </summary>
+		public int GetOtherRandomIndex(int position)
+		{
+			int current = _order[position];
+			int other = Random.Range(0, elements.Count - 1);
+			return other >= current ? other + 1 : other;
 		}
 	}
 }

@@ -1,0 +1,134 @@
+using System;
+using System.Collections;
+using System.IO;
+using Belsadex.Bravetor.Lessons;
+using Belsadex.Bravetor.Lessons.L5;
+using Belsadex.Bravetor.Lessons.MH;
+using Bravetor.Player;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+namespace Bravetor.Tests
+{
+	/// <summary>
+	/// Issue 13: the kitchen (L5) and bedroom (L8) lessons, entered from the home scene as a tap does,
+	/// through the loading screen, into the scene the player builds, played with typed commands.
+	/// </summary>
+	[Collection("engine")]
+	public class LessonsKitchenBedroomTests : EngineTest
+	{
+		private readonly Backend.Server server = BackendFixture.Server;
+
+		private static string Scene()
+		{
+			return SceneManager.GetActiveScene().name;
+		}
+
+		private static string Log()
+		{
+			return string.Join("\n", EngineLoop.LogEntries);
+		}
+
+		/// <summary>A signed-up user relaunched into the home scene enters the activity and reaches its scene.</summary>
+		private static void Enter(string activity, string scene)
+		{
+			FirstScene.Build();
+			Assert.True(Until(() => Scene() != FirstScene.Name), Log());
+			bool? ok = null;
+			RalrezoAPI.getInstance().CreateAndLoginUser(Guid.NewGuid().ToString("N") + "@example.com", string.Empty, "Parent",
+				RalrezoManager.User().anonymousID, (success, txt, codes) => ok = success);
+			Assert.True(Until(() => ok.HasValue) && ok.Value, "sign-up");
+			EngineLoop.Reset();
+			FreshProcess();
+			FirstScene.Build();
+			Assert.True(Until(() => Scene() == "Kids Mode"), Log());
+			AppController.GetInstance().GetActivity(activity).EnterActivity();
+			Assert.True(Until(() => Scene() == scene && GameManager.instance != null, 30), Scene() + "\n" + Log());
+		}
+
+		private static void Type(params string[] lines)
+		{
+			Commands commands = new Commands(TextWriter.Null);
+			foreach (string line in lines)
+				commands.Enqueue(line);
+			Assert.True(Until(() => { commands.Step(); return commands.Idle; }, 60), Log());
+		}
+
+		private static int Count(Hashtable objectives, string objective, string what)
+		{
+			return (int)((Hashtable)objectives[objective])[what];
+		}
+
+		[Fact]
+		public void BedroomToysRadioLampBlanketsToFinish()
+		{
+			Enter("game-8", BedroomScene.Name);
+			ActivityRuntimeData data = ActivityRuntimeData.instance;
+			Type("drag Big TopShelf", "drag Small TopShelf", "tap Radio", "wait 1", "tap Lamp",
+				"drag Lisa/Blanket 805 519", "drag Billy/Blanket 1192 519");
+			Assert.True(Until(() => Scene() == "Kids Mode", 30), Scene() + "\n" + Log());
+			Assert.True(data.completed);
+			Assert.Equal(1, Count(data.objectives, "Big", "correct"));
+			Assert.Equal(1, Count(data.objectives, "Small", "correct"));
+		}
+
+		[Fact]
+		public void BedroomToyOnTheWrongShelfIsIncorrectThenMovedRight()
+		{
+			Enter("game-8", BedroomScene.Name);
+			Type("drag Big BottomShelf");
+			Assert.Equal(1, Count(GameManager.instance.GetObjectivesInfo(), "Big", "incorrect"));
+			Assert.Equal(0, Count(GameManager.instance.GetObjectivesInfo(), "Big", "correct"));
+			Assert.True(GameManager.instance.IsObjectiveInProgress());
+			// Taken from the wrong shelf to the right one.
+			Type("drag Big TopShelf");
+			Assert.Equal(1, Count(GameManager.instance.GetObjectivesInfo(), "Big", "correct"));
+		}
+			/// <summary>
+		/// Each round: open the fridge, take the wanted food, cook it as the animal wants (the microwave:
+		/// in, wait for the close-up, start, wait for the door; or the pan: in, finish the frying) and
+		/// drag it to the animal's mouth.
+		/// </summary>
+		[Fact]
+		public void KitchenFourFoodsCookedAndFedToFinish()
+		{
+			Enter("game-5", KitchenScene.Name);
+			ActivityRuntimeData data = ActivityRuntimeData.instance;
+			MH1Controller kitchen = GameObject.Find("Manager").GetComponent<MH1Controller>();
+			// The next foods' cook types come from this seed: both the microwave and the pan are used.
+			UnityEngine.Random.InitState(2);
+			bool microwave = false, pan = false;
+			for (int round = 0; round < 4; round++)
+			{
+				Assert.True(Until(() => GameManager.instance.IsObjectiveInProgress()), Log());
+				string food = kitchen.wantedFood.ToString();
+				Type("tap FridgeDoor", "wait 1", "tap Kitchen/Fridge/" + food, "wait 2");
+				if (kitchen.cookType == CookType.Grilled)
+					Type("drag Food/" + food + " Microwave", "wait 16", "tap MicrowaveButton", "wait 29");
+				else
+					Type("drag Food/" + food + " Pan", "wait 1", "tap PanButton", "wait 2");
+				microwave |= kitchen.cookType == CookType.Grilled;
+				pan |= kitchen.cookType == CookType.Fried;
+				Type("drag Food/" + food + " Mouth", "wait 4");
+			}
+			Assert.True(Until(() => Scene() == "Kids Mode", 30), Scene() + "\n" + Log());
+			Assert.True(data.completed);
+			Assert.Equal(4, data.objectives.Count);
+			Assert.True(microwave && pan);
+		}
+
+		[Fact]
+		public void KitchenAnotherFoodIsIncorrect()
+		{
+			Enter("game-5", KitchenScene.Name);
+			MH1Controller kitchen = GameObject.Find("Manager").GetComponent<MH1Controller>();
+			Assert.True(Until(() => GameManager.instance.IsObjectiveInProgress()), Log());
+			string other = (kitchen.wantedFood == KitchenFood.Fish ? KitchenFood.Meat : KitchenFood.Fish).ToString();
+			Type("tap FridgeDoor", "wait 1", "tap Kitchen/Fridge/" + other, "wait 2", "drag Food/" + other + " Mouth");
+			string word = LessonObjectiveWords.words_L5[kitchen.wantedFood];
+			Assert.Equal(1, Count(GameManager.instance.GetObjectivesInfo(), word, "incorrect"));
+			Assert.Equal(4, kitchen.kitchenCharacterManager.markerLeft);
+		}
+	}
+}
