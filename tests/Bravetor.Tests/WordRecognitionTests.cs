@@ -1,0 +1,79 @@
+using System;
+using System.IO;
+using Belsadex.Bravetor.WordRecognition;
+using Bravetor.Player;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+namespace Bravetor.Tests
+{
+	/// <summary>
+	/// Issue 16 job 4: the traceable activity entered from the home scene, through the loading screen,
+	/// into the scene the player builds; the letter is traced, then touched to its end or left idle.
+	/// </summary>
+	[Collection("engine")]
+	public class WordRecognitionTests : EngineTest
+	{
+		private readonly Backend.Server server = BackendFixture.Server;
+
+		private static string Scene()
+		{
+			return SceneManager.GetActiveScene().name;
+		}
+
+		private static string Log()
+		{
+			return string.Join("\n", EngineLoop.LogEntries);
+		}
+
+		private static void Type(params string[] lines)
+		{
+			Commands commands = new Commands(TextWriter.Null);
+			foreach (string line in lines)
+				commands.Enqueue(line);
+			Assert.True(Until(() => { commands.Step(); return commands.Idle; }, 120), Log());
+		}
+
+		/// <summary>A signed-up user at home enters the letter activity and traces the letter.</summary>
+		private static GameObject EnterAndTrace()
+		{
+			FirstScene.Build();
+			Assert.True(Until(() => Scene() != FirstScene.Name), Log());
+			bool? ok = null;
+			RalrezoAPI.getInstance().CreateAndLoginUser(Guid.NewGuid().ToString("N") + "@example.com", string.Empty, "Parent",
+				RalrezoManager.User().anonymousID, (success, txt, codes) => ok = success);
+			Assert.True(Until(() => ok.HasValue) && ok.Value, "sign-up");
+			EngineLoop.Reset();
+			FreshProcess();
+			FirstScene.Build();
+			Assert.True(Until(() => Scene() == "Kids Mode"), Log());
+			AppController.GetInstance().GetActivity("trace-a").EnterActivity();
+			Assert.True(Until(() => Scene() == TraceableScene.Name, 30), Scene() + "\n" + Log());
+			GameObject letter = GameObject.Find("WordRecognitionLauncher/WordRecognition").GetComponent<WordRecognitionManager>().m_animation;
+			Type("drag WordRecognition 1100 600");
+			Assert.True(Until(() => letter.activeInHierarchy, 30), Log());
+			Assert.False(GameObject.Find("Interface/Next").GetComponent<UnityEngine.UI.Button>().interactable);
+			return letter;
+		}
+
+		[Fact]
+		public void TracedThenTouchedThreeTimesEnds()
+		{
+			EnterAndTrace();
+			Type("tap WordRecognition", "wait 2");
+			Assert.True(GameObject.Find("Interface/Next").GetComponent<UnityEngine.UI.Button>().interactable);
+			Type("tap WordRecognition", "wait 2", "tap WordRecognition", "wait 2");
+			Assert.True(Until(() => Scene() == "Kids Mode", 30), Scene() + "\n" + Log());
+		}
+
+		[Fact]
+		public void IdleAfterATouchTimesOut()
+		{
+			EnterAndTrace();
+			Type("tap WordRecognition", "wait 5");
+			Assert.Equal(TraceableScene.Name, Scene());
+			Assert.True(Until(() => Scene() == "Kids Mode", 30), Scene() + "\n" + Log());
+		}
+	}
+}
