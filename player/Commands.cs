@@ -4,6 +4,8 @@ using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -150,10 +152,12 @@ namespace Bravetor.Player
 
 		IEnumerator<bool> Drag(string args)
 		{
-			string[] parts = args.Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
+			// A name with spaces goes in double quotes.
+			string[] parts = Regex.Matches(args, "\"([^\"]*)\"|\\S+").Cast<Match>()
+				.Select(m => m.Groups[1].Success ? m.Groups[1].Value : m.Value).ToArray();
 			if (parts.Length < 2)
 			{
-				output.WriteLine("  usage: drag NAME TO [SECONDS]   (TO: an object, or x y)");
+				output.WriteLine("  usage: drag NAME TO [SECONDS]   (TO: an object, or x y; \"a name\" with spaces)");
 				yield break;
 			}
 			GameObject[] from = new GameObject[1];
