@@ -25,7 +25,7 @@ namespace Belsadex.Bravetor.Lessons.L20
 		public void SetPlatformSpeed (int speed)
 		{
 			if (speed != 0) {
-				Core.Audio.AudioEngine.Sound (pathSound, pathSound, string.Empty).SetFormat (soundFormat).Loop ().SetVolume (50f).Play ();
+				Core.Audio.AudioEngine.Sound (pathSound, pathSound, string.Empty).SetFormat (soundFormat).Loop (true).SetVolume (50f).Play ();
 			} else {
 				Core.Audio.AudioEngine.StopSound (pathSound);
 			}
