@@ -38,6 +38,7 @@ namespace Bravetor.Player
 			{ L7Scene.Name, L7Scene.Build },
 			{ L9Scene.Name, L9Scene.Build },
 			{ L13Scene.Name, L13Scene.Build },
+			{ L19Scene.Name, L19Scene.Build },
 		};
 
 		static readonly HashSet<string> Unknown = new HashSet<string>();
