@@ -40,6 +40,7 @@ namespace Bravetor.Player
 			{ L9Scene.Name, L9Scene.Build },
 			{ L13Scene.Name, L13Scene.Build },
 			{ TraceableScene.Name, TraceableScene.Build },
+			{ L19Scene.Name, L19Scene.Build },
 		};
 
 		static readonly HashSet<string> Unknown = new HashSet<string>();
