@@ -17,50 +17,8 @@ namespace Bravetor.Tests
 	/// through the loading screen, into the scene the player builds, played with typed commands.
 	/// </summary>
 	[Collection("engine")]
-	public class LessonsKitchenBedroomTests : EngineTest
+	public class LessonsKitchenBedroomTests : LessonTest
 	{
-		private readonly Backend.Server server = BackendFixture.Server;
-
-		private static string Scene()
-		{
-			return SceneManager.GetActiveScene().name;
-		}
-
-		private static string Log()
-		{
-			return string.Join("\n", EngineLoop.LogEntries);
-		}
-
-		/// <summary>A signed-up user relaunched into the home scene enters the activity and reaches its scene.</summary>
-		private static void Enter(string activity, string scene)
-		{
-			FirstScene.Build();
-			Assert.True(Until(() => Scene() != FirstScene.Name), Log());
-			bool? ok = null;
-			RalrezoAPI.getInstance().CreateAndLoginUser(Guid.NewGuid().ToString("N") + "@example.com", string.Empty, "Parent",
-				RalrezoManager.User().anonymousID, (success, txt, codes) => ok = success);
-			Assert.True(Until(() => ok.HasValue) && ok.Value, "sign-up");
-			EngineLoop.Reset();
-			FreshProcess();
-			FirstScene.Build();
-			Assert.True(Until(() => Scene() == "Kids Mode"), Log());
-			AppController.GetInstance().GetActivity(activity).EnterActivity();
-			Assert.True(Until(() => Scene() == scene && GameManager.instance != null, 30), Scene() + "\n" + Log());
-		}
-
-		private static void Type(params string[] lines)
-		{
-			Commands commands = new Commands(TextWriter.Null);
-			foreach (string line in lines)
-				commands.Enqueue(line);
-			Assert.True(Until(() => { commands.Step(); return commands.Idle; }, 60), Log());
-		}
-
-		private static int Count(Hashtable objectives, string objective, string what)
-		{
-			return (int)((Hashtable)objectives[objective])[what];
-		}
-
 		[Fact]
 		public void BedroomToysRadioLampBlanketsToFinish()
 		{

@@ -20,47 +20,11 @@ namespace Bravetor.Tests
 	/// home, with one wrong answer on the way.
 	/// </summary>
 	[Collection("engine")]
-	public class LessonsL1toL4Tests : EngineTest
+	public class LessonsL1toL4Tests : LessonTest
 	{
-		private readonly Backend.Server server = BackendFixture.Server;
-		private readonly Commands commands = new Commands(TextWriter.Null);
-
-		private static string Scene() { return SceneManager.GetActiveScene().name; }
-		private static string Log() { return string.Join("\n", EngineLoop.LogEntries); }
-
-		/// <summary>A signed-up user relaunched into the home scene enters the activity; returns when its scene runs.</summary>
-		private static void Enter(string activity, string scene)
-		{
-			FirstScene.Build();
-			Assert.True(Until(() => Scene() != FirstScene.Name), Log());
-			bool? ok = null;
-			RalrezoAPI.getInstance().CreateAndLoginUser(Guid.NewGuid().ToString("N") + "@example.com", string.Empty, "Parent",
-				RalrezoManager.User().anonymousID, (success, txt, codes) => ok = success);
-			Assert.True(Until(() => ok.HasValue) && ok.Value, "sign-up");
-			EngineLoop.Reset();
-			FreshProcess();
-			FirstScene.Build();
-			Assert.True(Until(() => Scene() == "Kids Mode"), Scene() + "\n" + Log());
-			AppController.GetInstance().GetActivity(activity).EnterActivity();
-			Assert.True(Until(() => Scene() == scene, 30), Scene() + "\n" + Log());
-		}
-
-		private void Type(params string[] lines)
-		{
-			foreach (string line in lines)
-				commands.Enqueue(line);
-			Assert.True(Until(() => { commands.Step(); return commands.Idle; }, 60), Log());
-		}
-
 		private static string PathOf(Transform t)
 		{
 			return t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name;
-		}
-
-		/// <summary>Wrong answers the game manager counted in the current lesson.</summary>
-		private static int Incorrect()
-		{
-			return GameManager.instance.GetObjectivesInfo().Values.Cast<Hashtable>().Sum(o => (int)o["incorrect"]);
 		}
 
 		/// <summary>The lesson ended (FinishLesson), and the app went back home with it completed.</summary>
@@ -93,7 +57,7 @@ namespace Bravetor.Tests
 				{
 					string other = new[] { "Cowy", "Lisa", "Billy" }.First(a => a != animal);
 					Type("drag " + food + " Game/" + other + "/Mouth", "wait 1");
-					Assert.Equal(1, Incorrect());
+					Assert.Equal(1, Count("incorrect"));
 					wrongGiven = true;
 				}
 				Type("drag " + food + " Game/" + animal + "/Mouth", "wait 1");
@@ -113,7 +77,7 @@ namespace Bravetor.Tests
 				{
 					string other = Enum.GetNames(typeof(Belsadex.Bravetor.Lessons.SI.ESI1Instrument)).First(n => n != si1.instrument.ToString());
 					Type("drag " + other + " Animal", "wait 1");
-					Assert.Equal(1, Incorrect());
+					Assert.Equal(1, Count("incorrect"));
 				}
 				Type("drag " + si1.instrument + " Animal", "wait 1");
 			}
@@ -137,7 +101,7 @@ namespace Bravetor.Tests
 					Assert.Single(si3.fruits.groundFruits);
 					Fruit other = si3.fruits.treeFruits.First(f => f.type != si3.currentFruitType);
 					Type("drag " + PathOf(other.transform) + " Mouth", "wait 1");
-					Assert.Equal(1, Incorrect());
+					Assert.Equal(1, Count("incorrect"));
 				}
 				foreach (Fruit fruit in si3.fruits.groundFruits.Concat(si3.fruits.treeFruits).Where(f => f.type == si3.currentFruitType).Take(si3.numFruits).ToList())
 					Type("drag " + PathOf(fruit.transform) + " Mouth", "wait 1.5");

@@ -13,28 +13,8 @@ namespace Bravetor.Tests
 	/// into the scene the player builds; the letter is traced, then touched to its end or left idle.
 	/// </summary>
 	[Collection("engine")]
-	public class WordRecognitionTests : EngineTest
+	public class WordRecognitionTests : LessonTest
 	{
-		private readonly Backend.Server server = BackendFixture.Server;
-
-		private static string Scene()
-		{
-			return SceneManager.GetActiveScene().name;
-		}
-
-		private static string Log()
-		{
-			return string.Join("\n", EngineLoop.LogEntries);
-		}
-
-		private static void Type(params string[] lines)
-		{
-			Commands commands = new Commands(TextWriter.Null);
-			foreach (string line in lines)
-				commands.Enqueue(line);
-			Assert.True(Until(() => { commands.Step(); return commands.Idle; }, 120), Log());
-		}
-
 		/// <summary>A signed-up user at home enters the letter activity and traces the letter.</summary>
 		private static GameObject EnterAndTrace()
 		{
