@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Text.Json.Nodes;
 using Bravetor.Player;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -26,6 +27,7 @@ namespace Bravetor.Tests
 		public override void Dispose()
 		{
 			EngineLoop.Paced = false;
+			BackendFixture.Server.ConfigOverride = null;
 			Prime31.GoogleIAB.TestReset();
 			base.Dispose();
 		}
@@ -283,6 +285,36 @@ namespace Bravetor.Tests
 			Assert.Empty(ActivityHistoryMgr.GetInstance().GetItems());
 			Assert.Equal(0, PlayerPrefs.GetInt("BASIC_MODE_ACTIVITIES_PLAYED"));
 			Assert.Equal(1, Activity("video-1").TimesPlayed);
+		}
+
+		// ---------------------------------------------------------------- 5. new content
+
+		[Fact]
+		public void NewActivitiesOpenTheGiftPopupWhichThrowsThemAndClosesAndKidsModeGoesOn()
+		{
+			// game-1 is new in the config; video-2 is made new too.
+			BackendFixture.Server.ConfigOverride = config => config["topics"].AsArray().SelectMany(t => t["categories"].AsArray())
+				.SelectMany(c => c["activities"].AsArray()).First(a => (string)a["id"] == "video-2")["timeStatus"] = "NEW";
+			ReturningUser();
+			Launch("Kids Mode");
+			Do("tap Later Button");
+			Launch("Kids Mode");
+			Assert.True(Until(() => NewContentController.instance != null));
+			Assert.Equal(UIPopupName.NewContent, UIMgr.GetInstance().CurrentPopup);
+			Assert.Equal(Activity("game-1"), Kids().GetCurrentActivity());
+			Assert.True(Activity("game-1").GiftGiven && Activity("video-2").GiftGiven);
+			Assert.True(Kids().scroll.activitiesScroll.GetItemsCount() > 2);
+
+			Do("tap Gift");
+			Assert.True(Until(() => UnityEngine.Object.FindObjectsOfType<NewContentStar>().Length > 0), "stars");
+			Assert.True(Until(() => UnityEngine.Object.FindObjectsOfType<NewContentActivity>().Length == 2), "activities");
+			Assert.True(Until(() => NewContentController.instance == null), "closed");
+			Assert.NotEqual(UIPopupName.NewContent, UIMgr.GetInstance().CurrentPopup);
+
+			// Given once: the next start shows no popup.
+			Launch("Kids Mode");
+			EngineLoop.RunFor(2f);
+			Assert.Null(NewContentController.instance);
 		}
 	}
 }
