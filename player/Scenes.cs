@@ -41,6 +41,8 @@ namespace Bravetor.Player
 			{ L13Scene.Name, L13Scene.Build },
 			{ TraceableScene.Name, TraceableScene.Build },
 			{ L19Scene.Name, L19Scene.Build },
+			{ L18Scene.Name, L18Scene.Build },
+			{ L20Scene.Name, L20Scene.Build },
 		};
 
 		static readonly HashSet<string> Unknown = new HashSet<string>();

@@ -3,7 +3,10 @@ using System.Collections;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using Belsadex.Bravetor.Core.Audio;
 using Belsadex.Bravetor.Lessons.L19;
+using Belsadex.Bravetor.Lessons.L20;
+using SVGImporter;
 using Bravetor.Player;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -12,7 +15,7 @@ using Xunit;
 namespace Bravetor.Tests
 {
 	/// <summary>
-	/// Issue 16: the classroom (L19), entered from the home scene as a tap does, through the loading screen,
+	/// Issue 16: the classroom (L19) and the other MF lessons (L18 animals, L20 puzzle belt), entered from the home scene as a tap does, through the loading screen,
 	/// into the scene the player builds, played with typed commands.
 	/// </summary>
 	[Collection("engine")]
@@ -53,6 +56,44 @@ namespace Bravetor.Tests
 					Type("drag " + items[0] + i + " " + items[1 + i]);
 				}
 				PaintLetter(++done);
+			}
+			Assert.True(game.IsLevelCompleted());
+			Assert.True(Until(() => Scene() == "Kids Mode", 30), Scene() + "\n" + Log());
+		}
+	
+		[Fact]
+		public void AnimalsTouchedWithTheirLettersToFinish()
+		{
+			Enter("game-18", L18Scene.Name);
+			GameManager game = GameManager.instance;
+			string[] animals = { "Lisa", "Billy", "Cowy" };
+			for (int i = 0; i < animals.Length; i++)
+			{
+				Type("tap " + animals[i]);
+				Assert.Equal("TOUCH", GameObject.Find(animals[i]).GetComponent<Animator>().GetCurrentStateName(0));
+				PaintLetter(i + 1);
+			}
+			Assert.True(game.IsLevelCompleted());
+			Assert.True(Until(() => Scene() == "Kids Mode", 30), Scene() + "\n" + Log());
+		}
+
+		/// <summary>Each piece rides the belt until tapped; the belt stops and the toy plays in its colour before the letter.</summary>
+		[Fact]
+		public void PuzzleBeltPiecesWithTheirToysAndLettersToFinish()
+		{
+			Enter("game-20", L20Scene.Name);
+			GameManager game = GameManager.instance;
+			for (int i = 1; i <= 3; i++)
+			{
+				Shown("Piece" + i + "(Clone)");
+				Assert.True(Until(() => GameObject.Find("Piece" + i + "(Clone)").transform.position.x > -5.5f), Log());
+				Type("tap Piece" + i + "(Clone)");
+				Assert.Null(AudioEngine.GetSound("Game/belt"));
+				AfterPuzzleAnimation toy = UnityEngine.Object.FindObjectOfType<AfterPuzzleAnimation>();
+				Assert.Equal(toy.toyColor[(int)toy.color], toy.GetComponent<SVGRenderer>().vectorGraphics);
+				Assert.True(Until(() => AudioEngine.GetSound("Game/toy") != null), Log());
+				PaintLetter(i);
+				Assert.True(toy == null);
 			}
 			Assert.True(game.IsLevelCompleted());
 			Assert.True(Until(() => Scene() == "Kids Mode", 30), Scene() + "\n" + Log());

@@ -146,6 +146,12 @@ namespace UnityEngine
 			m_Transitions.Add(new TransitionDefinition { from = from, to = to, hasExitTime = true, exitTime = exitTime, layer = layer });
 		}
 
+		/// <summary>Declares an animation event of a declared state's clip: function is called once the state has played time seconds.</summary>
+		public void AddEvent(string stateName, float time, string function, int layer = 0)
+		{
+			Definition(layer, stateName).events.Add(new EventDefinition { time = time, function = function });
+		}
+
 		/// <summary>The state layer 0 enters when the animator starts.</summary>
 		public string defaultState
 		{
