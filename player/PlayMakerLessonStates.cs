@@ -14,9 +14,13 @@ namespace Bravetor.Player
 	/// The play area of the PlayMaker lesson and the states of its setup FSM. "Setup" fills the "G1 Sequence",
 	/// "CO1 Sequence" and "FA1 Sequence" arrays the controller reads, reads a config field, places the four
 	/// walls at the screen's edges, tags the toys "Drag" and makes the basket a trigger, picks the correct
-	/// and the incorrect toy, plays the intro voice and the music; then "Play" lets the child drag a toy
-	/// ("Toys/Ball", "Toys/Car") while the incorrect one evades the correct; a correct answer (CO1) goes
-	/// to "End", which stops the music.
+	/// and the incorrect toy, plays the intro voice and the music, registers the controller, hands it the
+	/// sequences and starts the lesson on the "GameManager"; when the intro has been said, "Ask" starts the
+	/// lesson's one objective (the controller asks for it) and "Play" lets the child
+	/// drag a toy ("Toys/Ball", "Toys/Car") while the incorrect one evades the correct. A toy entering the
+	/// basket is compared with the correct one: "Wrong" sends Incorrect and plays on; "Right" throws the
+	/// feedback particles and sends Correct, whose CO1 goes to "End": the music stops, the objective and the
+	/// lesson finish, and after a wait "Exit" leaves through the controller's back.
 	/// </summary>
 	public static class PlayMakerLessonStates
 	{
@@ -76,6 +80,10 @@ namespace Bravetor.Player
 			intro.id = "Intro";
 			intro.format = AudioFormat.wav;
 			intro.assetBundle = true;
+			intro.storeLength = new FsmFloat();
+			intro.storeLength.Name = "Intro Length";
+			Wait introWait = Added<Wait>();
+			introWait.time = intro.storeLength;
 
 			PlaySound music = Added<PlaySound>();
 			music.path = "Game/Music";
@@ -93,16 +101,70 @@ namespace Bravetor.Player
 			evade.distanceX = 2f;
 			evade.distanceLimit = 2f;
 
+			FsmGameObject dropped = new FsmGameObject();
+			dropped.Name = "Dropped";
+			Trigger2dEvent drop = Added<Trigger2dEvent>();
+			drop.gameObject = Target(basket);
+			drop.trigger = Trigger2DType.OnTriggerEnter2D;
+			drop.collideTag = "Drag";
+			drop.sendEvent = FsmEvent.GetFsmEvent("DROPPED");
+			drop.storeCollider = dropped;
+
+			GameObjectCompare check = Added<GameObjectCompare>();
+			check.gameObjectVariable = dropped;
+			check.compareTo = correct;
+			check.equalEvent = FsmEvent.GetFsmEvent("RIGHT");
+			check.notEqualEvent = FsmEvent.GetFsmEvent("WRONG");
+
+			InstantiateGameObject particles = Added<InstantiateGameObject>();
+			particles.objectPath = "Prefabs/Correct Particles";
+
 			Stop stop = Added<Stop>();
 			stop.id = "Music";
 
+			Wait wait = Added<Wait>();
+			wait.time = 3f;
+
+			GameObject manager = GameObject.Find("GameManager");
 			fsm.Fsm.States = new[]
 			{
 				State("Setup", new FsmStateAction[] { Sequence(fsm, "G1", "G1/1"), Sequence(fsm, "CO1", "CO1/1"), Sequence(fsm, "FA1", "FA1/1"),
-					config, limits, tag, trigger, pick, intro, music }, Go(FsmEvent.FinishedName, "Play")),
-				State("Play", new FsmStateAction[] { drag, evade }, Go("CO1", "End")),
-				State("End", new FsmStateAction[] { stop }),
+					config, limits, tag, trigger, pick, intro, music, Message(null, "Register", 1),
+					Message(null, "SetActionSequence", LessonAction.G1), Message(null, "SetActionSequence", LessonAction.CO1),
+					Message(null, "SetActionSequence", LessonAction.FA1), Message(manager, "StartLesson"), introWait }, Go(FsmEvent.FinishedName, "Ask")),
+				State("Ask", new FsmStateAction[] { Message(manager, "StartObjective", "toy") }, Go(FsmEvent.FinishedName, "Play")),
+				State("Play", new FsmStateAction[] { drag, evade, drop }, Go("DROPPED", "Check")),
+				State("Check", new FsmStateAction[] { check }, Go("RIGHT", "Right"), Go("WRONG", "Wrong")),
+				State("Wrong", new FsmStateAction[] { Message(manager, "Incorrect") }, Go(FsmEvent.FinishedName, "Play")),
+				State("Right", new FsmStateAction[] { particles, Message(manager, "Correct") }, Go("CO1", "End")),
+				State("End", new FsmStateAction[] { stop, Message(manager, "FinishObjective"), Message(manager, "FinishLesson"), wait },
+					Go(FsmEvent.FinishedName, "Exit")),
+				State("Exit", new FsmStateAction[] { Message(null, "BackPressed") }),
 			};
+		}
+
+		// A "Send Message" to the object (the FSM's own when null), with no argument or an int, string or enum one.
+		static SendMessage Message(GameObject go, string function, object argument = null)
+		{
+			SendMessage message = Added<SendMessage>();
+			message.gameObject = go == null ? new FsmOwnerDefault() : Target(go);
+			message.functionCall.FunctionName = function;
+			if (argument is int)
+			{
+				message.functionCall.ParameterType = "int";
+				message.functionCall.IntParameter.Value = (int)argument;
+			}
+			else if (argument is string)
+			{
+				message.functionCall.ParameterType = "string";
+				message.functionCall.StringParameter.Value = (string)argument;
+			}
+			else if (argument is System.Enum)
+			{
+				message.functionCall.ParameterType = "Enum";
+				message.functionCall.EnumParameter.Value = (System.Enum)argument;
+			}
+			return message;
 		}
 
 		// A new action with the defaults the editor gives it when it is added to a state.

@@ -216,43 +216,27 @@ namespace Bravetor.Tests
 			int played = activity.TimesPlayed;
 			activity.EnterActivity();
 			Assert.True(Until(() => Scene() == "PlayMakerLesson", 30), Scene() + "\n" + Log());
-			GameObject lesson = GameObject.Find("Lesson");
-			PlayMakerFSM fsm = lesson.GetComponent<PlayMakerFSM>();
-			GameObject manager = GameObject.Find("GameManager");
-
-			// What the lesson's FSM sends: the controller registers, the lesson and its first objective start.
-			lesson.SendMessage("Register", 2);
-			manager.SendMessage("StartLesson");
-			manager.SendMessage("StartObjective", "cat");
+			PlayMakerFSM fsm = GameObject.Find("Lesson").GetComponent<PlayMakerFSM>();
+			Assert.True(Until(() => fsm.Fsm.ActiveStateName == "Play"), Log());
+			// The FSM registered the controller and started the lesson and its objective: the first ask.
 			Assert.Equal("G1", fsm.LastEvent);
-			// No answer: the next ask follows the step's delay plus the wait.
-			EngineLoop.RunFor(2f + 8f + 0.5f);
-			Assert.Equal("G2", fsm.LastEvent);
-			manager.SendMessage("Incorrect");
-			Assert.Equal("FA1", fsm.LastEvent);
-			manager.SendMessage("Incorrect");
-			manager.SendMessage("Incorrect");
-			Assert.Equal("CU1", fsm.LastEvent);
-			manager.SendMessage("Correct");
-			Assert.Equal("CO1", fsm.LastEvent);
-			manager.SendMessage("FinishObjective");
-			Assert.False(GameManager.instance.IsObjectiveInProgress());
-			manager.SendMessage("StartObjective", "dog");
-			manager.SendMessage("Correct");
-			manager.SendMessage("FinishObjective");
-			manager.SendMessage("FinishLesson");
-			Assert.True(GameManager.instance.IsLevelCompleted());
+			string correct = ((HutongGames.PlayMaker.Actions.GameObjectCompare)fsm.Fsm.GetState("Check").Actions[0]).compareTo.Value.name;
+			string wrong = correct == "Ball" ? "Car" : "Ball";
 
-			// The back key leaves through the controller's ExitGame, back to the home.
-			Type("key Escape");
+			// The other toy in the basket is Incorrect; the asked one is Correct, then the lesson ends and goes home.
+			Type("drag Toys/" + wrong + " Basket 1");
+			Assert.Equal(1, ((System.Collections.Hashtable)GameManager.instance.GetObjectivesInfo()["toy"])["incorrect"]);
+			Type("drag Toys/" + correct + " Basket 1");
+			Assert.True(GameManager.instance.IsLevelCompleted());
 			Assert.True(Until(() => Scene() == "Kids Mode"), Scene());
 			Assert.Equal(played + 1, activity.TimesPlayed);
 			Assert.True(Until(() => Exits(e => (string)e["activity"] == "game-pm").Length == 1), "exit event");
 			JsonNode data = Exits(e => (string)e["activity"] == "game-pm")[0];
 			Assert.Equal("game-pm", (string)data["activity"]);
 			Assert.True((bool)data["completed"]);
-			Assert.Equal("2", (string)data["total_goals"]);
-			Assert.Equal(3, (int)data["objectives"]["cat"]["incorrect"]);
+			Assert.Equal("1", (string)data["total_goals"]);
+			Assert.Equal(1, (int)data["objectives"]["toy"]["incorrect"]);
+			Assert.Equal(1, (int)data["objectives"]["toy"]["correct"]);
 		}
 
 		// ---------------------------------------------------------------- 4. videos, playlist, material

@@ -61,25 +61,21 @@ namespace Bravetor.Tests
 			Enter("game-pm", PlayMakerLessonScene.Name);
 			GameObject lesson = GameObject.Find("Lesson");
 			PlayMakerFSM fsm = lesson.GetComponent<PlayMakerFSM>();
+			Assert.True(Until(() => AudioEngine.GetVoice("Intro") != null), Log());
 			Assert.True(Until(() => fsm.Fsm.ActiveStateName == "Play"), Log());
 			Assert.Equal("G1/1", ((AudioData)fsm.FsmVariables.GetFsmArray("G1 Sequence").Get(0)).path);
-			Assert.NotNull(AudioEngine.GetVoice("Intro"));
 			Assert.True(AudioEngine.GetSound("Music").settings.source.loop);
 			Assert.Equal("Drag", GameObject.Find("Toys/Car").tag);
 			Assert.True(GameObject.Find("Basket").GetComponent<BoxCollider2D>().isTrigger);
 			Assert.True(GameObject.Find("Left Limit").transform.position.x < Camera.main.ScreenToWorldPoint(Vector3.zero).x);
-			Vector3 ball = GameObject.Find("Toys/Ball").transform.position;
-			Type("drag Toys/Ball Basket 1");
-			Assert.True(GameObject.Find("Toys/Ball").transform.position.y > ball.y + 1f);
-
-			// What the FSM's own Send Message and Call Method actions would do: register, hand over the sequences, ask.
-			lesson.SendMessage("Register", 1);
-			lesson.GetComponent<PlayMakerLessonController>().SetActionSequence(LessonAction.G1);
-			GameManager.instance.SendMessage("StartLesson");
-			GameManager.instance.SendMessage("StartObjective", "ball");
+			// The FSM handed the controller its sequences: the first ask plays the "G1 Sequence" voice.
 			Assert.True(Until(() => AudioEngine.GetVoice("G1") != null), Log());
-			GameManager.instance.SendMessage("Correct");
+
+			// The asked toy dragged into the basket: the feedback particles, CO1, then "End" stops the music.
+			string correct = ((HutongGames.PlayMaker.Actions.GameObjectCompare)fsm.Fsm.GetState("Check").Actions[0]).compareTo.Value.name;
+			Type("drag Toys/" + correct + " Basket 1");
 			Assert.True(Until(() => fsm.Fsm.ActiveStateName == "End"), Log());
+			Assert.NotNull(GameObject.Find("Correct Particles(Clone)"));
 			Assert.Null(AudioEngine.GetSound("Music"));
 		}
 	}

@@ -4,6 +4,10 @@ namespace HutongGames.PlayMaker
 	/// <summary>Editor categories of actions.</summary>
 	public enum ActionCategory
 	{
-		GameObject
+		GameObject,
+		Logic,
+		Physics2D,
+		ScriptControl,
+		Time
 	}
 }
