@@ -218,8 +218,10 @@ namespace Bravetor.Tests
 			Assert.True(Until(() => Scene() == "PlayMakerLesson", 30), Scene() + "\n" + Log());
 			PlayMakerFSM fsm = GameObject.Find("Lesson").GetComponent<PlayMakerFSM>();
 			Assert.True(Until(() => fsm.Fsm.ActiveStateName == "Play"), Log());
-			// The FSM registered the controller and started the lesson and its objective: the first ask.
+			// The FSM registered the controller and started the lesson and its objective: the first ask, then
+			// with no answer the next one after the step's length plus the wait.
 			Assert.Equal("G1", fsm.LastEvent);
+			Assert.True(Until(() => fsm.LastEvent == "G2"), Log());
 			string correct = ((HutongGames.PlayMaker.Actions.GameObjectCompare)fsm.Fsm.GetState("Check").Actions[0]).compareTo.Value.name;
 			string wrong = correct == "Ball" ? "Car" : "Ball";
 
