@@ -188,7 +188,7 @@ namespace Bravetor.Tests
 			Assert.True(ActivityRuntimeData.instance.activityLoaded);
 
 			// Leaving (the lesson's back button) unloads its bundles, so the next lesson can load its own.
-			GameObject.Find("Lesson").SendMessage("Register", 1);
+			Assert.True(Until(() => GameObject.Find("Lesson").GetComponent<PlayMakerFSM>().Fsm.Started));
 			GameObject.Find("Lesson").SendMessage("BackPressed");
 			Assert.True(Until(() => Scene() == "Kids Mode"), Scene());
 			Assert.Empty(ResourcesMgr.instance.bundles);
