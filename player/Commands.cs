@@ -18,6 +18,7 @@ namespace Bravetor.Player
 	///   drag NAME TO [S]    press on NAME, move over a few frames (or S seconds) to TO (an object, or "x y" screen point), rest there a moment, release
 	///   type NAME TEXT      set the InputField's text and end the edit
 	///   key KEY             press and release a KeyCode (Escape is the Android back button)
+	///   tilt X Y            hold the device tilted: Input.acceleration becomes (X, Y, 0), in g, until the next tilt
 	///   wait SECONDS        let the game run
 	///   screen              print the active scene and the objects a user sees
 	///   quit                end the player
@@ -96,11 +97,12 @@ namespace Bravetor.Player
 				case "drag": return Drag(rest);
 				case "type": return Type(rest);
 				case "key": return Key(rest);
+				case "tilt": return Tilt(rest);
 				case "wait": return Wait(rest);
 				case "screen": Print(); return null;
 				case "quit": QuitTyped = true; return null;
 			}
-			output.WriteLine("  unknown command; use tap, drag, type, key, wait, screen or quit");
+			output.WriteLine("  unknown command; use tap, drag, type, key, tilt, wait, screen or quit");
 			return null;
 		}
 
@@ -227,6 +229,20 @@ namespace Bravetor.Player
 			Input.PressKey(key);
 			yield return true;
 			Input.ReleaseKey(key);
+			yield return true;
+		}
+
+		IEnumerator<bool> Tilt(string args)
+		{
+			string[] parts = args.Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
+			float x = 0f, y = 0f;
+			if (parts.Length != 2 || !float.TryParse(parts[0], NumberStyles.Float, CultureInfo.InvariantCulture, out x)
+				|| !float.TryParse(parts[1], NumberStyles.Float, CultureInfo.InvariantCulture, out y))
+			{
+				output.WriteLine("  usage: tilt X Y");
+				yield break;
+			}
+			Input.SetAcceleration(new Vector3(x, y, 0f));
 			yield return true;
 		}
 

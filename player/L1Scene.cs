@@ -41,6 +41,8 @@ namespace Bravetor.Player
 			last.layer = LessonScene.ElementsLayer;
 			last.AddComponent<BoxCollider2D>().size = new Vector2(1.5f, 2f);
 			pinataRope.segmentsRigidBody = new[] { first.AddComponent<Rigidbody2D>(), last.AddComponent<Rigidbody2D>() };
+			// The scene's joints hold the rope up (joints are not simulated here): its segments do not fall.
+			pinataRope.segmentsRigidBody[0].gravityScale = pinataRope.segmentsRigidBody[1].gravityScale = 0f;
 			pinataRope.segmentsLineRenderer = new[] { first.AddComponent<LineRenderer>(), last.AddComponent<LineRenderer>() };
 			GameObject pinata = Child(last, "Pinata");
 			pinata.AddComponent<SpriteRenderer>();
@@ -66,6 +68,10 @@ namespace Bravetor.Player
 				food.AddComponent<Animator>();
 				food.AddComponent<CircleCollider2D>();
 			}
+
+			GameObject ground = Child(root, "Ground");
+			ground.transform.position = new Vector3(0f, -4.6f, 0f);
+			ground.AddComponent<BoxCollider2D>().size = new Vector2(30f, 1f);
 
 			GameObject ui = Child(root, "Interface");
 			ui.AddComponent<Canvas>();

@@ -182,6 +182,9 @@ namespace Bravetor.Player
 			interaction.LaundryManager = manager;
 			manager.InteractionManager = interaction;
 
+			GameObject floor = Child(root, "Floor");
+			floor.transform.position = new Vector3(0f, -8f, 0f);
+			floor.AddComponent<BoxCollider2D>().size = new Vector2(60f, 1f);
 			root.SetActive(true);
 		}
 

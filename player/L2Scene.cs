@@ -38,7 +38,10 @@ namespace Bravetor.Player
 
 			string[] names = System.Enum.GetNames(typeof(ESI1Instrument));
 			for (int i = 0; i < names.Length; i++)
-				LessonScene.Element(root, names[i], new Vector3(-1f + 2f * i, -3f, 0f));
+				LessonScene.Element(root, names[i], new Vector3(-1f + 2f * i, -3f, 0f)).AddComponent<CircleCollider2D>();
+			GameObject ground = Child(root, "Ground");
+			ground.transform.position = new Vector3(0f, -4.1f, 0f);
+			ground.AddComponent<BoxCollider2D>().size = new Vector2(30f, 1f);
 
 			GameObject ui = Child(root, "Interface");
 			ui.AddComponent<Canvas>();

@@ -30,6 +30,7 @@ namespace Bravetor.Player
 			{ L1Scene.Name, L1Scene.Build },
 			{ L2Scene.Name, L2Scene.Build },
 			{ L4Scene.Name, L4Scene.Build },
+			{ L3Scene.Name, L3Scene.Build },
 			{ L12Scene.Name, L12Scene.Build },
 			{ L10Scene.Name, L10Scene.Build },
 			{ L22Scene.Name, L22Scene.Build },

@@ -6,6 +6,7 @@ using System.Linq;
 using System.Reflection;
 using Belsadex.Bravetor.Lessons.L1;
 using Belsadex.Bravetor.Lessons.L2;
+using Belsadex.Bravetor.Lessons.L3;
 using Belsadex.Bravetor.Lessons.L4;
 using Bravetor.Player;
 using UnityEngine;
@@ -80,6 +81,28 @@ namespace Bravetor.Tests
 					Assert.Equal(1, Count("incorrect"));
 				}
 				Type("drag " + si1.instrument + " Animal", "wait 1");
+			}
+			Finished();
+		}
+
+		[Fact]
+		public void L3TiltTheFallingToyDownTheMiddleColumn()
+		{
+			Enter("game-3", "L3");
+			SI2Controller si2 = SI2Controller.instance;
+			for (int round = 0; round < 5; round++)
+			{
+				Toy toy = null;
+				Assert.True(Until(() => (toy = si2.toys.FirstOrDefault(t => t.isActiveAndEnabled)) != null
+					&& GameManager.instance.IsObjectiveInProgress(), 30), "round " + round + "\n" + Log());
+				if (round == 0)
+				{
+					// Left alone, the toy falls down the side column above which it starts.
+					Assert.True(Until(() => Count("incorrect") == 1, 30), Log());
+					Assert.True(Until(() => toy.isActiveAndEnabled, 30), Log());
+				}
+				Type("tilt " + (toy.transform.position.x < 0f ? "0.2" : "-0.2") + " 0", "wait 1", "tilt 0 0");
+				Assert.True(Until(() => Count("correct") == round + 1, 30), "round " + round + "\n" + Log());
 			}
 			Finished();
 		}

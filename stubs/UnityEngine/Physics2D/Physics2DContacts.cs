@@ -4,7 +4,7 @@ using System.Collections.Generic;
 namespace UnityEngine
 {
 	/// <summary>
-	/// Without simulating motion, tells scripts when colliders moved by code start, keep and
+	/// Tells scripts when colliders, moved by code or by their bodies, start, keep and
 	/// stop overlapping, once per frame after FixedUpdate (run from the first Rigidbody2D's
 	/// Update): OnTriggerEnter2D/Stay2D/Exit2D when one of the pair is a trigger, otherwise
 	/// OnCollisionEnter2D/Stay2D/Exit2D. As in Unity, a pair needs a Rigidbody2D on at least
@@ -143,6 +143,29 @@ namespace UnityEngine
 			Rigidbody2D body = self.attachedRigidbody;
 			if (body != null && body.gameObject != go && body.gameObject.activeInHierarchy)
 				body.gameObject.SendMessage(message, arg, SendMessageOptions.DontRequireReceiver);
+		}
+
+		/// <summary>
+		/// The solid colliders (not triggers; on no body, or a static or kinematic one) that one of the given
+		/// colliders of a moving body overlaps.
+		/// </summary>
+		internal static HashSet<Collider2D> Solids(List<Collider2D> own)
+		{
+			HashSet<Collider2D> found = new HashSet<Collider2D>();
+			foreach (Collider2D o in Collider2D.Live())
+			{
+				Rigidbody2D body = o.attachedRigidbody;
+				if (o.isTrigger || body != null && (body.bodyType == RigidbodyType2D.Dynamic || !body.simulated)) continue;
+				foreach (Collider2D c in own)
+				{
+					if (c.isActiveAndEnabled && !Physics2D.GetIgnoreCollision(c, o) && Overlap(c, o))
+					{
+						found.Add(o);
+						break;
+					}
+				}
+			}
+			return found;
 		}
 
 		// ---------------- Shape overlap ----------------

@@ -1,11 +1,13 @@
 // Stand-in for Unity's UnityEngine.Rigidbody2D (engine not available here).
 using System;
+using System.Collections.Generic;
 
 namespace UnityEngine
 {
 	/// <summary>
-	/// Holds a 2D body's settings and velocity; there is no simulation, so nothing moves by
-	/// itself. AddForce changes the velocity as one physics step would (Impulse: by force/mass;
+	/// Holds a 2D body's settings and velocity; a dynamic body falls and moves each physics step
+	/// (below), landing on static colliders, without rotation or bounce. AddForce changes the
+	/// velocity as one physics step would (Impulse: by force/mass;
 	/// Force: by force/mass times Time.fixedDeltaTime) on a dynamic body.
 	/// </summary>
 	public sealed class Rigidbody2D : Component
@@ -116,14 +118,43 @@ namespace UnityEngine
 		}
 		public void Sleep() { m_Sleeping = true; }
 
-		// Each physics step a dynamic body moves by its velocity, slowed by its drag as in Unity
-		// (v *= 1 / (1 + dt * drag)); no gravity and no collision response here.
+		// Each physics step a dynamic body falls by Physics2D.gravity times its gravityScale and moves by
+		// its velocity, slowed by its drag as in Unity (v *= 1 / (1 + dt * drag)). A body with solid
+		// colliders lands on the solid colliders of static or kinematic bodies, or of none: a downward move
+		// that would start a new overlap is undone and its fall stops. Sideways and upward moves are not
+		// stopped (there is no full collision response).
 		void FixedUpdate()
 		{
 			if (m_BodyType != RigidbodyType2D.Dynamic || !m_Simulated) return;
 			float dt = Time.fixedDeltaTime;
+			Vector2 fall = Physics2D.gravity * (m_GravityScale * dt);
+			if ((m_Constraints & RigidbodyConstraints2D.FreezePositionX) != 0) fall.x = 0f;
+			if ((m_Constraints & RigidbodyConstraints2D.FreezePositionY) != 0) fall.y = 0f;
+			m_Velocity += fall;
 			m_Velocity *= 1f / (1f + dt * m_LinearDrag);
-			position += m_Velocity * dt;
+			Vector2 step = m_Velocity * dt;
+			position += new Vector2(step.x, 0f);
+			if (step.y >= 0f)
+			{
+				position += new Vector2(0f, step.y);
+				return;
+			}
+			List<Collider2D> own = new List<Collider2D>();
+			foreach (Collider2D c in GetComponentsInChildren<Collider2D>())
+			{
+				if (!c.isTrigger && c.attachedRigidbody == this) own.Add(c);
+			}
+			HashSet<Collider2D> before = Physics2DContacts.Solids(own);
+			position += new Vector2(0f, step.y);
+			foreach (Collider2D c in Physics2DContacts.Solids(own))
+			{
+				if (!before.Contains(c))
+				{
+					position -= new Vector2(0f, step.y);
+					m_Velocity.y = 0f;
+					return;
+				}
+			}
 		}
 
 		// Contact messages for the frame are sent from here (once per frame, after FixedUpdate).
