@@ -261,7 +261,8 @@ namespace Bravetor.Player
 
 		/// <summary>
 		/// Prints the active scene and, as a tree, the active objects (on a shown canvas, not in a CanvasGroup
-		/// faded out) holding a Text, Button, InputField, Collider2D or a picture, with their texts and pictures' names.
+		/// faded out) holding a Text, Button, InputField, Collider2D or a picture, with their texts and pictures' names
+		/// and where a dynamic body is.
 		/// </summary>
 		public void Print()
 		{
@@ -299,6 +300,9 @@ namespace Bravetor.Player
 			SpriteRenderer sprite = go.GetComponent<SpriteRenderer>();
 			if (sprite != null && sprite.enabled && sprite.sprite != null) parts.Add("[Sprite " + sprite.sprite.name + "]");
 			if (go.GetComponent<Collider2D>() != null) parts.Add("[Collider2D]");
+			Rigidbody2D body = go.GetComponent<Rigidbody2D>();
+			if (body != null && body.bodyType == RigidbodyType2D.Dynamic)
+				parts.Add(string.Format(CultureInfo.InvariantCulture, "[at {0:0.0} {1:0.0}]", go.transform.position.x, go.transform.position.y));
 			Text text = go.GetComponent<Text>();
 			if (text != null && field == null) parts.Add("\"" + text.text + "\"");
 			TextMesh mesh = go.GetComponent<TextMesh>();

@@ -77,7 +77,7 @@ namespace Bravetor.Player
 			GameObject mouth = Child(animal, "Mouth");
 			// Behind the food, so a touch on a food lying in the mouth finds the food.
 			mouth.transform.localPosition = new Vector3(0f, 0.5f, 1f);
-			Trigger(mouth, new Vector2(2f, 2f));
+			Trigger(mouth, new Vector2(2f, 4f));
 			mouth.AddComponent<KitchenCharacterListener>();
 
 			KitchenRepositionScreen reposition = manager.AddComponent<KitchenRepositionScreen>();
@@ -140,8 +140,8 @@ namespace Bravetor.Player
 		{
 			microwave.kitchenManager = controller;
 			controller.kitchenMicrowaveManager = microwave;
-			// Its listener pulses its scale about 0.271, so the trigger is sized for that scale (3 x 2 in the world).
-			GameObject body = Box(controller.kitchenParent, "Microwave", "KitchenMicrowave", new Vector3(-7.03f, 3.84f, 0f), new Vector2(3f / 0.271f, 2f / 0.271f));
+			// Its listener pulses its scale about 0.271, so the trigger is sized for that scale (3 x 4.6 in the world: a dragged food hangs below the finger).
+			GameObject body = Box(controller.kitchenParent, "Microwave", "KitchenMicrowave", new Vector3(-7.03f, 3.84f, 0f), new Vector2(3f / 0.271f, 4.6f / 0.271f));
 			body.transform.localScale = new Vector3(0.271f, 0.271f, 1f);
 			body.GetComponent<Collider2D>().isTrigger = true;
 			MicrowaveListener listener = microwave.microwaveListener = body.AddComponent<MicrowaveListener>();
@@ -165,7 +165,7 @@ namespace Bravetor.Player
 		{
 			pan.kitchenManager = controller;
 			controller.kitchenPanManager = pan;
-			GameObject body = Box(controller.kitchenParent, "Pan", "KitchenPan", new Vector3(-7f, -3f, 0f), new Vector2(2.5f, 1.5f));
+			GameObject body = Box(controller.kitchenParent, "Pan", "KitchenPan", new Vector3(-7f, -3f, 0f), new Vector2(2.5f, 4f));
 			body.GetComponent<Collider2D>().isTrigger = true;
 			PanListener listener = pan.panListener = body.AddComponent<PanListener>();
 			listener.kitchenManager = controller;

@@ -61,6 +61,10 @@ namespace Bravetor.Player
 			Pan(controller, kitchen, manager.AddComponent<PanManager>());
 			components.PanManager.PanListener.MicrowaveListener = components.MicrowaveManager.MicrowaveListener;
 			components.MicrowaveManager.MicrowaveListener.PanListener = components.PanManager.PanListener;
+			// The counter under the dish, where a food left there settles.
+			GameObject counter = Child(kitchen, "Counter");
+			counter.transform.position = new Vector3(0f, -5.5f, 0f);
+			counter.AddComponent<BoxCollider2D>().size = new Vector2(40f, 1f);
 			manager.SetActive(true);
 		}
 
@@ -112,8 +116,8 @@ namespace Bravetor.Player
 		{
 			microwave.KitchenController = controller;
 			controller.Components.MicrowaveManager = microwave;
-			// Its listener pulses its scale about 0.271, so the trigger is sized for that scale (3 x 2 in the world).
-			GameObject body = Box(kitchen, "Microwave", "KitchenMicrowave", new Vector3(-7.03f, 3.84f, 0f), new Vector2(3f / 0.271f, 2f / 0.271f));
+			// Its listener pulses its scale about 0.271, so the trigger is sized for that scale (3 x 4.6 in the world: a dragged food hangs below the finger).
+			GameObject body = Box(kitchen, "Microwave", "KitchenMicrowave", new Vector3(-7.03f, 3.84f, 0f), new Vector2(3f / 0.271f, 4.6f / 0.271f));
 			body.transform.localScale = new Vector3(0.271f, 0.271f, 1f);
 			body.GetComponent<Collider2D>().isTrigger = true;
 			MicrowaveListener listener = microwave.MicrowaveListener = body.AddComponent<MicrowaveListener>();
@@ -130,7 +134,7 @@ namespace Bravetor.Player
 			pan.KitchenController = controller;
 			controller.Components.PanManager = pan;
 			// Behind the food fried on it.
-			GameObject body = Box(kitchen, "Pan", "KitchenPan", new Vector3(-7f, -3f, 0.5f), new Vector2(2.5f, 1.5f));
+			GameObject body = Box(kitchen, "Pan", "KitchenPan", new Vector3(-7f, -3f, 0.5f), new Vector2(2.5f, 4f));
 			body.GetComponent<Collider2D>().isTrigger = true;
 			PanListener listener = pan.PanListener = body.AddComponent<PanListener>();
 			listener.KitchenController = controller;
