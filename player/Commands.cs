@@ -18,6 +18,7 @@ namespace Bravetor.Player
 	///   drag NAME TO [S]    press on NAME, move over a few frames (or S seconds) to TO (an object, or "x y" screen point), rest there a moment, release
 	///   type NAME TEXT      set the InputField's text and end the edit
 	///   key KEY             press and release a KeyCode (Escape is the Android back button)
+	///   tilt X Y            hold the device tilted: Input.acceleration becomes (X, Y, 0), in g, until the next tilt
 	///   wait SECONDS        let the game run
 	///   screen              print the active scene and the objects a user sees
 	///   quit                end the player
@@ -96,11 +97,12 @@ namespace Bravetor.Player
 				case "drag": return Drag(rest);
 				case "type": return Type(rest);
 				case "key": return Key(rest);
+				case "tilt": return Tilt(rest);
 				case "wait": return Wait(rest);
 				case "screen": Print(); return null;
 				case "quit": QuitTyped = true; return null;
 			}
-			output.WriteLine("  unknown command; use tap, drag, type, key, wait, screen or quit");
+			output.WriteLine("  unknown command; use tap, drag, type, key, tilt, wait, screen or quit");
 			return null;
 		}
 
@@ -230,6 +232,20 @@ namespace Bravetor.Player
 			yield return true;
 		}
 
+		IEnumerator<bool> Tilt(string args)
+		{
+			string[] parts = args.Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
+			float x = 0f, y = 0f;
+			if (parts.Length != 2 || !float.TryParse(parts[0], NumberStyles.Float, CultureInfo.InvariantCulture, out x)
+				|| !float.TryParse(parts[1], NumberStyles.Float, CultureInfo.InvariantCulture, out y))
+			{
+				output.WriteLine("  usage: tilt X Y");
+				yield break;
+			}
+			Input.SetAcceleration(new Vector3(x, y, 0f));
+			yield return true;
+		}
+
 		IEnumerator<bool> Wait(string seconds)
 		{
 			float s;
@@ -245,7 +261,8 @@ namespace Bravetor.Player
 
 		/// <summary>
 		/// Prints the active scene and, as a tree, the active objects (on a shown canvas, not in a CanvasGroup
-		/// faded out) holding a Text, Button, InputField, Collider2D or a picture, with their texts and pictures' names.
+		/// faded out) holding a Text, Button, InputField, Collider2D or a picture, with their texts and pictures' names
+		/// and where a dynamic body is.
 		/// </summary>
 		public void Print()
 		{
@@ -283,6 +300,9 @@ namespace Bravetor.Player
 			SpriteRenderer sprite = go.GetComponent<SpriteRenderer>();
 			if (sprite != null && sprite.enabled && sprite.sprite != null) parts.Add("[Sprite " + sprite.sprite.name + "]");
 			if (go.GetComponent<Collider2D>() != null) parts.Add("[Collider2D]");
+			Rigidbody2D body = go.GetComponent<Rigidbody2D>();
+			if (body != null && body.bodyType == RigidbodyType2D.Dynamic)
+				parts.Add(string.Format(CultureInfo.InvariantCulture, "[at {0:0.0} {1:0.0}]", go.transform.position.x, go.transform.position.y));
 			Text text = go.GetComponent<Text>();
 			if (text != null && field == null) parts.Add("\"" + text.text + "\"");
 			TextMesh mesh = go.GetComponent<TextMesh>();
