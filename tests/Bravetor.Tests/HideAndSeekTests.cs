@@ -80,7 +80,7 @@ namespace Bravetor.Tests
 			return HAS2Controller.instance != null && HAS2Controller.instance.state == HAS2Controller.EState.finding;
 		}
 
-		/// <summary>The world from the home scene: its scenery answers a tap with clip, a wrong animal is Incorrect, five finds end it.</summary>
+		/// <summary>The world from the home scene: its scenery answers a tap with clip, a wrong animal is Incorrect (the third cheers up), five finds end it.</summary>
 		private void Play(string activity, string scene, string scenery, string clip)
 		{
 			Home();
@@ -91,9 +91,15 @@ namespace Bravetor.Tests
 			Run("tap " + scenery);
 			Assert.True(Playing(clip), clip);
 
+			// A wrong animal is Incorrect; the third wrong one cheers up (CU1) instead.
 			AnimalHAS2 wrong = HAS2Controller.instance.animals.First(a => a != HAS2Controller.instance.getCurrentAnimal);
-			Run("tap " + wrong.name + "/Collider");
-			Assert.Equal(1, Answers("incorrect"));
+			for (int i = 1; i <= 3; i++)
+			{
+				Assert.True(Until(() => Finding() && wrong.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("IDLE"), 30), "wrong " + i);
+				Run("tap " + wrong.name + "/Collider");
+				Assert.Equal(i, Answers("incorrect"));
+			}
+			Assert.True(Playing("CU1/1") || Playing("CU1/3"), "cheer up");
 
 			for (int i = 0; i < 5; i++)
 			{
