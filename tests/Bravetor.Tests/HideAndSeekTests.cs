@@ -18,35 +18,9 @@ namespace Bravetor.Tests
 	/// wrong animal, then the asked animal five times to the end of the lesson and back home.
 	/// </summary>
 	[Collection("engine")]
-	public class HideAndSeekTests : EngineTest
+	public class HideAndSeekTests : LessonTest
 	{
-		private readonly Backend.Server server = BackendFixture.Server;
 		private readonly Commands commands = new Commands(TextWriter.Null);
-
-		private static string Scene()
-		{
-			return SceneManager.GetActiveScene().name;
-		}
-
-		private static string Log()
-		{
-			return string.Join("\n", EngineLoop.LogEntries);
-		}
-
-		/// <summary>A signed-up user relaunched into the home scene.</summary>
-		private static void Home()
-		{
-			FirstScene.Build();
-			Assert.True(Until(() => Scene() != FirstScene.Name), Log());
-			bool? ok = null;
-			RalrezoAPI.getInstance().CreateAndLoginUser(Guid.NewGuid().ToString("N") + "@example.com", string.Empty, "Parent",
-				RalrezoManager.User().anonymousID, (success, txt, codes) => ok = success);
-			Assert.True(Until(() => ok.HasValue) && ok.Value, "sign-up");
-			EngineLoop.Reset();
-			FreshProcess();
-			FirstScene.Build();
-			Assert.True(Until(() => Scene() == "Kids Mode"), Log());
-		}
 
 		/// <summary>Types the command, then lets the finger rest a moment as a child's would between taps.</summary>
 		private void Run(string command)
@@ -54,11 +28,6 @@ namespace Bravetor.Tests
 			commands.Enqueue(command);
 			commands.Enqueue("wait 0.5");
 			Assert.True(Until(() => { commands.Step(); return commands.Idle; }, 60), command);
-		}
-
-		private static int Answers(string key)
-		{
-			return GameManager.instance.GetObjectivesInfo().Values.Cast<Hashtable>().Sum(o => (int)o[key]);
 		}
 
 		private static bool Playing(string clip)
@@ -97,7 +66,7 @@ namespace Bravetor.Tests
 			{
 				Assert.True(Until(() => Finding() && wrong.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("IDLE"), 30), "wrong " + i);
 				Run("tap " + wrong.name + "/Collider");
-				Assert.Equal(i, Answers("incorrect"));
+				Assert.Equal(i, Count("incorrect"));
 			}
 			Assert.True(Playing("CU1/1") || Playing("CU1/3"), "cheer up");
 
@@ -105,7 +74,7 @@ namespace Bravetor.Tests
 			{
 				Assert.True(Until(Finding, 30), "round " + i);
 				Run("tap " + HAS2Controller.instance.getCurrentAnimal.name + "/Collider");
-				Assert.Equal(i + 1, Answers("correct"));
+				Assert.Equal(i + 1, Count("correct"));
 			}
 			Assert.True(Until(() => Scene() == "Kids Mode", 30), Scene() + Log());
 			Assert.True(Until(() => ServerEvents("activity_exit").Length > 0), "exit event");

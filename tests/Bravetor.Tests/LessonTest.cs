@@ -27,8 +27,8 @@ namespace Bravetor.Tests
 			return string.Join("\n", EngineLoop.LogEntries);
 		}
 
-		/// <summary>Signs up, relaunches into kids mode and enters the activity; returns when its scene and GameManager run.</summary>
-		protected static void Enter(string activity, string scene)
+		/// <summary>A signed-up user relaunched into the home scene (kids mode).</summary>
+		protected static void Home()
 		{
 			FirstScene.Build();
 			Assert.True(Until(() => Scene() != FirstScene.Name), Log());
@@ -40,6 +40,12 @@ namespace Bravetor.Tests
 			FreshProcess();
 			FirstScene.Build();
 			Assert.True(Until(() => Scene() == "Kids Mode"), Scene() + "\n" + Log());
+		}
+
+		/// <summary>Signs up, relaunches into kids mode and enters the activity; returns when its scene and GameManager run.</summary>
+		protected static void Enter(string activity, string scene)
+		{
+			Home();
 			AppController.GetInstance().GetActivity(activity).EnterActivity();
 			Assert.True(Until(() => Scene() == scene && GameManager.instance != null, 30), Scene() + "\n" + Log());
 		}

@@ -18,16 +18,7 @@ namespace Bravetor.Tests
 		/// <summary>A signed-up user at home enters the letter activity and traces the letter.</summary>
 		private static GameObject EnterAndTrace()
 		{
-			FirstScene.Build();
-			Assert.True(Until(() => Scene() != FirstScene.Name), Log());
-			bool? ok = null;
-			RalrezoAPI.getInstance().CreateAndLoginUser(Guid.NewGuid().ToString("N") + "@example.com", string.Empty, "Parent",
-				RalrezoManager.User().anonymousID, (success, txt, codes) => ok = success);
-			Assert.True(Until(() => ok.HasValue) && ok.Value, "sign-up");
-			EngineLoop.Reset();
-			FreshProcess();
-			FirstScene.Build();
-			Assert.True(Until(() => Scene() == "Kids Mode"), Log());
+			Home();
 			AppController.GetInstance().GetActivity("trace-a").EnterActivity();
 			Assert.True(Until(() => Scene() == TraceableScene.Name, 30), Scene() + "\n" + Log());
 			GameObject letter = GameObject.Find("WordRecognitionLauncher/WordRecognition").GetComponent<WordRecognitionManager>().m_animation;
