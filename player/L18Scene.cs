@@ -1,8 +1,8 @@
 // The start: builds the "L18" lesson scene (the animals, MF1) as its scene file would (scene files are not available here).
 using Belsadex.Bravetor.Lessons;
 using Belsadex.Bravetor.Lessons.L18;
-using Belsadex.Bravetor.Lessons.MF;
 using UnityEngine;
+using static Bravetor.Player.LessonScene;
 using static Bravetor.Player.SceneKit;
 
 namespace Bravetor.Player
@@ -41,40 +41,6 @@ namespace Bravetor.Player
 			Letters(root, controller, new[] { "L", "B", "C" });
 
 			root.SetActive(true);
-		}
-
-		/// <summary>
-		/// The MF lessons' letter painting: one letter of two strokes per round on the board, and the next
-		/// button that sends "nextLetter" to the controller's object.
-		/// </summary>
-		public static void Letters(GameObject root, MFGameController controller, string[] lettersName)
-		{
-			controller.totalObjectives = lettersName.Length;
-			GameObject paint = Child(root, "Paint");
-			PaintState paintState = paint.AddComponent<PaintState>();
-			paintState.controller = controller;
-			paintState.lettersName = lettersName;
-			paintState.letters = new GameObject[lettersName.Length];
-			for (int i = 0; i < lettersName.Length; i++)
-			{
-				paintState.letters[i] = Child(paint, "Letter" + lettersName[i]);
-				for (int s = 0; s < 2; s++)
-					Item(paintState.letters[i], "Stroke" + (s + 1), new Vector3(-1f + 2f * s, 3f, 0f), 40).AddComponent<BoxCollider2D>();
-				paintState.letters[i].SetActive(false);
-			}
-			controller.paintState = paintState;
-
-			controller.nextButton = Item(root, "Next", new Vector3(6f, 4f, 0f), 41);
-			controller.nextButton.AddComponent<BoxCollider2D>();
-			controller.nextButton.AddComponent<Belsadex.Utilities.Button>().message = "nextLetter";
-		}
-
-		public static GameObject Item(GameObject parent, string name, Vector3 position, int order)
-		{
-			GameObject go = Child(parent, name);
-			go.transform.position = position;
-			go.AddComponent<SpriteRenderer>().sortingOrder = order;
-			return go;
 		}
 	}
 }

@@ -1,9 +1,9 @@
 // The start: builds the "L19" lesson scene (the classroom) as its scene file would (scene files are not available here).
 using Belsadex.Bravetor.Lessons;
 using Belsadex.Bravetor.Lessons.L19;
-using Belsadex.Bravetor.Lessons.MF;
 using SVGImporter;
 using UnityEngine;
+using static Bravetor.Player.LessonScene;
 using static Bravetor.Player.SceneKit;
 
 namespace Bravetor.Player
@@ -28,7 +28,6 @@ namespace Bravetor.Player
 			GameObject root = new GameObject("Game");
 			root.SetActive(false);
 			MF2Controller controller = root.AddComponent<MF2Controller>();
-			controller.totalObjectives = 4;
 
 			controller.blackboard = Item(root, "Blackboard", new Vector3(0f, 3f, 0f), 1);
 			controller.blackboardFrame = Child(root, "BlackboardFrame");
@@ -94,37 +93,13 @@ namespace Bravetor.Player
 				controller.books[i] = book.gameObject;
 			}
 
-			GameObject paint = Child(root, "Paint");
-			PaintState paintState = paint.AddComponent<PaintState>();
-			paintState.controller = controller;
-			paintState.lettersName = new[] { "Q", "B", "P", "B" };
-			paintState.letters = new GameObject[4];
-			for (int i = 0; i < 4; i++)
-			{
-				paintState.letters[i] = Child(paint, "Letter" + paintState.lettersName[i]);
-				for (int s = 0; s < 2; s++)
-					Item(paintState.letters[i], "Stroke" + (s + 1), new Vector3(-1f + 2f * s, 3f, 0f), 40).AddComponent<BoxCollider2D>();
-				paintState.letters[i].SetActive(false);
-			}
-			controller.paintState = paintState;
-
-			controller.nextButton = Item(root, "Next", new Vector3(6f, 4f, 0f), 41);
-			controller.nextButton.AddComponent<BoxCollider2D>();
-			controller.nextButton.AddComponent<Belsadex.Utilities.Button>().message = "nextLetter";
+			Letters(root, controller, new[] { "Q", "B", "P", "B" });
 
 			GameObject ui = Child(root, "Interface");
 			ui.AddComponent<Canvas>();
 			Click(Child(ui, "Back"), controller.backButton);
 
 			root.SetActive(true);
-		}
-
-		private static GameObject Item(GameObject parent, string name, Vector3 position, int order)
-		{
-			GameObject go = Child(parent, name);
-			go.transform.position = position;
-			go.AddComponent<SpriteRenderer>().sortingOrder = order;
-			return go;
 		}
 
 		/// <summary>Lisa or Elliot: pressable (the quiet tap, the drag to a chair), with the "touch"/"stop"/"sit" animator.</summary>

@@ -2,7 +2,7 @@
 using Belsadex.Bravetor.Lessons.L20;
 using SVGImporter;
 using UnityEngine;
-using static Bravetor.Player.L18Scene;
+using static Bravetor.Player.LessonScene;
 using static Bravetor.Player.SceneKit;
 
 namespace Bravetor.Player
