@@ -9,8 +9,12 @@ public abstract class Webview : MonoBehaviour
 {
 	protected UniWebView m_webView;
 
+	// Set while a view made by CreateWebview is there and DestroyWebview has not removed it.
+	private bool m_open;
+
 	/// <summary>
-	/// Raised each time DestroyWebview removes the view.
+	/// Raised each time DestroyWebview removes the view, and when the view closes by itself (the
+	/// device's back key), on the frame after.
 	/// </summary>
 	public event Action OnDestroy;
 
@@ -31,6 +35,7 @@ public abstract class Webview : MonoBehaviour
 		m_webView.immersiveMode = immersiveMode;
 		m_webView.url = url;
 		m_webView.Load();
+		m_open = true;
 
 		if (show)
 		{
@@ -42,10 +47,23 @@ public abstract class Webview : MonoBehaviour
 	{
 		if (m_webView != null)
 		{
+			m_open = false;
 			m_webView.OnReceivedMessage -= OnReceivedMessage;
 			m_webView.Hide();
 			Destroy(m_webView);
 
+			if (OnDestroy != null)
+			{
+				OnDestroy();
+			}
+		}
+	}
+
+	private void Update()
+	{
+		if (m_open && m_webView == null)
+		{
+			m_open = false;
 			if (OnDestroy != null)
 			{
 				OnDestroy();

@@ -1,7 +1,10 @@
 // Stand-in for UniWebView 2's UniWebView component (plug-in not available here). Nothing is drawn
 // and nothing is fetched: Load() records the url as currentUrl and raises
 // OnLoadComplete(this, true, null) on the next frame; Show/Hide only flip a flag and call their
-// finish action on the next frame; scripts given to EvaluatingJavaScript are kept.
+// finish action on the next frame; scripts given to EvaluatingJavaScript are kept. While shown it
+// takes the device's back key (Input.NativeView), as the native view does: on the next frame it goes
+// back in its page history if it can, otherwise it asks OnWebViewShouldClose and, unless a handler
+// answers false, hides and removes itself.
 //
 // The SDK's UniWebViewTransitionEdge enum lives in the game's own assembly (src/UniWebview.cs), which
 // this assembly cannot see, so Show/Hide take the edge as a generic enum argument.
@@ -143,9 +146,48 @@ public class UniWebView : MonoBehaviour
 	private void SetShown(bool show, Action finishAction)
 	{
 		shown = show;
+		if (show)
+		{
+			Input.NativeView = OnKey;
+		}
+		else if (Input.NativeView == (Action<KeyCode>)OnKey)
+		{
+			Input.NativeView = null;
+		}
 		if (finishAction != null)
 		{
 			pending.Add(finishAction);
+		}
+	}
+
+	private void OnKey(KeyCode key)
+	{
+		if (key == KeyCode.Escape)
+		{
+			pending.Add(BackKey);
+		}
+	}
+
+	private void BackKey()
+	{
+		if (CanGoBack())
+		{
+			GoBack();
+			return;
+		}
+		bool close = true;
+		WebViewShouldCloseDelegate handler = OnWebViewShouldClose;
+		if (handler != null)
+		{
+			foreach (WebViewShouldCloseDelegate ask in handler.GetInvocationList())
+			{
+				close = ask(this) && close;
+			}
+		}
+		if (close)
+		{
+			Hide();
+			Destroy(this);
 		}
 	}
 
@@ -174,6 +216,7 @@ public class UniWebView : MonoBehaviour
 
 	private void OnDestroy()
 	{
+		SetShown(false, null);
 		pending.Clear();
 	}
 }

@@ -43,6 +43,7 @@ namespace UnityEngine
 			s_Touches = new Touch[0];
 			s_Acceleration = Vector3.zero;
 			s_MultiTouchEnabled = true;
+			NativeView = null;
 		}
 
 		static bool ThisOrNextFrame(int frame)
@@ -105,8 +106,19 @@ namespace UnityEngine
 			ReleaseMouseButton(button);
 		}
 
+		/// <summary>
+		/// A plug-in's native view shown over the game (a web view): while set, it takes the keys
+		/// pressed, as the focused view does on a device, and the game does not see them.
+		/// </summary>
+		public static Action<KeyCode> NativeView { get; set; }
+
 		public static void PressKey(KeyCode key)
 		{
+			if (NativeView != null)
+			{
+				NativeView(key);
+				return;
+			}
 			Press(Get(s_Keys, key, true));
 		}
 
