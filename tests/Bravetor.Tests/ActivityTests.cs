@@ -279,19 +279,21 @@ namespace Bravetor.Tests
 		}
 
 		[Fact]
-		public void AYoutubeVideoPlaysInTheWebViewUntilItsPageGoesBack()
+		public void AYoutubeVideoPlaysInTheWebViewUntilTheBackKey()
 		{
 			Home();
-			Activity("youtube-1").EnterActivity();
+			Type("tap Right Arrow", "tap Right Arrow", "tap Right Arrow", "tap Interactable Foreground 1/Play Button");
 			Assert.True(Until(() => Scene() == "VideoYoutube"), Scene());
 			UniWebView web = null;
 			Assert.True(Until(() => (web = UnityEngine.Object.FindObjectOfType<UniWebView>()) != null));
 			Assert.Equal("file:///android_asset/YoutubePlayer/player.html?id=colours1", web.url);
 
-			web.SimulateMessage("uniwebview://GoBack");
+			// The wait screen blocks the app's input: the web view takes the back key and closes.
+			Type("key Escape");
 			Assert.True(Until(() => Scene() == "Kids Mode"), Scene());
 			Assert.True(Until(() => Exits(e => (string)e["activity"] == "youtube-1").Length == 1));
 			Assert.True((bool)Exits(e => (string)e["activity"] == "youtube-1")[0]["completed"]);
+			Assert.Equal(Activity("youtube-1"), ActivityHistoryMgr.GetInstance().GetItems()[0]);
 		}
 
 		[Fact]
