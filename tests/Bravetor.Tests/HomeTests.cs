@@ -97,13 +97,6 @@ namespace Bravetor.Tests
 			Assert.True(Until(() => Scene() == scene && Educators() != null));
 		}
 
-		/// <summary>Google Play sells the config's plans (read at the next start; the paywall needs them).</summary>
-		private static void StockPlans()
-		{
-			foreach (JSON plan in ConfigJSONReader.Payment)
-				Prime31.GoogleIAB.TestStockProduct(plan.ToString("IAPkeyGoogleSubscription"), plan.ToString("internalID"), "", "€4.99", 4990000, "EUR");
-		}
-
 		/// <summary>The paywall opens and stays open once the store has answered.</summary>
 		private static bool PaywallOpen()
 		{
@@ -187,10 +180,8 @@ namespace Bravetor.Tests
 			Assert.NotNull(GameObject.Find("Activities Scroll/Viewport/Content/Items/Activity Letter train - game-1"));
 			Assert.Equal("Letters - Letter train", GameObject.Find("Interactable Foreground 1/Title").GetComponent<Text>().text);
 
-			// Next launch (Google Play selling the plans): no tutorial; with the free quota used up, the
-			// video shows the premium frame.
+			// Next launch: no tutorial; with the free quota used up, the video shows the premium frame.
 			PlayerPrefs.SetInt("BASIC_MODE_ACTIVITIES_PLAYED", 3);
-			StockPlans();
 			Launch("Kids Mode");
 			Assert.True(Until(() => Kids() != null));
 			Assert.False(TutorialMgr.GetInstance().HasToShowTutorial());
@@ -228,7 +219,6 @@ namespace Bravetor.Tests
 			// A new process: kids mode's last selected activity (the video) brings educators mode back to
 			// its topic; the favourites stay. The free quota is used up meanwhile.
 			PlayerPrefs.SetInt("BASIC_MODE_ACTIVITIES_PLAYED", 3);
-			StockPlans();
 			Launch("Kids Mode");
 			Assert.True(Until(() => Kids() != null));
 			Do("tap Later Button", "tap Right Arrow");

@@ -266,9 +266,7 @@ namespace Bravetor.Tests
 			Do("tap MethodNext", "tap HelpNext");
 			Assert.Equal("Init", m.postOnBoardingPaywall.paywallFSM.LastEvent);
 
-			// More info opens the paywall (with the store's prices: a test's own stock).
-			foreach (JSON product in ConfigJSONReader.Payment)
-				Prime31.GoogleIAB.TestStockProduct(product.ToString("IAPkeyGoogleSubscription"), "Monthly", "One month", "€4.99", 4990000, "EUR");
+			// More info opens the paywall with the store's prices.
 			Do("tap MoreInfoButton");
 			Assert.True(Until(() => SubscriptionInterfaceMgr.getInstance().components.price.text.Contains("4.99")));
 			Assert.True(SubscriptionInterfaceMgr.getInstance().Canvas.enabled);

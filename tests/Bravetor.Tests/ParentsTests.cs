@@ -149,11 +149,11 @@ namespace Bravetor.Tests
 			Type("tap ForParents/Live");
 			Assert.Equal(server.BaseUrl + "/live?email=" + RalrezoManager.User().email, Application.lastOpenedURL);
 
-			// Premium opens the paywall; the store here has no products, so the paywall closes itself.
+			// Premium opens the paywall with the store's products; Back closes it.
 			int closed = 0;
 			Action onClose = () => closed++;
 			SubscriptionInterfaceMgr.OnClose += onClose;
-			Type("tap ForParents/Premium");
+			Type("tap ForParents/Premium", "tap Subscription(Clone)/Main/Back");
 			SubscriptionInterfaceMgr.OnClose -= onClose;
 			Assert.Equal(1, closed);
 			Assert.False(SubscriptionInterfaceMgr.getInstance().Canvas.enabled);
@@ -301,9 +301,6 @@ namespace Bravetor.Tests
 		public void TeaserOffersTheRateUsRewardEveryThirdTime()
 		{
 			ForParentsController parents = OpenParents();
-			// The store has the products, so the paywall opens (else it takes the app offline).
-			foreach (JSON product in ConfigJSONReader.Payment)
-				Prime31.GoogleIAB.TestStockProduct(product.ToString("IAPkeyGoogleSubscription"), "Plan", "Plan", "4.99", 4990000, "EUR");
 			int rewards = server.RateRewards.Count;
 			for (int i = 0; i < 2; i++)
 			{

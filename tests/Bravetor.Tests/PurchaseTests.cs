@@ -129,7 +129,7 @@ namespace Bravetor.Tests
 		}
 
 
-		private static SubscriptionInterfaceMgr OpenPaywall(RalrezoIAP iap, bool expectProducts = true)
+		private static SubscriptionInterfaceMgr OpenPaywall(RalrezoIAP iap)
 		{
 			bool? products = null;
 			iap.onRequestProducts += ok => products = ok;
@@ -138,7 +138,7 @@ namespace Bravetor.Tests
 			if (Config.platform != Config.Platform.Galrotro)
 			{
 				Assert.True(Until(() => products.HasValue));
-				Assert.Equal(expectProducts, products.Value);
+				Assert.True(products.Value);
 			}
 			EngineLoop.Frame();
 			return SubscriptionInterfaceMgr.getInstance();
@@ -163,18 +163,13 @@ namespace Bravetor.Tests
 			gate.OnClick(tapped);
 		}
 
-		private static void StockGoogle()
-		{
-			GoogleIAB.TestStockProduct(StoreId("monthly", "IAPkeyGoogleSubscription"), "Monthly", "One month", "€4.99", 4990000, "EUR");
-			GoogleIAB.TestStockProduct(StoreId("yearly", "IAPkeyGoogleSubscription"), "Yearly", "One year", "€39.99", 39990000, "EUR");
-		}
-
 		// ---------------------------------------------------------------- 1. the paywall
 
+		/// <summary>The store stand-in's catalogue gives the prices; a buy is cancelled (never paid).</summary>
 		[Fact]
-		public void PaywallShowsStorePricesAndCloses()
+		public void PaywallShowsTheCataloguePricesAndABuyIsCancelled()
 		{
-			RalrezoIAP iap = StartApp(Config.Platform.Google, StockGoogle);
+			RalrezoIAP iap = StartApp(Config.Platform.Google);
 			SubscriptionInterfaceMgr paywall = OpenPaywall(iap);
 
 			Assert.True(iap.CanMakePayments());
@@ -189,45 +184,22 @@ namespace Bravetor.Tests
 			Assert.Equal(39.99, SubscriptionData.OfferPriceData.priceTotal, 6);
 			Assert.Contains("4.99", paywall.components.price.text);
 
-			Click(paywall, "Main/Back");
-			Assert.False(paywall.Canvas.enabled);
-			Assert.Equal(UIPopupName.None, UIMgr.GetInstance().CurrentPopup);
-		}
-
-		[Fact]
-		public void PaywallClosesWhenTheStoreGivesNoPrices()
-		{
-			RalrezoIAP iap = StartApp(Config.Platform.Google);
-			SubscriptionInterfaceMgr paywall = OpenPaywall(iap, false);
-
-			Assert.False(iap.CanMakePayments());
-			Assert.False(paywall.Canvas.enabled);
-			Assert.False(NetworkMgr.GetInstance().HasInternetConnection());
-			Assert.True(UnityEngine.Object.FindObjectOfType<OfflineModeView>().error3Screen.activeSelf);
-		}
-
-		// ---------------------------------------------------------------- 2. buying
-
-		[Fact]
-		public void GoogleBuyThroughTheGateThatTheStoreDoesNotChargeShowsTheError()
-		{
-			RalrezoIAP iap = StartApp(Config.Platform.Google, StockGoogle);
-			SubscriptionInterfaceMgr paywall = OpenPaywall(iap);
-
 			Click(paywall, "Main/PremiumButton");
 			AnswerParentalGate(true);
 			Assert.True(Until(() => bought.HasValue));
-
 			Assert.False(bought.Value);
+			Assert.True(paywall.Canvas.enabled);
 			Assert.True(paywall.components.PaymentErrorScr.activeSelf);
 			Assert.False(RalrezoManager.GetInstance().user.Subscribed);
 			Assert.Empty(iap.pendingReceipts);
 		}
 
+		// ---------------------------------------------------------------- 2. buying
+
 		[Fact]
 		public void GoogleBuyWithTheWrongFruitBuysNothing()
 		{
-			RalrezoIAP iap = StartApp(Config.Platform.Google, StockGoogle);
+			RalrezoIAP iap = StartApp(Config.Platform.Google);
 			SubscriptionInterfaceMgr paywall = OpenPaywall(iap);
 			int receipts = server.Receipts.Count;
 
@@ -244,7 +216,7 @@ namespace Bravetor.Tests
 		[Fact]
 		public void GooglePurchaseReceiptGoesToTheServerWhichRefusesIt()
 		{
-			RalrezoIAP iap = StartApp(Config.Platform.Google, StockGoogle);
+			RalrezoIAP iap = StartApp(Config.Platform.Google);
 			SubscriptionInterfaceMgr paywall = OpenPaywall(iap);
 			string sku = StoreId("monthly", "IAPkeyGoogleSubscription");
 			int receipts = server.Receipts.Count;
@@ -271,8 +243,9 @@ namespace Bravetor.Tests
 		public void AmazonBuyIsRefusedByStoreAndServer()
 		{
 			RalrezoIAP iap = StartApp(Config.Platform.Amazon);
-			PaywallManager.CreatePaywall(); // as at start; opening it would find no prices and go offline
-			Assert.False(iap.CanMakePayments());
+			OpenPaywall(iap);
+			Assert.True(iap.CanMakePayments());
+			Assert.Equal("EUR", iap.GetProductInfo("monthly").currencyCode);
 			RalrezoIAP.PurchaseStatus? status = null;
 			iap.onBuy += (s, p) => status = s;
 

@@ -1,17 +1,22 @@
 // Stand-in for the Amazon IAP v2 Unity plug-in's com.amazon.device.iap.cpt.AmazonIapV2Impl (plug-in
-// not available here). There is no Amazon store here: every request is answered, on the next frame,
-// with Status "NOT_SUPPORTED", an AmazonUserData with null values and no products or receipts.
+// not available here). A store that is there and never takes money: catalogue.json (beside this file,
+// copied to the output) holds the signed-in Amazon user and the products it sells. Each request is
+// answered on the next frame: user data SUCCESSFUL with that user, product data with the asked products
+// found in the catalogue (the rest unavailable), no purchases held, and every purchase FAILED (the user
+// cancelled).
 // Test-only: TestReportPurchase answers a purchase as SUCCESSFUL at once; only a test's own call
 // makes the stand-in report a purchase. NotifyFulfillment keeps the receipt ids it is given
 // (TestFulfilledReceiptIds).
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Text.Json;
 
 namespace com.amazon.device.iap.cpt
 {
 	public class AmazonIapV2Impl : IAmazonIapV2
 	{
-		public const string StatusNotSupported = "NOT_SUPPORTED";
+		public const string StatusFailed = "FAILED";
 		public const string StatusSuccessful = "SUCCESSFUL";
 
 		private static AmazonIapV2Impl instance;
@@ -45,12 +50,29 @@ namespace com.amazon.device.iap.cpt
 			return "request-" + requestCount;
 		}
 
+		private static JsonDocument Catalogue()
+		{
+			return JsonDocument.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "AmazonIAP", "catalogue.json")));
+		}
+
+		private static AmazonUserData User()
+		{
+			using (JsonDocument catalogue = Catalogue())
+			{
+				JsonElement user = catalogue.RootElement.GetProperty("user");
+				AmazonUserData data = new AmazonUserData();
+				data.UserId = user.GetProperty("UserId").GetString();
+				data.Marketplace = user.GetProperty("Marketplace").GetString();
+				return data;
+			}
+		}
+
 		public void GetUserData()
 		{
 			GetUserDataResponse response = new GetUserDataResponse();
 			response.RequestId = NextRequestId();
-			response.Status = StatusNotSupported;
-			response.AmazonUserData = new AmazonUserData();
+			response.Status = StatusSuccessful;
+			response.AmazonUserData = User();
 			StoreAnswers.Post(() => Deliver(userDataListeners, response));
 		}
 
@@ -58,8 +80,8 @@ namespace com.amazon.device.iap.cpt
 		{
 			PurchaseResponse response = new PurchaseResponse();
 			response.RequestId = NextRequestId();
-			response.Status = StatusNotSupported;
-			response.AmazonUserData = new AmazonUserData();
+			response.Status = StatusFailed;
+			response.AmazonUserData = User();
 			StoreAnswers.Post(() => Deliver(purchaseListeners, response));
 		}
 
@@ -67,8 +89,8 @@ namespace com.amazon.device.iap.cpt
 		{
 			GetPurchaseUpdatesResponse response = new GetPurchaseUpdatesResponse();
 			response.RequestId = NextRequestId();
-			response.Status = StatusNotSupported;
-			response.AmazonUserData = new AmazonUserData();
+			response.Status = StatusSuccessful;
+			response.AmazonUserData = User();
 			response.Receipts = new List<PurchaseReceipt>();
 			response.HasMore = false;
 			StoreAnswers.Post(() => Deliver(purchaseUpdatesListeners, response));
@@ -78,9 +100,20 @@ namespace com.amazon.device.iap.cpt
 		{
 			GetProductDataResponse response = new GetProductDataResponse();
 			response.RequestId = NextRequestId();
-			response.Status = StatusNotSupported;
+			response.Status = StatusSuccessful;
 			response.ProductDataMap = new Dictionary<string, ProductData>();
-			response.UnavailableSkus = skusInput != null && skusInput.Skus != null ? new List<string>(skusInput.Skus) : new List<string>();
+			response.UnavailableSkus = new List<string>(skusInput.Skus);
+			using (JsonDocument catalogue = Catalogue())
+			{
+				foreach (JsonElement p in catalogue.RootElement.GetProperty("products").EnumerateArray())
+				{
+					ProductData product = JsonSerializer.Deserialize<ProductData>(p.GetRawText());
+					if (response.UnavailableSkus.Remove(product.Sku))
+					{
+						response.ProductDataMap[product.Sku] = product;
+					}
+				}
+			}
 			StoreAnswers.Post(() => Deliver(productDataListeners, response));
 		}
 

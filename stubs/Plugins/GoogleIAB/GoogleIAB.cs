@@ -1,18 +1,17 @@
 // Stand-in for the Prime31 Google IAB plug-in's Prime31.GoogleIAB (plug-in not available here).
-// There is no Google Play store here: billing is "not supported", inventory queries fail and
-// purchases fail with BillingUnavailable, each answered on the next frame through GoogleIABManager.
-// Test-only: TestReportPurchase raises the store's purchase answer at once;
-// only a test's own call makes the stand-in report a purchase. TestStockProduct / TestAddOwnedPurchase
-// give the store a catalogue and purchases it holds: once a test has given any, billing is supported
-// and queryInventory answers with them (purchases still fail: the user never pays here).
+// A store that is there and never takes money: billing is supported, queryInventory answers with the
+// asked products found in catalogue.json (beside this file, copied to the output) and the purchases
+// the store holds (none, unless a test adds one), and every purchase is cancelled by the user
+// (UserCanceled). Each answer comes on the next frame through GoogleIABManager.
+// Test-only: TestReportPurchase raises the store's purchase answer at once and TestAddOwnedPurchase
+// gives the store a purchase it holds; only a test's own call makes the stand-in report a purchase.
 namespace Prime31
 {
 	public static class GoogleIAB
 	{
-		private static readonly System.Collections.Generic.List<GoogleSkuInfo> stock = new System.Collections.Generic.List<GoogleSkuInfo>();
 		private static readonly System.Collections.Generic.List<GooglePurchase> owned = new System.Collections.Generic.List<GooglePurchase>();
 
-		public const string BillingNotAvailable = "billing not available";
+		public const string UserCancelled = "user cancelled";
 
 		private static string publicKey;
 		private static bool autoVerifySignatures = true;
@@ -20,12 +19,7 @@ namespace Prime31
 		public static void init(string publicKey)
 		{
 			GoogleIAB.publicKey = publicKey;
-			if (HasTestStore())
-			{
-				StoreAnswers.Post(GoogleIABManager.RaiseBillingSupported);
-				return;
-			}
-			StoreAnswers.Post(() => GoogleIABManager.RaiseBillingNotSupported(BillingNotAvailable));
+			StoreAnswers.Post(GoogleIABManager.RaiseBillingSupported);
 		}
 
 		public static void setAutoVerifySignatures(bool shouldVerify)
@@ -35,25 +29,21 @@ namespace Prime31
 
 		public static void queryInventory(string[] skus)
 		{
-			if (HasTestStore())
+			System.Collections.Generic.List<GoogleSkuInfo> found = new System.Collections.Generic.List<GoogleSkuInfo>();
+			string file = System.IO.Path.Combine(System.AppContext.BaseDirectory, "GoogleIAB", "catalogue.json");
+			using (System.Text.Json.JsonDocument catalogue = System.Text.Json.JsonDocument.Parse(System.IO.File.ReadAllText(file)))
 			{
-				System.Collections.Generic.List<GoogleSkuInfo> found = stock.FindAll(s => System.Array.IndexOf(skus, s.productId) >= 0);
-				System.Collections.Generic.List<GooglePurchase> purchases = new System.Collections.Generic.List<GooglePurchase>(owned);
-				StoreAnswers.Post(() => GoogleIABManager.RaiseQueryInventorySucceeded(purchases, found));
-				return;
+				foreach (System.Text.Json.JsonElement p in catalogue.RootElement.EnumerateArray())
+				{
+					if (System.Array.IndexOf(skus, p.GetProperty("productId").GetString()) >= 0)
+					{
+						found.Add(new GoogleSkuInfo(p.GetProperty("productId").GetString(), p.GetProperty("title").GetString(), p.GetProperty("description").GetString(),
+							p.GetProperty("price").GetString(), p.GetProperty("priceAmountMicros").GetInt64(), p.GetProperty("priceCurrencyCode").GetString()));
+					}
+				}
 			}
-			StoreAnswers.Post(() => GoogleIABManager.RaiseQueryInventoryFailed(BillingNotAvailable));
-		}
-
-		private static bool HasTestStore()
-		{
-			return stock.Count > 0 || owned.Count > 0;
-		}
-
-		/// <summary>Test-only: the store sells this product (see the file comment).</summary>
-		public static void TestStockProduct(string sku, string title, string description, string price, long priceAmountMicros, string currencyCode)
-		{
-			stock.Add(new GoogleSkuInfo(sku, title, description, price, priceAmountMicros, currencyCode));
+			System.Collections.Generic.List<GooglePurchase> purchases = new System.Collections.Generic.List<GooglePurchase>(owned);
+			StoreAnswers.Post(() => GoogleIABManager.RaiseQueryInventorySucceeded(purchases, found));
 		}
 
 		/// <summary>Test-only: the store holds a purchase of this sku for the user (see the file comment).</summary>
@@ -64,7 +54,7 @@ namespace Prime31
 
 		public static void purchaseProduct(string sku)
 		{
-			StoreAnswers.Post(() => GoogleIABManager.RaisePurchaseFailed(BillingNotAvailable, (int)IABHelper.BillingResponse.BillingUnavailable));
+			StoreAnswers.Post(() => GoogleIABManager.RaisePurchaseFailed(UserCancelled, (int)IABHelper.BillingResponse.UserCanceled));
 		}
 
 		/// <summary>Test-only: raises purchaseSucceededEvent at once with a purchase of the given sku.</summary>
@@ -77,7 +67,6 @@ namespace Prime31
 		public static void TestReset()
 		{
 			GoogleIABManager.Reset();
-			stock.Clear();
 			owned.Clear();
 			publicKey = null;
 			autoVerifySignatures = true;

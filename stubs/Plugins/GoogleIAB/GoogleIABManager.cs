@@ -17,12 +17,6 @@ namespace Prime31
 		public static event Action<GooglePurchase> purchaseSucceededEvent;
 		public static event Action<string, int> purchaseFailedEvent;
 
-		internal static void RaiseBillingNotSupported(string error)
-		{
-			Action<string> handler = billingNotSupportedEvent;
-			if (handler != null) handler(error);
-		}
-
 		internal static void RaiseBillingSupported()
 		{
 			Action handler = billingSupportedEvent;
@@ -33,12 +27,6 @@ namespace Prime31
 		{
 			Action<List<GooglePurchase>, List<GoogleSkuInfo>> handler = queryInventorySucceededEvent;
 			if (handler != null) handler(purchases, skus);
-		}
-
-		internal static void RaiseQueryInventoryFailed(string error)
-		{
-			Action<string> handler = queryInventoryFailedEvent;
-			if (handler != null) handler(error);
 		}
 
 		internal static void RaisePurchaseSucceeded(GooglePurchase purchase)

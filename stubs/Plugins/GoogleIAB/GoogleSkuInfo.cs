@@ -1,5 +1,5 @@
 // Stand-in for the Prime31 Google IAB plug-in's Prime31.GoogleSkuInfo (plug-in not available here).
-// There is no store here: one is reported only for a product a test stocked (GoogleIAB.TestStockProduct).
+// One is reported for each asked product in the stand-in's catalogue.json (GoogleIAB.queryInventory).
 namespace Prime31
 {
 	public class GoogleSkuInfo

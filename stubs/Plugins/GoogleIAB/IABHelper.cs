@@ -6,8 +6,7 @@ namespace Prime31
 	{
 		public enum BillingResponse
 		{
-			UserCanceled = 1,
-			BillingUnavailable = 3
+			UserCanceled = 1
 		}
 
 		public enum IabHelperResult
