@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using System.Net.Http;
 using System.Text.Json.Nodes;
 using System.Threading;
 using com.amazon.device.iap.cpt;
@@ -350,17 +349,11 @@ namespace Bravetor.Tests
 		public void GalrotroPaymentPageEndingOnTheFailCallbackFails()
 		{
 			SubscriptionInterfaceMgr paywall;
-			UniWebView web = BuyOnGalrotro(out paywall);
-			string finalUrl;
-			using (HttpClient http = new HttpClient())
-			{
-				finalUrl = http.GetAsync(web.currentUrl).Result.RequestMessage.RequestUri.ToString();
-			}
-
-			web.SimulateNavigate(finalUrl);
+			BuyOnGalrotro(out paywall);
+			// The web view loads the stand-in's payment page, which sends it on to the fail callback.
 			Assert.True(Until(() => bought.HasValue));
 
-			Assert.Contains("/galrotro/callback/fail", finalUrl);
+			Assert.Equal("not_available", (string)server.GalrotroOrders.Last()["status"]);
 			Assert.False(bought.Value);
 			Assert.False(RalrezoManager.GetInstance().user.Subscribed);
 			Assert.True(paywall.components.PaymentErrorScr.activeSelf);

@@ -1,6 +1,8 @@
-// Stand-in for UniWebView 2's UniWebView component (plug-in not available here). Nothing is drawn
-// and nothing is fetched: Load() records the url as currentUrl and raises
-// OnLoadComplete(this, true, null) on the next frame; Show/Hide only flip a flag and call their
+// Stand-in for UniWebView 2's UniWebView component (plug-in not available here). Nothing is drawn.
+// Load() records the url as currentUrl and raises OnLoadComplete(this, true, null) on the next frame;
+// a page of this machine (http on the loopback address: the backend stand-in's) is fetched first,
+// following its redirects: the page it ends on becomes currentUrl, and a failed fetch raises
+// OnLoadComplete(this, false, error). Show/Hide only flip a flag and call their
 // finish action on the next frame; scripts given to EvaluatingJavaScript are kept. While shown it
 // takes the device's back key (Input.NativeView), as the native view does: on the next frame it goes
 // back in its page history if it can, otherwise it asks OnWebViewShouldClose and, unless a handler
@@ -13,6 +15,8 @@
 // navigation (a "uniwebview://" url becomes a message, as in the SDK).
 using System;
 using System.Collections.Generic;
+using System.Net.Http;
+using System.Threading.Tasks;
 using UnityEngine;
 
 public class UniWebView : MonoBehaviour
@@ -26,6 +30,8 @@ public class UniWebView : MonoBehaviour
 	public event WebViewShouldCloseDelegate OnWebViewShouldClose;
 
 	private const string MessageScheme = "uniwebview://";
+
+	private static readonly HttpClient http = new HttpClient();
 
 	private readonly List<Action> pending = new List<Action>();
 	private readonly List<string> history = new List<string>();
@@ -60,7 +66,40 @@ public class UniWebView : MonoBehaviour
 			return;
 		}
 		history.Add(aUrl);
+		Uri uri;
+		if (Uri.TryCreate(aUrl, UriKind.Absolute, out uri) && uri.IsLoopback && uri.Scheme.StartsWith("http", StringComparison.Ordinal))
+		{
+			EngineLoop.BackgroundWorkStarted();
+			Task<HttpResponseMessage> fetch = http.GetAsync(uri);
+			fetch.ContinueWith(t => EngineLoop.BackgroundWorkFinished());
+			pending.Add(() => Loaded(aUrl, fetch));
+			return;
+		}
 		pending.Add(() => RaiseLoadComplete(true, null));
+	}
+
+	// Each frame until the fetch of a page loaded by Load(pageUrl) is done; a later navigation drops it.
+	private void Loaded(string pageUrl, Task<HttpResponseMessage> fetch)
+	{
+		if (!fetch.IsCompleted)
+		{
+			pending.Add(() => Loaded(pageUrl, fetch));
+			return;
+		}
+		if (currentUrl != pageUrl)
+		{
+			return;
+		}
+		if (fetch.Status != TaskStatus.RanToCompletion)
+		{
+			RaiseLoadComplete(false, fetch.IsFaulted ? fetch.Exception.GetBaseException().Message : "The load was cancelled");
+			return;
+		}
+		using (HttpResponseMessage response = fetch.Result)
+		{
+			history[history.Count - 1] = response.RequestMessage.RequestUri.ToString();
+		}
+		RaiseLoadComplete(true, null);
 	}
 
 	public void Show()
