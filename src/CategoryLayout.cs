@@ -3,7 +3,8 @@ using UnityEngine;
 
 /// <summary>
 /// One category in the educators' content scroll: its title (the category item, placed over the
-/// whole block) and a row of its activities, each as wide as its button size.
+/// whole block) and its activities in rows that wrap to the content's width, each as wide as its
+/// button size.
 /// </summary>
 public class CategoryLayout : ILayoutBase
 {

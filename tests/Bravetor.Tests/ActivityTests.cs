@@ -297,8 +297,6 @@ namespace Bravetor.Tests
 		[Fact]
 		public void AdditionalMaterialOpensItsPageOnlyBehindTheParentalGate()
 		{
-			// Printables are listed only when the config does not hide them.
-			server.ConfigOverride = config => config["features"]["printables"]["hideActivities"] = false;
 			Home();
 			foreach (bool right in new[] { false, true })
 			{

@@ -205,7 +205,6 @@ namespace Bravetor.Tests
 		[Fact]
 		public void FacebookSignUpCancelledOrRefusedByTheServerShowsWhy()
 		{
-			server.ConfigOverride = c => c["facebook"] = true;
 			OnBoardingManager.ForceFlow = Flow.Signup;
 			OnBoardingManager m = Launch();
 			Do("tap NoButton", "tap FacebookSignupButton");

@@ -114,7 +114,7 @@ namespace Bravetor.Tests
 			Assert.Equal(AppScreen.ForParents, AppController.GetInstance().appScreen);
 			Assert.Equal("v" + ContextAPI.versionCode, parents.components.versionLabel.text);
 			Assert.True(parents.components.premium.activeSelf);
-			Assert.False(parents.components.printables.activeSelf);
+			Assert.True(parents.components.printables.activeSelf);
 			Assert.False(parents.components.galrotroManagement.activeSelf);
 
 			Type("tap ForParents/Learning Gears");
