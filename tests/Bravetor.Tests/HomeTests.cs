@@ -244,6 +244,18 @@ namespace Bravetor.Tests
 			Assert.Equal(0, Activity("video-1").TimesPlayed);
 		}
 
+		[Fact]
+		public void EducatorsModeReachesAnActivityPastTheFourthOfItsRowByScrolling()
+		{
+			ReturningUser();
+			ToEducators();
+			// The lessons wrap into rows under the first ones; a drag up scrolls to the later rows.
+			Do("tap Topic - lessons", "drag \"Activity Snow - game-9\" \"Activity PlayMaker lesson - game-pm\"",
+				"tap Activity Laundry 2 - game-22");
+			Assert.True(Until(() => Scene() == "L22"), Scene());
+			Assert.Equal(Activity("game-22"), ActivityPlaylistMgr.GetInstance().CurrentActivity);
+		}
+
 		// ---------------------------------------------------------------- 4. playing an activity
 
 		[Fact]
