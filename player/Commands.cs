@@ -23,13 +23,16 @@ namespace Bravetor.Player
 	///   screen              print the active scene and the objects a user sees
 	///   quit                end the player
 	/// A command that names an object waits until an active object of that name or path exists and is fully
-	/// shown (no CanvasGroup above it fading or blocking raycasts).
+	/// shown (no canvas above it off, no CanvasGroup fading or blocking raycasts); it gives up after 30 s of game time, or at
+	/// once when the name stands for more than one shown object.
 	/// </summary>
 	public sealed class Commands
 	{
 		const int DragFrames = 6;
 		// How long the finger rests at the end of a drag before it lifts, so a dragged body can follow it.
 		const float DragRestSeconds = 1.5f;
+		// How long a command waits for the object it names to show before it gives up.
+		const float GiveUpSeconds = 30f;
 
 		readonly ConcurrentQueue<string> pending = new ConcurrentQueue<string>();
 		readonly TextWriter output;
@@ -107,15 +110,23 @@ namespace Bravetor.Player
 		}
 
 		/// <summary>
-		/// Waits until an active object of that name or path exists and no CanvasGroup above it blocks
-		/// raycasts or is not fully shown (as while a screen fades in); holder[0] gets it.
+		/// Waits until an active object of that name or path exists and no canvas above it is off and no
+		/// CanvasGroup above it blocks raycasts or is not fully shown (as while a screen fades in); holder[0]
+		/// gets it. It stays null when none shows within GiveUpSeconds of game time, or when the name stands
+		/// for more than one shown object (their paths are listed).
 		/// </summary>
 		IEnumerator<bool> Await(string name, GameObject[] holder)
 		{
 			bool said = false;
 			float start = Time.unscaledTime;
-			while ((holder[0] = GameObject.Find(name)) == null || Blocked(holder[0].transform))
+			List<Transform> shown;
+			while ((shown = Shown(name)).Count == 0)
 			{
+				if (Time.unscaledTime - start > GiveUpSeconds)
+				{
+					output.WriteLine("  no \"" + name + "\" shown in " + GiveUpSeconds + " s; skipped");
+					yield break;
+				}
 				if (!said && Time.unscaledTime - start > 5f)
 				{
 					output.WriteLine("  waiting for \"" + name + "\"...");
@@ -123,14 +134,50 @@ namespace Bravetor.Player
 				}
 				yield return true;
 			}
+			if (shown.Count > 1)
+			{
+				output.WriteLine("  \"" + name + "\" stands for " + string.Join(", ", shown.Select(t => Path(t))) + "; skipped (name one by its path)");
+				yield break;
+			}
+			holder[0] = shown[0].gameObject;
+		}
+
+		// The active objects of that name or path ("A/B", "/Root/B" from a root) that no canvas or CanvasGroup hides.
+		static List<Transform> Shown(string name)
+		{
+			bool rooted = name.StartsWith("/");
+			string[] parts = (rooted ? name.Substring(1) : name).Split('/');
+			List<Transform> shown = new List<Transform>();
+			foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>())
+				if (Named(t, parts, rooted) && !Blocked(t))
+					shown.Add(t);
+			return shown;
+		}
+
+		static bool Named(Transform t, string[] parts, bool rooted)
+		{
+			for (int i = parts.Length - 1; i >= 0; i--, t = t.parent)
+				if (t == null || t.name != parts[i])
+					return false;
+			return !rooted || t == null;
+		}
+
+		static string Path(Transform t)
+		{
+			return t.parent == null ? t.name : Path(t.parent) + "/" + t.name;
 		}
 
 		static bool Blocked(Transform t)
 		{
 			for (; t != null; t = t.parent)
+			{
+				Canvas canvas = t.GetComponent<Canvas>();
+				if (canvas != null && !canvas.enabled)
+					return true;
 				foreach (CanvasGroup g in t.GetComponents<CanvasGroup>())
 					if (g.isActiveAndEnabled && (!g.blocksRaycasts || g.alpha < 1f))
 						return true;
+			}
 			return false;
 		}
 
@@ -145,6 +192,7 @@ namespace Bravetor.Player
 			GameObject[] target = new GameObject[1];
 			IEnumerator<bool> wait = Await(name, target);
 			while (wait.MoveNext()) yield return true;
+			if (target[0] == null) yield break;
 			GameObject ui = UiTarget(target[0]);
 			Touchscreen.Press(Touchscreen.ScreenPoint(target[0]), ui);
 			yield return true;
@@ -165,6 +213,7 @@ namespace Bravetor.Player
 			GameObject[] from = new GameObject[1];
 			IEnumerator<bool> wait = Await(parts[0], from);
 			while (wait.MoveNext()) yield return true;
+			if (from[0] == null) yield break;
 
 			Vector2 end;
 			GameObject[] to = new GameObject[1];
@@ -182,6 +231,7 @@ namespace Bravetor.Player
 			{
 				wait = Await(parts[1], to);
 				while (wait.MoveNext()) yield return true;
+				if (to[0] == null) yield break;
 				end = Touchscreen.ScreenPoint(to[0]);
 			}
 
@@ -206,6 +256,7 @@ namespace Bravetor.Player
 			GameObject[] target = new GameObject[1];
 			IEnumerator<bool> wait = Await(parts.Length > 0 ? parts[0] : "", target);
 			while (wait.MoveNext()) yield return true;
+			if (target[0] == null) yield break;
 			InputField field = target[0].GetComponent<InputField>();
 			if (field == null)
 			{

@@ -272,7 +272,7 @@ namespace Bravetor.Tests
 			MediaPlayerCtrl player = UnityEngine.Object.FindObjectOfType<VideoSceneController>().mediaPlayerCtrl;
 			Assert.True(Until(() => player.GetCurrentState() == MediaPlayerCtrl.MEDIAPLAYER_STATE.PLAYING));
 			// The controls show on a tap on the picture.
-			Type("tap Video Scene/Video/Video Image", "tap Video Scene/Controls/Back");
+			Type("tap Video Image", "tap Back");
 			Assert.True(Until(() => Scene() == "Kids Mode"), Scene());
 			Assert.True(Until(() => Exits(e => (string)e["activity"] == "video-2").Length == 1));
 			Assert.False((bool)Exits(e => (string)e["activity"] == "video-2")[0]["completed"]);
