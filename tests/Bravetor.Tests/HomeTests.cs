@@ -164,6 +164,14 @@ namespace Bravetor.Tests
 		}
 
 		[Fact]
+		public void ATapOnANameNeverShownGivesUpAndQuitIsDone()
+		{
+			ReturningUser();
+			Do("tap Parents Buton", "quit");
+			Assert.True(commands.QuitTyped);
+		}
+
+		[Fact]
 		public void EducatorsHomeIsTheExperimentsSceneForAUserInScrollAtRight()
 		{
 			ReturningUser();

@@ -77,10 +77,11 @@ namespace Bravetor.Tests
 				if (round == 0)
 				{
 					string other = Enum.GetNames(typeof(Belsadex.Bravetor.Lessons.SI.ESI1Instrument)).First(n => n != si1.instrument.ToString());
-					Type("drag " + other + " Animal", "wait 1");
+					Type("drag Game/" + other + " Animal", "wait 1");
 					Assert.Equal(1, Count("incorrect"));
 				}
-				Type("drag " + si1.instrument + " Animal", "wait 1");
+				// The reward marker shows each instrument given under the same name.
+				Type("drag Game/" + si1.instrument + " Animal", "wait 1");
 			}
 			Finished();
 		}
