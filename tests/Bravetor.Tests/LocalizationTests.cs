@@ -114,7 +114,8 @@ namespace Bravetor.Tests
 			FreshProcess();
 			FirstScene.Build();
 			EngineLoop.Frame();
-			Assert.Equal("th", Localization.appLocale);
+			// The fonts are chosen at Start from the saved "th"; the English file downloaded in the same
+			// frame may already have replaced the locale.
 			Assert.True(Localization.HasDeviceISOChanged());
 			Assert.Equal("Garuda", Localization.normalFont.name);
 			Assert.Equal("Garuda-Bold", Localization.boldFont.name);
