@@ -2,6 +2,7 @@
 using System;
 using System.Globalization;
 using System.Threading;
+using Belsadex.Bravetor.Core.Audio;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
@@ -11,7 +12,7 @@ namespace Bravetor.Player
 	/// dotnet run --project player [seconds]: builds the first scene, then each scene the app loads, and runs
 	/// the engine loop in wall time, printing the log and doing the commands typed on standard input (see
 	/// Commands), until the app quits, "quit" is typed, or the time limit (default 300 s) passes; then prints
-	/// the active scene.
+	/// the active scene. Each voice the app plays is printed as "Voice: <clip>".
 	/// </summary>
 	public static class Program
 	{
@@ -36,6 +37,19 @@ namespace Bravetor.Player
 			keyboard.IsBackground = true;
 			keyboard.Start();
 
+			// The device's speaker: each voice the app plays is said in one line.
+			AudioSource.Playing += delegate (AudioSource source)
+			{
+				// The audio engine's voices, and the clips taken from the voices bundle.
+				Transform parent = source.transform.parent;
+				AudioEngine engine = parent != null ? parent.GetComponentInParent<AudioEngine>() : null;
+				ResourcesMgr resources = UnityEngine.Object.FindObjectOfType<ResourcesMgr>();
+				AssetBundle voices = null;
+				if (resources != null && resources.bundles != null)
+					resources.bundles.TryGetValue(Belsadex.Bravetor.Model.Bundle.Type.voices.ToString(), out voices);
+				if (engine != null && engine.voicesParent == parent.gameObject || voices != null && voices.Gave(source.clip))
+					Console.WriteLine("Voice: " + source.clip.name);
+			};
 			// Game time follows the wall clock, so the server's replies arrive when they would on a device.
 			EngineLoop.Paced = true;
 			FirstScene.Build();

@@ -47,7 +47,8 @@ namespace Bravetor.Tests
 			/// <summary>
 		/// Each round: open the fridge, take the wanted food, cook it as the animal wants (the microwave:
 		/// in, wait for the close-up, start, wait for the door; or the pan: in, finish the frying) and
-		/// drag it to the animal's mouth.
+		/// drag it to the animal's mouth. First a food asked only later is taken and refused: it stays
+		/// on the counter, and is taken from there when it is asked.
 		/// </summary>
 		[Fact]
 		public void KitchenFourFoodsCookedAndFedToFinish()
@@ -58,11 +59,15 @@ namespace Bravetor.Tests
 			// The next foods' cook types come from this seed: both the microwave and the pan are used.
 			UnityEngine.Random.InitState(2);
 			bool microwave = false, pan = false;
+			Assert.True(Until(() => GameManager.instance.IsObjectiveInProgress()), Log());
+			string refused = kitchen.markerManager.elements.Find(e => e.name != kitchen.wantedFood.ToString()).name;
+			Type("tap FridgeDoor", "wait 1", "tap Kitchen/Fridge/" + refused, "wait 2", "drag Food/" + refused + " Mouth", "wait 4");
 			for (int round = 0; round < 4; round++)
 			{
 				Assert.True(Until(() => GameManager.instance.IsObjectiveInProgress()), Log());
 				string food = kitchen.wantedFood.ToString();
-				Type("tap FridgeDoor", "wait 1", "tap Kitchen/Fridge/" + food, "wait 2");
+				if (food != refused)
+					Type("tap FridgeDoor", "wait 1", "tap Kitchen/Fridge/" + food, "wait 2");
 				if (kitchen.cookType == CookType.Grilled)
 					Type("drag Food/" + food + " Microwave", "wait 16", "tap MicrowaveButton", "wait 29");
 				else

@@ -37,6 +37,9 @@ namespace UnityEngine
 
 		static double Now { get { return Time.unscaledTime; } }
 
+		/// <summary>Not Unity's: raised when a source starts its clip, for the player to say it as the device's speaker would.</summary>
+		public static event Action<AudioSource> Playing;
+
 		public AudioClip clip
 		{
 			get { return m_audioClip; }
@@ -167,6 +170,7 @@ namespace UnityEngine
 			m_Anchor = Now + delay;
 			m_AnchorPosition = m_PendingPosition;
 			m_PendingPosition = 0f;
+			if (Playing != null) Playing(this);
 		}
 
 		public void PlayOneShot(AudioClip clip)

@@ -6,7 +6,7 @@ namespace UnityEngine
 {
 	/// <summary>
 	/// Holds a 2D body's settings and velocity; a dynamic body falls and moves each physics step
-	/// (below), landing on static colliders, without rotation or bounce. AddForce changes the
+	/// (below), landing on static colliders and slowed there by friction, without rotation or bounce. AddForce changes the
 	/// velocity as one physics step would (Impulse: by force/mass;
 	/// Force: by force/mass times Time.fixedDeltaTime) on a dynamic body.
 	/// </summary>
@@ -121,8 +121,8 @@ namespace UnityEngine
 		// Each physics step a dynamic body falls by Physics2D.gravity times its gravityScale and moves by
 		// its velocity, slowed by its drag as in Unity (v *= 1 / (1 + dt * drag)). A body with solid
 		// colliders lands on the solid colliders of static or kinematic bodies, or of none: a downward move
-		// that would start a new overlap is undone and its fall stops. Sideways and upward moves are not
-		// stopped (there is no full collision response).
+		// that would start a new overlap is undone and its fall stops, and friction slows it sideways while it
+		// rests. Sideways and upward moves are not stopped (there is no full collision response).
 		void FixedUpdate()
 		{
 			if (m_BodyType != RigidbodyType2D.Dynamic || !m_Simulated) return;
@@ -152,9 +152,18 @@ namespace UnityEngine
 				{
 					position -= new Vector2(0f, step.y);
 					m_Velocity.y = 0f;
+					// Resting on it, the body's sideways speed drops by the friction of the pair (the square root
+					// of both materials', 0.4 without one) times the pull of its weight, down to a stop.
+					float slow = Mathf.Sqrt(Friction(own[0]) * Friction(c)) * -fall.y;
+					m_Velocity.x = Mathf.Abs(m_Velocity.x) <= slow ? 0f : m_Velocity.x - Mathf.Sign(m_Velocity.x) * slow;
 					return;
 				}
 			}
+		}
+
+		static float Friction(Collider2D c)
+		{
+			return c.sharedMaterial != null ? c.sharedMaterial.friction : 0.4f;
 		}
 
 		// Contact messages for the frame are sent from here (once per frame, after FixedUpdate).

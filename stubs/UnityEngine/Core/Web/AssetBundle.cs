@@ -95,6 +95,12 @@ namespace UnityEngine
 			return null;
 		}
 
+		/// <summary>Not Unity's: whether the asset was taken from this bundle (the player says the voices' clips).</summary>
+		public bool Gave(Object asset)
+		{
+			return m_loaded.Contains(asset);
+		}
+
 		public T LoadAsset<T>(string name) where T : Object
 		{
 			return LoadAsset(name, typeof(T)) as T;
