@@ -42,6 +42,10 @@ namespace Bravetor.Player
 			controller.bedroomInteractionManager.bedroomManager = controller;
 
 			controller.toys = new List<GameObject> { Toy("Big", -8f), Toy("Small", -5f) };
+			// The floor under the toys, where a toy let go off the right shelf settles.
+			GameObject floor = Child(manager, "Floor");
+			floor.transform.position = new Vector3(0f, -5.5f, 0f);
+			floor.AddComponent<BoxCollider2D>().size = new Vector2(40f, 1f);
 			controller.bedroomShelfManager = manager.AddComponent<BedroomShelfManager>();
 			controller.bedroomShelfManager.bedroomManager = controller;
 			controller.bedroomShelfManager.shelfOutline = new[] { Shelf(controller, "TopShelf", 3f, true), Shelf(controller, "BottomShelf", -3f, false) };

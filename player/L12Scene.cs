@@ -103,9 +103,9 @@ namespace Bravetor.Player
 			brushManager.objectsToShow = new[] { Slide<BathroomBrushManager.ObjectsToShow>(brush, new Vector2(4f, -12f), new Vector2(4f, -4f)) };
 			manager.bathroomBrushManager = brushManager;
 
-			// The shower head follows the finger through its spring; the water drops run while it is held.
+			// The shower head follows the finger; its spring brings it back to its place (2, 7) when let go. The water drops run while it is held.
 			GameObject shower = Prop("Shower", "BathroomShower", new Vector3(2f, 20f, 0f), new Vector2(1.5f, 1.5f));
-			shower.AddComponent<SpringJoint2D>();
+			Hold(shower, new Vector2(2f, 7f));
 			BathroomShowerManager showerManager = new GameObject("Shower Manager").AddComponent<BathroomShowerManager>();
 			showerManager.bathroomManager = manager;
 			showerManager.shower = shower;

@@ -99,6 +99,8 @@ namespace Bravetor.Player
 
 			Rope rope = Child(scenery, "Rope").AddComponent<Rope>();
 			rope.segments = new[] { Child(rope.gameObject, "Segment").AddComponent<Rigidbody2D>() };
+			// Its joint holds the segment where it hangs.
+			Hold(rope.segments[0].gameObject, rope.segments[0].position);
 			Child(scenery, "Sun Rays").AddComponent<WorldRotation>();
 			Child(scenery, "Water Reflex").AddComponent<SpriteRenderer>().gameObject.AddComponent<WaterReflexAnimate>();
 

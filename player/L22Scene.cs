@@ -146,6 +146,8 @@ namespace Bravetor.Player
 			GameObject rope = new GameObject("Rope");
 			rope.transform.position = new Vector3(0f, 5f, 0f);
 			Body(rope).drag = 5f;
+			// Pushed up by each washable pinned, it is brought back by its joint.
+			Hold(rope, rope.transform.position);
 			LaundryPinRopeManager pinRope = new GameObject("Pin Rope Manager").AddComponent<LaundryPinRopeManager>();
 			pinRope.LaundryManager = manager;
 			pinRope.TransformWashable = spot.transform;
@@ -228,8 +230,8 @@ namespace Bravetor.Player
 			GameObject balloon = new GameObject("Balloon");
 			balloon.transform.localScale = Vector3.zero;
 			foreach (string name in Words)
-				Child(balloon, name).SetActive(false);
-			Child(balloon, "WashingMachine").SetActive(false);
+				Picture(balloon, name, "Graphics/Laundry/Balloon/" + name).gameObject.SetActive(false);
+			Picture(balloon, "WashingMachine", "Graphics/Laundry/Balloon/WashingMachine").gameObject.SetActive(false);
 			return balloon;
 		}
 

@@ -30,5 +30,24 @@ namespace Bravetor.Player
 			label.text = text;
 			return label;
 		}
+
+		/// <summary>A spring joint that holds go's body at a point of the world (a rope, a hung shower).</summary>
+		public static void Hold(GameObject go, Vector2 at)
+		{
+			SpringJoint2D joint = go.AddComponent<SpringJoint2D>();
+			joint.connectedAnchor = at;
+			joint.autoConfigureDistance = false;
+			joint.distance = 0f;
+			joint.frequency = 2f;
+			joint.dampingRatio = 0.7f;
+		}
+
+		/// <summary>A picture under parent: a sprite renderer showing the art at path.</summary>
+		public static SpriteRenderer Picture(GameObject parent, string name, string path)
+		{
+			SpriteRenderer picture = Child(parent, name).AddComponent<SpriteRenderer>();
+			picture.sprite = Resources.Load<Sprite>(path);
+			return picture;
+		}
 	}
 }
