@@ -47,8 +47,8 @@ namespace Bravetor.Tests
 			/// <summary>
 		/// Each round: open the fridge, take the wanted food, cook it as the animal wants (the microwave:
 		/// in, wait for the close-up, start, wait for the door; or the pan: in, finish the frying) and
-		/// drag it to the animal's mouth. First a food asked only later is taken and refused: it stays
-		/// on the counter, and is taken from there when it is asked.
+		/// drag it to the animal's mouth. First a food asked only later is taken, fried and refused: it stays
+		/// on the counter where it was let go, and is taken from there when it is asked.
 		/// </summary>
 		[Fact]
 		public void KitchenFourFoodsCookedAndFedToFinish()
@@ -61,19 +61,25 @@ namespace Bravetor.Tests
 			bool microwave = false, pan = false;
 			Assert.True(Until(() => GameManager.instance.IsObjectiveInProgress()), Log());
 			string refused = kitchen.markerManager.elements.Find(e => e.name != kitchen.wantedFood.ToString()).name;
-			Type("tap FridgeDoor", "wait 1", "tap Kitchen/Fridge/" + refused, "wait 2", "drag Food/" + refused + " Mouth", "wait 4");
+			Type("tap FridgeDoor", "wait 1", "tap Kitchen/Fridge/" + refused, "wait 2", "drag Food/" + refused + " Pan", "wait 1",
+				"tap PanButton", "wait 2", "drag Food/" + refused + " Mouth", "wait 10");
+			// Fried (the pan's food has no drag), it is let go at the mouth and stays there.
+			Assert.InRange(GameObject.Find("Food/" + refused).transform.position.x, 1.5f, 3.5f);
 			for (int round = 0; round < 4; round++)
 			{
 				Assert.True(Until(() => GameManager.instance.IsObjectiveInProgress()), Log());
 				string food = kitchen.wantedFood.ToString();
+				// The refused food, fried already, is taken from where it was let go.
 				if (food != refused)
+				{
 					Type("tap FridgeDoor", "wait 1", "tap Kitchen/Fridge/" + food, "wait 2");
-				if (kitchen.cookType == CookType.Grilled)
-					Type("drag Food/" + food + " Microwave", "wait 16", "tap MicrowaveButton", "wait 29");
-				else
-					Type("drag Food/" + food + " Pan", "wait 1", "tap PanButton", "wait 2");
-				microwave |= kitchen.cookType == CookType.Grilled;
-				pan |= kitchen.cookType == CookType.Fried;
+					if (kitchen.cookType == CookType.Grilled)
+						Type("drag Food/" + food + " Microwave", "wait 16", "tap MicrowaveButton", "wait 29");
+					else
+						Type("drag Food/" + food + " Pan", "wait 1", "tap PanButton", "wait 2");
+					microwave |= kitchen.cookType == CookType.Grilled;
+					pan |= kitchen.cookType == CookType.Fried;
+				}
 				Type("drag Food/" + food + " Mouth", "wait 4");
 			}
 			Assert.True(Until(() => Scene() == "Kids Mode", 30), Scene() + "\n" + Log());
