@@ -299,6 +299,8 @@ namespace Bravetor.Player
 			if (image != null && image.sprite != null) parts.Add("[Image " + image.sprite.name + "]");
 			SpriteRenderer sprite = go.GetComponent<SpriteRenderer>();
 			if (sprite != null && sprite.enabled && sprite.sprite != null) parts.Add("[Sprite " + sprite.sprite.name + "]");
+			SVGImporter.SVGRenderer vector = go.GetComponent<SVGImporter.SVGRenderer>();
+			if (vector != null && vector.vectorGraphics != null) parts.Add("[Sprite " + vector.vectorGraphics.name + "]");
 			if (go.GetComponent<Collider2D>() != null) parts.Add("[Collider2D]");
 			Rigidbody2D body = go.GetComponent<Rigidbody2D>();
 			if (body != null && body.bodyType == RigidbodyType2D.Dynamic)

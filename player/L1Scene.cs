@@ -64,6 +64,8 @@ namespace Bravetor.Player
 			for (int i = 0; i < 8; i++)
 			{
 				GameObject food = LessonScene.Element(controller.foods, shapes[i % 4] + (i / 4 + 1), new Vector3(-0.5f + 0.9f * i, -3.5f, 0f));
+				// Its shape's picture, which the hint bubble shows when the shape is asked.
+				food.GetComponent<SpriteRenderer>().sprite = Resources.Load<Sprite>("Pinata/" + shapes[i % 4]);
 				food.AddComponent<Food>().type = (EGame2Figure)(i % 4);
 				food.AddComponent<Animator>();
 				food.AddComponent<CircleCollider2D>();

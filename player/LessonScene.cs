@@ -42,7 +42,10 @@ namespace Bravetor.Player
 			return go;
 		}
 
-		/// <summary>The reward marker: a canvas with one image per objective, named as the code compares them.</summary>
+		/// <summary>
+		/// The reward marker: a canvas with one image per objective, named as the code compares them, each
+		/// showing its objective's picture (a hint balloon shows the asked one's).
+		/// </summary>
 		public static MarkerManager Marker(GameObject parent, string[] names)
 		{
 			GameObject go = Child(parent, "Marker");
@@ -50,7 +53,11 @@ namespace Bravetor.Player
 			MarkerManager marker = go.AddComponent<MarkerManager>();
 			marker.elements = new List<Graphic>();
 			foreach (string name in names)
-				marker.elements.Add(Child(go, name).AddComponent<Image>());
+			{
+				Image image = Child(go, name).AddComponent<Image>();
+				image.sprite = Resources.Load<Sprite>("Marker/" + name);
+				marker.elements.Add(image);
+			}
 			return marker;
 		}
 
