@@ -100,6 +100,8 @@ namespace Bravetor.Player
 			evade.evadeObject = incorrect;
 			evade.distanceX = 2f;
 			evade.distanceLimit = 2f;
+			// Near a side of the screen it jumps to the other side, so it stays within the walls.
+			evade.onScreenLimitGoToOtherSide = true;
 
 			FsmGameObject dropped = new FsmGameObject();
 			dropped.Name = "Dropped";
