@@ -11,10 +11,10 @@ using static Bravetor.Player.SceneKit;
 namespace Bravetor.Player
 {
 	/// <summary>
-	/// The play area of the PlayMaker lesson and the states of its setup FSM. "Setup" fills the "G1 Sequence",
-	/// "CO1 Sequence" and "FA1 Sequence" arrays the controller reads, reads a config field, places the four
-	/// walls at the screen's edges, tags the toys "Drag" and makes the basket a trigger, picks the correct
-	/// and the incorrect toy, plays the intro voice and the music, registers the controller, hands it the
+	/// The play area of the PlayMaker lesson and the states of its setup FSM. "Setup" picks the correct and the incorrect
+	/// toy, fills the "G1 Sequence" (the correct toy's name: its voice asks for it), "CO1 Sequence" and
+	/// "FA1 Sequence" arrays the controller reads, reads a config field, places the four walls at the
+	/// screen's edges, tags the toys "Drag" and makes the basket a trigger, plays the intro voice and the music, registers the controller, hands it the
 	/// sequences and starts the lesson on the "GameManager"; when the intro has been said, "Ask" starts the
 	/// lesson's one objective (the controller asks for it) and "Play" lets the child
 	/// drag a toy ("Toys/Ball", "Toys/Car") while the incorrect one evades the correct. A toy entering the
@@ -74,6 +74,12 @@ namespace Bravetor.Player
 			pick.parent.Value = toys;
 			pick.correct = correct;
 			pick.incorrect = incorrect;
+			// The ask says the correct toy by its name (its voice is named after it).
+			FsmString correctName = new FsmString();
+			correctName.Name = "Correct Name";
+			GetName name = Added<GetName>();
+			name.gameObject = correct;
+			name.storeName = correctName;
 
 			PlayVoice intro = Added<PlayVoice>();
 			intro.path = "Other/1";
@@ -130,8 +136,8 @@ namespace Bravetor.Player
 			GameObject manager = GameObject.Find("GameManager");
 			fsm.Fsm.States = new[]
 			{
-				State("Setup", new FsmStateAction[] { Sequence(fsm, "G1", "G1/1"), Sequence(fsm, "CO1", "CO1/1"), Sequence(fsm, "FA1", "FA1/1"),
-					config, limits, tag, trigger, pick, intro, music, Message(null, "Register", 1),
+				State("Setup", new FsmStateAction[] { pick, name, Sequence(fsm, "G1", correctName), Sequence(fsm, "CO1", "CO1/1"),
+					Sequence(fsm, "FA1", "FA1/1"), config, limits, tag, trigger, intro, music, Message(null, "Register", 1),
 					Message(null, "SetActionSequence", LessonAction.G1), Message(null, "SetActionSequence", LessonAction.CO1),
 					Message(null, "SetActionSequence", LessonAction.FA1), Message(manager, "StartLesson"), introWait }, Go(FsmEvent.FinishedName, "Ask")),
 				State("Ask", new FsmStateAction[] { Message(manager, "StartObjective", "toy") }, Go(FsmEvent.FinishedName, "Play")),
@@ -195,7 +201,7 @@ namespace Bravetor.Player
 		}
 
 		// One voice appended to the step's "<step> Sequence" array.
-		static CreateAudioData Sequence(PlayMakerFSM fsm, string step, string path)
+		static CreateAudioData Sequence(PlayMakerFSM fsm, string step, FsmString path)
 		{
 			CreateAudioData data = Added<CreateAudioData>();
 			data.path = path;

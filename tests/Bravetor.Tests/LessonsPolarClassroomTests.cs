@@ -63,7 +63,9 @@ namespace Bravetor.Tests
 			PlayMakerFSM fsm = lesson.GetComponent<PlayMakerFSM>();
 			Assert.True(Until(() => AudioEngine.GetVoice("Intro") != null), Log());
 			Assert.True(Until(() => fsm.Fsm.ActiveStateName == "Play"), Log());
-			Assert.Equal("G1/1", ((AudioData)fsm.FsmVariables.GetFsmArray("G1 Sequence").Get(0)).path);
+			string correct = ((HutongGames.PlayMaker.Actions.GameObjectCompare)fsm.Fsm.GetState("Check").Actions[0]).compareTo.Value.name;
+			// The ask's voice is the asked toy's name.
+			Assert.Equal(correct, ((AudioData)fsm.FsmVariables.GetFsmArray("G1 Sequence").Get(0)).path);
 			Assert.True(AudioEngine.GetSound("Music").settings.source.loop);
 			Assert.Equal("Drag", GameObject.Find("Toys/Car").tag);
 			Assert.True(GameObject.Find("Basket").GetComponent<BoxCollider2D>().isTrigger);
@@ -72,7 +74,6 @@ namespace Bravetor.Tests
 			Assert.True(Until(() => AudioEngine.GetVoice("G1") != null), Log());
 
 			// The asked toy dragged into the basket: the feedback particles, CO1, then "End" stops the music.
-			string correct = ((HutongGames.PlayMaker.Actions.GameObjectCompare)fsm.Fsm.GetState("Check").Actions[0]).compareTo.Value.name;
 			Type("drag Toys/" + correct + " Basket 1");
 			Assert.True(Until(() => fsm.Fsm.ActiveStateName == "End"), Log());
 			Assert.NotNull(GameObject.Find("Correct Particles(Clone)"));
