@@ -56,8 +56,8 @@ namespace Bravetor.Player
 			controller.kitchenPanManager.panListener.microwaveListener = controller.kitchenMicrowaveManager.microwaveListener;
 			controller.kitchenMicrowaveManager.microwaveListener.panListener = controller.kitchenPanManager.panListener;
 			Interface(controller, manager.AddComponent<KitchenInterfaceManager>());
-			// The counter under the dish, where a food left there settles.
-			GameObject counter = Child(controller.kitchenParent, "Counter");
+			// The counter under the dish, where a food left there settles; not in the kitchen, which the pan view hides.
+			GameObject counter = new GameObject("Counter");
 			counter.transform.position = new Vector3(0f, -5.5f, 0f);
 			counter.AddComponent<BoxCollider2D>().size = new Vector2(40f, 1f);
 			manager.SetActive(true);

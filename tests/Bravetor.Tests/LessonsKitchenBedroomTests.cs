@@ -62,15 +62,19 @@ namespace Bravetor.Tests
 			Assert.True(Until(() => GameManager.instance.IsObjectiveInProgress()), Log());
 			string refused = kitchen.markerManager.elements.Find(e => e.name != kitchen.wantedFood.ToString()).name;
 			Type("tap FridgeDoor", "wait 1", "tap Kitchen/Fridge/" + refused, "wait 2", "drag Food/" + refused + " Pan", "wait 1",
-				"tap PanButton", "wait 2", "drag Food/" + refused + " Mouth", "wait 10");
-			// Fried (the pan's food has no drag), it is let go at the mouth and stays there.
-			Assert.InRange(GameObject.Find("Food/" + refused).transform.position.x, 1.5f, 3.5f);
+				"tap PanButton", "wait 2", "drag Food/" + refused + " Mouth", "wait 4");
 			for (int round = 0; round < 4; round++)
 			{
 				Assert.True(Until(() => GameManager.instance.IsObjectiveInProgress()), Log());
 				string food = kitchen.wantedFood.ToString();
-				// The refused food, fried already, is taken from where it was let go.
-				if (food != refused)
+				// The refused food, fried already (the pan's food has no drag), is taken from the counter where
+				// it was let go at the mouth.
+				if (food == refused)
+				{
+					Vector3 at = GameObject.Find("Food/" + refused).transform.position;
+					Assert.True(Mathf.Abs(at.x - 2.5f) < 1f && Mathf.Abs(at.y + 5f) < 0.5f, at.ToString());
+				}
+				else
 				{
 					Type("tap FridgeDoor", "wait 1", "tap Kitchen/Fridge/" + food, "wait 2");
 					if (kitchen.cookType == CookType.Grilled)
