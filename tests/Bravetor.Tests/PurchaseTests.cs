@@ -193,6 +193,34 @@ namespace Bravetor.Tests
 			Assert.Empty(iap.pendingReceipts);
 		}
 
+		/// <summary>Issue 27: "too expensive" opens the offer paywall with the offer's prices; its buy is answered unpaid.</summary>
+		[Fact]
+		public void TooExpensiveOpensTheOfferPaywallWhoseBuyIsAnsweredUnpaid()
+		{
+			RalrezoIAP iap = StartApp(Config.Platform.Google);
+			SubscriptionInterfaceMgr paywall = OpenPaywall(iap);
+			Click(paywall, "Main/PremiumButton");
+			AnswerParentalGate(true);
+			Assert.True(Until(() => bought.HasValue));
+			Click(paywall, "PaymentError/Cancel");
+			Click(paywall, "DontWantPay/Option3");
+
+			SubscriptionOfferComponents offer = paywall.components.offerPaywall.GetComponent<SubscriptionOfferComponents>();
+			Assert.True(paywall.components.offerPaywall.activeSelf);
+			Assert.Equal("yearly", offer.controller.productID);
+			Assert.Equal("Was €4.99 a month", offer.oldPrice.text);
+			Assert.Equal("Now €3.33 a month", offer.newPrice.text);
+			Assert.Equal("€39.99 a year, renews automatically", offer.terms2.text);
+
+			bought = null;
+			Click(paywall, "OfferPaywall/Ok");
+			Assert.True(Until(() => bought.HasValue));
+			Assert.False(bought.Value);
+			Assert.False(paywall.components.offerPaywall.activeSelf);
+			Assert.True(paywall.components.PaymentErrorScr.activeSelf);
+			Assert.False(RalrezoManager.GetInstance().user.Subscribed);
+		}
+
 		// ---------------------------------------------------------------- 2. buying
 
 		[Fact]
