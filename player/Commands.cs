@@ -23,7 +23,7 @@ namespace Bravetor.Player
 	///   screen              print the active scene and the objects a user sees
 	///   quit                end the player
 	/// A command that names an object waits until an active object of that name or path exists and is fully
-	/// shown (no canvas above it off, no CanvasGroup fading or blocking raycasts); it gives up after 30 s of game time, or at
+	/// shown (no canvas above it off, no CanvasGroup fading or blocking raycasts, not shrunk to nothing); it gives up after 30 s of game time, or at
 	/// once when the name stands for more than one shown object.
 	/// </summary>
 	public sealed class Commands
@@ -142,7 +142,8 @@ namespace Bravetor.Player
 			holder[0] = shown[0].gameObject;
 		}
 
-		// The active objects of that name or path ("A/B", "/Root/B" from a root) that no canvas or CanvasGroup hides.
+		// The active objects of that name or path ("A/B", "/Root/B" from a root) that no canvas or CanvasGroup hides
+		// and that are not shrunk to nothing.
 		static List<Transform> Shown(string name)
 		{
 			bool rooted = name.StartsWith("/");
@@ -169,6 +170,8 @@ namespace Bravetor.Player
 
 		static bool Blocked(Transform t)
 		{
+			if (Shrunk(t))
+				return true;
 			for (; t != null; t = t.parent)
 			{
 				Canvas canvas = t.GetComponent<Canvas>();
@@ -179,6 +182,14 @@ namespace Bravetor.Player
 						return true;
 			}
 			return false;
+		}
+
+		// Scaled to (about) nothing across or up in the world, as a balloon shrunk away: not seen. The limit is far
+		// under a camera canvas's scale (about 0.01 world units a pixel).
+		static bool Shrunk(Transform t)
+		{
+			Vector3 scale = t.lossyScale;
+			return Mathf.Abs(scale.x) < 1e-4f || Mathf.Abs(scale.y) < 1e-4f;
 		}
 
 		// The UI object a touch on go lands on: go itself, unless it is a 2D collider in the world.
@@ -312,7 +323,7 @@ namespace Bravetor.Player
 
 		/// <summary>
 		/// Prints the active scene and, as a tree, the active objects (on a shown canvas, not in a CanvasGroup
-		/// faded out) holding a Text, Button, InputField, Collider2D or a picture, with their texts and pictures' names
+		/// faded out, not shrunk to nothing) holding a Text, Button, InputField, Collider2D or a picture, with their texts and pictures' names
 		/// and where a dynamic body is.
 		/// </summary>
 		public void Print()
@@ -330,7 +341,7 @@ namespace Bravetor.Player
 		{
 			CanvasGroup group = t.GetComponent<CanvasGroup>();
 			Canvas canvas = t.GetComponent<Canvas>();
-			if (!t.gameObject.activeInHierarchy || (group != null && group.alpha == 0f) || (canvas != null && !canvas.enabled))
+			if (!t.gameObject.activeInHierarchy || (group != null && group.alpha == 0f) || (canvas != null && !canvas.enabled) || Shrunk(t))
 				return;
 			int at = lines.Count;
 			string what = Describe(t.gameObject);

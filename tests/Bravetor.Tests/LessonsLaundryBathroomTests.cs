@@ -80,6 +80,12 @@ namespace Bravetor.Tests
 			string word = Belsadex.Bravetor.Lessons.LessonObjectiveWords.words_L10[laundry.laundryPinRopeManager.wantedCloth];
 			Assert.Equal(1, Count(GameManager.instance.GetObjectivesInfo(), word, "incorrect"));
 			Assert.Equal(0, Count(GameManager.instance.GetObjectivesInfo(), word, "correct"));
+			// The hint balloon shows the wanted cloth for 2 s, then shrinks away: `screen` no longer lists it.
+			StringWriter screen = new StringWriter();
+			laundry.B1();
+			Type("wait 5");
+			new Commands(screen).Print();
+			Assert.DoesNotContain("Balloon", screen.ToString());
 		}
 
 		/// <summary>The same washing and hanging in the rewritten laundry, where each washable is one object throughout.</summary>
