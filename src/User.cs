@@ -482,12 +482,13 @@ public class User{
 		}
 
 		long rs = sum;
-		// Seeding Unity's global Random makes the pick repeatable but also resets the random
-		// sequence for every other caller. The cast truncates a sum larger than int.
+		// Seeding Unity's global Random makes the pick repeatable; it is reseeded after the pick so
+		// every other caller does not get the same sequence each session. The cast truncates a sum larger than int.
 		UnityEngine.Random.seed = (int)rs;
 		int possibleValue = 26;
 		int maxValue = Mathf.Min(possibleValue, "ABCDEFGHIJKLMNOPQRSTUVWXYZ".Length);
 		cohortName = ("ABCDEFGHIJKLMNOPQRSTUVWXYZ").ToCharArray()[UnityEngine.Random.Range(0, maxValue)].ToString();
+		UnityEngine.Random.InitState(System.Environment.TickCount);
 
 		return cohortName;
 	}
