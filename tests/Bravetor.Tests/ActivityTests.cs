@@ -42,7 +42,6 @@ namespace Bravetor.Tests
 		/// <summary>Starts the app as the player does and runs it to the home scene.</summary>
 		private static void Launch()
 		{
-			EngineLoop.Reset();
 			FreshProcess();
 			FirstScene.Build();
 			Assert.True(Until(() => Scene() != FirstScene.Name) && Scene() == "Kids Mode", Scene() + "\n" + Log());

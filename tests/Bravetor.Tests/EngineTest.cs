@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Threading;
 using UnityEngine;
@@ -17,18 +19,21 @@ namespace Bravetor.Tests
 			Directory.CreateDirectory(DataDir);
 			Environment.SetEnvironmentVariable("BRAVETOR_DATA", DataDir);
 			EngineLoop.EchoLog = false;
-			EngineLoop.Reset();
 			FreshProcess();
 		}
 
 		/// <summary>
-		/// What a new process starts without: the data folder AppController keeps (each test has its own),
-		/// the config and translation readers and the activities' status, loaded when first used, the screens
+		/// The last launch ends as its process would: once none of its downloads is still on a web client's
+		/// thread (DownloadsEnded), every object goes (EngineLoop.Reset). Then what a new process starts without:
+		/// the data folder AppController keeps (each test has its own), the config and translation readers and
+		/// the activities' status, loaded when first used, the screens
 		/// UIMgr has registered, kids mode's first-entry flag, and the listeners the home screens leave on
 		/// static events (an activity's exit, network, deep links, downloads, subscription, parents area).
 		/// </summary>
 		protected static void FreshProcess()
 		{
+			DownloadsEnded();
+			EngineLoop.Reset();
 			const BindingFlags statics = BindingFlags.NonPublic | BindingFlags.Static;
 			typeof(AppController).GetField("_persistentDataPath", statics).SetValue(null, null);
 			typeof(ConfigJSONReader).GetField("instance", statics).SetValue(null, null);
@@ -41,6 +46,29 @@ namespace Bravetor.Tests
 				foreach (FieldInfo field in type.GetFields(statics | BindingFlags.Public))
 					if (typeof(Delegate).IsAssignableFrom(field.FieldType))
 						field.SetValue(null, null);
+		}
+
+		/// <summary>
+		/// Runs frames (15 s at most) until each download the last launch started has ended: loading from disk,
+		/// failed or cancelled, and no header request is out. A download that completes on its web client's
+		/// thread hands on through RalrezoManager.RunOnMainThread, which a relaunch's RalrezoManager cannot take
+		/// while it wakes; a real process end would have dropped it.
+		/// </summary>
+		private static void DownloadsEnded()
+		{
+			const BindingFlags fields = BindingFlags.NonPublic | BindingFlags.Instance;
+			AppMgr app = (AppMgr)typeof(AppMgr).GetField("m_instance", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+			DownloaderMgr downloads = app == null ? null : (DownloaderMgr)typeof(AppMgr).GetField("m_downloaderMgr", fields).GetValue(app);
+			if (downloads == null) return;
+			var current = (Dictionary<DownloaderMgr.TypeResource, List<DownloadableObject>>)typeof(DownloaderMgr).GetField("m_currentDownloads", fields).GetValue(downloads);
+			var headers = (List<DownloadableObject>)typeof(DownloaderMgr).GetField("m_currentHeadersDownloads", fields).GetValue(downloads);
+			DateTime end = DateTime.UtcNow.AddSeconds(15);
+			while (DateTime.UtcNow < end && (headers.Count > 0
+				|| current.Values.Any(list => list.Any(d => !d.IsDownloadNull() && !d.IsDownloadFinished() && !d.HasErrors()))))
+			{
+				EngineLoop.Frame();
+				Thread.Sleep(1);
+			}
 		}
 
 		/// <summary>Runs frames until cond holds or the wall-clock time is up (the server answers on other threads).</summary>
@@ -58,7 +86,7 @@ namespace Bravetor.Tests
 
 		public virtual void Dispose()
 		{
-			EngineLoop.Reset();
+			FreshProcess();
 			try { Directory.Delete(DataDir, true); } catch (IOException) { }
 		}
 	}

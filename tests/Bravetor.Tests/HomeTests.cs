@@ -42,7 +42,6 @@ namespace Bravetor.Tests
 		/// <summary>A new process: the player's first scene, run until the app leaves it.</summary>
 		private static void Launch(string expectedScene)
 		{
-			EngineLoop.Reset();
 			FreshProcess();
 			FirstScene.Build();
 			Assert.True(Until(() => Scene() != FirstScene.Name) && Scene() == expectedScene, "in " + Scene());

@@ -36,7 +36,6 @@ namespace Bravetor.Tests
 			RalrezoAPI.getInstance().CreateAndLoginUser(Guid.NewGuid().ToString("N") + "@example.com", string.Empty, "Parent",
 				RalrezoManager.User().anonymousID, (success, txt, codes) => ok = success);
 			Assert.True(Until(() => ok.HasValue) && ok.Value, "sign-up");
-			EngineLoop.Reset();
 			FreshProcess();
 			FirstScene.Build();
 			Assert.True(Until(() => Scene() == "Kids Mode"), Scene() + "\n" + Log());

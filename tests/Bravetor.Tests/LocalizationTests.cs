@@ -61,7 +61,6 @@ namespace Bravetor.Tests
 
 		private static void Launch()
 		{
-			EngineLoop.Reset();
 			FreshProcess();
 			FirstScene.Build();
 			Assert.True(Until(() => SceneManager.GetActiveScene().name != FirstScene.Name), "start");
@@ -110,7 +109,6 @@ namespace Bravetor.Tests
 			Localization.SetLocale("th");
 			PlayerPrefs.SetString("LAST_DEVICE_ISO", "xx");
 			PlayerPrefs.Save();
-			EngineLoop.Reset();
 			FreshProcess();
 			FirstScene.Build();
 			EngineLoop.Frame();

@@ -45,7 +45,6 @@ namespace Bravetor.Tests
 		/// <summary>Starts the app as the player does and runs it until the onboarding shows its first screen.</summary>
 		private OnBoardingManager Launch()
 		{
-			EngineLoop.Reset();
 			FreshProcess();
 			FirstScene.Build();
 			Assert.True(Until(() => Scene() == OnBoardingScene.Name), "log:\n" + string.Join("\n", EngineLoop.LogEntries));

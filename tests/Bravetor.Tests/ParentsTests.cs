@@ -61,7 +61,6 @@ namespace Bravetor.Tests
 		/// </summary>
 		private void Home(string platform = null)
 		{
-			EngineLoop.Reset();
 			FreshProcess();
 			FirstScene.Build();
 			Assert.True(Until(() => SceneManager.GetActiveScene().name == "OnBoarding"), "onboarding");
@@ -73,7 +72,6 @@ namespace Bravetor.Tests
 			if (platform != null)
 				Assert.True(server.SetCustomer(email, true, platform));
 
-			EngineLoop.Reset();
 			FreshProcess();
 			FirstScene.Build();
 			Assert.True(Until(() => SceneManager.GetActiveScene().name == "Kids Mode"), "home");

@@ -49,7 +49,6 @@ namespace Bravetor.Tests
 		private static StartupManager StartApp()
 		{
 			// The last run's objects go first: their OnDestroy (the session's stop event) reads the config.
-			EngineLoop.Reset();
 			FreshProcess();
 			return FirstScene.Build();
 		}
