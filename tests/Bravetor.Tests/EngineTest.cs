@@ -24,11 +24,12 @@ namespace Bravetor.Tests
 
 		/// <summary>
 		/// The last launch ends as its process would: once none of its downloads is still on a web client's
-		/// thread (DownloadsEnded), every object goes (EngineLoop.Reset). Then what a new process starts without:
-		/// the data folder AppController keeps (each test has its own), the config and translation readers and
-		/// the activities' status, loaded when first used, the screens
-		/// UIMgr has registered, kids mode's first-entry flag, and the listeners the home screens leave on
-		/// static events (an activity's exit, network, deep links, downloads, subscription, parents area).
+		/// thread (DownloadsEnded), every object goes (EngineLoop.Reset; before the readers are cleared, as the
+		/// session's stop event in their OnDestroy reads the config). Then what a new process starts without: the data folder AppController
+		/// keeps (each test has its own), the config and translation readers and the activities' status, loaded
+		/// when first used, the screens UIMgr has registered, kids mode's first-entry flag, and the listeners the
+		/// home screens leave on static events (an activity's exit, network, deep links, downloads, subscription,
+		/// parents area).
 		/// </summary>
 		protected static void FreshProcess()
 		{
@@ -52,7 +53,8 @@ namespace Bravetor.Tests
 		/// Runs frames (15 s at most) until each download the last launch started has ended: loading from disk,
 		/// failed or cancelled, and no header request is out. A download that completes on its web client's
 		/// thread hands on through RalrezoManager.RunOnMainThread, which a relaunch's RalrezoManager cannot take
-		/// while it wakes; a real process end would have dropped it.
+		/// while it wakes; a real process end would have dropped it. Not Until: that stops once the app has asked
+		/// to quit, and a quit launch's downloads still run.
 		/// </summary>
 		private static void DownloadsEnded()
 		{

@@ -48,7 +48,6 @@ namespace Bravetor.Tests
 		/// </summary>
 		private static StartupManager StartApp()
 		{
-			// The last run's objects go first: their OnDestroy (the session's stop event) reads the config.
 			FreshProcess();
 			return FirstScene.Build();
 		}
