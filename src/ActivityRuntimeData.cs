@@ -136,7 +136,9 @@ public class ActivityRuntimeData : MonoBehaviour
     private double GetTotalLoadTime() 
     {
         // Total equals seconds before a pause plus the current span, e.g. 2.5 + 1.0 gives 3.5.
-        return this.loadTimeAcum + (loadTimeStop - loadTimeStart).TotalSeconds;
+        // While loading (no stop stamped yet), the current span ends now.
+        DateTime stop = loadTimeStop == DateTime.MinValue ? DateTime.UtcNow : loadTimeStop;
+        return this.loadTimeAcum + (stop - loadTimeStart).TotalSeconds;
     }
 
     public double GetCurrentLoadTime()
@@ -150,7 +152,9 @@ public class ActivityRuntimeData : MonoBehaviour
     public double GetTotalActivityTime() 
     {
         // Also caches the value in activityTime as a side effect.
-        activityTime = this.activityTimeAcum + (activityTimeStop - activityTimeStart).TotalSeconds;
+        // While running (no stop stamped since the last start), the current span ends now.
+        DateTime stop = activityTimeStop < activityTimeStart ? DateTime.UtcNow : activityTimeStop;
+        activityTime = this.activityTimeAcum + (stop - activityTimeStart).TotalSeconds;
         return activityTime;
     }
 
@@ -251,8 +255,7 @@ public class ActivityRuntimeData : MonoBehaviour
         json.fields.Add("childLevel", GetChildLevel());
         json.fields.Add("completed", false);
         json.fields.Add("totalObjectives", "NA");
-        // GetTotalLoadTime uses the last stop stamp, so during loading this reflects the previous
-        // span, not the current one.
+        // During loading no stop is stamped yet, so the current span ends now.
         json.fields.Add("loadTime", formatTime(GetTotalLoadTime()));
         json.fields.Add("objectives", "NA");
         json.fields.Add("activityLoaded", false);
