@@ -83,8 +83,8 @@ public class ActivityVideoRaw : ActivityInterface
     }
 
 	/// <summary>
-	/// Times are "minutes:seconds"; entries are keyed by the seconds part only, so "1:05" and
-	/// "2:05" share key 5 and Add throws on the second.
+	/// Times are "minutes:seconds"; entries are keyed by total seconds, so "1:05" and
+	/// "2:05" get keys 65 and 125.
 	/// </summary>
 	void GetSubtitles(JSON[] subtitlesArray)
 	{
@@ -100,7 +100,7 @@ public class ActivityVideoRaw : ActivityInterface
 
 			sub.key = subtitlesArray[i].ToString("key");
 
-			subtitles.Add(tm.Seconds, sub);
+			subtitles.Add((int)tm.TotalSeconds, sub);
 		}
 	}
 
@@ -149,13 +149,24 @@ public class ActivityVideoRaw : ActivityInterface
     {
         downloadStatus = DownloadStatus.DOWNLOADING;
 
-        // On cancel, error or an empty result the status stays DOWNLOADING and no callback fires.
+        // On error or an empty result the status is recomputed; the callback still fires, also on cancel.
         GetBatch().Load(delegate (ResourcesMgr.BatchObject obj)
         {
             if (!obj.IsCanceled() && !obj.HasErrors() && obj.downloads.Count > 0)
             {
                 downloadStatus = DownloadStatus.READY;
                 _local_url = obj.downloads[0].GetLocalURL();
+                DownloadCallback();
+                obj.Dispose();
+            }
+            else
+            {
+                // A cancel keeps the status that the canceller set.
+                if (!obj.IsCanceled())
+                {
+                    downloadStatus = DownloadStatus.READY_FOR_STREAMING;
+                    UpdateDownloadStatus();
+                }
                 DownloadCallback();
                 obj.Dispose();
             }
