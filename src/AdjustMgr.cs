@@ -185,8 +185,8 @@ public class AdjustMgr : ILogicMgr
 	}
 
 	/// <summary>
-	/// Builds the Adjust forget_device link for this device and copies it to the clipboard as a
-	/// debugging aid.
+	/// Builds the Adjust forget_device link for this device and, in the sandbox environment only,
+	/// copies it to the clipboard on the main thread as a debugging aid.
 	/// </summary>
 	void LogURL(string adid, string apptoken)
 	{
@@ -194,7 +194,10 @@ public class AdjustMgr : ILogicMgr
 		url = url.Replace ("#ADID#", adid);
 		url = url.Replace ("#APPTOKEN#", apptoken);
 		DebugSystem.Log ("to delete the attribution, plesase enter here: "+url);
-		GUIUtility.systemCopyBuffer = url;
+		if (environment == AdjustEnvironment.Sandbox)
+		{
+			RalrezoManager.RunOnMainThread(() => { GUIUtility.systemCopyBuffer = url; });
+		}
 	}
 
 	void SessionSuccessCallback(AdjustSessionSuccess sessionSuccessData)
