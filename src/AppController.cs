@@ -39,8 +39,8 @@ public class AppController : MonoBehaviour
     }
 
     /// <summary>
-    /// The first instance survives scene loads; a later copy is destroyed, yet it still runs Init
-    /// and FBManager.Init before it goes.
+    /// The first instance survives scene loads; a later copy is destroyed without running Init
+    /// or FBManager.Init.
     /// </summary>
     void Start()
     {
@@ -52,6 +52,7 @@ public class AppController : MonoBehaviour
         else if (this != m_instance)
         {
             Destroy(gameObject);
+            return;
         }
         Init();
 
