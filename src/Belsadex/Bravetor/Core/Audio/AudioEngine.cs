@@ -250,18 +250,20 @@ namespace Belsadex.Bravetor.Core.Audio
 
 			for (var i=0; i < soundsPlaying.Count; i++) {
 				audio = soundsPlaying[i];
+				float delayBefore = audio.delayPassed;
 				audio.delayPassed += Time.deltaTime;
 				// Clips with a delay are not started by PlayDirect. They start here once
 				// delayPassed reaches the delay.
-				if (audio.settings.delay > 0 && audio.settings.source.isPlaying == false && audio.delayPassed >= audio.settings.delay) {
+				if (audio.settings.delay > 0 && audio.settings.source.isPlaying == false && delayBefore < audio.settings.delay && audio.delayPassed >= audio.settings.delay) {
 					audio.settings.source.Play();
 				} 
 			}
 
 			for (var i=0; i < voicesPlaying.Count; i++) {
 				audio = voicesPlaying[i];
+				float delayBefore = audio.delayPassed;
 				audio.delayPassed += Time.deltaTime;
-				if (audio.settings.delay > 0 && audio.settings.source.isPlaying == false && audio.delayPassed >= audio.settings.delay) {
+				if (audio.settings.delay > 0 && audio.settings.source.isPlaying == false && delayBefore < audio.settings.delay && audio.delayPassed >= audio.settings.delay) {
 					audio.settings.source.Play();
 				} 
 			}
