@@ -65,7 +65,7 @@ namespace Belsadex.Bravetor.Lessons
 			int[] array = new int[this.NUM_ELEMENTS];
 			for (int i = 0; i < this.NUM_ELEMENTS; i++)
 			{
-				array[i] = Util.getNoRepeatRandomInt(5, i == 0);
+				array[i] = Util.getNoRepeatRandomInt(this.NUM_ELEMENTS, i == 0);
 			}
 			return array;
 		}
