@@ -15,6 +15,7 @@ namespace Belsadex.Bravetor.Lessons.L1
 		private void Awake ()
 		{
 			lastAccelerationX = Input.acceleration.x;
+			lastAccelerationY = Input.acceleration.y;
 		}
 		
 		/// <summary>
