@@ -115,9 +115,10 @@ namespace Belsadex.Bravetor.Lessons.L1
 			Vector2 dir = firstRopePoint.position - lastRopePoint.position;
 			distance -= 4.3f;
 			float angle = Mathf.Atan(dir.y / dir.x);
+			bool pointsLeft = dir.x < 0;
 			dir.x = Mathf.Cos(angle) * distance;
 			dir.y = Mathf.Sin(angle) * distance;
-			if (angle < 0)
+			if (pointsLeft)
 			{
 				dir.x *= -1;
 				dir.y *= -1;
