@@ -57,6 +57,9 @@ namespace Bravetor.Tests
 		{
 			Belsadex.Bravetor.Lessons.L10.MH3Controller laundry = WashAndHang();
 			GameManager game = GameManager.instance;
+			// Once every cloth hangs, the ironing board grows once, by 3.37 in x.
+			Type("wait 3");
+			Assert.Equal(4.37f, laundry.laundryPinRopeManager.ironingBoard.transform.localScale.x, 2);
 			for (int i = 0; i < 5; i++)
 			{
 				Assert.True(Until(() => laundry.laundryPinRopeManager.canChooseCloth, 30), Log());

@@ -34,6 +34,7 @@ namespace Belsadex.Bravetor.Lessons.L10
         // IRON
         private GameObject clothToAdjust;
         private bool scalingBleachTable = true;
+        private bool scaleTweenStarted = false;
         private bool adjust = false;
 
         private bool instantiatedIron = false;
@@ -90,7 +91,7 @@ namespace Belsadex.Bravetor.Lessons.L10
         }
         /// <summary>
         /// Runs every frame, but does nothing until every cloth is pinned. The board scale-up below
-        /// repeats each frame until its x scale reaches 3.37. After that, the flag keeps the setup
+        /// starts once, and the setup waits until its x scale reaches 3.37. After that, the flag keeps the setup
         /// from running again.
         /// </summary>
         private void checkPinned()
@@ -107,7 +108,11 @@ namespace Belsadex.Bravetor.Lessons.L10
                     }
                     // Blendable scale adds to the current scale instead of overwriting it, so it
                     // can run alongside other scale tweens on the board.
-                    ironingBoard.transform.DOBlendableScaleBy(new Vector3(3.37f, ironingBoard.transform.localScale.y, ironingBoard.transform.localScale.z), 1.5f);
+                    if (!scaleTweenStarted)
+                    {
+                        scaleTweenStarted = true;
+                        ironingBoard.transform.DOBlendableScaleBy(new Vector3(3.37f, ironingBoard.transform.localScale.y, ironingBoard.transform.localScale.z), 1.5f);
+                    }
                     ironingBoard.GetComponent<RendererSort>().setRenderOrder(304);
                     // This happens once. The voice coroutine is started before SelectRandomCloth,
                     // but it only reads wantedCloth after its first wait, by which time the cloth
