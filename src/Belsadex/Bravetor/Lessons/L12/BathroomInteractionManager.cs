@@ -133,7 +133,7 @@ namespace Belsadex.Bravetor.Lessons.L12
 					movingObjects = false;
 					objectTouched = null;
 				}
-				else if (objectTouched.tag == "BathroomDryer") 
+				else if (objectTouched.tag == "BathroomDryer" || objectTouched.tag == "BathroomHairBrush") 
 				{
 					objectTouched = null;
 					spring = null;
