@@ -90,7 +90,7 @@ namespace Belsadex.Bravetor.Lessons.L12
 		{
 			if (adjust)
 			{
-				transform.position = Vector3.Lerp(transform.position, bathroomManager.characterSetup.mouthPosition.position + bathroomManager.characterSetup.offsetGlass, Time.time - startTime);
+				transform.position = Vector3.Lerp(transform.position, bathroomManager.characterSetup.mouthPosition.position + bathroomManager.characterSetup.offsetGlass, Time.timeSinceLevelLoad - startTime);
 			}
 			// The exact match is reached once the lerp factor hits 1. Clearing adjust makes this
 			// finish block run only once.
