@@ -336,7 +336,7 @@ namespace Belsadex.Bravetor.Lessons.L21
             Debug.Log("G1");
             float delay = Voices.WantFoodG1Part1() + TIME_BETWEEN_SOUNDS;
 
-            delay += PlayBellAndFood(delay);
+            delay = PlayBellAndFood(delay);
 
             return delay;
         }
@@ -346,7 +346,7 @@ namespace Belsadex.Bravetor.Lessons.L21
             Debug.Log("G2");
             float delay = Voices.WantFoodG2Part1() + TIME_BETWEEN_SOUNDS;
 
-            delay += PlayBellAndFood(delay);
+            delay = PlayBellAndFood(delay);
 
             return delay;
         }
