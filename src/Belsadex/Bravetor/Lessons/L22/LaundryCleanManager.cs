@@ -182,6 +182,8 @@ namespace Belsadex.Bravetor.Lessons.L22  {
             // compared index by index.
             MaskColors = maskTex.GetPixels(0, 0, 256, 256);
             CheckColors = checkTex.GetPixels(0, 0, 256, 256);
+            Destroy(maskTex);
+            Destroy(checkTex);
             PixelsOfObject = 0;
             for (int length = 0; length < MaskColors.Length; length++) {
                 if (CheckColors[length] != Color.black) {
