@@ -111,6 +111,9 @@ namespace Bravetor.Tests
 		{
 			Belsadex.Bravetor.Lessons.L22.LaundryController laundry = WashAndHang2();
 			GameManager game = GameManager.instance;
+			// Once every washable hangs, the cleaning board grows once, by 3.37 in x.
+			Type("wait 3");
+			Assert.Equal(4.37f, laundry.PinRopeManager.CleaningBoard.transform.localScale.x, 2);
 			for (int i = 0; i < 5; i++)
 			{
 				Assert.True(Until(() => laundry.PinRopeManager.CanChooseWashable, 30), Log());

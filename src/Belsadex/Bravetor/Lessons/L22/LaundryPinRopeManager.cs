@@ -42,6 +42,7 @@ namespace Belsadex.Bravetor.Lessons.L22
 		private bool ScalingBleachTable = true;
 		private bool Blinking;
 		private bool Adding;
+		private bool BoardScaleStarted;
 
 		/// <summary>
 		/// Indices into BasketManager.Washables that have not been requested yet. Each pick removes
@@ -106,8 +107,12 @@ namespace Belsadex.Bravetor.Lessons.L22
 					for (var i = 0; i < CleaningBoardDeactivateObjects.Length; ++i)
 						CleaningBoardDeactivateObjects[i].SetActive(false);
 
-					CleaningBoard.transform.DOBlendableScaleBy(
-						new Vector3(3.37f, CleaningBoard.transform.localScale.y, CleaningBoard.transform.localScale.z), 1.5f);
+					if (!BoardScaleStarted)
+					{
+						BoardScaleStarted = true;
+						CleaningBoard.transform.DOBlendableScaleBy(
+							new Vector3(3.37f, CleaningBoard.transform.localScale.y, CleaningBoard.transform.localScale.z), 1.5f);
+					}
 					CleaningBoard.GetComponent<RendererSort>().setRenderOrder(304);
 
 					// One-time setup once the board is fully widened: the prompts, the iron and
