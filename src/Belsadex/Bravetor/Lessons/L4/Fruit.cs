@@ -75,9 +75,10 @@ namespace Belsadex.Bravetor.Lessons.L4
         /// </summary>
         public void startDisappear(Vector2 position, float time)
         {
-            // Removing the fruit from the ground list keeps it out of destroyAllFruits and
+            // Removing the fruit from the ground and tree lists keeps it out of destroyAllFruits and
             // EnhanceFruits.
             SI3Controller.instance.fruits.groundFruits.Remove(this);
+            SI3Controller.instance.fruits.treeFruits.Remove(this);
 
             this._timeisappear = time;
             this._originalPosition = transform.position;
