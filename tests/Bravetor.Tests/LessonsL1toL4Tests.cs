@@ -127,6 +127,12 @@ namespace Bravetor.Tests
 					Type("drag " + PathOf(other.transform) + " Mouth", "wait 1");
 					Assert.Equal(1, Count("incorrect"));
 				}
+				if (round == 1)
+				{
+					// A jolt of the device drops one fruit; held still after it, no more fall.
+					Type("tilt 0 -1", "wait 1");
+					Assert.Single(si3.fruits.groundFruits);
+				}
 				foreach (Fruit fruit in si3.fruits.groundFruits.Concat(si3.fruits.treeFruits).Where(f => f.type == si3.currentFruitType).Take(si3.numFruits).ToList())
 					Type("drag " + PathOf(fruit.transform) + " Mouth", "wait 1.5");
 				Assert.Equal(0, si3.numFruits);

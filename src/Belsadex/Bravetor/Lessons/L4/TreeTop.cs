@@ -39,11 +39,10 @@ namespace Belsadex.Bravetor.Lessons.L4 {
 
 			addForce(acceleration);
 
-			// A jolt of 1 g or more drops a fruit. Zeroing the last reading makes the next frame's
-			// change equal the full reading.
+			// A jolt of 1 g or more drops a fruit. The last reading is kept, so the next frame
+			// only counts a new change.
 			if(acceleration.magnitude >= 1f){
 				dropFruits.dropFruit();
-				_lastAceleration = Vector3.zero;
 			}
 		}
 
@@ -86,6 +85,7 @@ namespace Belsadex.Bravetor.Lessons.L4 {
 				Vector3 newPos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
 				// Drag force per frame is capped at 4 × deltaTime, about 0.067 at 60 fps.
 				float distance = (newPos - _lastTouchPos).magnitude * 0.1f;
+				_lastTouchPos = newPos;
 
 				//si es muy rápido lo ajustamos
 				if(distance > 4f * Time.deltaTime){
