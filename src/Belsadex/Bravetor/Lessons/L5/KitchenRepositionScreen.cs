@@ -21,6 +21,7 @@ namespace Belsadex.Bravetor.Lessons.L5
             // Computed in Awake so that Start and every Update read the same value. Because it is
             // static, other scripts can read it too.
             aspect = (float)Screen.width / (float)Screen.height;
+            needToBeChanged = true;
         }
 
         void Start()
