@@ -36,6 +36,7 @@ public class Submarine : MonoBehaviour
     }
 
 	private void updatePos () {
+		_pos = transform.localPosition;
 		
 		_pos.x -= Time.deltaTime * SPEED;
 		if (_pos.x < -16) _pos.x = 16;
