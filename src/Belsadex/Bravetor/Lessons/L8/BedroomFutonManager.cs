@@ -76,7 +76,7 @@ namespace Belsadex.Bravetor.Lessons.L8
 		{
 			for(int i = 0; i < objectsToShow.Length;i++)
 			{
-				if((Vector2)objectsToShow[i].gameObject.transform.localPosition == objectsToShow[i].maxLimit)
+				if(objectState == ObjectState.showing && (Vector2)objectsToShow[i].gameObject.transform.localPosition == objectsToShow[i].maxLimit)
 				{
 					objectState = ObjectState.none;
 				}
