@@ -108,6 +108,7 @@ namespace Belsadex.Bravetor.Lessons.L8
 
 				if(objectTouched.tag == "BedroomToy")
 				{
+					objectTouched.GetComponent<Collider2D>().sharedMaterial = normal;
 					for(int i = 0; i < bedroomManager.animals.Count; i++)
 					{
 						if(bedroomManager.animators[i].GetCurrentAnimatorStateInfo(0).IsTag("Waiting"))
@@ -146,7 +147,7 @@ namespace Belsadex.Bravetor.Lessons.L8
 				bedroomManager.bedroomLampManager.LightInteraction();
 			}
 
-			if(hittedGameObject.tag == "BedroomToy")
+			if(hittedGameObject.tag == "BedroomToy" && !canMove)
 			{
 				bedroomManager.IsCorrectToy(hittedGameObject);
 				UtilSound.PlaySound("Game/04BE",".wav");
