@@ -25,6 +25,7 @@ namespace Belsadex.Bravetor.Lessons
         void Awake() 
         {
             controls = GetComponent<ControlsHAS2>();
+            updateCameraLimits();
         }
 
         void Update()
