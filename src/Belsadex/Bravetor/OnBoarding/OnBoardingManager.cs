@@ -479,9 +479,9 @@ namespace Belsadex.Bravetor.OnBoarding
 			CanvasGroup actualScreenCG = null;
 			CanvasGroup nextScreenCG = null;
 
-			// Set before the page scan and cleared only in the last tween callback; a transition
-			// requested while one is running is dropped entirely, and GoToSubScreen still updates
-			// actualSubScreen afterwards.
+			// Set before the page scan and cleared in the last tween callback, or at once when no
+			// tween runs; a transition requested while one is running is dropped entirely, and
+			// GoToSubScreen still updates actualSubScreen afterwards.
 			busy = true;
 
 			for ( int i = 0; i < pages.Length; i++ )
@@ -490,8 +490,8 @@ namespace Belsadex.Bravetor.OnBoarding
 					continue;
 
 				// The current page is matched before the target, so when the target equals the
-				// current screen it becomes actualScreenGO, nextScreenGO stays null, and no branch
-				// below runs.
+				// current screen it becomes actualScreenGO, nextScreenGO stays null, and no fade
+				// branch below runs.
 				if ( pages[i].name == actualSubScreen.name )
 				{
 					actualScreenGO = pages[i].gameObject;
@@ -560,6 +560,8 @@ namespace Belsadex.Bravetor.OnBoarding
 					actualScreenCG.blocksRaycasts = true;
 				}
 			}
+			else
+				busy = false;
 		}
 
 		private void OnPage()
