@@ -139,6 +139,7 @@ public class DownloaderMgr : ILogicMgr {
 		// Drops index entries whose file was deleted outside this class so the item is fetched
 		// again. The index file itself is not rewritten here.
 		if (!File.Exists (GetFilePath (url, false))) {
+			m_filesIndexByType [m_filesDownloaded [url].typeResource].Remove (url);
 			m_filesDownloaded.Remove (url);
 			return false;
 		}
