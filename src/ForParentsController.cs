@@ -506,6 +506,11 @@ public class ForParentsController : MonoBehaviour {
 				case SubScreen.HelpSupport:
 					subscreen = SubScreen.None;
 					break;
+
+				case SubScreen.Printables:
+				case SubScreen.BravetorLive:
+					subscreen = SubScreen.None;
+					break;
 			}
 		}
 	}
