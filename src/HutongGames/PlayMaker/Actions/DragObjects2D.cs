@@ -54,12 +54,12 @@ namespace HutongGames.PlayMaker.Actions
 
 			if(hit.collider != null)
             {
-				// Every listed tag must match, because any mismatch returns. An empty array never
-				// selects anything.
+				// With multi-tag mode every listed tag must match; otherwise any one listed tag
+				// selects the object. An empty array never selects anything.
 				for (int i = 0; i < tags.stringValues.Length; i++)
 				{
 					if (!useMultiTags.Value && !hit.collider.gameObject.CompareTag(tags.stringValues[i]))
-						return;
+						continue;
 
 					if (useMultiTags.Value && !hit.collider.gameObject.HasTag(tags.stringValues[i]))
 						return;
@@ -73,9 +73,9 @@ namespace HutongGames.PlayMaker.Actions
 						if (rigidBody == null)
 							return;
 
-						// Stores the gap between the object's position and the hit point in the
-						// owner's local space, and adds it back to the pointer when moving.
-						offset = (Vector2)hit.collider.gameObject.transform.position - (Vector2)Fsm.GameObject.transform.InverseTransformPoint(hit.point);
+						// Stores the gap between the object's position and the hit point in
+						// world space, and adds it back to the pointer when moving.
+						offset = (Vector2)hit.collider.gameObject.transform.position - hit.point;
 
 						// Gravity is off while dragged and set back to 1 on release, not to the
 						// value it had before.
