@@ -59,9 +59,8 @@ namespace HutongGames.PlayMaker.Actions
 				{
 					colliderCenter = objectToEvade.Value.transform.position; // get center of object gameobject
 				}
-				// Without useCenterObjectToEvade, colliderCenter equals the pivot, so this is
-				// false and the target always moves left.
-				if (colliderCenter.x > objectToEvade.Value.transform.position.x)
+				// The target moves away from colliderCenter, to the side the evading object is on.
+				if (evadeObject.Value.transform.position.x > colliderCenter.x)
 				{
 					targetPosition += new Vector2(distanceX, 0);
 				}
