@@ -85,13 +85,13 @@ public class IAPAmazon : IAPBase
         productInfo.formattedPrice = productData.Price; //productData is provide contatenated with currency code and currency symbol.
         
         //CURRENCY DATA & FORMAT
-        Regex regex = new Regex(@"(\D*)([0-9]*)(\.[0-9]*)?(\D*)");
+        Regex regex = new Regex(@"^(\D*)([0-9][0-9.,\s]*?)([.,][0-9]{1,2})?(\D*)$");
         Match match = regex.Match(productData.Price);
         
         //For currency codes and currency sign with both best practices currencycode is before amount and currency sign is after and viceversa
         string beforeCurrencySign = match.Groups[1].Value.Trim();
-        string priceAmountMicros = match.Groups[2].Value.Trim(); // Integer 
-        string coma = match.Groups[3].Value.Trim(); // Decimal
+        string priceAmountMicros = Regex.Replace(match.Groups[2].Value, "[^0-9]", ""); // Integer 
+        string coma = match.Groups[3].Value.Trim().Replace(',', '.'); // Decimal
         string afterCurrencySign = match.Groups[4].Value.Trim();
         
         // Amazon IAP service doesn't provide the amount of micros per item but we need it in the future. We can calculate it.
