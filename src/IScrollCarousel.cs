@@ -182,7 +182,7 @@ public abstract class IScrollCarousel<T> : MonoBehaviour {
 
     public bool IsAtEnd()
     {
-        return m_currentScrollValue == GetScrollMaxValue();
+        return m_currentScrollValue == (this.inverse ? -GetScrollMaxValue() : GetScrollMaxValue());
     }
 
     public bool IsAtLimit()
@@ -328,6 +328,8 @@ public abstract class IScrollCarousel<T> : MonoBehaviour {
             DOTween.To(()=>m_currentScrollValue, x=> MoveScrollTo(x), targetRect.position.x , SCROLL_TRANSITION_DURATION).SetId(SCROLL_TRANSITION_ID).OnComplete(()=>OnCompleteMovement(currentItem));
         } 
         else {
+            DOTween.Kill (SCROLL_TRANSITION_ID, false);
+            m_markerImage.color = Color.white;
             MoveScrollTo (targetRect.position.x);
             if(OnItemSelected != null)
                 OnItemSelected(currentItem);
