@@ -327,8 +327,9 @@ public abstract class JSONReader
 
             try
             {
-                // Only a WebException triggers a retry. Other exceptions escape the thread and the
-                // callback never fires.
+                // A WebException here, or an IOException or WebException while the body is read
+                // below, triggers a retry. Other exceptions escape the thread and the callback
+                // never fires.
                 resultJason = httpWReq.GetResponse();
                 responseStream = resultJason.GetResponseStream();
                 success = true;
@@ -342,7 +343,18 @@ public abstract class JSONReader
                 if (responseStream != null)
                 {
                     reader = new StreamReader(responseStream);
-                    responseFromServer = reader.ReadToEnd();
+                    try
+                    {
+                        responseFromServer = reader.ReadToEnd();
+                    }
+                    catch (IOException)
+                    {
+                        success = false;
+                    }
+                    catch (WebException)
+                    {
+                        success = false;
+                    }
                 }
 
                 if (reader != null)
