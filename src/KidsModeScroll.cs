@@ -143,7 +143,7 @@ public class KidsModeScroll : ScrollListener
 		scroll.RefreshScroll();
 		scroll.RefreshMarker();
 
-		var scrollRect = scroll.GetRectTransform().rect;
+		var scrollRect = scroll.GetRectTransform();
 		
 		// Kills any running container tween so only one transition targets the position.
 		scrollsContainer.DOKill();
@@ -152,9 +152,9 @@ public class KidsModeScroll : ScrollListener
 
         float animationDuration = fast ? KidsModeScroll.SCROLL_CHANGE_TRANSITION_DURATION_FAST : KidsModeScroll.SCROLL_CHANGE_TRANSITION_DURATION_SLOW;
 
-        // Negating the target carousel's rect x brings that carousel into view inside the
+        // Negating the target carousel's anchored x brings that carousel into view inside the
         // container.
-        scrollsContainer.DOAnchorPosX(-scrollRect.position.x, animationDuration).OnComplete(OnTransitionComplete);
+        scrollsContainer.DOAnchorPosX(-scrollRect.anchoredPosition.x, animationDuration).OnComplete(OnTransitionComplete);
 				
 		// Resets the carousel being left, since the index is updated only after this call.
 		GetCurrentScroll().MoveScrollTo(0);
