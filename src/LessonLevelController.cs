@@ -39,10 +39,12 @@ public class LessonLevelController : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// No bounds are applied here; LevelGear clamps the image but not the colour.
+	/// Stops at the top level (6); LevelGear clamps the image but not the colour.
 	/// </summary>
 	public void LevelUp()
 	{
+		if (_effectiveLevel >= 6)
+			return;
 		_effectiveLevel++;
 		Components.LevelUp();
 		Components.UpdateGraphics(_effectiveLevel);
