@@ -18,9 +18,8 @@ public class LocalNotificationManager {
 	}
 
 	public static void AddNotification(string title, string body, int ticks) {
-		// The int is taken as DateTime ticks, 100 ns units from year 1, so small values give a
-		// time long past.
-		DateTime time = new DateTime(ticks);
+		// The int is taken as a delay in ticks, 100 ns units, counted from now.
+		DateTime time = DateTime.Now.AddTicks(ticks);
 		GetInstance ().sendAndroid (title, body, time);
 	}
 
