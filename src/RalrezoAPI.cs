@@ -328,6 +328,7 @@ public class RalrezoAPI {
 	{
 		JSON userInfo = getUserInfoToSend();
 		userInfo[EMAIL] = email;
+		userInfo[PASSWORD] = password;
 		userInfo[FULLNAME] = name;
 		userInfo[ANONYMOUSID] = anonymousID;
 
@@ -370,6 +371,7 @@ public class RalrezoAPI {
 	{
 		JSON userInfo = getUserInfoToSend();
 		userInfo[EMAIL] = email;
+		userInfo[PASSWORD] = password;
 		userInfo[FULLNAME] = name;
 		userInfo[ANONYMOUSID] = anonymousID;
 		JSON jsChild = new JSON ();

@@ -145,7 +145,7 @@ namespace Bravetor.Tests
 			User anonymous = StartApp();
 			string email = NewEmail();
 			Child child = new Child { name = "Ana", age = 4, gender = Child.GenderApi.female, level = 2 };
-			Assert.True(Call(cb => Api.CreateAndLoginUserWithChildren(email, "", "Parent", anonymous.anonymousID, child, cb)).Ok);
+			Assert.True(Call(cb => Api.CreateAndLoginUserWithChildren(email, "secret1", "Parent", anonymous.anonymousID, child, cb)).Ok);
 
 			User user = RalrezoManager.User();
 			Assert.Equal(email, user.email);
@@ -160,6 +160,9 @@ namespace Bravetor.Tests
 			int sessions = server.SessionCount;
 			Assert.True(Call(cb => Api.Logout(cb)).Ok);
 			Assert.Equal(sessions - 1, server.SessionCount);
+			// The password chosen at sign-up logs in.
+			Assert.True(Call(cb => Api.Login(email, "secret1", cb)).Ok);
+			Assert.True(Call(cb => Api.Logout(cb)).Ok);
 
 			Assert.True(Call(cb => Api.EmailExist(email, cb)).Ok);
 			Assert.False(Call(cb => Api.EmailExist(NewEmail(), cb)).Ok);
