@@ -356,8 +356,8 @@ public class RalrezoEventMgr
         JSON eventsData = new JSON();
         if (m_oldEventsQueue.Count > 0)
         {
-            // The array is taken before the queue is drained into m_queueSending, so the payload
-            // and the in-flight copy hold the same events.
+            // The payload is finally taken from m_queueSending, so it holds the same events as the
+            // in-flight copy, including any left there by a failed send.
             eventsData[EVENTS] = m_oldEventsQueue.ToArray();
             while (m_oldEventsQueue.Count > 0)
             {
@@ -372,6 +372,7 @@ public class RalrezoEventMgr
                 m_queueSending.Enqueue(m_queue.Dequeue());
             }
         }
+        eventsData[EVENTS] = m_queueSending.ToArray();
         return eventsData;
     }
 
