@@ -282,10 +282,10 @@ public class RalrezoRequest : IBaseCallback
 
 				System.Net.CookieCollection cookies = ((HttpWebResponse)webResponse).Cookies;
 
-				if(this.m_pHelper != null && cookies != null && !m_bIgnoreReceivedCookies )
+				if(this.m_pHelper != null && cookies != null && cookies.Count > 0 && !m_bIgnoreReceivedCookies )
 				{
 					// Replaces the stored cookies completely with those from this response, unless
-					// this URL is set to ignore received cookies.
+					// the response sets none or this URL is set to ignore received cookies.
 					this.m_pHelper.COOKIES = cookies;
 				}
 				
