@@ -214,6 +214,8 @@ public class RateUsRewardController : MonoBehaviour
         UIMgr.GetInstance().RemoveController<RateUsRewardController>();
         UIMgr.GetInstance().ClosePopup();
 
+        if (OnDestroy != null) OnDestroy();
+
         Events.SendRateUsRewardExit();
     }
 
