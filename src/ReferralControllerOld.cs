@@ -144,6 +144,7 @@ public class ReferralControllerOld : MonoBehaviour
         }
 
         shareSomething = true;
+        AppController.RemoveBack(OnDone);
         closeScreen();
     }
 
@@ -154,6 +155,7 @@ public class ReferralControllerOld : MonoBehaviour
         Application.OpenURL("whatsapp://send?text=" + message);
 
         shareSomething = true;
+        AppController.RemoveBack(OnDone);
         closeScreen();
     }
 
@@ -182,7 +184,7 @@ public class ReferralControllerOld : MonoBehaviour
     }
 
     /// <summary>
-    /// Removes the back handler only on this path. Share-driven closes leave it registered.
+    /// Removes the back handler before closing, as the share-driven closes also do.
     /// </summary>
     public void OnDone()
     {
