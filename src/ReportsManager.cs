@@ -40,6 +40,8 @@ public class ReportsManager : MonoBehaviour {
 
 	void OnApplicationPause( bool paused )
 	{
+		if(loadingData)
+			webDownloaded = false;
 		DestroyWebView();
 	}
 	
@@ -101,6 +103,7 @@ public class ReportsManager : MonoBehaviour {
 			global::Belsadex.Bravetor.Analytics.Events.Reports.SendReportsLoad(source, loadTime.ToString(), "False");
 			loadTime = 0;
 			DestroyWebView();
+			WaitScreen.Hide();
 		}
 		else
 		{
@@ -139,7 +142,8 @@ public class ReportsManager : MonoBehaviour {
 
 	void OnLoadComplete(UniWebView webView, bool success, string errorMessage) 
 	{
-		webDownloaded = success;
+		if(webDownloaded == null)
+			webDownloaded = success;
 
 		if(!success)
 			DebugSystem.LogError("WebView_Load_Error",  "Something wrong in webview loading: " + errorMessage);
