@@ -35,6 +35,7 @@ public class ResourcesMgr : MonoBehaviour {
         #region Coroutine vars
     private Coroutine Co_LoadBundles;
     private int bundlesToLoad;
+    private int loadPass;
         #endregion Coroutine vars
 	
     private void Setup(){
@@ -225,8 +226,9 @@ public class ResourcesMgr : MonoBehaviour {
     }
 
     private IEnumerator IE_LoadBundles(List<Bundle> bundleList, LoadingBundles_End onEnd) {
-        // Each bundle coroutine decrements this when it ends, success or failure, so the wait
-        // below always terminates.
+        // Each bundle coroutine of this pass decrements this when it ends, success or failure, so
+        // the wait below always terminates.
+        loadPass++;
         bundlesToLoad = bundleList.Count;
         for (int i = 0; i < bundleList.Count; ++i) {
             Bundle bundle = bundleList[i];
@@ -237,12 +239,13 @@ public class ResourcesMgr : MonoBehaviour {
             yield return null;
         }
 
-        // Compares the total dictionary size, so bundles loaded earlier also count toward success.
-        bool success = bundles.Count == bundleList.Count;
+        // Every requested group must be present in the dictionary.
+        bool success = bundleList.TrueForAll(delegate (Bundle b) { return bundles.ContainsKey(b.group); });
         onEnd(success);
     }
 
     private IEnumerator IE_LoadBundle(Bundle bundle) {
+        int pass = loadPass;
         string url = string.Empty;
         url = DownloaderMgr.GetInstance().GetFilePath(bundle.GetURL(), true);
 
@@ -263,7 +266,9 @@ public class ResourcesMgr : MonoBehaviour {
         tempBundle = null;
         www.Dispose();
 
-        bundlesToLoad--;
+        if (pass == loadPass) {
+            bundlesToLoad--;
+        }
     }
         #endregion Bundles
 
@@ -291,6 +296,8 @@ public class ResourcesMgr : MonoBehaviour {
         private Action<BatchObject> onEnd;
         private bool canceled;
         private bool hasErrors;
+        private bool starting;
+        private bool endPending;
         #endregion Private members
 
         #region Public methods
@@ -342,6 +349,8 @@ public class ResourcesMgr : MonoBehaviour {
             SubscribeEvents();
 
             hasErrors = false;
+            starting = true;
+            endPending = false;
             for (int i = 0; i < requests.Count; i++) {
                 DownloadRequest req = requests[i];
                 DownloadableObject download = ResourcesMgr.instance.LoadFromURL(req.url, req.type, OnDownloadEnd, onlyDownload);
@@ -350,6 +359,10 @@ public class ResourcesMgr : MonoBehaviour {
                 if (download != null) {
                     downloads.Add(download);
                 }
+            }
+            starting = false;
+            if (endPending && this.onEnd != null && IsDone()) {
+                this.onEnd(this);
             }
         }
 
@@ -484,14 +497,16 @@ public class ResourcesMgr : MonoBehaviour {
         #region Private methods
         private void OnDownloadEnd(DownloadableObject download) {
             if (download != null) {
-                // Reflects only the most recently finished download, not any error from earlier
-                // ones.
-                hasErrors = download.HasErrors();
+                // Stays set once any finished download reports an error.
+                hasErrors = hasErrors || download.HasErrors();
             }
 
-            // onEnd fires once every tracked download is done, which may be on the first callback
-            // if onEnd ran synchronously before the download was added.
-            if (onEnd != null && IsDone()) {
+            // onEnd fires once every tracked download is done; callbacks that run synchronously
+            // during Load are deferred until every request has started.
+            if (starting) {
+                endPending = true;
+            }
+            else if (onEnd != null && IsDone()) {
                 onEnd(this);
             }
         }
