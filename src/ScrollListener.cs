@@ -137,7 +137,7 @@ public class ScrollListener : MonoBehaviour,
     
     public float GetVelocity()
     {
-    	if( m_movement > 0 )
+    	if( m_movement != 0 )
     	{
     		return m_movement;
 		}
