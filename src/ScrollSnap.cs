@@ -213,8 +213,7 @@ public class ScrollSnap : MonoBehaviour, IBeginDragHandler, IEndDragHandler, IDr
     /// <param name="page">The page index.</param>
     public float GetNormalizedValueFromPage(int page)
     {
-        // With 5 pages each page is 0.25 apart, so page 3 lies at 0.75; a single page divides by
-        // zero.
+        // With 5 pages each page is 0.25 apart, so page 3 lies at 0.75; a single page lies at 0.
         return GetItemNormalizedSize() * page;
     }
 
@@ -293,6 +292,9 @@ public class ScrollSnap : MonoBehaviour, IBeginDragHandler, IEndDragHandler, IDr
     /// </summary>
     public float GetItemNormalizedSize()
     {
+        if (pages == 1)
+            return 0;
+
         return GetNormalizedSize() / (pages - 1);
     }
 
