@@ -121,6 +121,7 @@ public class ShakeUI : MonoBehaviour {
             if (Mathf.Abs(vecToSet.z) <= 1f) {
                 vecToSet.z = 0;
                 _time = 0;
+                _totalTime = 0;
                 _previousZ = vecToSet.z;
                 m_state = States.WAIT;
             }
@@ -136,6 +137,7 @@ public class ShakeUI : MonoBehaviour {
             if (Mathf.Abs(vecToSet.z) <= 1f) {
                 vecToSet.z = 0;
                 _time = 0;
+                _totalTime = 0;
                 _previousZ = vecToSet.z;
                 m_state = States.WAIT;
             }
