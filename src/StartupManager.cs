@@ -509,12 +509,12 @@ public class StartupManager : MonoBehaviour
             string[] arrVersions = minimun_version.Split(".".ToCharArray());
             string[] arrVersionApp = app_version.Split(".".ToCharArray());
 
-            // Loops over the minimum version's parts, so the app version needs at least as many
-            // parts or indexing fails. A part that is not a number makes int.Parse throw.
+            // Loops over the minimum version's parts, and an app version part that is missing
+            // counts as zero. A part that is not a number makes int.Parse throw.
             for (int i = 0; i < arrVersions.Length; i++)
             {
                 float actual_version = (float)int.Parse(arrVersions[i]);
-                float app_version_number = (float)int.Parse(arrVersionApp[i]);
+                float app_version_number = i < arrVersionApp.Length ? (float)int.Parse(arrVersionApp[i]) : 0f;
                 if (actual_version > app_version_number)
                 {
                     canContinueWithPlay = false;

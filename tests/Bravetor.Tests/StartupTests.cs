@@ -225,6 +225,14 @@ namespace Bravetor.Tests
 		}
 
 		[Fact]
+		public void MinimumVersionWithOneMorePartThanTheAppsShowsTheDownloadCanvas()
+		{
+			StartupManager startup = StartApp();
+			server.MinimumVersion = ContextAPI.versionCode + ".1";
+			Assert.True(Until(() => startup.downloadVersionCanvas.activeSelf), "download-version canvas");
+		}
+
+		[Fact]
 		public void MinimumVersionAtOrBelowTheAppsGoesOn()
 		{
 			StartApp();
