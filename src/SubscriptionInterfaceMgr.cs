@@ -106,6 +106,8 @@ public class SubscriptionInterfaceMgr : MonoBehaviour
 			m_instance = null;
 		}
 
+		UnsubscribeEvents();
+
 		if (OnDestroy != null)
 		{
 			OnDestroy();
@@ -208,11 +210,13 @@ public class SubscriptionInterfaceMgr : MonoBehaviour
 	public void CloseSubscription()
 	{
 		UnsubscribeEvents();
+		AppController.RemoveBack(OnBackMain);
 		Canvas.enabled = false;
 		ForceProduct = null;
 		UIMgr.GetInstance().ClosePopup();
-		// Throws if the active product info is null at close time.
-		Events.Subscription.SendSubscriptionExit(sourceForEvent, featureForEvent, lessonIdForEvent, SubscriptionData.GetActiveProductInfo().productID, SubscriptionData.GetDefaultProduct(), partnerForEvent, Config.platform.ToString());
+		// Reports an empty product id if the active product info is null at close time.
+		var activeInfo = SubscriptionData.GetActiveProductInfo();
+		Events.Subscription.SendSubscriptionExit(sourceForEvent, featureForEvent, lessonIdForEvent, activeInfo != null ? activeInfo.productID : string.Empty, SubscriptionData.GetDefaultProduct(), partnerForEvent, Config.platform.ToString());
 		if (OnClose != null)
 		{
 			OnClose();
