@@ -122,7 +122,7 @@ public class UtilSound : MonoBehaviour {
                 currentAudio.clip = _soundPlaying.clips[_numCurrentClip];
                 // The last clip adds no gap after it.
                 _timeNextSound = currentAudio.clip.length
-                    + (_soundPlaying.clips.Length == _numCurrentClip + 1 ? 0 : _soundPlaying.soundOffset[_numCurrentClip - 1]);
+                    + (_soundPlaying.clips.Length == _numCurrentClip + 1 ? 0 : _soundPlaying.soundOffset[_numCurrentClip]);
                 currentAudio.Play();
             }
             else
