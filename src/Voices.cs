@@ -87,7 +87,8 @@ public class Voices : MonoBehaviour{
     
     void OnDestroy()
     {
-        instance = null;
+        if (instance == this)
+            instance = null;
     }
 
     public static AudioClip loadVoice(string voiceName, string format = ".wav")
