@@ -42,6 +42,7 @@ public class YoutubeVideoCtlr : MonoBehaviour {
 	
 	private void OnWebviewClose()
 	{
+		AppController.RemoveBack(OnBackPressed);
 		Exit();
 	}
 
