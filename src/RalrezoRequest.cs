@@ -355,7 +355,20 @@ public class RalrezoRequest : IBaseCallback
 			if( responseStream != null )
 			{
 				reader = new System.IO.StreamReader(responseStream);
-				m_responseFromServer = reader.ReadToEnd();	
+				try
+				{
+					m_responseFromServer = reader.ReadToEnd();
+				}
+				catch (IOException)
+				{
+					m_responseFromServer = "{\"mcode\":[999]}";
+					Success = false;
+				}
+				catch (WebException)
+				{
+					m_responseFromServer = "{\"mcode\":[999]}";
+					Success = false;
+				}
 			}
 
 			if( reader != null )
