@@ -54,7 +54,7 @@ namespace Belsadex.Bravetor.Lessons
 				{
 					if(hit.collider.tag == acceptedTags[ i ] && Input.GetMouseButtonDown(0) )
 					{
-						offset = (Vector2)hit.collider.gameObject.transform.position - (Vector2)transform.InverseTransformPoint(hit.point);
+						offset = (Vector2)hit.collider.gameObject.transform.position - hit.point;
 						objectDrag = hit.collider.gameObject;
 						objectDragRigidbody = objectDrag.GetComponent<Rigidbody2D>();
 						// Accepted objects must carry a Rigidbody2D.

@@ -71,9 +71,9 @@ namespace Belsadex.Bravetor.Lessons.L10
 
 				if(Input.GetMouseButtonDown(0))
 				{
-					// offset is the object's position minus the hit point in this object's local
-					// space; moveCloth adds it so the grab point follows the pointer.
-					offset   = (Vector2) hit.collider.gameObject.transform.position - (Vector2) transform.InverseTransformPoint(hit.point);
+					// offset is the object's position minus the hit point in world space;
+					// moveCloth adds it so the grab point follows the pointer.
+					offset   = (Vector2) hit.collider.gameObject.transform.position - hit.point;
 					checkCollider(hit.collider.gameObject);
 				}
 
@@ -86,7 +86,7 @@ namespace Belsadex.Bravetor.Lessons.L10
 						return;
 					}
 
-					offset   = (Vector2) hit.collider.gameObject.transform.position - (Vector2) transform.InverseTransformPoint(hit.point);
+					offset   = (Vector2) hit.collider.gameObject.transform.position - hit.point;
 					checkCloth(hit.collider.gameObject);
 				}
 			}

@@ -82,8 +82,8 @@ namespace Belsadex.Bravetor.Lessons.L12
 				if (Input.GetMouseButtonDown(0)) 
 				{
 					// offset is added to the drag target in moveObjects. It is the hit object's
-					// position minus the hit point in this transform's local space.
-					offset = (Vector2)hit.collider.gameObject.transform.position - (Vector2)transform.InverseTransformPoint(hit.point);
+					// position minus the hit point in world space.
+					offset = (Vector2)hit.collider.gameObject.transform.position - hit.point;
 					
 					checkCollider(hit.collider.gameObject);
 				}
@@ -97,7 +97,7 @@ namespace Belsadex.Bravetor.Lessons.L12
 						return;
 					}
 					
-					offset = (Vector2)hit.collider.gameObject.transform.position - (Vector2)transform.InverseTransformPoint(hit.point);
+					offset = (Vector2)hit.collider.gameObject.transform.position - hit.point;
 					
 					checkObjects(hit.collider.gameObject);
 				}

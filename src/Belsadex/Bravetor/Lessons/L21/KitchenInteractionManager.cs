@@ -99,9 +99,9 @@ namespace Belsadex.Bravetor.Lessons.L21
                 }
                 if (Input.GetMouseButtonDown(0))
                 {
-                    // The offset is the object's world position minus the hit point converted into
-                    // this transform's local space.
-                    offset = hit.collider.gameObject.transform.position - transform.InverseTransformPoint(hit.point);
+                    // The offset is the object's world position minus the hit point, both in world
+                    // space.
+                    offset = (Vector2)hit.collider.gameObject.transform.position - hit.point;
                     CheckCollider(hit.collider.gameObject);
                 }
                 if (Input.GetMouseButton(0))
@@ -112,7 +112,7 @@ namespace Belsadex.Bravetor.Lessons.L21
                     {
                         return;
                     }
-                    offset = hit.collider.gameObject.transform.position - transform.InverseTransformPoint(hit.point);
+                    offset = (Vector2)hit.collider.gameObject.transform.position - hit.point;
                     CheckFood(hit.collider.gameObject);
                 }
             }

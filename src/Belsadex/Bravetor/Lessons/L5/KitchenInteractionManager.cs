@@ -113,9 +113,9 @@ namespace Belsadex.Bravetor.Lessons.L5
                     return;
                 if (Input.GetMouseButtonDown(0))
                 {
-                    // The hit object's position minus the hit point in this object's local space.
+                    // The hit object's position minus the hit point in world space.
                     // moveFood adds it so the food keeps its grab point.
-                    offset = (Vector2) hit.collider.gameObject.transform.position - (Vector2) transform.InverseTransformPoint(hit.point);
+                    offset = (Vector2) hit.collider.gameObject.transform.position - hit.point;
                     checkCollider(hit.collider.gameObject);
                 }
 
@@ -126,7 +126,7 @@ namespace Belsadex.Bravetor.Lessons.L5
                     // With canMove off, objects can still be pressed but food cannot be picked up.
                     if (!canMove)
                         return;
-                    offset = (Vector2)hit.collider.gameObject.transform.position - (Vector2)transform.InverseTransformPoint(hit.point);
+                    offset = (Vector2)hit.collider.gameObject.transform.position - hit.point;
                     checkFood(hit.collider.gameObject);
                 }
             }

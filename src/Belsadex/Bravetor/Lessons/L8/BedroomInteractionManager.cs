@@ -75,7 +75,7 @@ namespace Belsadex.Bravetor.Lessons.L8
 				// draggable objects every frame.
 				if(Input.GetMouseButtonDown (0))
 				{
-					offset = (Vector2)hit.collider.gameObject.transform.position - (Vector2)transform.InverseTransformPoint(hit.point);
+					offset = (Vector2)hit.collider.gameObject.transform.position - hit.point;
 					checkCollider(hit.collider.gameObject);
 				}
 
@@ -85,7 +85,7 @@ namespace Belsadex.Bravetor.Lessons.L8
 					{
 						return;
 					}
-					offset = (Vector2)hit.collider.gameObject.transform.position - (Vector2)transform.InverseTransformPoint(hit.point);
+					offset = (Vector2)hit.collider.gameObject.transform.position - hit.point;
 					checkObjects(hit.collider.gameObject);
 				}
 
