@@ -221,6 +221,8 @@ namespace Belsadex.Bravetor.Lessons.L10
 
 			maskColors  = maskTex.GetPixels(0,0,256,256);
 			checkColors = checkTex.GetPixels(0,0,256,256);
+			Destroy(maskTex);
+			Destroy(checkTex);
 
 			for (int i = 0; i < maskColors.Length; i++)
 			{
