@@ -12,7 +12,7 @@ using Xunit;
 namespace Bravetor.Tests
 {
 	/// <summary>
-	/// Issue 11: playing an activity. Each run starts the app as the player does, signed in, in the home
+	/// Playing an activity. Each run starts the app as the player does, signed in, in the home
 	/// scene, then downloads or enters an activity as the home list does (ActivityInterface.Download,
 	/// ActivityInterface.EnterActivity).
 	/// </summary>

@@ -6,7 +6,7 @@ using Xunit;
 namespace Bravetor.Tests
 {
 	/// <summary>
-	/// Issue 16, job 5: the audio engine as the lessons use it (clips from the voices and sounds bundles the
+	/// The audio engine as the lessons use it (clips from the voices and sounds bundles the
 	/// loading screen hands over), and the voice language chosen on the first run.
 	/// </summary>
 	[Collection("engine")]

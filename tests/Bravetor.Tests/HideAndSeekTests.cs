@@ -13,7 +13,7 @@ using Xunit;
 namespace Bravetor.Tests
 {
 	/// <summary>
-	/// Issue 14: the hide-and-seek worlds. Each run signs up, enters the world's activity from the home
+	/// The hide-and-seek worlds. Each run signs up, enters the world's activity from the home
 	/// scene, and plays its scene as the player builds it with typed taps: one piece of scenery, one
 	/// wrong animal, then the asked animal five times to the end of the lesson and back home.
 	/// </summary>

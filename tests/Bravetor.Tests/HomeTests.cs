@@ -11,7 +11,7 @@ using Xunit;
 namespace Bravetor.Tests
 {
 	/// <summary>
-	/// Issue 9: the home scenes as the player builds them, for a returning user (signed up on a first
+	/// The home scenes as the player builds them, for a returning user (signed up on a first
 	/// run, then started again), driven with the player's typed commands.
 	/// </summary>
 	[Collection("engine")]

@@ -15,7 +15,7 @@ using Xunit;
 namespace Bravetor.Tests
 {
 	/// <summary>
-	/// Issue 16: the classroom (L19) and the other MF lessons (L18 animals, L20 puzzle belt), entered from the home scene as a tap does, through the loading screen,
+	/// The classroom (L19) and the other MF lessons (L18 animals, L20 puzzle belt), entered from the home scene as a tap does, through the loading screen,
 	/// into the scene the player builds, played with typed commands.
 	/// </summary>
 	[Collection("engine")]

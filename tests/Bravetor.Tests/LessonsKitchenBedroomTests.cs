@@ -13,7 +13,7 @@ using L21 = Belsadex.Bravetor.Lessons.L21;
 namespace Bravetor.Tests
 {
 	/// <summary>
-	/// Issue 13: the kitchen (L5) and bedroom (L8) lessons, entered from the home scene as a tap does,
+	/// The kitchen (L5) and bedroom (L8) lessons, entered from the home scene as a tap does,
 	/// through the loading screen, into the scene the player builds, played with typed commands.
 	/// </summary>
 	[Collection("engine")]

@@ -16,7 +16,7 @@ using Xunit;
 namespace Bravetor.Tests
 {
 	/// <summary>
-	/// Issue 12: lessons L1 to L4, each entered from the home scene as a tap does (download, loading
+	/// Lessons L1 to L4, each entered from the home scene as a tap does (download, loading
 	/// screen, the lesson scene the player builds), played with typed commands to FinishLesson and back
 	/// home, with one wrong answer on the way.
 	/// </summary>

@@ -9,7 +9,7 @@ using Xunit;
 namespace Bravetor.Tests
 {
 	/// <summary>
-	/// Issue 15: the laundry (L10, L22) and bathroom (L12) lessons, entered from the home scene as a tap
+	/// The laundry (L10, L22) and bathroom (L12) lessons, entered from the home scene as a tap
 	/// does, through the loading screen, into the scene the player builds, played with typed commands.
 	/// </summary>
 	[Collection("engine")]

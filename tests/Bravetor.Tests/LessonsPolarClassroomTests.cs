@@ -12,7 +12,7 @@ using Xunit;
 namespace Bravetor.Tests
 {
 	/// <summary>
-	/// Issue 16: the polar babies (L11), classroom (L19) and MF lessons, entered from the home scene as a
+	/// The polar babies (L11), classroom (L19) and MF lessons, entered from the home scene as a
 	/// tap does, through the loading screen, into the scene the player builds, played with typed commands.
 	/// </summary>
 	[Collection("engine")]

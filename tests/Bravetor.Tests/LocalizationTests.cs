@@ -11,7 +11,7 @@ using Xunit;
 namespace Bravetor.Tests
 {
 	/// <summary>
-	/// Issue 10, jobs 6 and 7: texts by key with their fallbacks, the language from the device or the
+	/// Texts by key with their fallbacks, the language from the device or the
 	/// saved choice, the Thai fonts; the debug panel of the first scene (only with showDebugMode in
 	/// AutomatizerData), whose language page reloads the translations and refreshes the UILocalization texts.
 	/// </summary>

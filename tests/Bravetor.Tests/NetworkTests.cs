@@ -12,7 +12,7 @@ using AppEvents = Belsadex.Bravetor.Analytics.Events;
 namespace Bravetor.Tests
 {
 	/// <summary>
-	/// Issue 3: the app's server API through RalrezoAPI, RalrezoManager, RalrezoEventMgr and the JSON
+	/// The app's server API through RalrezoAPI, RalrezoManager, RalrezoEventMgr and the JSON
 	/// readers, against the backend stand-in (one server for the run: BackendFixture).
 	/// </summary>
 	[Collection("engine")]

@@ -13,7 +13,7 @@ using Xunit;
 namespace Bravetor.Tests
 {
 	/// <summary>
-	/// Issue 8: the onboarding, as the player builds it (FirstScene, then OnBoardingScene when the app loads
+	/// The onboarding, as the player builds it (FirstScene, then OnBoardingScene when the app loads
 	/// "OnBoarding"), driven with the player's typed commands.
 	/// </summary>
 	[Collection("engine")]

@@ -13,7 +13,7 @@ using Xunit;
 namespace Bravetor.Tests
 {
 	/// <summary>
-	/// Issue 10, jobs 1-5: the parents area, the disk manager, the popups it opens, referral, push and deep
+	/// The parents area, the disk manager, the popups it opens, referral, push and deep
 	/// links. The app is started as the player starts it, a user signs up and the app is relaunched to its
 	/// kids mode, passes the gate to the educators home, and opens the parents area (or the disk manager)
 	/// with its button; the player's builders make the scenes and the user taps through them with typed commands.

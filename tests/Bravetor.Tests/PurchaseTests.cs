@@ -11,7 +11,7 @@ using Xunit;
 namespace Bravetor.Tests
 {
 	/// <summary>
-	/// Issue 4: the paywall, buying on Google Play and Amazon, restoring purchases and Galrotro
+	/// The paywall, buying on Google Play and Amazon, restoring purchases and Galrotro
 	/// carrier billing, through RalrezoIAP, the store classes and the paywall prefab.
 	/// </summary>
 	[Collection("engine")]
@@ -193,7 +193,7 @@ namespace Bravetor.Tests
 			Assert.Empty(iap.pendingReceipts);
 		}
 
-		/// <summary>Issue 27: "too expensive" opens the offer paywall with the offer's prices; its buy is answered unpaid.</summary>
+		/// <summary>"too expensive" opens the offer paywall with the offer's prices; its buy is answered unpaid.</summary>
 		[Fact]
 		public void TooExpensiveOpensTheOfferPaywallWhoseBuyIsAnsweredUnpaid()
 		{

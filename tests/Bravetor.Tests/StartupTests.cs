@@ -13,7 +13,7 @@ using Xunit;
 namespace Bravetor.Tests
 {
 	/// <summary>
-	/// Issue 5: the start. Each launch is the player's: FirstScene.Build, then the engine loop through
+	/// The start. Each launch is the player's: FirstScene.Build, then the engine loop through
 	/// StartupManager until the app loads its next scene.
 	/// </summary>
 	[Collection("engine")]

@@ -9,7 +9,7 @@ using Xunit;
 namespace Bravetor.Tests
 {
 	/// <summary>
-	/// Issue 16 job 4: the traceable activity entered from the home scene, through the loading screen,
+	/// The traceable activity entered from the home scene, through the loading screen,
 	/// into the scene the player builds; the letter is traced, then touched to its end or left idle.
 	/// </summary>
 	[Collection("engine")]
