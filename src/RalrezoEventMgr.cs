@@ -148,48 +148,48 @@ public class RalrezoEventMgr
         JSON data = new JSON();
         data[DATA] = parameters;
 
-        JSON object1 = new JSON();
+        JSON eventJson = new JSON();
         User user = RalrezoManager.GetInstance().user;
 
-        object1[NAME] = name;
-        object1[GAME] = ContextAPI.game;
-        object1[TIMESTAMP] = ExtendedMethods.GetUnixTimestamp(ExtendedMethods.TimeMeasure.Second, true);
-        object1[DATA] = data.serialized;
-		object1[IDFA] = ContextAPI.idfa;
-		object1[IDFV] = ContextAPI.idfv;
+        eventJson[NAME] = name;
+        eventJson[GAME] = ContextAPI.game;
+        eventJson[TIMESTAMP] = ExtendedMethods.GetUnixTimestamp(ExtendedMethods.TimeMeasure.Second, true);
+        eventJson[DATA] = data.serialized;
+		eventJson[IDFA] = ContextAPI.idfa;
+		eventJson[IDFV] = ContextAPI.idfv;
 
-        object1[PLATFORM] = Belsadex.Bravetor.Analytics.Utils.GetPlatform();
-        object1[APPVERSION] = ContextAPI.versionCode;
-        object1[LANGUAGEVERSION] = Localization.version;
-        object1[CONFIGVERSION] = ConfigJSONReader.Version;
+        eventJson[PLATFORM] = Belsadex.Bravetor.Analytics.Utils.GetPlatform();
+        eventJson[APPVERSION] = ContextAPI.versionCode;
+        eventJson[LANGUAGEVERSION] = Localization.version;
+        eventJson[CONFIGVERSION] = ConfigJSONReader.Version;
 
-        object1[EXPERIMENT] = user.ExperimentID;
-        object1[COHORT] = user.cohort;
-        object1[SESSION] = user.sessionID;
+        eventJson[EXPERIMENT] = user.ExperimentID;
+        eventJson[COHORT] = user.cohort;
+        eventJson[SESSION] = user.sessionID;
         // Position records the counter before the increment, so the first event after
         // resetPositionEvent carries 1.
-        object1[POSITION] = m_position;
+        eventJson[POSITION] = m_position;
 
         if (incPosition) m_position++;
 
         // Exactly one identity field is set: anonymous_id for anonymous users, user_id otherwise.
         if (user.anonym)
         {
-            object1[ANONYMOUSID] = user.anonymousID;
+            eventJson[ANONYMOUSID] = user.anonymousID;
         }
         else
         {
-            object1[USERID] = user.id;
+            eventJson[USERID] = user.id;
         }
 
         if (user.hasChildren())
         {
-            object1[CHILDID] = user.getCurrentChild().id;
+            eventJson[CHILDID] = user.getCurrentChild().id;
         }
 
-        object1[CONTEXT] = GetContext().serialized;
+        eventJson[CONTEXT] = GetContext().serialized;
 
-        return object1;
+        return eventJson;
     }
 
     public static void EnqueueEvent(string name, Dictionary<string, object> parameters, bool incPosition)
