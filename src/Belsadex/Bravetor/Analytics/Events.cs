@@ -45,8 +45,8 @@ namespace Belsadex.Bravetor.Analytics
         //[NTF005] SendLessonPlay Event
         public static void SendLessonPlay(string time, string childLevel, string completed, string totalObjectives, string loadingTime, string lesson, string lessonLoaded, Hashtable info)
         {
-            JSON er = CreateLessonPlay(time, childLevel, completed, totalObjectives, loadingTime, lesson, lessonLoaded, info);
-            SendEvent(er);
+            JSON lessonPlay = CreateLessonPlay(time, childLevel, completed, totalObjectives, loadingTime, lesson, lessonLoaded, info);
+            SendEvent(lessonPlay);
         }
 
         /// <summary>
