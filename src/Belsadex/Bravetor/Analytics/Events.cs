@@ -69,8 +69,7 @@ namespace Belsadex.Bravetor.Analytics
             dict.Add(Events.Parameter.Lesson_Loaded.ToString().ToLower(), lessonLoaded);
 
             // incPosition is always true for this event.
-            JSON er = RalrezoEventMgr.CreateEventJSON(Name.Lesson_Play.ToString().ToLower(), dict, true);
-            return er;
+            return RalrezoEventMgr.CreateEventJSON(Name.Lesson_Play.ToString().ToLower(), dict, true);
         }
 
         //[NTF007] Debug something
@@ -220,8 +219,7 @@ namespace Belsadex.Bravetor.Analytics
 
             // The name is lowercased again here, so direct callers of CreateEvent get the same
             // casing as the SendEvent overloads.
-            JSON er = RalrezoEventMgr.CreateEventJSON(name.ToLower(), parameters, incPosition);
-            return er;
+            return RalrezoEventMgr.CreateEventJSON(name.ToLower(), parameters, incPosition);
         }
 
         /// <summary>
