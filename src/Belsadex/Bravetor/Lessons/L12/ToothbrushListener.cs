@@ -98,8 +98,8 @@ namespace Belsadex.Bravetor.Lessons.L12
 
                     if (bubblesParticle)
                     {
-                        var emise = bubblesParticle.emission;
-                        emise.enabled = true;
+                        var emission = bubblesParticle.emission;
+                        emission.enabled = true;
                     }
                 }
 
@@ -107,8 +107,8 @@ namespace Belsadex.Bravetor.Lessons.L12
                 // animation. None of this runs while glassListener reports drinking.
                 if (mouseMove == Vector2.zero && bubblesParticle != null && !bathroomManager.glassListener.drinking)
                 {
-                    var emise = bubblesParticle.emission;
-                    emise.enabled = false;
+                    var emission = bubblesParticle.emission;
+                    emission.enabled = false;
 
                     AudioEngine.StopSound("tooth");
                     bathroomManager.characterSetup.animator.speed = 0f;
@@ -118,8 +118,8 @@ namespace Belsadex.Bravetor.Lessons.L12
             // Runs every frame while the brush is off the mouth, but only once bubbles exist.
             if (!brushing && bubblesParticle != null && !bathroomManager.glassListener.drinking)
             {
-                var emise = bubblesParticle.emission;
-                emise.enabled = false;
+                var emission = bubblesParticle.emission;
+                emission.enabled = false;
 
                 AudioEngine.StopSound("tooth");
                 // The animator is frozen only while layer 0 is in a state tagged "Brushing"; other
