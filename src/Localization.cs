@@ -254,8 +254,8 @@ public class Localization : MonoBehaviour
         // A key with a single "product" segment has no index 1, so the fallback throws.
         if (key.Split('.')[0] == "product")
         {
-            string[] keyslipt = key.Split('.');
-            string fallBack = keyslipt[0] + '.' + keyslipt[1];
+            string[] keyParts = key.Split('.');
+            string fallBack = keyParts[0] + '.' + keyParts[1];
             key = key.Replace(fallBack, "product.default");
 
         }
