@@ -45,9 +45,9 @@ namespace Belsadex.Bravetor.Lessons.L10
 			laundryManager.laundryInteractionManager.EnableInteraction();
 			laundryManager.laundryWashingMachineManager.CanTend();
 			laundryManager.laundryPinRopeManager.leftClothesPin--;
-			for (int num = 0; num < pins.Length; num++)
+			for (int i = 0; i < pins.Length; i++)
 			{
-				laundryManager.laundryPinRopeManager.pins.Remove(pins[num]);
+				laundryManager.laundryPinRopeManager.pins.Remove(pins[i]);
 			}
 			adjustToPin(collider.gameObject);
 			laundryManager.laundryPinRopeManager.clothsToPin--;
@@ -70,17 +70,17 @@ namespace Belsadex.Bravetor.Lessons.L10
 			// The pins draw at 12 and the cloth at 10, so the pins always show in front of the
 			// cloth.
 			clothToPin.GetComponent<Renderer>().sortingOrder = 10;
-			for (int num = 0; num < pins.Length; num++)
+			for (int i = 0; i < pins.Length; i++)
 			{
-				pins[num].GetComponent<Renderer>().sortingOrder = 12;
+				pins[i].GetComponent<Renderer>().sortingOrder = 12;
 			}
 			// The match is by GameObject name, and the last match wins. With no match,
 			// clothTransform keeps its earlier value.
-			for (int num2 = 0; num2 < clothsPosition.Length; num2++)
+			for (int i = 0; i < clothsPosition.Length; i++)
 			{
-				if (clothToPin.name == clothsPosition[num2].name)
+				if (clothToPin.name == clothsPosition[i].name)
 				{
-					clothTransform = clothsPosition[num2].transform;
+					clothTransform = clothsPosition[i].transform;
 				}
 			}
 			// Every listed cloth kind gets the same placement. A kind not listed stays where it
