@@ -28,12 +28,12 @@ namespace Belsadex.Bravetor.Lessons.L10
 			{
 				return;
 			}
-			GameObject gameObject = laundryManager.laundryInteractionManager.objectTouched;
-			for (int num = 0; num < clothsTriggering.Count; num++)
+			GameObject touchedObject = laundryManager.laundryInteractionManager.objectTouched;
+			for (int i = 0; i < clothsTriggering.Count; i++)
 			{
 				// 10.16 is a world-space radius around centerWashingMachine. The release point
 				// must be inside it.
-				if (!(gameObject != clothsTriggering[num]) && Vector3.Distance(Camera.main.ScreenToWorldPoint(Input.mousePosition), centerWashingMachine.transform.position) < 10.16f)
+				if (!(touchedObject != clothsTriggering[i]) && Vector3.Distance(Camera.main.ScreenToWorldPoint(Input.mousePosition), centerWashingMachine.transform.position) < 10.16f)
 				{
 					triggering = false;
 					// Making the item kinematic and clearing objectTouched hands it over from
@@ -63,12 +63,12 @@ namespace Belsadex.Bravetor.Lessons.L10
 					}
 					// Soap closes the door and enables washing. StopAllCoroutines cancels a
 					// pending soapVoice before the machine voice is queued.
-					if (gameObject.tag == "LaundrySoap")
+					if (touchedObject.tag == "LaundrySoap")
 					{
-						gameObject.GetComponent<SpriteRenderer>().sortingOrder = 99;
+						touchedObject.GetComponent<SpriteRenderer>().sortingOrder = 99;
 						// Clearing the local stops later loop iterations from matching this item
 						// again.
-						gameObject = null;
+						touchedObject = null;
 						laundryManager.laundryWashingMachineManager.soapEntered = true;
 						laundryManager.laundryWashingMachineManager.CloseDoor();
 						laundryManager.laundryWashingMachineManager.StopBlink();
@@ -175,21 +175,21 @@ namespace Belsadex.Bravetor.Lessons.L10
 			{
 				return;
 			}
-			for (int num = 0; num < clothsToAdjust.Count; num++)
+			for (int i = 0; i < clothsToAdjust.Count; i++)
 			{
 				if (triggering)
 				{
-					for (int num2 = 0; num2 < clothsTriggering.Count; num2++)
+					for (int j = 0; j < clothsTriggering.Count; j++)
 					{
 						if (!clothsTriggering.Contains(laundryManager.laundryInteractionManager.objectTouched))
 						{
-							clothsToAdjust[num].transform.localScale = Vector3.Lerp(clothsToAdjust[num].transform.localScale, new Vector3(0.7f, 0.7f, 1f), Time.deltaTime * 4f);
+							clothsToAdjust[i].transform.localScale = Vector3.Lerp(clothsToAdjust[i].transform.localScale, new Vector3(0.7f, 0.7f, 1f), Time.deltaTime * 4f);
 						}
 					}
 				}
 				else
 				{
-					clothsToAdjust[num].transform.localScale = Vector3.Lerp(clothsToAdjust[num].transform.localScale, new Vector3(0.7f, 0.7f, 1f), Time.deltaTime * 4f);
+					clothsToAdjust[i].transform.localScale = Vector3.Lerp(clothsToAdjust[i].transform.localScale, new Vector3(0.7f, 0.7f, 1f), Time.deltaTime * 4f);
 				}
 			}
 		}
