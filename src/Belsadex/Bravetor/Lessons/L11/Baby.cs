@@ -15,10 +15,10 @@ namespace Belsadex.Bravetor.Lessons.L11
 		{
 			gravity.y = -9.8f;
 			_specificGravity = GetComponent<SpecificGravity2D>();
-			MeshFilter component = GetComponentInChildren<Animator>().transform.GetComponent<MeshFilter>();
-			if (component)
+			MeshFilter meshFilter = GetComponentInChildren<Animator>().transform.GetComponent<MeshFilter>();
+			if (meshFilter)
 			{
-				component.mesh.bounds = new Bounds(Vector3.zero, new Vector3(100f, 100f, 100f));
+				meshFilter.mesh.bounds = new Bounds(Vector3.zero, new Vector3(100f, 100f, 100f));
 			}
 		}
 
@@ -71,11 +71,11 @@ namespace Belsadex.Bravetor.Lessons.L11
 		/// </summary>
 		private void updateGravity()
 		{
-			float num = transform.position.x - 0.27f;
-			if (Mathf.Abs(num) > 2f || GetComponent<Rigidbody2D>().velocity.magnitude > 1f)
+			float offset = transform.position.x - 0.27f;
+			if (Mathf.Abs(offset) > 2f || GetComponent<Rigidbody2D>().velocity.magnitude > 1f)
 			{
 				gravity.x = 0f;
-				if (Mathf.Abs(num) > 3f)
+				if (Mathf.Abs(offset) > 3f)
 				{
 					movingState = false;
 					StartCoroutine(checkSide());
@@ -92,9 +92,9 @@ namespace Belsadex.Bravetor.Lessons.L11
 				{
 					gravity.x = -10f;
 				}
-				float num2 = Mathf.Abs(num);
-				num = (Mathf.Pow(1f + num2, 0.75f) - 1f) * (float)((num >= 0f) ? 1 : -1);
-				gravity.x -= num * 8f;
+				float distance = Mathf.Abs(offset);
+				float pull = (Mathf.Pow(1f + distance, 0.75f) - 1f) * (float)((offset >= 0f) ? 1 : -1);
+				gravity.x -= pull * 8f;
 			}
 			_specificGravity.gravity = gravity;
 		}
