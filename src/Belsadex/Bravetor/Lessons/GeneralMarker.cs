@@ -9,14 +9,14 @@ namespace Belsadex.Bravetor.Lessons
 		public float elementsSeparation = 1.25f;
 		public SpriteRenderer[] elements;
 		public bool randomPositions = true;
-		private int NUM_ELEMENTS;
+		private int elementCount;
         public GeneralMarker ()
         {
         }
 
 		private void Awake()
 		{
-			this.NUM_ELEMENTS = this.elements.Length;
+			this.elementCount = this.elements.Length;
 			if (this.randomPositions)
 			{
 				this.setRandomPositions();
@@ -24,12 +24,12 @@ namespace Belsadex.Bravetor.Lessons
 		}
 		private void setRandomPositions()
 		{
-			for (int i = 0; i < this.NUM_ELEMENTS; i++)
+			for (int i = 0; i < this.elementCount; i++)
 			{
-				int noRepeatRandomInt = Util.getNoRepeatRandomInt(this.NUM_ELEMENTS, i == 0);
+				int noRepeatRandomInt = Util.getNoRepeatRandomInt(this.elementCount, i == 0);
 				// Slot k of N sits at separation × (k − N/2 + 0.5), which centres the row. With N
 				// = 5 and 1.25 separation, the slots are -2.5, -1.25, 0, 1.25 and 2.5.
-				this.elements[i].transform.localPosition = new Vector3(this.elementsSeparation * ((float)noRepeatRandomInt - (float)this.NUM_ELEMENTS / 2f + 0.5f), 0f, 0f);
+				this.elements[i].transform.localPosition = new Vector3(this.elementsSeparation * ((float)noRepeatRandomInt - (float)this.elementCount / 2f + 0.5f), 0f, 0f);
 			}
 		}
 		/// <summary>
@@ -39,21 +39,21 @@ namespace Belsadex.Bravetor.Lessons
 		public void updateMarker(int currentElement, int[] elementOrder = null)
 		{
 			Color color = new Color(1f, 1f, 1f, 0.3f);
-			for (int i = 0; i < this.NUM_ELEMENTS; i++)
+			for (int i = 0; i < this.elementCount; i++)
 			{
-				bool flag = false;
+				bool lit = false;
 				if (elementOrder == null)
 				{
-					flag = (i < currentElement);
+					lit = (i < currentElement);
 				}
 				else
 				{
-					for (int j = 0; j < currentElement && !flag; j++)
+					for (int j = 0; j < currentElement && !lit; j++)
 					{
-						flag = (elementOrder[j] == i);
+						lit = (elementOrder[j] == i);
 					}
 				}
-				this.elements[i].color = ((!flag) ? color : Color.white);
+				this.elements[i].color = ((!lit) ? color : Color.white);
 			}
 		}
 		public Vector3 getInstrumentPos(int type)
@@ -62,27 +62,27 @@ namespace Belsadex.Bravetor.Lessons
 		}
 		public int[] generateRandomElementOrder()
 		{
-			int[] array = new int[this.NUM_ELEMENTS];
-			for (int i = 0; i < this.NUM_ELEMENTS; i++)
+			int[] order = new int[this.elementCount];
+			for (int i = 0; i < this.elementCount; i++)
 			{
-				array[i] = Util.getNoRepeatRandomInt(this.NUM_ELEMENTS, i == 0);
+				order[i] = Util.getNoRepeatRandomInt(this.elementCount, i == 0);
 			}
-			return array;
+			return order;
 		}
 		public int getRandomOtherElement(int current, int[] order)
 		{
 			int result;
 			// For the last element, this picks any index except order[current], so it needs at
 			// least two elements. Otherwise it picks from order's later entries.
-			if (current == this.NUM_ELEMENTS - 1)
+			if (current == this.elementCount - 1)
 			{
-				for (result = UnityEngine.Random.Range(0, this.NUM_ELEMENTS); result == order[current]; result = UnityEngine.Random.Range(0, this.NUM_ELEMENTS))
+				for (result = UnityEngine.Random.Range(0, this.elementCount); result == order[current]; result = UnityEngine.Random.Range(0, this.elementCount))
 				{
 				}
 			}
 			else
 			{
-				result = order[UnityEngine.Random.Range(current + 1, this.NUM_ELEMENTS)];
+				result = order[UnityEngine.Random.Range(current + 1, this.elementCount)];
 			}
 			return result;
 		}
