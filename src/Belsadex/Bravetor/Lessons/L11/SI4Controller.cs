@@ -41,7 +41,7 @@ namespace Belsadex.Bravetor.Lessons.L11
 
         public const float TIME_BETWEEN_SOUNDS = 0.3f;
 
-        private float ANIMALS_DISTANCE = 5;
+        private float animalsDistance = 5;
         private const float ANIMALS_APPEAR_DISTANCE = 12;
 
         private const float WAIT_BILLY_APPEAR = 0.75f;
@@ -91,7 +91,7 @@ namespace Belsadex.Bravetor.Lessons.L11
 
             // Replaces the field default of 5. With orthographicSize 5 and ASPECT_RATIO 1.6, this
             // gives 5 * 1.6 / 2 + 1.2 = 5.2 units from centre.
-            ANIMALS_DISTANCE = Camera.main.orthographicSize * Common.ASPECT_RATIO / 2 + 1.2f;
+            animalsDistance = Camera.main.orthographicSize * Common.ASPECT_RATIO / 2 + 1.2f;
 
             _bobbyAnimator = bobby.GetComponentInChildren<Animator>();
 
@@ -238,11 +238,11 @@ namespace Belsadex.Bravetor.Lessons.L11
             // The bare name is later used to load the bubble icon in OnBobbyFinishMove.
             animal.name = animal.name.Replace("(Clone)", string.Empty);
             Vector3 point1 = animal.transform.position;
-            // Parents slide in from 12 units out to ANIMALS_DISTANCE, both shifted by
+            // Parents slide in from 12 units out to animalsDistance, both shifted by
             // CENTER_OFFSET. On the right with a distance of 5.2, that is 12.27 to 5.47.
             point1.x = ((atRight ? 1 : -1) * ANIMALS_APPEAR_DISTANCE) + CENTER_OFFSET;
             Vector3 point2 = point1;
-            point2.x = (atRight ? ANIMALS_DISTANCE : -ANIMALS_DISTANCE) + CENTER_OFFSET;
+            point2.x = (atRight ? animalsDistance : -animalsDistance) + CENTER_OFFSET;
             animal.GetComponent<LinearMovement>().startMovement(point1, point2, 3f, true);
             if (atRight) rightAnimal = animal;
             else leftAnimal = animal;
