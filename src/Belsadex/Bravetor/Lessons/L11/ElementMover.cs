@@ -123,32 +123,32 @@ namespace Belsadex.Bravetor.Lessons.L11
 		
 			Vector3 mousePosition = Camera.main.ScreenToWorldPoint(Input.mousePosition);
 		
-			RaycastHit2D[] array = Physics2D.RaycastAll(mousePosition, RAYCAST_DIRECTION, RAYCAST_MAX_DISTANCE, raycastLayer);
+			RaycastHit2D[] hits = Physics2D.RaycastAll(mousePosition, RAYCAST_DIRECTION, RAYCAST_MAX_DISTANCE, raycastLayer);
 		
-			if (array == null || array.Length == 0) 
+			if (hits == null || hits.Length == 0) 
 			{
 				return;
 			}
 		
-			RaycastHit2D raycastHit2D = array[0];
+			RaycastHit2D takenHit = hits[0];
 	
 			// When several colliders are hit, the one whose parent has the lowest z is taken.
-			if (array.Length > 1) 
+			if (hits.Length > 1) 
 			{
 				float zPosition = float.PositiveInfinity;
 	
-				foreach (var item in array) {
+				foreach (var item in hits) {
 					var target = (item.collider as Collider2D).transform.parent;
-					var position = target.position.z;
+					var z = target.position.z;
 				
-					if (position < zPosition) {
-						zPosition = position;
-						raycastHit2D = item;
+					if (z < zPosition) {
+						zPosition = z;
+						takenHit = item;
 					}
 				}
 			}
 
-			elementTakenRigidbody = (raycastHit2D.collider as Collider2D).transform.parent.GetComponent<Rigidbody2D>();
+			elementTakenRigidbody = (takenHit.collider as Collider2D).transform.parent.GetComponent<Rigidbody2D>();
 		
 			// Hits whose parent has no Rigidbody2D are ignored.
 			if (elementTakenRigidbody == null) 	
@@ -156,7 +156,7 @@ namespace Belsadex.Bravetor.Lessons.L11
 				return;		
 			}
 		
-			elementTaken = (raycastHit2D.collider as Collider2D).transform.parent;
+			elementTaken = (takenHit.collider as Collider2D).transform.parent;
 		
 			_eulerAngle.z = elementTaken.eulerAngles.z;
 		
