@@ -144,13 +144,13 @@ namespace Belsadex.Bravetor.Lessons.L4 {
             // With several hits, the fruit whose parent has the smallest z is taken. Every hit
             // collider must have a parent transform.
             if(hits.Length > 1) {
-                float etZ = float.PositiveInfinity;
+                float takenZ = float.PositiveInfinity;
                 foreach(RaycastHit2D hit in hits) {
                     Transform parent = hit.collider.transform.parent;
-                    float pZ = parent.position.z;
+                    float parentZ = parent.position.z;
 
-                    if(pZ < etZ) {
-                        etZ = pZ;
+                    if(parentZ < takenZ) {
+                        takenZ = parentZ;
                         elementTakenHit = hit;
                     }
                 }
