@@ -57,21 +57,21 @@ namespace Belsadex.Bravetor.Lessons.L11
 
 		private Vector2 GetVelocity(Vector3 babyPosition, Vector3 babyVelocity)
 		{
-			Vector2 vector = Camera.main.ScreenToWorldPoint(Input.mousePosition) - babyPosition;
+			Vector2 offset = Camera.main.ScreenToWorldPoint(Input.mousePosition) - babyPosition;
 			// With the pointer 2 units to the right at 60 fps, x becomes 3.33. Beyond 2.4 units it
 			// is clamped to 4.
-			vector *= Time.deltaTime * 100f;
-			Vector2 vector2 = vector;
-			vector2.y = babyVelocity.y;
-			if (vector2.x > 4f)
+			offset *= Time.deltaTime * 100f;
+			Vector2 velocity = offset;
+			velocity.y = babyVelocity.y;
+			if (velocity.x > 4f)
 			{
-				vector2.x = 4f;
+				velocity.x = 4f;
 			}
-			else if (vector2.x < -4f)
+			else if (velocity.x < -4f)
 			{
-				vector2.x = -4f;
+				velocity.x = -4f;
 			}
-			return vector2;
+			return velocity;
 		}
 
 		private const float MAX_VELOCITY = 4f;
