@@ -63,13 +63,13 @@ namespace Belsadex.Bravetor.Lessons.L11
 			offset *= Time.deltaTime * 100f;
 			Vector2 velocity = offset;
 			velocity.y = babyVelocity.y;
-			if (velocity.x > 4f)
+			if (velocity.x > MAX_VELOCITY)
 			{
-				velocity.x = 4f;
+				velocity.x = MAX_VELOCITY;
 			}
-			else if (velocity.x < -4f)
+			else if (velocity.x < -MAX_VELOCITY)
 			{
-				velocity.x = -4f;
+				velocity.x = -MAX_VELOCITY;
 			}
 			return velocity;
 		}
