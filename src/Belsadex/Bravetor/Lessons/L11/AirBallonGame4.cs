@@ -15,10 +15,10 @@ namespace Belsadex.Bravetor.Lessons.L11
 		/// </summary>
 		private void Start()
 		{
-			Transform transform = SI4Controller.instance.vehicleAnimal.transform;
-			transform.parent = cesta;
-			Character type = transform.GetComponent<Game4Animal>().type;
-			Dictionary<Character, Vector2> dictionary = new Dictionary<Character, Vector2>
+			Transform animal = SI4Controller.instance.vehicleAnimal.transform;
+			animal.parent = cesta;
+			Character type = animal.GetComponent<Game4Animal>().type;
+			Dictionary<Character, Vector2> seatOffsets = new Dictionary<Character, Vector2>
 			{
 				{
 					Character.Cowy,
@@ -34,9 +34,9 @@ namespace Belsadex.Bravetor.Lessons.L11
 				}
 			};
 			// The Vector2 converts to a Vector3 with z 0, so z is set afterwards.
-			Vector3 vector = dictionary[type];
-			vector.z = 0.1f;
-			transform.localPosition = vector;
+			Vector3 seatPosition = seatOffsets[type];
+			seatPosition.z = 0.1f;
+			animal.localPosition = seatPosition;
 		}
 
 		private void Update()
