@@ -24,8 +24,8 @@ namespace Belsadex.Bravetor.Lessons
 		/// </summary>
 		public void initJai()
 		{
-			Transform transform = HAS2Controller.instance.getCurrentAnimal.GetComponentInChildren<Collider2D>().transform;
-			_camera.transform.parent = transform;
+			Transform animalCollider = HAS2Controller.instance.getCurrentAnimal.GetComponentInChildren<Collider2D>().transform;
+			_camera.transform.parent = animalCollider;
 			_camera.transform.localPosition = new Vector3(0f, 0f, -100f);
 			updatePositionAndScale();
 			if (m_animator != null)
@@ -38,10 +38,10 @@ namespace Belsadex.Bravetor.Lessons
 		{
 			// The scale is relative to an orthographic size of 5: a size of 10 gives scale 2. x is
 			// the view's left edge plus 1.5 × scale, about -7.39 for size 5 at 16:9.
-			float num = Camera.main.orthographicSize / 5f;
-			base.transform.localScale = new Vector3(num, num, num);
-			float x = -Camera.main.orthographicSize * (float)Screen.width / (float)Screen.height + 1.5f * num;
-			base.transform.localPosition = new Vector3(x, -4f * num, 1f);
+			float scale = Camera.main.orthographicSize / 5f;
+			base.transform.localScale = new Vector3(scale, scale, scale);
+			float x = -Camera.main.orthographicSize * (float)Screen.width / (float)Screen.height + 1.5f * scale;
+			base.transform.localPosition = new Vector3(x, -4f * scale, 1f);
 			_lastCameraOrthographic = Camera.main.orthographicSize;
 		}
 
