@@ -81,8 +81,8 @@ namespace Belsadex.Bravetor.Lessons.L6
                 {
                     AudioEngine.Sound("Game/shootingStar", "").SetFormat(AudioFormat.aif).Play();
                 }
-                float num = (numFrame - 9.0f) / 36.0f;
-                this.transform.parent.eulerAngles = new Vector3(0, 0, num * -90);
+                float progress = (numFrame - 9.0f) / 36.0f;
+                this.transform.parent.eulerAngles = new Vector3(0, 0, progress * -90);
                 if (numFrame < 30)
                 {
                     _color.a = 1;
