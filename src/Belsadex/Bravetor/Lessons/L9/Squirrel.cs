@@ -61,9 +61,9 @@ namespace Belsadex.Bravetor.Lessons.L9
 			// Eats berries alternately, starting at index 1 because firstBerry starts false.
 			// eatBerries needs at least two entries. Each eaten berry regrows 6 s later.
 			if(numFrame == 140){
-				int num = firstBerry ? 0 : 1;
-				eatBerries[num].gameObject.SetActive(false);
-				StartCoroutine(appearBerry(num));
+				int berryIndex = firstBerry ? 0 : 1;
+				eatBerries[berryIndex].gameObject.SetActive(false);
+				StartCoroutine(appearBerry(berryIndex));
 				firstBerry = !firstBerry;
 			}
 			else if(numFrame == 229 || numFrame == 115){
