@@ -190,12 +190,12 @@ namespace Belsadex.Bravetor.Lessons.L12
                 {
                     return;
                 }
-                int num = bathroomManager.spongeListener.bubblesParent.transform.childCount;
-                if (num <= 0)
+                int bubbleCount = bathroomManager.spongeListener.bubblesParent.transform.childCount;
+                if (bubbleCount <= 0)
                 {
                     return;
                 }
-                bubblesToAdjust.Add(bathroomManager.spongeListener.bubblesParent.transform.GetChild(Random.Range(0, num)));
+                bubblesToAdjust.Add(bathroomManager.spongeListener.bubblesParent.transform.GetChild(Random.Range(0, bubbleCount)));
             }
 
             // 0.7 s of water finishes the step. Bubbles are handed to physics so they fall.
