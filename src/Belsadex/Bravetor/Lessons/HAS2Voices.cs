@@ -246,11 +246,11 @@ namespace Belsadex.Bravetor.Lessons
 		}
 		public AudioSetup cheerUpVoice()
 		{
-			// The int Range excludes its upper bound, so num is 0 or 1. That gives CU1/1 or CU1/3
+			// The int Range excludes its upper bound, so pick is 0 or 1. That gives CU1/1 or CU1/3
 			// with equal odds.
-			int num = UnityEngine.Random.Range(0, 2);
-			string str = (num != 0) ? "3" : "1";
-			return AudioEngine.Voice("CU1/" + str, string.Empty, string.Empty);
+			int pick = UnityEngine.Random.Range(0, 2);
+			string clip = (pick != 0) ? "3" : "1";
+			return AudioEngine.Voice("CU1/" + clip, string.Empty, string.Empty);
 		}
 		public void playSecondaryVoice(string name, string format = ".wav", bool interruptPrevious = false)
 		{
