@@ -189,7 +189,7 @@ namespace Belsadex.Bravetor.Lessons.L11
 
 		private const float AIRBALLON_POSY = 2f;
 
-		private const float VEHCILE_STARTX = 12f;
+		private const float VEHICLE_STARTX = 12f;
 
 		private Transform vehicleParent;
 
