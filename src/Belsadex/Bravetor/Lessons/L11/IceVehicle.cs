@@ -62,8 +62,8 @@ namespace Belsadex.Bravetor.Lessons.L11
 		private void startCarryBaby()
 		{
 			this._state = IceVehicle.EState.moving;
-			this._origin = new Vector3(-12f, 2.5f, 0f);
-			this._target = new Vector3(0f, 2.5f, 0f);
+			this._origin = new Vector3(-VEHICLE_STARTX, VEHICLE_POSY, 0f);
+			this._target = new Vector3(0f, VEHICLE_POSY, 0f);
 			this._time = 0f;
 			this._timeLerp = 5f;
 			this._nextState = IceVehicle.EState.startDrop;
@@ -93,7 +93,7 @@ namespace Belsadex.Bravetor.Lessons.L11
 
 		private void normalMoving()
 		{
-			this.vehicleParent.localPosition = new Vector3(Util.movementWithAcceleration(this._origin.x, this._target.x, this._time), 2.5f, 0f);
+			this.vehicleParent.localPosition = new Vector3(Util.movementWithAcceleration(this._origin.x, this._target.x, this._time), VEHICLE_POSY, 0f);
 		}
 
 		private void movingAirBallon()
@@ -166,8 +166,8 @@ namespace Belsadex.Bravetor.Lessons.L11
 			this._time = 0f;
 			this._state = IceVehicle.EState.moving;
 			this._nextState = IceVehicle.EState.finish;
-			this._origin = new Vector3(0f, 2.5f, 0f);
-			this._target = new Vector3(12f, 2.5f, 0f);
+			this._origin = new Vector3(0f, VEHICLE_POSY, 0f);
+			this._target = new Vector3(VEHICLE_STARTX, VEHICLE_POSY, 0f);
 		}
 
 		/// <summary>
