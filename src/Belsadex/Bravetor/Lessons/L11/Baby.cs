@@ -71,7 +71,7 @@ namespace Belsadex.Bravetor.Lessons.L11
 		/// </summary>
 		private void updateGravity()
 		{
-			float offset = transform.position.x - 0.27f;
+			float offset = transform.position.x - SI4Controller.CENTER_OFFSET;
 			if (Mathf.Abs(offset) > 2f || GetComponent<Rigidbody2D>().velocity.magnitude > 1f)
 			{
 				gravity.x = 0f;

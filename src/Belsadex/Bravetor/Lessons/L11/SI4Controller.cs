@@ -296,10 +296,10 @@ namespace Belsadex.Bravetor.Lessons.L11
             Vector3 targetPos = rightAnimal.transform.position;
             // 12.27 and -11.73 are the appear points 12 and -12 plus CENTER_OFFSET, so parents
             // leave the way they came.
-            targetPos.x = (12.27f);
+            targetPos.x = (ANIMALS_APPEAR_DISTANCE + CENTER_OFFSET);
             rightAnimal.GetComponent<LinearMovement>().startMovement(rightAnimal.transform.position, targetPos, 3, true);
             targetPos = leftAnimal.transform.position;
-            targetPos.x = (-11.73f);
+            targetPos.x = (-ANIMALS_APPEAR_DISTANCE + CENTER_OFFSET);
             leftAnimal.GetComponent<LinearMovement>().startMovement(leftAnimal.transform.position, targetPos, 3, true);
 
             targetPos = baby.transform.position;
