@@ -38,7 +38,7 @@ public class DownloadableObject {
     private int                                 m_curRetry;             // Times downloaded
     private int                                 m_maxRetries;           // Max retries
     private float                               m_timeout;              // Timeout
-    private float                               m_maxTimeout            = 20;
+    private float                               m_maxTimeout            = DOWNLOAD_TIMEOUT_FIRST_BYTE;
     private float                               m_lastProgress;         // Last progress number;
     private bool                                m_canceled;             // Indicates that was canceled
     private float                               m_currentProgress;      // Progress of the download
