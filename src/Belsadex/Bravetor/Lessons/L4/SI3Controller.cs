@@ -255,7 +255,7 @@ namespace Belsadex.Bravetor.Lessons.L4 {
 
             // Rounds 0 to 3 award a reward and start the next round; round 4, the fifth, ends the
             // lesson. The final marker shows after 3 s and exit follows after 7 s.
-            if( currentRound < 4 ){
+            if( currentRound < TOTAL_FRUITS - 1 ){
                 marker.RewardEarned(pos, true);
                 currentRound++;
                 yield return StartCoroutine (initGame());
@@ -386,7 +386,7 @@ namespace Belsadex.Bravetor.Lessons.L4 {
             case 4:
                 delay = SI3Voices.instance.correctVoice();
                 break;
-            case 5:
+            case TOTAL_FRUITS:
                 delay = SI3Voices.instance.finalCorrect();
                 break;
             }
