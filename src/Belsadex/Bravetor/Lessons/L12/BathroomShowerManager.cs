@@ -279,10 +279,10 @@ namespace Belsadex.Bravetor.Lessons.L12
             switch (bathroomManager.gender)
 			{
 				case Gender.Female:
-					yield return new WaitForSeconds(AudioEngine.Voice("Other/83").Play().GetLength() + 0.3f);
+					yield return new WaitForSeconds(AudioEngine.Voice("Other/83").Play().GetLength() + MH4Controller.TIME_BETWEEN_SOUNDS);
 					break;
 				case Gender.Male:
-					yield return new WaitForSeconds(AudioEngine.Voice("Other/83bis").Play().GetLength() + 0.3f);
+					yield return new WaitForSeconds(AudioEngine.Voice("Other/83bis").Play().GetLength() + MH4Controller.TIME_BETWEEN_SOUNDS);
 					break;
 			}
 

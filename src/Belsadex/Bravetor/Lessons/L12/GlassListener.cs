@@ -138,7 +138,7 @@ namespace Belsadex.Bravetor.Lessons.L12
 			bathroomManager.bathroomBrushManager.HideObjects();
 			bathroomManager.bathroomShowerManager.ShowObjects();
 			bathroomManager.characterSetup.animator.SetTrigger("Showering");
-			yield return new WaitForSeconds(AudioEngine.Voice("Other/78").Play().GetLength() + 0.3f);
+			yield return new WaitForSeconds(AudioEngine.Voice("Other/78").Play().GetLength() + MH4Controller.TIME_BETWEEN_SOUNDS);
 			bathroomManager.SendMessageToGameManager("StartObjective", LessonObjectiveWords.words_L12[BathroomObjects.Sponge]);
 			bathroomManager.bathroomInteractionManager.EnableInteraction();
 		}
