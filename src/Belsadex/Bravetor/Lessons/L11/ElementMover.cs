@@ -138,7 +138,7 @@ namespace Belsadex.Bravetor.Lessons.L11
 				float zPosition = float.PositiveInfinity;
 	
 				foreach (var item in hits) {
-					var target = (item.collider as Collider2D).transform.parent;
+					var target = item.collider.transform.parent;
 					var z = target.position.z;
 				
 					if (z < zPosition) {
@@ -148,7 +148,7 @@ namespace Belsadex.Bravetor.Lessons.L11
 				}
 			}
 
-			elementTakenRigidbody = (takenHit.collider as Collider2D).transform.parent.GetComponent<Rigidbody2D>();
+			elementTakenRigidbody = takenHit.collider.transform.parent.GetComponent<Rigidbody2D>();
 		
 			// Hits whose parent has no Rigidbody2D are ignored.
 			if (elementTakenRigidbody == null) 	
@@ -156,7 +156,7 @@ namespace Belsadex.Bravetor.Lessons.L11
 				return;		
 			}
 		
-			elementTaken = (takenHit.collider as Collider2D).transform.parent;
+			elementTaken = takenHit.collider.transform.parent;
 		
 			_eulerAngle.z = elementTaken.eulerAngles.z;
 		
