@@ -134,7 +134,7 @@ public class ScrollSnap : MonoBehaviour, IBeginDragHandler, IEndDragHandler, IDr
             if (top != paddingTop)
             {
                 paddingTop = top;
-                paddingTopNormalized = ((float)paddingTop) / contentSize;
+                paddingTopNormalized = paddingTop / contentSize;
 
                 if (direction == ScrollDirection.Vertical)
                     contentLayoutGroup.padding.top = paddingTop;
@@ -145,7 +145,7 @@ public class ScrollSnap : MonoBehaviour, IBeginDragHandler, IEndDragHandler, IDr
             if (bottom != paddingBottom)
             {
                 paddingBottom = bottom;
-                paddingBottomNormalized = ((float)paddingBottom) / contentSize;
+                paddingBottomNormalized = paddingBottom / contentSize;
 
                 if (direction == ScrollDirection.Vertical)
                     contentLayoutGroup.padding.bottom = paddingBottom;
