@@ -141,7 +141,7 @@ public class VideoSceneController : MonoBehaviour {
 		// shown as 01:35.
 		int total_time = ConvertFloat (mediaPlayerCtrl.GetDuration () / 1000);
 
-		_components._slider.maxValue = (float)total_time;
+		_components._slider.maxValue = total_time;
 		_components._slider.minValue = 0f;
 		_components._slider.value = 0f;
 		_components._total_time.text = FormatTime (total_time);
@@ -360,7 +360,7 @@ public class VideoSceneController : MonoBehaviour {
 			// While playing, the slider follows the player's position, converted from milliseconds
 			// to seconds.
 			seconds = ConvertFloat( mediaPlayerCtrl.GetSeekPosition() / 1000);
-			_components._slider.value = (float)seconds;
+			_components._slider.value = seconds;
 		}
 
 		_components._current_time.text = FormatTime (seconds);
