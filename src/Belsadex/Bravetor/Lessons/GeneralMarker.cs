@@ -29,7 +29,7 @@ namespace Belsadex.Bravetor.Lessons
 				int noRepeatRandomInt = Util.getNoRepeatRandomInt(this.elementCount, i == 0);
 				// Slot k of N sits at separation × (k − N/2 + 0.5), which centres the row. With N
 				// = 5 and 1.25 separation, the slots are -2.5, -1.25, 0, 1.25 and 2.5.
-				this.elements[i].transform.localPosition = new Vector3(this.elementsSeparation * ((float)noRepeatRandomInt - (float)this.elementCount / 2f + 0.5f), 0f, 0f);
+				this.elements[i].transform.localPosition = new Vector3(this.elementsSeparation * (noRepeatRandomInt - this.elementCount / 2f + 0.5f), 0f, 0f);
 			}
 		}
 		/// <summary>

@@ -304,7 +304,7 @@ namespace Belsadex.Bravetor.Lessons.L11
 
             targetPos = baby.transform.position;
             // The baby exits toward whichever side it was dropped on.
-            targetPos.x = (float)(ANIMALS_APPEAR_DISTANCE * (baby.transform.position.x > 0 ? 1 : -1)) + CENTER_OFFSET;
+            targetPos.x = (ANIMALS_APPEAR_DISTANCE * (baby.transform.position.x > 0 ? 1 : -1)) + CENTER_OFFSET;
 
             baby.GetComponent<LinearMovement>().startMovement(baby.transform.position, targetPos, 3, true);
 
