@@ -17,7 +17,7 @@ public class ConfirmScreen : MonoBehaviour
 	/// </summary>
 	public static ConfirmScreen Create(string titleTextKey, string middleTextKey, Callback callback, params object[] parameters) {
         GameObject newGO = ResourcesMgr.instance.LoadFromResources<GameObject>("UI/UI - Confirm Screen");
-        newGO = (GameObject)GameObject.Instantiate(newGO);
+        newGO = GameObject.Instantiate(newGO);
         ConfirmScreen screen = newGO.GetComponent<ConfirmScreen>();
         screen.m_callback = callback;
         screen.callbackParameters = parameters;

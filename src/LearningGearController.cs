@@ -39,7 +39,7 @@ public class LearningGearController : MonoBehaviour {
 		if( instance != null ) return;
 		
 		GameObject asset = Resources.Load<GameObject>( "Interface/Learning Gear/UI - Learning Gear" );		
-		GameObject obj = (GameObject)Object.Instantiate( asset );
+		GameObject obj = Object.Instantiate( asset );
 		
 		LearningGearController controller =  obj.GetComponent<LearningGearController>();
 		UIMgr.GetInstance().AddController<LearningGearController>( controller );

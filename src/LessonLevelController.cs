@@ -18,7 +18,7 @@ public class LessonLevelController : MonoBehaviour {
 	public static void Create() {
 		if (instance == null) {
 			GameObject obj = (GameObject)Resources.Load( "Interface/Learning Gear/UI - Learning Gear" );
-			GameObject regObj = (GameObject)Instantiate(obj);
+			GameObject regObj = Instantiate(obj);
 			instance = regObj.GetComponent<LessonLevelController>();
 			instance.Components.canvas.enabled = false;
 		}

@@ -16,7 +16,7 @@ public class TextScreen : MonoBehaviour
 	/// </summary>
 	public static TextScreen Create(string txt, Callback _callback) {
         GameObject newGO = ResourcesMgr.instance.LoadFromResources<GameObject>("UI/UI - Text Screen");
-        newGO = (GameObject)GameObject.Instantiate(newGO);
+        newGO = GameObject.Instantiate(newGO);
         TextScreen screen = newGO.GetComponent<TextScreen>();
         screen.description.text = Localization.GetText(txt);
         screen.m_callback = _callback;

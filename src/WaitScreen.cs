@@ -16,7 +16,7 @@ public class WaitScreen : MonoBehaviour
 		}
 		AppController.SetInputBlocked (true);
         gameObject = ResourcesMgr.instance.LoadFromResources<GameObject>("UI/UI - Wait Screen");
-        gameObject = (GameObject)GameObject.Instantiate(gameObject);
+        gameObject = GameObject.Instantiate(gameObject);
 		_timeStart = System.DateTime.Now;
     }
 	

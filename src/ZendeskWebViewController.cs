@@ -23,7 +23,7 @@ public class ZendeskWebViewController : Webview
     public static ZendeskWebViewController Create()
     {
         GameObject prefab = ResourcesMgr.instance.LoadFromResources<GameObject>(URL_RESOURCES);
-        GameObject instance = (GameObject)GameObject.Instantiate(prefab);
+        GameObject instance = GameObject.Instantiate(prefab);
         return instance.GetComponent<ZendeskWebViewController>();
     }
 
