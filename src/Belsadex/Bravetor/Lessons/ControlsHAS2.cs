@@ -73,8 +73,8 @@ public class ControlsHAS2 : MonoBehaviour {
         if (_scaling)
         {
             // get current touch positions
-            Touch tOne = (Touch)Input.touches.GetValue(0);
-            Touch tTwo = (Touch)Input.touches.GetValue(1);
+            Touch tOne = Input.touches[0];
+            Touch tTwo = Input.touches[1];
             Vector2 tOnePos = new Vector2(tOne.position.x, Screen.height - tOne.position.y);
             Vector2 tTwoPos = new Vector2(tTwo.position.x, Screen.height - tTwo.position.y);
             tOnePos /= _pixelInches;
@@ -103,8 +103,8 @@ public class ControlsHAS2 : MonoBehaviour {
             _scale = 0;
 
             // get starting touch positions
-            Touch tOne = (Touch)Input.touches.GetValue(0);
-            Touch tTwo = (Touch)Input.touches.GetValue(1);
+            Touch tOne = Input.touches[0];
+            Touch tTwo = Input.touches[1];
             lastTouchLocation1 = new Vector2(tOne.position.x, Screen.height - tOne.position.y);
             lastTouchLocation2 = new Vector2(tTwo.position.x, Screen.height - tTwo.position.y);
             lastTouchLocation1 /= _pixelInches;
