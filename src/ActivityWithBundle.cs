@@ -77,14 +77,12 @@ public class ActivityWithBundle : ActivityInterface
 
     public Bundle GetBundle(string bundleName)
     {
-        Bundle b = Bundles.Find(obj => obj.name == bundleName);
-        return b;
+        return Bundles.Find(obj => obj.name == bundleName);
     }
 
     public bool HasBundle(string bundleName)
     {
-        bool exists = Bundles.Exists(obj => obj.name == bundleName);
-        return exists;
+        return Bundles.Exists(obj => obj.name == bundleName);
     }
 
 }

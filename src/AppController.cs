@@ -448,9 +448,7 @@ public class AppController : MonoBehaviour
     public ActivityInterface GetLastActivity()
     {
         string activityId = PlayerPrefs.GetString("LAST_ACTIVITY");
-        ActivityInterface actv = _activities.Find(obj => obj.ID == activityId);
-
-        return actv;
+        return _activities.Find(obj => obj.ID == activityId);
     }
     #endregion
 

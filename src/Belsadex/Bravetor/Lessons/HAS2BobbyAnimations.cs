@@ -34,8 +34,7 @@ public class HAS2BobbyAnimations : AnimalAnimations {
 	//Primera Palabra
 	bool isInvertedWord0(int place){
 		// These isInverted checks and getPosWord3 always return false or zero, whatever the place.
-		bool reflection = false;
-		return reflection;
+		return false;
 	}
 	AnimalAnimation getAnimationWord0(int place, bool correct){
 		switch(place){
@@ -114,8 +113,7 @@ public class HAS2BobbyAnimations : AnimalAnimations {
 	}
 	//Cuarta Palabra
 	bool isInvertedWord3(int place){
-		bool reflection = false;
-		return reflection;
+		return false;
 	}
 	Vector3 getPosWord3(int place){
 		switch(place){

@@ -306,8 +306,7 @@ namespace Belsadex.Bravetor.Lessons.L22
 		{
 			// Gives 1 or 2 only, so clips CU1/1 and CU1/2.
 			var rand = Random.Range(1, 3);
-			var que = AudioEngine.Voice("CU1/" + rand, string.Empty, string.Empty).Play().GetLength();
-			return que;
+			return AudioEngine.Voice("CU1/" + rand, string.Empty, string.Empty).Play().GetLength();
 		}
 
 		/// <summary>
