@@ -71,7 +71,7 @@ public class PoolMgr : ILogicMgr {
 
         public GameObject GetAvailableObject(ParamsObject paramsObj = null)
         {
-            var obj = (GameObject)null;
+            GameObject obj = null;
 
             if (m_availableObjects.Count > 0)
             {
