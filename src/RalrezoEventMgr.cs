@@ -356,9 +356,6 @@ public class RalrezoEventMgr
         JSON eventsData = new JSON();
         if (m_oldEventsQueue.Count > 0)
         {
-            // The payload is finally taken from m_queueSending, so it holds the same events as the
-            // in-flight copy, including any left there by a failed send.
-            eventsData[EVENTS] = m_oldEventsQueue.ToArray();
             while (m_oldEventsQueue.Count > 0)
             {
                 m_queueSending.Enqueue(m_oldEventsQueue.Dequeue());
@@ -366,12 +363,13 @@ public class RalrezoEventMgr
         }
         else
         {
-            eventsData[EVENTS] = m_queue.ToArray();
             while (m_queue.Count > 0)
             {
                 m_queueSending.Enqueue(m_queue.Dequeue());
             }
         }
+        // The payload is taken from m_queueSending, so it holds the same events as the in-flight
+        // copy, including any left there by a failed send.
         eventsData[EVENTS] = m_queueSending.ToArray();
         return eventsData;
     }
