@@ -156,20 +156,15 @@ public class ActivityVideoRaw : ActivityInterface
             {
                 downloadStatus = DownloadStatus.READY;
                 _local_url = obj.downloads[0].GetLocalURL();
-                DownloadCallback();
-                obj.Dispose();
             }
-            else
+            // A cancel keeps the status that the canceller set.
+            else if (!obj.IsCanceled())
             {
-                // A cancel keeps the status that the canceller set.
-                if (!obj.IsCanceled())
-                {
-                    downloadStatus = DownloadStatus.READY_FOR_STREAMING;
-                    UpdateDownloadStatus();
-                }
-                DownloadCallback();
-                obj.Dispose();
+                downloadStatus = DownloadStatus.READY_FOR_STREAMING;
+                UpdateDownloadStatus();
             }
+            DownloadCallback();
+            obj.Dispose();
         }, false);
     }
 
