@@ -91,8 +91,8 @@ namespace Belsadex.Bravetor.Lessons.L10
         }
         /// <summary>
         /// Runs every frame, but does nothing until every cloth is pinned. The board scale-up below
-        /// starts once, and the setup waits until its x scale reaches 3.37. After that, the flag keeps the setup
-        /// from running again.
+        /// starts once, and the setup waits until its x scale reaches 3.37. After that, the flag
+        /// keeps the setup from running again.
         /// </summary>
         private void checkPinned()
         {
