@@ -55,6 +55,28 @@ namespace Bravetor.Tests
 		}
 
 		[Fact]
+		public void AVoicePausedOnItsOwnKeepsItsClipAndItsDelayUntilResumed()
+		{
+			Audio voice = AudioEngine.Voice("Other/95").Play();
+			AudioEngine.PauseVoice("Other/95");
+			EngineLoop.RunFor(2f);
+			Assert.Same(voice, AudioEngine.GetVoice("Other/95"));
+			AudioEngine.ResumeVoice("Other/95");
+			Assert.True(voice.settings.source.isPlaying);
+			EngineLoop.RunFor(1.1f);
+			Assert.Null(AudioEngine.GetVoice("Other/95"));
+
+			// Paused in its delay, a sequence's voice starts only its delay after the resume.
+			AudioEngine.VoiceSequence("Ask").Add(AudioEngine.Voice("Other/96"), 1f).Play();
+			AudioEngine.PauseVoice("Other/96");
+			EngineLoop.RunFor(2f);
+			Assert.False(AudioEngine.GetVoice("Other/96").settings.source.isPlaying);
+			AudioEngine.ResumeVoice("Other/96");
+			EngineLoop.RunFor(1.1f);
+			Assert.True(AudioEngine.GetVoice("Other/96").settings.source.isPlaying);
+		}
+
+		[Fact]
 		public void TheFirstRunAsksTheLanguageAndLaterRunsKeepTheChoice()
 		{
 			new GameObject("Voices").AddComponent<Voices>();

@@ -251,9 +251,11 @@ namespace Belsadex.Bravetor.Core.Audio
 			for (var i=0; i < soundsPlaying.Count; i++) {
 				audio = soundsPlaying[i];
 				float delayBefore = audio.delayPassed;
-				audio.delayPassed += Time.deltaTime;
+				if (!audio.settings.paused) {
+					audio.delayPassed += Time.deltaTime;
+				}
 				// Clips with a delay are not started by PlayDirect. They start here once
-				// delayPassed reaches the delay.
+				// delayPassed reaches the delay, which does not run while the clip is paused.
 				if (audio.settings.delay > 0 && audio.settings.source.isPlaying == false && delayBefore < audio.settings.delay && audio.delayPassed >= audio.settings.delay) {
 					audio.settings.source.Play();
 				} 
@@ -262,7 +264,9 @@ namespace Belsadex.Bravetor.Core.Audio
 			for (var i=0; i < voicesPlaying.Count; i++) {
 				audio = voicesPlaying[i];
 				float delayBefore = audio.delayPassed;
-				audio.delayPassed += Time.deltaTime;
+				if (!audio.settings.paused) {
+					audio.delayPassed += Time.deltaTime;
+				}
 				if (audio.settings.delay > 0 && audio.settings.source.isPlaying == false && delayBefore < audio.settings.delay && audio.delayPassed >= audio.settings.delay) {
 					audio.settings.source.Play();
 				} 
@@ -297,11 +301,13 @@ namespace Belsadex.Bravetor.Core.Audio
 		protected void DoAutoDestroy() {
 			Audio audio;
 			// Loops backwards because Destroy removes the entry. An audio ends at clip length plus
-			// delay: a 2 s clip with a 1 s delay is destroyed after 3 s. Looping audio is never
-			// auto-destroyed here.
+			// delay: a 2 s clip with a 1 s delay is destroyed after 3 s. Time paused on its own does
+			// not count. Looping audio is never auto-destroyed here.
 			for (int i = voicesPlaying.Count-1; i >= 0; i--) {
 				audio = voicesPlaying[i];
-				audio.timePassed = audio.timePassed + Time.deltaTime;
+				if (!audio.settings.paused) {
+					audio.timePassed = audio.timePassed + Time.deltaTime;
+				}
 				// A missing clip is destroyed on the next frame instead of being kept.
 				if (audio.settings.clip == null) {
 					audio.Destroy ();
@@ -313,7 +319,9 @@ namespace Belsadex.Bravetor.Core.Audio
 
 			for (int i = soundsPlaying.Count-1; i >= 0; i--) {
 				audio = soundsPlaying[i];
-				audio.timePassed = audio.timePassed + Time.deltaTime;
+				if (!audio.settings.paused) {
+					audio.timePassed = audio.timePassed + Time.deltaTime;
+				}
 				if (audio.settings.clip == null) {
 					audio.Destroy ();
 				}
