@@ -77,6 +77,19 @@ namespace Bravetor.Tests
 		}
 
 		[Fact]
+		public void AVoiceSequencePlayedAgainGoesOnFromTheVoiceItIsAt()
+		{
+			AudioSequence sequence = AudioEngine.VoiceSequence("G1").Add(AudioEngine.Voice("Other/1"))
+				.Add(AudioEngine.Voice("Other/2")).Add(AudioEngine.Voice("Other/3"));
+			sequence.Play();
+			EngineLoop.RunFor(1.1f);
+			Assert.NotNull(AudioEngine.GetVoice("Other/2"));
+			Assert.Same(sequence, sequence.Play());
+			EngineLoop.RunFor(1f);
+			Assert.NotNull(AudioEngine.GetVoice("Other/3"));
+		}
+
+		[Fact]
 		public void TheFirstRunAsksTheLanguageAndLaterRunsKeepTheChoice()
 		{
 			new GameObject("Voices").AddComponent<Voices>();

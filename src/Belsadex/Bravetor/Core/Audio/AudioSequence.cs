@@ -50,11 +50,10 @@ namespace Belsadex.Bravetor.Core.Audio
 		}
 
 		public AudioSequence Play() {
-			currentAudio = 0;
 			if (this.sequence.Count > 0) {
 				if (this.type == AudioCategory.voice){
 					// Only one sequence per id runs. A second Play call returns the one already
-					// running.
+					// running, where it is.
 					var sequence = AudioEngine.instance.voiceSequences.Find(item => item.id == this.id);
 					if (sequence != null) {
 						return sequence;
@@ -72,6 +71,7 @@ namespace Belsadex.Bravetor.Core.Audio
 
 				// Entries play through PlayDirect, so each one skips the priority checks done in
 				// AudioSetup.Play.
+				currentAudio = 0;
 				this.sequence[currentAudio].PlayDirect ();
 			}
 			return this;
