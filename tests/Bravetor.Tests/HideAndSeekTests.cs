@@ -49,16 +49,19 @@ namespace Bravetor.Tests
 			return HAS2Controller.instance != null && HAS2Controller.instance.state == HAS2Controller.EState.finding;
 		}
 
-		/// <summary>The world from the home scene: its scenery answers a tap with clip, a wrong animal is Incorrect (the third cheers up), five finds end it.</summary>
-		private void Play(string activity, string scene, string scenery, string clip)
+		/// <summary>The world from the home scene: each scenery answers a tap with the clip after it, a wrong animal is Incorrect (the third cheers up), five finds end it.</summary>
+		private void Play(string activity, string scene, params string[] sceneryAndClips)
 		{
 			Home();
 			AppController.GetInstance().GetActivity(activity).EnterActivity();
 			Assert.True(Until(Finding, 60), Scene() + Log());
 			Assert.Equal(scene, Scene());
 
-			Run("tap " + scenery);
-			Assert.True(Playing(clip), clip);
+			for (int i = 0; i < sceneryAndClips.Length; i += 2)
+			{
+				Run("tap " + sceneryAndClips[i]);
+				Assert.True(Playing(sceneryAndClips[i + 1]), sceneryAndClips[i + 1]);
+			}
 
 			// A wrong animal is Incorrect; the third wrong one cheers up (CU1) instead.
 			AnimalHAS2 wrong = HAS2Controller.instance.animals.First(a => a != HAS2Controller.instance.getCurrentAnimal);
@@ -91,7 +94,7 @@ namespace Bravetor.Tests
 		[Fact]
 		public void Ocean()
 		{
-			Play("game-7", L7Scene.Name, "Whale", "Other/Click/131");
+			Play("game-7", L7Scene.Name, "Whale", "Other/Click/131", "StarFish", "Game/starFish");
 		}
 
 		[Fact]

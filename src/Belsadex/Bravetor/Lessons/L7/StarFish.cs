@@ -101,7 +101,7 @@ public class StarFish : MonoBehaviour {
 		HAS2Voices.instance.playSecondaryVoice("137", ".mp3");
 		
 		if (_animating) return;
-		AudioEngine.Sound("Game/starFish");
+		AudioEngine.Sound("Game/starFish").Play();
 		_animating = true;
 		_animator.SetTrigger("animate");
 		
