@@ -1,6 +1,8 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using Belsadex.Bravetor.Lessons;
 using Belsadex.Bravetor.Lessons.L5;
 using Belsadex.Bravetor.Lessons.MH;
@@ -24,8 +26,15 @@ namespace Bravetor.Tests
 		{
 			Enter("game-8", BedroomScene.Name);
 			ActivityRuntimeData data = ActivityRuntimeData.instance;
-			Type("drag Big TopShelf", "drag Small TopShelf", "tap Radio", "wait 1", "tap Lamp",
-				"drag Lisa/Blanket 805 519", "drag Billy/Blanket 1192 519");
+			Type("drag Big TopShelf", "drag Small TopShelf", "tap Radio", "wait 1", "tap Lamp");
+			// Switched on again, the lamp says both its lines, then it is switched off for the blankets.
+			List<string> said = new List<string>();
+			Action<AudioSource> heard = source => said.Add(source.clip.name);
+			AudioSource.Playing += heard;
+			Type("wait 1", "tap Lamp", "wait 3", "tap Lamp");
+			AudioSource.Playing -= heard;
+			Assert.Equal(new[] { "126", "127" }, said.Where(clip => clip == "126" || clip == "127"));
+			Type("drag Lisa/Blanket 805 519", "drag Billy/Blanket 1192 519");
 			Assert.True(Until(() => Scene() == "Kids Mode", 30), Scene() + "\n" + Log());
 			Assert.True(data.completed);
 			Assert.Equal(1, Count(data.objectives, "Big", "correct"));

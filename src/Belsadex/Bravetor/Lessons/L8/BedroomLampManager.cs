@@ -70,6 +70,7 @@ namespace Belsadex.Bravetor.Lessons.L8
 				UtilSound.StopSoundID("Radio");
 				if (this.on)
 				{
+					base.StopAllCoroutines();
 					base.StartCoroutine(this.lampOnVoice());
 					for (int i = 0; i < this.bedroomManager.animals.Count; i++)
 					{
@@ -107,7 +108,6 @@ namespace Belsadex.Bravetor.Lessons.L8
 
 		private IEnumerator lampOnVoice()
 		{
-			base.StopAllCoroutines();
 			AudioClip clip = UtilSound.PlayVoiceID("Other/126", 126, "Lamp", ".wav");
 			yield return new WaitForSeconds(clip.length);
 			UtilSound.PlayVoiceID("Other/127", 126, "Lamp", ".wav");
