@@ -189,8 +189,8 @@ public class DownloadableObject {
             WebClient client = (WebClient)sender;
             m_totalSize = Convert.ToInt64(client.ResponseHeaders["Content-Length"]);
             // The quotes around the ETag are stripped so it can be compared with a plain lowercase
-            // hex MD5 string later.
-            m_etag = client.ResponseHeaders["ETAG"].ToString().Replace("\"", string.Empty);
+            // hex MD5 string later. A response without one has an empty ETag, which no MD5 matches.
+            m_etag = (client.ResponseHeaders["ETAG"] ?? string.Empty).Replace("\"", string.Empty);
             // Get Client Headers
             m_clientHeaders = new Dictionary<string, string>();
 

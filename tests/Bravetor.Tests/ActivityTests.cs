@@ -136,15 +136,21 @@ namespace Bravetor.Tests
 			Assert.Equal(files, Files("bundle", "l4_"));
 		}
 
+		/// <summary>A missing file, and one served without an ETag to check it by, fail the download.</summary>
 		[Fact]
-		public void AMissingFileFailsTheDownload()
+		public void AMissingFileOrOneWithoutAnETagFailsTheDownload()
 		{
-			server.ConfigOverride = config => ConfigActivity(config, "game-4")["bundles"][0]["urls"]["Editor"] = "{base}/assets/missing/l4_scene";
+			server.ConfigOverride = config =>
+			{
+				ConfigActivity(config, "game-4")["bundles"][0]["urls"]["Editor"] = "{base}/assets/missing/l4_scene";
+				ConfigActivity(config, "game-4")["bundles"][2]["urls"]["Editor"] = "{base}/help/en";
+			};
 			Home();
 			ActivityWithBundle game = (ActivityWithBundle)Activity("game-4");
 			Assert.Equal(ActivityInterface.DownloadStatus.TO_DOWNLOAD, Download(game));
 			Assert.False(DownloaderMgr.GetInstance().IsFileDownloaded(game.Bundles[0].GetURL()));
 			Assert.True(DownloaderMgr.GetInstance().IsFileDownloaded(game.Bundles[1].GetURL()));
+			Assert.False(DownloaderMgr.GetInstance().IsFileDownloaded(game.Bundles[2].GetURL()));
 		}
 
 		/// <summary>Typed player commands (tap, key...), run until done.</summary>
