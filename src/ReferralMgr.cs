@@ -24,6 +24,7 @@ public class ReferralMgr : ILogicMgr {
 
 	private Dictionary<string, List<PromotionDef>> m_promotions;
 	private List<PromotionDef> m_currentReferralPromotions;
+	private string m_currentReferralCampaign;
 	private List<string> buttonsEnabled = new List<string>();
 
 	private string m_invitationUserId;
@@ -81,6 +82,7 @@ public class ReferralMgr : ILogicMgr {
 	/// </summary>
 	public void ParsePromotions(JSON[] js) {
 		m_promotions = new Dictionary<string, List<PromotionDef>>();
+		m_currentReferralPromotions = null;
 		for (int i = 0; i < js.Length; ++i) {
 			PromotionDef refer = new PromotionDef(js[i]);
 			if (!m_promotions.ContainsKey(refer.campaign)) {
@@ -128,11 +130,12 @@ public class ReferralMgr : ILogicMgr {
 	}
 
 	/// <summary>
-	/// Cached on first call and never reset, so a later ParsePromotions or campaign change does not
-	/// show up here.
+	/// Cached until ParsePromotions runs again or the campaign changes.
 	/// </summary>
 	public List<PromotionDef> GetReferralPromotions() {
-		if (m_currentReferralPromotions == null) {
+		string campaign = GetCampaignId ();
+		if (m_currentReferralPromotions == null || m_currentReferralCampaign != campaign) {
+			m_currentReferralCampaign = campaign;
 			m_currentReferralPromotions = GetPromotionsByCondition(PromotionDef.ConditionType.referral);
 		}
 		return m_currentReferralPromotions;

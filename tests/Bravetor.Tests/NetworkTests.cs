@@ -267,7 +267,12 @@ namespace Bravetor.Tests
 		public void ConfigAndTranslationsDownloadCacheAndReload()
 		{
 			User user = StartApp(false);
-			server.ConfigOverride = c => c["experiments"]["ActivityStatus"]["cohorts"] = new JsonArray(user.cohort);
+			server.ConfigOverride = c =>
+			{
+				c["experiments"]["ActivityStatus"]["cohorts"] = new JsonArray(user.cohort);
+				c["promotions"].AsArray().Add(new JsonObject { ["id"] = "3", ["campaign"] = "2", ["condition_type"] = "rate", ["offer_type"] = "Week", ["offer_value"] = 1 });
+				c["promotions"].AsArray().Add(new JsonObject { ["id"] = "4", ["campaign"] = "2", ["condition_type"] = "referral", ["offer_type"] = "Month", ["offer_value"] = 1 });
+			};
 			Assert.True(Load(ConfigJSONReader.getInstance()));
 			Assert.True(Load(LocalizationJSONReader.getInstance()));
 
@@ -277,7 +282,15 @@ namespace Bravetor.Tests
 			Assert.Equal("Letters", Localization.GetText("topics.letters"));
 			Assert.True(ReferralMgr.GetInstance().ButtonEnabled("whatsapp"));
 			SignUp(NewEmail());
-			Assert.Single(ReferralMgr.GetInstance().GetReferralPromotions());
+			Assert.Equal("2", Assert.Single(ReferralMgr.GetInstance().GetReferralPromotions()).id);
+			// A first reward moves the user to its campaign, whose referral promotions are listed from then on,
+			// and a config read again lists its own.
+			Assert.True(Call(cb => Api.RateRewards("2", cb)).Ok);
+			Assert.True(Call(cb => Api.GetCurrentUser(cb)).Ok);
+			Assert.Equal("4", Assert.Single(ReferralMgr.GetInstance().GetReferralPromotions()).id);
+			server.ConfigOverride = c => c["promotions"] = new JsonArray();
+			Assert.True(Load(ConfigJSONReader.getInstance()));
+			Assert.Empty(ReferralMgr.GetInstance().GetReferralPromotions());
 
 			// The next start reads both from the disk cache.
 			Assert.True(File.Exists(Persistent("Config/config")));
