@@ -256,8 +256,12 @@ public class ResourcesMgr : MonoBehaviour {
 
         AssetBundle tempBundle = string.IsNullOrEmpty(www.error) ? www.assetBundle : null;
         if (tempBundle != null) {
-            // Add throws if this group is already loaded.
-            bundles.Add(bundle.group, tempBundle);
+            // A bundle of a group already loaded takes the place of the one before, which is unloaded.
+            AssetBundle loaded;
+            if (bundles.TryGetValue(bundle.group, out loaded)) {
+                loaded.Unload(false);
+            }
+            bundles[bundle.group] = tempBundle;
         }
         else {
             DebugSystem.LogError("ResourcesMgr._LoadBundle", string.Format("Couldn't load bundle {0} - error={1}", bundle.name, www.error));

@@ -191,6 +191,10 @@ namespace Bravetor.Tests
 			Assert.Same(ResourcesMgr.instance.GetBundle("sounds"), AudioEngine.instance.bundleSounds);
 			Assert.True(AudioEngine.instance.defaultFromBundle);
 			Assert.True(ActivityRuntimeData.instance.activityLoaded);
+			// Loaded again while loaded, the bundles take the places of their groups' ones.
+			bool? reloaded = null;
+			ResourcesMgr.instance.LoadBundles(((ActivityWithBundle)Activity("game-pm")).Bundles, ok => reloaded = ok);
+			Assert.True(Until(() => reloaded.HasValue) && reloaded.Value, Log());
 
 			// Leaving (the lesson's back button) unloads its bundles, so the next lesson can load its own.
 			Assert.True(Until(() => GameObject.Find("Lesson").GetComponent<PlayMakerFSM>().Fsm.Started));
